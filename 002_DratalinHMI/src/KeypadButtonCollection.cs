@@ -1,0 +1,147 @@
+using System;
+using System.Collections;
+
+namespace Dratalin.HMI
+{
+	/// <summary>
+	/// Represents a collection of keypad buttons
+	/// </summary>
+	public class KeypadButtonCollection:IList
+	{
+		private ArrayList m_List;
+
+		public KeypadButtonCollection()
+		{
+			m_List = new ArrayList();
+		}
+
+		object IList.this[int index]
+		{
+			get
+			{
+				return m_List[index];
+			}
+			set
+			{
+				// Throws InvalidCastException for anything but a KeypadButton; Add and Insert do
+				// not check the type.
+				m_List[index] = (KeypadButton)value;
+			}
+		}
+
+		public int Count
+		{
+			get
+			{
+				return m_List.Count;
+			}
+		}
+
+		#region ICollection Members
+		public bool IsSynchronized
+		{
+			get
+			{
+				// Reports synchronized although the list itself takes no lock.
+				return true;
+			}
+		}
+
+		public object SyncRoot
+		{
+			get
+			{
+				return m_List.SyncRoot;
+			}
+		}
+		public void CopyTo(Array ar, int index)
+		{
+		}
+		#endregion
+
+		public virtual KeypadButton this[int index]
+		{
+			get
+			{
+				return (KeypadButton)m_List[index];
+			}
+			set
+			{
+				// Index setters replace an item without raising Changed.
+				m_List[index] = value;
+			}
+		}
+
+		#region IList Members
+
+		public void Remove(object item)
+		{
+			m_List.Remove(item);
+			if (Changed != null)
+				Changed(this, null);
+		}
+
+		public void Insert(int index, object item)
+		{
+			m_List.Insert(index, item);
+			if (Changed != null)
+				Changed(this, null);
+		}
+
+		public int Add(object item)
+		{
+			int l = m_List.Add(item);
+			if (Changed != null)
+				Changed(this, null);
+			return l;
+		}
+
+		public void Clear()
+		{
+			// Clear does not raise Changed.
+			m_List.Clear();
+		}
+
+		public bool Contains(object item)
+		{
+			return m_List.Contains(item);
+		}
+
+		public int IndexOf(object item)
+		{
+			return m_List.IndexOf(item);
+		}
+
+		public bool IsFixedSize
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		public bool IsReadOnly
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		public void RemoveAt(int index)
+		{
+			m_List.RemoveAt(index);
+			if (Changed != null)
+				Changed(this, null);
+		}
+
+		public virtual System.Collections.IEnumerator GetEnumerator()
+		{
+			return m_List.GetEnumerator();
+		}
+
+		#endregion
+
+		public event EventHandler Changed;
+	}
+}
