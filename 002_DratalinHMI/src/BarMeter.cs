@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 using Graphics = Android.Graphics;
 
 
@@ -47,12 +46,12 @@ namespace Dratalin.HMI
         private Graphics.Color m_barGradientColor = Graphics.Color.DarkTurquoise;
         private Graphics.Color m_barBackColor = Graphics.Color.Silver;
         private Graphics.Color m_barBackGradientColor = Graphics.Color.White;
-        private Gradient m_barGradient = null;
-        private Gradient m_barBackgroundGradient = null;
+        private Gradient m_barGradient = Gradient.None;
+        private Gradient m_barBackgroundGradient = Gradient.None;
         private Graphics.Color m_lowAlarmGradientColor = Graphics.Color.Green;
         private Graphics.Color m_highAlarmGradientColor = Graphics.Color.DarkRed;
-        private Gradient m_lowAlarmGradient = null;
-        private Gradient m_highAlarmGradient = null;
+        private Gradient m_lowAlarmGradient = Gradient.None;
+        private Gradient m_highAlarmGradient = Gradient.None;
 		private Border m_Border = new Border();
         private Graphics.Color m_ForeColor = Graphics.Color.Black;
         private Graphics.Color m_BackColor = Graphics.Color.White;
@@ -60,7 +59,7 @@ namespace Dratalin.HMI
         private Typeface m_Typeface = null;
         private float m_FontSize;
         private Graphics.Color m_BackgroundGradientColor = Graphics.Color.White;
-        private Gradient m_BackgroundGradient = null;
+        private Gradient m_BackgroundGradient = Gradient.None;
         private RectF m_DrawingRectangle;
         private bool m_bLayoutSuspended;
         private bool m_repaint = true;

@@ -74,7 +74,7 @@ namespace Dratalin.HMI
 		/// </summary>
 		internal virtual RectF Draw(Canvas Canvas, RectF rc)
 		{
-			if (m_BorderStyle != BorderStyle.No_Border)
+			if (m_BorderStyle != BorderStyle.None)
 			{
 				Android.Graphics.Color color = m_BorderColor;
 				GraphicsHelper.FillRectangle(Canvas, rc.Left, rc.Top, rc.Width(), m_BorderSize, color);

@@ -9,7 +9,6 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 
 namespace Dratalin.HMI
 {
@@ -148,7 +147,7 @@ namespace Dratalin.HMI
 		private float m_FontSize = 0;
 
 		private Color m_BackgroundGradientColor = Color.White;
-		private Gradient m_BackgroundGradient = null;
+		private Gradient m_BackgroundGradient = Gradient.None;
 		private bool m_InMove = false;
 		private RectF m_DrawingRectF = null;
 		private bool m_bLayoutSuspended = false;

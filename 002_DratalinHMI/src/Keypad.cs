@@ -8,7 +8,6 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 
 using Font = Android.Graphics.Typeface;
 using View = Android.Views.View;

@@ -10,7 +10,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Graphics = Android.Graphics;
 
 namespace Dratalin.HMI

@@ -8,11 +8,9 @@ using System;
 using Android.Content;
 using Android.Graphics;
 using Android.Views;
-using Android.Widget;
 using Android.Util;
 using Android.Runtime;
 
-using Java.Lang;
 using Graphics = Android.Graphics;
 
 namespace Dratalin.HMI

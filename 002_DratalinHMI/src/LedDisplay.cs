@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 
 
 namespace Dratalin.HMI

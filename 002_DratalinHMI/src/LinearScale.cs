@@ -214,11 +214,13 @@ namespace Dratalin.HMI {
 		// external interface to draws the scale
 		internal virtual void Draw(Canvas Canvas, RectF rc)
 		{
-			// Only Left and Bottom placements draw anything; any other placement draws nothing.
+			// Left, Top and Bottom placements draw; any other placement draws nothing.
 			if (m_placement==AxisPlacement.Left)
 				DrawLeft(Canvas, rc);
-			if (m_placement==AxisPlacement.Bottom)
+			if (m_placement==AxisPlacement.Top)
 				DrawTop(Canvas, rc);
+			if (m_placement==AxisPlacement.Bottom)
+				DrawBottom(Canvas, rc);
 		}
 		
 		//

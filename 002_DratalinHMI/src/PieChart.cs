@@ -9,7 +9,6 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 
 using Font = Android.Graphics.Typeface;
 using View = Android.Views.View;
@@ -522,6 +521,55 @@ namespace Dratalin.HMI
 		{
 			GraphicsHelper.FillArc(Canvas, center, (float)start, (float)sweep, radius, true, FillColor);
 			GraphicsHelper.DrawArc(Canvas, center, (float)start, (float)sweep, radius, true, LineColor, 1F);
+		}
+
+		/// <summary>
+		/// Draws the pie of the Values in the largest circle that fits the rectangle, one slice per
+		/// value clockwise from 0 degrees at 3 o'clock, then each slice's data label and percent or
+		/// value text. Keeps the centre, radius and cumulative end angles for MouseDown.
+		/// </summary>
+		protected void DrawChart(Canvas Canvas, RectF Rect)
+		{
+			if (m_values == null)
+				return;
+
+			double total = 0;
+			foreach (double value in m_values)
+				total += value;
+
+			m_PieCenter = new PointF(Rect.Left + Rect.Width() / 2, Rect.Top + Rect.Height() / 2);
+			m_Radius = System.Math.Min(Rect.Width(), Rect.Height()) / 2;
+			m_SliceAngles = new double[m_values.Length];
+
+			double start = 0;
+			for (int i = 0; i < m_values.Length; i++)
+			{
+				double sweep = total > 0 ? m_values[i] / total * 360 : 0;
+				FillSlice(Canvas, m_SliceColors[i % m_SliceColors.Length], m_Border.Color, m_PieCenter, (float)m_Radius, start, sweep, i);
+				start += sweep;
+				m_SliceAngles[i] = start;
+			}
+
+			// The text goes on after all slices, at 60% of the radius on each slice's middle angle.
+			for (int i = 0; i < m_values.Length; i++)
+			{
+				string text = "";
+				if (m_ShowDataLabels && i < m_DataLabels.Length)
+					text = m_DataLabels[i];
+				if (m_ShowPercentValues && total > 0)
+					text += " " + (m_values[i] / total * 100).ToString("0.#") + "%";
+				if (m_ShowValues)
+					text += " " + m_values[i].ToString();
+				text = text.Trim();
+				if (text.Length == 0)
+					continue;
+
+				double middle = ((i == 0 ? 0 : m_SliceAngles[i - 1]) + m_SliceAngles[i]) / 2 * System.Math.PI / 180;
+				Rect size = GraphicsHelper.GetStringRect(Canvas, text, m_LabelTypeface, m_LabelFontSize, m_LabelColor);
+				float x = m_PieCenter.X + (float)(System.Math.Cos(middle) * m_Radius * 0.6) - size.Width() / 2;
+				float y = m_PieCenter.Y + (float)(System.Math.Sin(middle) * m_Radius * 0.6) + size.Height() / 2;
+				GraphicsHelper.DrawString(Canvas, text, m_LabelTypeface, m_LabelFontSize, m_LabelColor, x, y);
+			}
 		}
 
 		protected double GetLength(PointF Point, PointF Center)

@@ -9,7 +9,7 @@ namespace Dratalin.HMI
 	/// </summary>
 	public class Pointer
 	{
-		protected PointerStyle m_pointerStyle = PointerStyle.Rounded;
+		protected PointerStyle m_pointerStyle = PointerStyle.DualArrow;
 		protected bool m_visible = true;
 		protected int m_size = 8;
 		protected Android.Graphics.Color m_color = Android.Graphics.Color.Black;
@@ -116,8 +116,8 @@ namespace Dratalin.HMI
 						Pts[1] = new Android.Graphics.Point((int)rectangle.Left, (int)y + m_size / 2);
 						Pts[2] = new Android.Graphics.Point((int)rectangle.Left, (int)y - m_size / 2);
 						GraphicsHelper.FillPolygon(Canvas, Pts, m_color, true);
-						// Only Rounded adds the second, mirrored triangle at the opposite edge.
-						if (m_pointerStyle == PointerStyle.Rounded)
+						// Only DualArrow adds the second, mirrored triangle at the opposite edge.
+						if (m_pointerStyle == PointerStyle.DualArrow)
 						{
 							Pts[0] = new Android.Graphics.Point((int)rectangle.Right - m_size, (int)y);
 							// The +1 puts the base one pixel past the edge, covering the last
@@ -139,7 +139,7 @@ namespace Dratalin.HMI
 						Pts[1] = new Android.Graphics.Point((int)x + m_size / 2, (int)rectangle.Top);
 						Pts[2] = new Android.Graphics.Point((int)x - m_size / 2, (int)rectangle.Top);
 						GraphicsHelper.FillPolygon(Canvas, Pts, m_color, true);
-						if (m_pointerStyle == PointerStyle.Rounded)
+						if (m_pointerStyle == PointerStyle.DualArrow)
 						{
 							Pts[0] = new Android.Graphics.Point((int)x, (int)rectangle.Bottom - m_size - 1);
 							Pts[1] = new Android.Graphics.Point((int)x + m_size / 2, (int)rectangle.Bottom + 1);

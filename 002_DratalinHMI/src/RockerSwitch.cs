@@ -5,7 +5,6 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Views;
-using Android.Widget;
 using Android.Util;
 using System.Timers;
 
@@ -218,7 +217,7 @@ namespace Dratalin.HMI
 
 				RectF rectBorder = rectMain;
 
-				if (!m_Border.Style.Equals(BorderStyle.Undefined)) 
+				if (!m_Border.Style.Equals(BorderStyle.None)) 
 				{
 					// The border draws on the caller's rectangle and returns the inner area left
 					// for the switch.

@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Util;
-using Android.Widget;
 using Android.Views;
 using System.Threading;
 using System.Timers;

@@ -9,7 +9,6 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 
 #endregion
 

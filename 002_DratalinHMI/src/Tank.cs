@@ -36,7 +36,7 @@ namespace Dratalin.HMI
 		private float m_FontSize = 0;
 		private Color m_ForeColor = Color.Black;
 		private Color m_BackColor = Color.White;
-		private Gradient m_BackgroundGradient = null;
+		private Gradient m_BackgroundGradient = Gradient.None;
 		private Color m_BackgroundGradientColor = Color.White;
 
 		private RectF m_DrawingRectF = new RectF();

@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Views;
 using Android.Graphics;
 using Android.Util;
-using Android.OS;
 
 
 namespace Dratalin.HMI

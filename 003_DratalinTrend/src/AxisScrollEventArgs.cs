@@ -3,8 +3,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
-using Android.OS;
 using Android.Graphics;
 
 namespace Dratalin.Trend
