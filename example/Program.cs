@@ -23,6 +23,14 @@ led.Value = true;
 Console.WriteLine("Led: Value = " + led.Value);
 Save(led, "Led");
 
+// HMI display controls
+
+// HMI input controls
+
+// TrendGraph
+
+// Graph
+
 // The demo notice shows a second after the first surface is created.
 Thread.Sleep(1500);
 
