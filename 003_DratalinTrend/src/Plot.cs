@@ -232,7 +232,7 @@ namespace Dratalin.Trend
 		}
 		/// <summary>
 		/// Renders the symbol into a small ARGB bitmap filled first with backColor. Square is 5x5,
-		/// Cross is 7x7, and all others are 8x8.
+		/// Circle is 7x7, and all others are 8x8.
 		/// </summary>
 		protected Android.Graphics.Bitmap CreateSymbolBitmap (Symbol symbol, Android.Graphics.Color backColor)
 		{
@@ -243,7 +243,7 @@ namespace Dratalin.Trend
 				w = 5;
 				h = 5;
 			}
-			if (symbol == Symbol.Cross) {
+			if (symbol == Symbol.Circle) {
 				w = 7;
 				h = 7;
 			}
@@ -254,7 +254,6 @@ namespace Dratalin.Trend
 			// the plot background.
 			GraphicsHelper.FillRectangle (c, 0, 0, w, h, backColor);
 		
-			// Cross has no case here, so it stays a 7x7 block of background colour only.
 			switch (symbol) {
 			case Symbol.Circle:
 				GraphicsHelper.FillEllipse (c, 0, 0, w, h, m_color);

@@ -289,7 +289,7 @@ namespace Dratalin.Trend
             m_axisType = axisType;
             m_bVisible = visible;
             m_scrollStep = scrollStep;
-            if (m_labelFormat == LabelFormat.Value)
+            if (m_labelFormat == LabelFormat.Default)
             {
                 // The scroll step is a percentage of the span. A 10% step on 0 to 50 gives 5 per
                 // scroll.
@@ -331,7 +331,7 @@ namespace Dratalin.Trend
                 if (m_minValue != value)
                 {
                     m_minValue = value;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -370,7 +370,7 @@ namespace Dratalin.Trend
                 {
                     double val = value.Ticks;
                     m_minDateValue = val;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -398,7 +398,7 @@ namespace Dratalin.Trend
                 if (m_maxValue != value)
                 {
                     m_maxValue = value;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -435,7 +435,7 @@ namespace Dratalin.Trend
                 {
                     double val = value.Ticks;
                     m_maxDateValue = val;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -584,7 +584,7 @@ namespace Dratalin.Trend
             set
             {
                 m_labelFormat = value;
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                 }
@@ -760,7 +760,7 @@ namespace Dratalin.Trend
             set
             {
                 m_scrollStep = value;
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                 }
@@ -884,7 +884,7 @@ namespace Dratalin.Trend
             m_bScrolling = true;
             while (m_bScrolling)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     // Both ends move by the same amount, so the span does not change while
                     // scrolling.
@@ -911,7 +911,7 @@ namespace Dratalin.Trend
             m_bScrolling = true;
             while (m_bScrolling)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     m_maxValue += m_scrollAmount;
                     m_minValue += m_scrollAmount;
@@ -1079,7 +1079,7 @@ namespace Dratalin.Trend
             // range is empty or reversed, the labels are left as they were.
             if (m_maxValue > m_minValue)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     // This builds a format string such as "{0:f2}" from the precision. The braces
                     // are added separately so that string.Format does not consume them.

@@ -1823,7 +1823,7 @@ namespace Dratalin.Trend
 		{
 			if(m_xAutoScale == false && m_xVals != null && m_numberOfPoints > 0)
 			{
-				if(m_xAxis.LabelFormat == LabelFormat.Numeric)
+				if(m_xAxis.LabelFormat == LabelFormat.Default)
 				{
 					double range = m_xAxis.MaxValue - m_xAxis.MinValue;
 					ApplyXAxisAutoScaling(true, false);
