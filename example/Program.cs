@@ -8,6 +8,7 @@ using Android.App;
 using Android.Graphics;
 using Android.Views;
 using Dratalin.HMI;
+using Trend = Dratalin.Trend;
 
 string folder = args.Length > 0 ? args[0] : ".";
 Directory.CreateDirectory(folder);
@@ -28,6 +29,102 @@ Save(led, "Led");
 // HMI input controls
 
 // TrendGraph
+Trend.TrendGraph trend = new Trend.TrendGraph(activity, null);
+trend.Title.Text = "Tank 1";
+trend.Legend.Visible = true;
+trend.MajorGrid.HorizontalVisible = true;
+trend.MajorGrid.VerticalVisible = true;
+trend.XAxis.LabelFormat = Trend.LabelFormat.DateTime;
+trend.XAxis.DateTimeFormat = "HH:mm";
+trend.XAxis.MinDateValue = new DateTime(2024, 1, 1, 8, 0, 0);
+trend.XAxis.MaxDateValue = new DateTime(2024, 1, 1, 8, 30, 0);
+trend.YRightAxis.Visible = true;
+trend.Plots[0].Name = "Level";
+trend.Plots[0].HighAlarmEnable = true;
+trend.Plots[0].HighAlarmValue = 13;
+trend.Plots[0].HighAlarmColor = Color.Magenta;
+trend.Plots[1].Name = "Flow";
+trend.Plots[1].YAxisIndex = 1;
+activity.SetContentView(trend, new ViewGroup.LayoutParams(400, 260));
+for (int i = 0; i < 60; i++)
+{
+    DateTime time = new DateTime(2024, 1, 1, 8, 0, 0).AddMinutes(i);
+    trend.AddPoint(new[] { time, time }, new[] { 10 + 5 * Math.Sin(i / 5.0), 300 + 10.0 * i });
+}
+trend.Operate();
+Console.WriteLine("TrendGraph: X " + trend.XAxis.MinDateValue.ToString("HH:mm") + ".." + trend.XAxis.MaxDateValue.ToString("HH:mm")
+    + ", left Y " + trend.YLeftAxis.MinValue + ".." + trend.YLeftAxis.MaxValue + ", right Y " + trend.YRightAxis.MinValue + ".." + trend.YRightAxis.MaxValue);
+Save(trend, "TrendGraph");
+
+Trend.TrendGraph arrays = new Trend.TrendGraph(activity, null);
+activity.SetContentView(arrays, new ViewGroup.LayoutParams(400, 260));
+double[,] xValues = new double[1, 40], yValues = new double[2, 40];
+for (int i = 0; i < 40; i++)
+{
+    xValues[0, i] = i * 0.5;
+    yValues[0, i] = i % 10;
+    yValues[1, i] = -0.2 * i;
+}
+arrays.XValues = xValues;
+arrays.YValues = yValues;
+arrays.Operate();
+Console.WriteLine("TrendGraph arrays: X " + arrays.XAxis.MinValue + ".." + arrays.XAxis.MaxValue + ", Y " + arrays.YLeftAxis.MinValue + ".." + arrays.YLeftAxis.MaxValue);
+Save(arrays, "TrendGraphArrays");
+
+Trend.TrendGraph touch = new Trend.TrendGraph(activity, null);
+touch.Markers[0].Visible = true;
+touch.Markers[1].Visible = true;
+touch.Markers[1].Color = Color.Blue;
+touch.XAxis.MaxValue = 50;
+activity.SetContentView(touch, new ViewGroup.LayoutParams(400, 260));
+for (int i = 0; i < 100; i++)
+    touch.AddPoint(new double[] { i, i }, new[] { 10 + 5 * Math.Sin(i / 5.0), 3 + 0.1 * i });
+touch.Operate();
+touch.CursorChanged += (s, e) => Console.WriteLine("TrendGraph cursor: " + string.Join(", ", ((Trend.CursorEventArgs)e).Values));
+touch.Markers[0].MarkerChanged += (s, e) => Console.WriteLine("TrendGraph marker 1: " + string.Join(", ", ((Trend.CursorEventArgs)e).Values));
+touch.Markers[1].MarkerChanged += (s, e) => Console.WriteLine("TrendGraph marker 2: " + string.Join(", ", ((Trend.CursorEventArgs)e).Values));
+touch.XAxisScrollChanged += (s, e) => Console.WriteLine("TrendGraph X scrolled: " + ((Trend.AxisScrollEventArgs)e).AxisLimits.MinValue.ToString("f1") + ".." + ((Trend.AxisScrollEventArgs)e).AxisLimits.MaxValue.ToString("f1"));
+touch.ZoomedIn += (s, e) => Console.WriteLine("TrendGraph zoomed in: X " + touch.XAxis.MinValue + ".." + touch.XAxis.MaxValue + ", Y " + touch.YLeftAxis.MinValue + ".." + touch.YLeftAxis.MaxValue);
+touch.ZoomedOut += (s, e) => Console.WriteLine("TrendGraph zoomed out: X " + touch.XAxis.MinValue + ".." + touch.XAxis.MaxValue + ", Y " + touch.YLeftAxis.MinValue + ".." + touch.YLeftAxis.MaxValue);
+touch.ZoomedNormal += (s, e) => Console.WriteLine("TrendGraph zoomed normal: X " + touch.XAxis.MinValue + ".." + touch.XAxis.MaxValue + ", Y " + touch.YLeftAxis.MinValue + ".." + touch.YLeftAxis.MaxValue);
+RectF plot = touch.PlotRectangle;
+float centreX = (plot.Left + plot.Right) / 2, centreY = (plot.Top + plot.Bottom) / 2;
+touch.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, centreX, plot.Top + 20, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(0, 50, MotionEventActions.Up, centreX, plot.Top + 20, 0));
+float markerX = plot.Left + plot.Width() / 3;
+touch.DispatchTouchEvent(MotionEvent.Obtain(1000, 1000, MotionEventActions.Down, markerX, plot.Bottom - 5, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(1000, 1200, MotionEventActions.Move, markerX + 40, plot.Bottom - 5, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(1000, 1400, MotionEventActions.Up, markerX + 40, plot.Bottom - 5, 0));
+touch.SetMarkerPosition(1, 90.0);
+touch.Operate();
+Save(touch, "TrendGraphMarkers");
+touch.DispatchTouchEvent(MotionEvent.Obtain(2000, 2000, MotionEventActions.Down, centreX, centreY, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(2000, 2500, MotionEventActions.Move, centreX + 70, centreY, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(2000, 3000, MotionEventActions.Up, centreX + 70, centreY, 0));
+Save(touch, "TrendGraphPan");
+touch.Operate();
+for (int pinch = 0; pinch < 2; pinch++)
+{
+    float focusX = plot.Left + plot.Width() / 4;
+    MotionEvent.PointerCoords[] fingers = { new MotionEvent.PointerCoords { X = focusX - 20, Y = centreY }, new MotionEvent.PointerCoords { X = focusX + 20, Y = centreY } };
+    touch.DispatchTouchEvent(MotionEvent.Obtain(4000, 4000, MotionEventActions.Down, 1, new[] { 0 }, fingers, 0, 1, 1, 0, 0, 0, 0));
+    touch.DispatchTouchEvent(MotionEvent.Obtain(4000, 4010, (MotionEventActions)((int)MotionEventActions.PointerDown | (1 << 8)), 2, new[] { 0, 1 }, fingers, 0, 1, 1, 0, 0, 0, 0));
+    fingers = new[] { new MotionEvent.PointerCoords { X = focusX - 40, Y = centreY }, new MotionEvent.PointerCoords { X = focusX + 40, Y = centreY } };
+    touch.DispatchTouchEvent(MotionEvent.Obtain(4000, 4100, MotionEventActions.Move, 2, new[] { 0, 1 }, fingers, 0, 1, 1, 0, 0, 0, 0));
+    touch.DispatchTouchEvent(MotionEvent.Obtain(4000, 4200, (MotionEventActions)((int)MotionEventActions.PointerUp | (1 << 8)), 2, new[] { 0, 1 }, fingers, 0, 1, 1, 0, 0, 0, 0));
+    touch.DispatchTouchEvent(MotionEvent.Obtain(4000, 4300, MotionEventActions.Up, 1, new[] { 0 }, fingers, 0, 1, 1, 0, 0, 0, 0));
+    if (pinch == 0)
+        Save(touch, "TrendGraphZoom");
+}
+touch.ZoomOut();
+touch.ZoomNormal();
+touch.DispatchTouchEvent(MotionEvent.Obtain(5000, 5000, MotionEventActions.Down, centreX - 40, centreY, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(5000, 5020, MotionEventActions.Move, centreX - 10, centreY, 0));
+touch.DispatchTouchEvent(MotionEvent.Obtain(5000, 5040, MotionEventActions.Up, centreX + 20, centreY, 0));
+Console.WriteLine("TrendGraph flung: X " + touch.XAxis.MinValue.ToString("f1") + ".." + touch.XAxis.MaxValue.ToString("f1"));
+Save(touch, "TrendGraphFling");
+touch.SaveToTextFile(System.IO.Path.Combine(folder, "TrendGraph.txt"), false, 2, "", ",");
+Console.WriteLine("TrendGraph saved " + File.ReadAllLines(System.IO.Path.Combine(folder, "TrendGraph.txt")).Length + " lines");
 
 // Graph
 

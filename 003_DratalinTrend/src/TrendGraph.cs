@@ -391,6 +391,8 @@ namespace Dratalin.Trend
             
 			// Send to the scale detector
             m_ScaleDetector.OnTouchEvent(ev);
+			// and to the gesture detector, so a one-finger fling pages the axes
+			m_GestureDetector.OnTouchEvent(ev);
 			
 			// See if we are scaling
             if (m_ScaleDetector.IsInProgress)
@@ -398,8 +400,7 @@ namespace Dratalin.Trend
          
 			
 			// ev.Action is compared as a whole, so secondary-pointer actions fall through and
-			// return false. m_GestureDetector is never fed here, so its fling callback only runs
-			// if events reach it elsewhere.
+			// return false.
 			switch (ev.Action) {
                 // If the pointer is down, record the values
                 case MotionEventActions.Down:
@@ -473,16 +474,16 @@ namespace Dratalin.Trend
 				m_yFocus = detector.FocusY;
 
 				double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-				// The value is an offset from MinValue, not an absolute value. For an X range of
+				// The axis value under the focus, which ZoomScale centres on. For an X range of
 				// 0..100 on 200 px with the focus 50 px in, it is 25.
-				m_xOrigin = axisDistance * (m_xFocus - m_plotRectangle.Left);
+				m_xOrigin = m_xAxis.MinValue + axisDistance * (m_xFocus - m_plotRectangle.Left);
 
 				axisDistance = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / m_plotRectangle.Height();
 				// The Y offset is measured up from Bottom because screen Y grows downward.
-				m_yLeftOrigin = axisDistance * (-m_yFocus + m_plotRectangle.Bottom);
+				m_yLeftOrigin = m_yLeftAxis.MinValue + axisDistance * (-m_yFocus + m_plotRectangle.Bottom);
 
 				axisDistance = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) / m_plotRectangle.Height();
-				m_yRightOrigin = axisDistance * (-m_yFocus + m_plotRectangle.Bottom);
+				m_yRightOrigin = m_yRightAxis.MinValue + axisDistance * (-m_yFocus + m_plotRectangle.Bottom);
 
 				// The auto-scale flags are captured only on the first zoom level, so returning to
 				// an empty stack restores the pre-zoom state.
@@ -493,6 +494,10 @@ namespace Dratalin.Trend
 					m_xAutoScaled = XAxisAutoScale;
 					m_yLeftAutoScaled = YLeftAxisAutoScale;
 					m_yRightAutoScaled = YRightAxisAutoScale;
+					// Auto-scaling is off while zoomed, or the next draw would undo the zoom.
+					XAxisAutoScale = false;
+					YLeftAxisAutoScale = false;
+					YRightAxisAutoScale = false;
 				}
 
 				// Save the current zoom state
@@ -503,6 +508,9 @@ namespace Dratalin.Trend
 
 				m_bInZoom = true;
 			}
+			// The pan anchor is dropped, so the finger left after a pinch does not pan from
+			// where the pinch began.
+			m_MousePosition = null;
 			return true;
 		}
 
@@ -948,9 +956,9 @@ namespace Dratalin.Trend
 		{
 			if(outputEvent != null)
 			{
-				AxisScrollEventArgs e = new AxisScrollEventArgs(Axis.MaxValue,
-					Axis.MinValue, Axis.MaxDateValue,
-					Axis.MinDateValue);
+				AxisScrollEventArgs e = new AxisScrollEventArgs(Axis.MinValue,
+					Axis.MaxValue, Axis.MinDateValue,
+					Axis.MaxDateValue);
 				outputEvent(this, e);
 			}
 		}
@@ -1863,7 +1871,8 @@ namespace Dratalin.Trend
 			}
 			int index = 0;
 
-			for(int i=0;i<m_plotCount;i++)
+			// A single X row serves every series, so only the rows that exist are scanned.
+			for(int i=0;i<Math.Min(m_plotCount, m_xVals.GetLength(0));i++)
 			{
 				index = startIndex;
 				for(int j=0;j<m_numberOfPoints;j++)
@@ -3178,7 +3187,7 @@ namespace Dratalin.Trend
 			if(position == -1)
 			{
 				position = plotRectangle.Left + (marker*plotRectangle.Width())/3;
-				m_Markers[marker].Rect = new RectF(
+				m_Markers[marker-1].Rect = new RectF(
 					position-25,
 					m_plotRectangle.Bottom-25,
 					position+25,
