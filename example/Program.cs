@@ -25,6 +25,47 @@ Save(led, "Led");
 
 // HMI display controls
 
+BarMeter barMeter = new BarMeter(activity, null);
+barMeter.CaptionText = "Level";
+barMeter.CaptionVisible = true;
+barMeter.MaxValue = 100;
+barMeter.LowAlarmEnable = true;
+barMeter.LowAlarmValue = 20;
+barMeter.HighAlarmEnable = true;
+barMeter.HighAlarmValue = 80;
+activity.SetContentView(barMeter, new ViewGroup.LayoutParams(140, 320));
+barMeter.Value = 90;
+Console.WriteLine("BarMeter: Value = " + barMeter.Value);
+Save(barMeter, "BarMeter");
+
+BarMeter barMeterH = new BarMeter(activity, null);
+barMeterH.MaxValue = 100;
+barMeterH.HighAlarmEnable = true;
+barMeterH.HighAlarmValue = 80;
+activity.SetContentView(barMeterH, new ViewGroup.LayoutParams(360, 120));
+barMeterH.Value = 60;
+Console.WriteLine("BarMeter (horizontal): Value = " + barMeterH.Value);
+Save(barMeterH, "BarMeterHorizontal");
+
+Tank tank = new Tank(activity, null);
+tank.CaptionText = "Tank";
+tank.CaptionVisible = true;
+tank.MaxValue = 100;
+activity.SetContentView(tank, new ViewGroup.LayoutParams(160, 300));
+tank.Value = 40;
+Console.WriteLine("Tank: Value = " + tank.Value);
+Save(tank, "Tank");
+
+Thermometer thermometer = new Thermometer(activity, null);
+thermometer.CaptionText = "Temp";
+thermometer.CaptionVisible = true;
+thermometer.LowAlarmEnable = true;
+thermometer.HighAlarmEnable = true;
+activity.SetContentView(thermometer, new ViewGroup.LayoutParams(140, 340));
+thermometer.Value = 85;
+Console.WriteLine("Thermometer: Value = " + thermometer.Value);
+Save(thermometer, "Thermometer");
+
 // HMI input controls
 
 // TrendGraph

@@ -207,6 +207,9 @@ namespace Dratalin.HMI
             m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectangle.Width(), (int)m_DrawingRectangle.Height(), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
+            // The new bitmap is blank, so its first draw is a full repaint, even when a Value set
+            // before the surface existed left a value-only repaint pending.
+            m_repaint = true;
 
             // A view that is taller than it is wide gets a vertical bar. A square view counts as
             // horizontal.
@@ -326,7 +329,7 @@ namespace Dratalin.HMI
                 }
 
                 // draw the gauge
-                if (m_drawRectF.Height() > m_drawRectF.Width())
+                if (m_orientation == Orientation.Vertical)
                 {
                     DrawVerticalBar(canvas, m_drawRectF);
                 }

@@ -177,6 +177,9 @@ namespace Dratalin.HMI
 			// Associate bitmap with canvas
 			m_Canvas = new Canvas();
 			m_Canvas.SetBitmap(m_Bitmap);
+			// The new bitmap is blank, so its first draw is a full repaint, even when a Value set
+			// before the surface existed left a value-only repaint pending.
+			m_repaint = true;
 
 			Draw();		
 

@@ -212,6 +212,9 @@ namespace Dratalin.HMI
             m_Bitmap = Bitmap.CreateBitmap((int)(m_DrawingRectF.Width()), (int)(m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
+            // The new bitmap is blank, so its first draw is a full repaint, even when a Value set
+            // before the surface existed left a value-only repaint pending.
+            m_repaint = true;
 
             
             Draw();
