@@ -24,6 +24,60 @@ Console.WriteLine("Led: Value = " + led.Value);
 Save(led, "Led");
 
 // HMI display controls
+Led squareLed = new Led(activity, null);
+squareLed.CaptionText = "Valve";
+squareLed.CaptionVisible = true;
+squareLed.Shape = Shape.Rectangular;
+squareLed.OffText.Visible = true;
+activity.SetContentView(squareLed, new ViewGroup.LayoutParams(160, 180));
+squareLed.Value = false;
+Console.WriteLine("Led (square): Value = " + squareLed.Value);
+Save(squareLed, "LedSquare");
+
+LedDisplay ledDisplay = new LedDisplay(activity, null);
+ledDisplay.CaptionText = "Flow";
+ledDisplay.CaptionVisible = true;
+ledDisplay.UnitsText = "l/min";
+ledDisplay.UnitsVisible = true;
+ledDisplay.Precision = 2;
+activity.SetContentView(ledDisplay, new ViewGroup.LayoutParams(240, 140));
+ledDisplay.Value = 12.34;
+Console.WriteLine("LedDisplay: Value = " + ledDisplay.Value);
+Save(ledDisplay, "LedDisplay");
+ledDisplay.Value = 12345;
+Console.WriteLine("LedDisplay: Value = " + ledDisplay.Value + " (too many digits: OL)");
+Save(ledDisplay, "LedDisplayOL");
+
+CircularMeter circularMeter = new CircularMeter(activity, null);
+circularMeter.CaptionText = "Pressure";
+circularMeter.CaptionVisible = true;
+circularMeter.MaxValue = 100;
+circularMeter.LowAlarmEnable = true;
+circularMeter.LowAlarmValue = 20;
+circularMeter.HighAlarmEnable = true;
+circularMeter.HighAlarmValue = 80;
+activity.SetContentView(circularMeter, new ViewGroup.LayoutParams(240, 260));
+circularMeter.Value = 65;
+Console.WriteLine("CircularMeter: Value = " + circularMeter.Value);
+Save(circularMeter, "CircularMeter");
+
+RotaryMeter rotaryMeter = new RotaryMeter(activity, null);
+activity.SetContentView(rotaryMeter, new ViewGroup.LayoutParams(240, 80));
+rotaryMeter.Value = 37;
+Console.WriteLine("RotaryMeter: Value = " + rotaryMeter.Value);
+Save(rotaryMeter, "RotaryMeter");
+
+PieChart pieChart = new PieChart(activity, null);
+pieChart.CaptionText = "Energy";
+pieChart.CaptionVisible = true;
+pieChart.DataLabels = new string[] { "Gas", "Oil", "Coal" };
+pieChart.ShowDataLabels = true;
+pieChart.LabelFontSize = 12;
+pieChart.SliceClicked += (sender, e) => Console.WriteLine("PieChart: SliceClicked, SliceIndex = " + pieChart.SliceIndex);
+activity.SetContentView(pieChart, new ViewGroup.LayoutParams(240, 260));
+pieChart.Values = new double[] { 50, 30, 20 };
+pieChart.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 60, 150, 0));
+Save(pieChart, "PieChart");
 
 // HMI input controls
 

@@ -213,7 +213,7 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
             // and dial.
             clientRectF = GraphicsHelper.InflateRect(clientRectF, -8, -8);
 
-            if (BackgroundImage != null)
+            if (BackgroundImage != null && m_repaint)
             GraphicsHelper.DrawBitmap(canvas, BackgroundImage, new Rect(0, 0, BackgroundImage.Width, BackgroundImage.Height), clientRectF);
 
           // Calculate area for meter

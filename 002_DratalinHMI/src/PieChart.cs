@@ -174,8 +174,8 @@ namespace Dratalin.HMI
                     GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, this.BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
                 }
                 RectF r = m_DrawingRectF;
-                // With m_repaint false the border is skipped, so the chart keeps the full drawing
-                // area, not the inner border area.
+                // With m_repaint false the border and caption are skipped, so the chart keeps the
+                // rectangle of the last full pass.
                 if (m_Border.Style != BorderStyle.None && m_repaint)
                 {
                     r = m_Border.Draw(canvas, m_DrawingRectF);
@@ -184,7 +184,8 @@ namespace Dratalin.HMI
                 // Leaves an 8-pixel margin on each side between frame and pie.
                 r = GraphicsHelper.InflateRect(r, -8F, -8F);
 
-                m_ChartRectF = r;
+                if (m_repaint)
+                    m_ChartRectF = r;
 
                 //if drawing captions
                 if ((m_repaint) && (m_caption.Visible))

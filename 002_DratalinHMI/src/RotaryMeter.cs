@@ -347,11 +347,10 @@ namespace Dratalin.HMI
                 {
                     // Only the readout area is cleared and redrawn on the next pass; the dial is
                     // drawn on top without a background refill. If the readout is hidden, the
-                    // value is stored but nothing is drawn until another property or layout
-                    // triggers a draw.
+                    // whole control is repainted.
                     m_repaint = false;
-                    Draw();
                 }
+                Draw();
             }
         }
 
