@@ -1,0 +1,22 @@
+using Android.Graphics;
+using Dratalin.HMI;
+using Xunit;
+
+namespace Dratalin.Tests
+{
+    public class RotaryMeterTests
+    {
+        [Fact]
+        public void TapeMovesValueUnderThePointer()
+        {
+            // 233 x 80: the tape runs from x = 16.5 to 216.5, five major steps of 10 over 200 px,
+            // with the pointer at its middle, x = 116.5.
+            RotaryMeter meter = Host.Show(new RotaryMeter(Host.Activity, null), 233, 80);
+
+            meter.Value = 35;
+            // Major tick 40 is half a step (20 px) right of the pointer, 35 itself under it.
+            Assert.Equal(Color.Black, Host.Pixel(meter, 136, 18));
+            Assert.Equal(Color.White, Host.Pixel(meter, 126, 18));
+        }
+    }
+}
