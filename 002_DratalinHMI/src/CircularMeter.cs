@@ -184,7 +184,7 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
 
         m_Canvas = new Canvas();
         m_Canvas.SetBitmap(m_Bitmap);
-
+        m_repaint = true;
 
 
         Draw();

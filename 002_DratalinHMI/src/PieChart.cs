@@ -150,10 +150,12 @@ namespace Dratalin.HMI
             // gives a 180x130 drawing area at origin 0,0.
             m_DrawingRectF = new RectF(0, 0, Right - this.PaddingRight - Left - this.PaddingLeft, Bottom - this.PaddingBottom - Top - this.PaddingTop);
 
-            // Recreated on every layout; a zero-sized area makes CreateBitmap throw.
+            // Recreated on every layout, so the next draw is a full pass; a zero-sized area makes
+            // CreateBitmap throw.
             m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
+            m_repaint = true;
 
             Draw();
 

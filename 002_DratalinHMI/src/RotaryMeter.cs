@@ -162,10 +162,12 @@ namespace Dratalin.HMI
             // example, a 200 px wide view with 10 px padding on each side gives 180.
             m_DrawingRectF = new RectF(0, 0, Right - PaddingRight - Left - PaddingLeft, Bottom - PaddingBottom - Top - PaddingTop);
 
-            // create a bitmap for the off-screen drawing (double-buffering)
+            // create a bitmap for the off-screen drawing (double-buffering); it starts blank, so
+            // the next draw is a full pass
             m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
+            m_repaint = true;
 
             // A square area counts as horizontal.
             if (m_DrawingRectF.Height() > m_DrawingRectF.Width())

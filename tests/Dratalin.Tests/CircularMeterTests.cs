@@ -45,5 +45,16 @@ namespace Dratalin.Tests
             meter.Value = 5;
             Assert.Contains(Enumerable.Range(70, 60), x => Host.Pixel(meter, x, 11).R < 100);
         }
+
+        [Fact]
+        public void ValueSetBeforeLayoutShowsOnTheFirstFrame()
+        {
+            CircularMeter meter = new CircularMeter(Host.Activity, null);
+            meter.MaxValue = 100;
+            meter.Value = 50;
+            Host.Show(meter, 200, 200);
+
+            Assert.Equal(Color.DarkRed, Host.Pixel(meter, 95, 80));
+        }
     }
 }

@@ -43,5 +43,15 @@ namespace Dratalin.Tests
             // Inside the full-area circle but in the caption band, beside the caption's text.
             Assert.Equal(Color.White, Host.Pixel(pie, 125, 12));
         }
+
+        [Fact]
+        public void ValuesSetBeforeLayoutShowOnTheFirstFrame()
+        {
+            PieChart pie = new PieChart(Host.Activity, null);
+            pie.Values = new double[] { 50, 25, 25 };
+            Host.Show(pie, 200, 200);
+
+            Assert.Equal(Color.Red, Host.Pixel(pie, 100, 180));
+        }
     }
 }

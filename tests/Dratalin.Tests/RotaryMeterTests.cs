@@ -18,5 +18,19 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Black, Host.Pixel(meter, 136, 18));
             Assert.Equal(Color.White, Host.Pixel(meter, 126, 18));
         }
+
+        [Fact]
+        public void WithReadoutValueBeforeAndAfterLayoutMovesTheTape()
+        {
+            RotaryMeter meter = new RotaryMeter(Host.Activity, null);
+            meter.DisplayValue.Visible = true;
+            meter.Value = 35;
+            Host.Show(meter, 233, 80);
+            Assert.Equal(Color.Black, Host.Pixel(meter, 136, 18));
+
+            meter.Value = 30; // tick 40 now a whole step (40 px) right of the pointer
+            Assert.Equal(Color.Black, Host.Pixel(meter, 156, 18));
+            Assert.Equal(Color.White, Host.Pixel(meter, 136, 18));
+        }
     }
 }
