@@ -150,10 +150,12 @@ namespace Dratalin.HMI
             // gives a 180x130 drawing area at origin 0,0.
             m_DrawingRectF = new RectF(0, 0, Right - this.PaddingRight - Left - this.PaddingLeft, Bottom - this.PaddingBottom - Top - this.PaddingTop);
 
-            // Recreated on every layout; a zero-sized area makes CreateBitmap throw.
+            // Recreated on every layout, so the next draw is a full pass; a zero-sized area makes
+            // CreateBitmap throw.
             m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
+            m_repaint = true;
 
             Draw();
 
@@ -174,8 +176,8 @@ namespace Dratalin.HMI
                     GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, this.BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
                 }
                 RectF r = m_DrawingRectF;
-                // With m_repaint false the border is skipped, so the chart keeps the full drawing
-                // area, not the inner border area.
+                // With m_repaint false the border and caption are skipped, so the chart keeps the
+                // rectangle of the last full pass.
                 if (m_Border.Style != BorderStyle.None && m_repaint)
                 {
                     r = m_Border.Draw(canvas, m_DrawingRectF);
@@ -184,7 +186,8 @@ namespace Dratalin.HMI
                 // Leaves an 8-pixel margin on each side between frame and pie.
                 r = GraphicsHelper.InflateRect(r, -8F, -8F);
 
-                m_ChartRectF = r;
+                if (m_repaint)
+                    m_ChartRectF = r;
 
                 //if drawing captions
                 if ((m_repaint) && (m_caption.Visible))
