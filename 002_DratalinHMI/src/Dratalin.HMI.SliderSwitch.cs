@@ -206,6 +206,8 @@ namespace Dratalin.HMI
 			m_mousePosition = CalculateSliderPosition(m_Value);
 			m_internalValue = m_Value;
 			m_previousValue = m_internalValue;
+			// Loading ends here, so SelectedIndex clamps from now on.
+			m_bLoading = false;
 		}
 		#endregion
 
@@ -523,10 +525,9 @@ namespace Dratalin.HMI
 		/// <param name="p">new mouse position</param>
 		protected void MoveMouse(PointF p)
 		{
-			// This stores a reference to the same PointF, not a copy, so the following writes also
-			// change the previous position. The redraw comparison further down therefore relies on
-			// CalculateSliderPosition returning a new point.
-			m_previousMousePosition = m_mousePosition;
+			// A copy, so the following writes leave the previous position as it was for the
+			// direction and the redraw comparison further down.
+			m_previousMousePosition = new PointF(m_mousePosition.X, m_mousePosition.Y);
 			m_mousePosition.X = p.X;
 			m_mousePosition.Y = p.Y;
 
@@ -589,14 +590,6 @@ namespace Dratalin.HMI
 			if (internalValue > 0.1)
 			{
 				m_internalValue = (int)Math.Round(internalValue);
-				// While moving toward a lower index, rounding is biased upward by one, so the
-				// pointer only drops an index once the touch is well past the midpoint. With a
-				// previous value of 3 and a raw value of 2.4, rounding gives 2 and the increment
-				// restores 3.
-				if (m_internalValue < m_previousValue)
-				{
-					m_internalValue++;
-				}
 			}
 			else
 			{
@@ -716,8 +709,8 @@ namespace Dratalin.HMI
 
 				int newValue = value;
 
-				// Clamping is skipped while m_bLoading is true, and the unclamped value is stored
-				// even when clamping is done; only the pointer position uses the clamped index.
+				// Clamping is skipped while m_bLoading is true. The new index also becomes the
+				// previous one, so the next drag reports a change from it.
 				if (!m_bLoading)
 				{
 					if (newValue > (int)m_scale.MaxValue)
@@ -731,8 +724,8 @@ namespace Dratalin.HMI
 				}
 
 				m_mousePosition = CalculateSliderPosition(newValue);
-				m_previousValue = m_Value;
-				m_Value = value;
+				m_previousValue = newValue;
+				m_Value = newValue;
 				m_internalValue = m_Value;
 
 				Draw();
@@ -1205,7 +1198,7 @@ namespace Dratalin.HMI
 				// A positive PointerHeight fixes the slot width at the right edge, and the scale
 				// is moved so it sits 2 pixels to the left of the slot.
 				m_sliderRectangle.Left = drawingRectangle.Right - m_pointerHeight;
-				m_sliderRectangle.Bottom = m_sliderRectangle.Top + m_pointerHeight;
+				m_sliderRectangle.Right = drawingRectangle.Right;
 				m_scaleRectangle.OffsetTo(m_sliderRectangle.Left - 2 - m_scaleRectangle.Width(), m_scaleRectangle.Top);
 			}
 

@@ -30,7 +30,8 @@ namespace Dratalin.HMI
         /// <summary>
         /// The order matters. UpdateValueList must run before AdjustInputValue, which reads the
         /// value list. m_bUseInitialValue is then set so the draw methods place the pointer from
-        /// m_Value until the first drag.
+        /// m_Value until the first drag. Loading ends once the initial values are set, so later
+        /// Value assignments are clamped and snapped.
         /// </summary>
         public Slider(Context context, IAttributeSet attrs)
             : base(context, attrs)
@@ -76,6 +77,7 @@ namespace Dratalin.HMI
             m_mousePosition = CalculateSliderPosition(m_Value);
             m_internalValue = AdjustInputValue(m_Value);
             m_previousValue = m_internalValue;
+            m_bLoading = false;
         }
 
         #endregion
@@ -749,8 +751,9 @@ namespace Dratalin.HMI
 
                 Draw();
 
-                // m_previousValue receives the output value from before this assignment.
-                m_previousValue = m_outputValue;
+                // m_previousValue receives the new value too, so the next drag snaps and reports
+                // changes from it.
+                m_previousValue = m_internalValue;
                 m_outputValue = m_internalValue;
             }
         }
@@ -1214,14 +1217,16 @@ namespace Dratalin.HMI
 
 
         /// <summary>
-        /// Precision 2 builds "{0:f2}", so 3.14159 shows as "3.14".
+        /// Precision 2 builds "{0:f2}", so 3.14159 shows as "3.14". A zero snapped from a
+        /// negative range (Math.Ceiling of -0.3, or -5 + 5 in the step list) is negative zero,
+        /// shown as "0" rather than "-0".
         /// </summary>
         protected string GetDisplayValue(double value)
         {
 
             string format = string.Format("0:f{0}", m_displayValue.Precision);
             string str = "{" + format + "}";
-            return string.Format(str, value);
+            return string.Format(str, value == 0 ? 0 : value);
         }
 
         /// <summary>
@@ -1311,7 +1316,7 @@ namespace Dratalin.HMI
             else
             {
                 m_sliderRectangle.Left = drawingRectangle.Right - m_pointerHeight;
-                m_sliderRectangle.Bottom = m_sliderRectangle.Top + m_pointerHeight;
+                m_sliderRectangle.Right = drawingRectangle.Right;
 
                 m_scaleRectangle.OffsetTo(m_sliderRectangle.Left - 2 - m_scaleRectangle.Width(),
                                           m_scaleRectangle.Top);
