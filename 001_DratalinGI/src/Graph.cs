@@ -382,7 +382,7 @@ namespace Dratalin.GI
       {
          if (outputEvent != null)
          {
-            AxisScrollEventArgs e = new AxisScrollEventArgs(Axis.MaxValue, Axis.MinValue, Axis.MaxDateValue, Axis.MinDateValue);
+            AxisScrollEventArgs e = new AxisScrollEventArgs(Axis.MinValue, Axis.MaxValue, Axis.MinDateValue, Axis.MaxDateValue);
             outputEvent(this, e);
          }
       } 
@@ -689,7 +689,7 @@ namespace Dratalin.GI
             }
             else
             {
-               this.m_xAxis.UpdateLabels();
+               this.m_xAxis.LabelFormat = LabelFormat.Default;
             }
             DrawGraph();
          }
@@ -1064,19 +1064,20 @@ namespace Dratalin.GI
       private float m_xFocus;
       private float m_yFocus;
       /// <summary>
-      /// Axis-unit offsets from the pinch focus, captured once when the pinch begins. ZoomScale
+      /// Axis values under the pinch focus, captured once when the pinch begins. ZoomScale
       /// centres the new span on these.
       /// </summary>
       private double m_xOrigin;
       private double m_yLeftOrigin;
       private double m_yRightOrigin; 
       /// <summary>
-      /// The scale detector sees every event first. While a pinch is in progress, the event is not
-      /// also treated as a drag or a marker move.
+      /// The scale and gesture detectors see every event first. While a pinch is in progress, the
+      /// event is not also treated as a drag or a marker move.
       /// </summary>
       public override bool OnTouchEvent(MotionEvent ev)
       {
          this.m_ScaleDetector.OnTouchEvent(ev);
+         this.m_GestureDetector.OnTouchEvent(ev);
          if (this.m_ScaleDetector.IsInProgress)
          {
             return true;
@@ -1137,29 +1138,34 @@ namespace Dratalin.GI
       /// </summary>
       bool ScaleGestureDetector.IOnScaleGestureListener.OnScaleBegin(ScaleGestureDetector detector)
       {
+         // The first finger's drag ends here, so lifting the fingers after the pinch pans nothing.
+         this.m_MousePosition = null;
          if (this.m_bAllowZoom)
          {
             // The focus is in view coordinates. The plot rectangle is in bitmap coordinates, which
             // are shifted by the padding.
             this.m_xFocus = detector.FocusX; 
             this.m_yFocus = detector.FocusY; 
-            // Axis units per pixel. Example: a span of 100 over 500 px gives 0.2 units per px, so
-            // a focus 150 px right of the plot's left edge gives an offset of 30.
+            // Axis units per pixel. Example: a span of 100 from 0 over 500 px gives 0.2 units per
+            // px, so a focus 150 px right of the plot's left edge gives the value 30.
             double num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / m_plotRectangle.Width();
-            this.m_xOrigin = num * (m_xFocus - m_plotRectangle.Left);
+            this.m_xOrigin = this.m_xAxis.MinValue + num * (m_xFocus - m_plotRectangle.Left);
             double num2 = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / m_plotRectangle.Height();
-            // Screen Y grows downward, so the offset is measured up from the plot bottom.
-            this.m_yLeftOrigin = num2 * (double)(-(double)this.m_yFocus + (double)this.m_plotRectangle.Bottom);
+            // Screen Y grows downward, so the value is measured up from the plot bottom.
+            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + num2 * (double)(-(double)this.m_yFocus + (double)this.m_plotRectangle.Bottom);
             num2 = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / (double)this.m_plotRectangle.Height();
-            this.m_yRightOrigin = num2 * (double)(-(double)this.m_yFocus + (double)this.m_plotRectangle.Bottom);
-            // The autoscale flags are saved only on the first zoom. Later pinches stack on top of
-            // that saved state.
+            this.m_yRightOrigin = this.m_yRightAxis.MinValue + num2 * (double)(-(double)this.m_yFocus + (double)this.m_plotRectangle.Bottom);
+            // The autoscale flags are saved only on the first zoom and then turned off, so the next
+            // draw keeps the zoom. Later pinches stack on top of that saved state.
             if (this.m_ZoomStack == null)
             {
                this.m_ZoomStack = new Stack();
                this.m_xAutoScaled = this.XAxisAutoScale;
                this.m_yLeftAutoScaled = this.YLeftAxisAutoScale;
                this.m_yRightAutoScaled = this.YRightAxisAutoScale;
+               this.XAxisAutoScale = false;
+               this.YLeftAxisAutoScale = false;
+               this.YRightAxisAutoScale = false;
             }
             double[] value = new double[]
             {
@@ -1680,8 +1686,8 @@ namespace Dratalin.GI
          DrawGraph();
       }
       /// <summary>
-      /// Sets each axis to its current span divided by the pinch factor, centred on the offset
-      /// captured at pinch begin. Example: a span of 100 with factor 2 becomes 50, so an offset of
+      /// Sets each axis to its current span divided by the pinch factor, centred on the value
+      /// captured at pinch begin. Example: a span of 100 with factor 2 becomes 50, so a value of
       /// 30 gives limits 5 to 55.
       /// </summary>
       private void ZoomScale(ScaleGestureDetector detector)
@@ -3180,7 +3186,7 @@ namespace Dratalin.GI
             if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y > lowAlarm)
             {
                float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, plotColor, lineWidth);
                GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
@@ -3816,6 +3822,7 @@ namespace Dratalin.GI
             this.m_Markers[MarkerIndex].Rect = new Android.Graphics.RectF(this.m_Markers[MarkerIndex].XPosition - 25f, this.m_plotRectangle.Bottom - 25f, this.m_Markers[MarkerIndex].XPosition + 25f, this.m_DrawingRectangle.Bottom + 25f);
             this.CalculateCursorValues(this.m_Markers[MarkerIndex].XPosition);
             this.m_Markers[MarkerIndex].RaiseMarkerChanged(this.m_CursorValues);
+            DrawGraph();
          }
       }
       /// <summary>
@@ -3833,6 +3840,7 @@ namespace Dratalin.GI
             this.m_Markers[MarkerIndex].Rect = new Android.Graphics.RectF(this.m_Markers[MarkerIndex].XPosition - 25f, this.m_plotRectangle.Bottom - 25f, this.m_Markers[MarkerIndex].XPosition + 25f, this.m_DrawingRectangle.Bottom + 25f);
             this.CalculateCursorValues(this.m_Markers[MarkerIndex].XPosition);
             this.m_Markers[MarkerIndex].RaiseMarkerChanged(this.m_CursorValues);
+            DrawGraph();
          }
       }
    }

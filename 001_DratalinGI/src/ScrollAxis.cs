@@ -235,7 +235,7 @@ namespace Dratalin.GI
             m_axisType = axisType;
             m_bVisible = visible;
             m_scrollStep = scrollStep;
-            if (m_labelFormat == LabelFormat.Value)
+            if (m_labelFormat == LabelFormat.Default)
             {
                 // The scroll amount is ScrollStep percent of the current range, e.g. step 10 on a
                 // 0..50 range moves 5 per step.
@@ -278,7 +278,7 @@ namespace Dratalin.GI
                 if (m_minValue != value)
                 {
                     m_minValue = value;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -319,7 +319,7 @@ namespace Dratalin.GI
                 {
                     double tmpDate = value.Ticks;
                     m_minDateValue = tmpDate;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -347,7 +347,7 @@ namespace Dratalin.GI
                 if (m_maxValue != value)
                 {
                     m_maxValue = value;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -384,7 +384,7 @@ namespace Dratalin.GI
                 {
                     double tmpDate = value.Ticks;
                     m_maxDateValue = tmpDate;
-                    if (m_labelFormat == LabelFormat.Value)
+                    if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                     }
@@ -534,7 +534,7 @@ namespace Dratalin.GI
             set
             {
                 m_labelFormat = value;
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                 }
@@ -710,7 +710,7 @@ namespace Dratalin.GI
                 // Changing the step does not move the range; only later scroll steps use the new
                 // amount.
                 m_scrollStep = value;
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
                 }
@@ -835,7 +835,7 @@ namespace Dratalin.GI
             m_bScrolling = true;
             while (m_bScrolling)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     // Both ends move by the same amount so the width of the range never changes
                     // while scrolling.
@@ -864,7 +864,7 @@ namespace Dratalin.GI
             m_bScrolling = true;
             while (m_bScrolling)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     m_maxValue += m_scrollAmount;
                     m_minValue += m_scrollAmount;
@@ -983,6 +983,11 @@ namespace Dratalin.GI
         internal int GetAxisSize(Canvas Canvas)
         {
             int areaSize = 0;
+            // Labels still pending from a range change are built first, so the size fits them.
+            if (this.m_updateLabels)
+            {
+                DoUpdateLabels();
+            }
 
             // A hidden axis takes no space in the layout.
             if (!this.m_bVisible)
@@ -1057,7 +1062,7 @@ namespace Dratalin.GI
             // check value of max and min
             if (m_maxValue > m_minValue)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     string strLabel;
                     // With precision 2 this builds "{0:f2}", so 3.14159 is shown as "3.14".

@@ -206,6 +206,7 @@ namespace Dratalin.GI
                 float currentY = rc.Left - labelWidth / 2;
 
                 int maxCount = Math.Min(m_labels.Count - 1, majTics);
+                int first = 0;
                 string lastLabel = "";
 
                 if (this.LabelFormat == LabelFormat.Custom)
@@ -213,10 +214,11 @@ namespace Dratalin.GI
                     // In Custom format the labels shown start from TickIndex and run for one axis
                     // width.
                     maxCount = Math.Min(m_labels.Count - 1, TickIndex + majTics);
+                    first = TickIndex;
                 }
                 if (m_axisType == AxisType.Inverted)
                 {
-                    for (i = maxCount; i >= 0; i--)
+                    for (i = maxCount; i >= first && i >= 0; i--)
                     {
                         TickLabel label = (TickLabel)m_labels[i];
 
@@ -248,8 +250,14 @@ namespace Dratalin.GI
                 }
                 else
                 {
-                    for (i = 0; i <= maxCount; i++)
+                    for (i = first; i <= maxCount; i++)
                     {
+                        // Slots left of the first point, after a pan past it, stay empty.
+                        if (i < 0)
+                        {
+                            currentY += gap;
+                            continue;
+                        }
                         TickLabel label = (TickLabel)m_labels[i];
 
                         if (lastLabel != label.Label)
@@ -341,7 +349,7 @@ namespace Dratalin.GI
             // check value of max and min
             if (m_maxValue > m_minValue)
             {
-                if (m_labelFormat == LabelFormat.Value)
+                if (m_labelFormat == LabelFormat.Default)
                 {
                     string strLabel;
                     string s = string.Format("0:f{0}", m_labelPrecision);
