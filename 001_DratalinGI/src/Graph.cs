@@ -1147,14 +1147,15 @@ namespace Dratalin.GI
             this.m_xFocus = detector.FocusX; 
             this.m_yFocus = detector.FocusY; 
             // Axis units per pixel. Example: a span of 100 from 0 over 500 px gives 0.2 units per
-            // px, so a focus 150 px right of the plot's left edge gives the value 30.
+            // px, so a focus 150 px right of the plot's left edge gives the value 30. An inverted
+            // axis measures from the other edge.
             double num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / m_plotRectangle.Width();
-            this.m_xOrigin = this.m_xAxis.MinValue + num * (m_xFocus - m_plotRectangle.Left);
+            this.m_xOrigin = this.m_xAxis.MinValue + num * (this.m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
             double num2 = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / m_plotRectangle.Height();
             // Screen Y grows downward, so the value is measured up from the plot bottom.
-            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + num2 * (double)(-(double)this.m_yFocus + (double)this.m_plotRectangle.Bottom);
+            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + num2 * (this.m_yLeftAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
             num2 = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / (double)this.m_plotRectangle.Height();
-            this.m_yRightOrigin = this.m_yRightAxis.MinValue + num2 * (double)(-(double)this.m_yFocus + (double)this.m_plotRectangle.Bottom);
+            this.m_yRightOrigin = this.m_yRightAxis.MinValue + num2 * (this.m_yRightAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
             // The autoscale flags are saved only on the first zoom and then turned off, so the next
             // draw keeps the zoom. Later pinches stack on top of that saved state.
             if (this.m_ZoomStack == null)
@@ -2766,6 +2767,13 @@ namespace Dratalin.GI
             Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
             graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
+            // On an inverted X axis the points run from right to left, so the two corners swap
+            // and the outline does not cross itself.
+            if (this.m_xAxis.AxisType == AxisType.Inverted)
+            {
+               graphicsPath[0] = graphicsPath[1];
+               graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+            }
             int num7 = 0;
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
