@@ -48,9 +48,7 @@ giAxes.Plots[1].YAxisIndex = 1;
 giAxes.YRightAxis.Visible = true;
 giAxes.YRightAxis.AxisType = Dratalin.GI.AxisType.Inverted;
 giAxes.YLeftAxisAutoScale = false;
-giAxes.YLeftAxis.AxisType = Dratalin.GI.AxisType.Log;
-giAxes.YLeftAxis.MinValue = 1;
-giAxes.YLeftAxis.MaxValue = 10000;
+giAxes.YLeftAxis = new Dratalin.GI.YAxis(Dratalin.GI.AxisPlacement.Left) { AxisType = Dratalin.GI.AxisType.Log, MinValue = 1, MaxValue = 10000 };
 activity.SetContentView(giAxes, new ViewGroup.LayoutParams(480, 320));
 giAxes.Operate();
 Console.WriteLine("Graph: log left Y " + giAxes.YLeftAxis.MinValue + ".." + giAxes.YLeftAxis.MaxValue + ", inverted right Y " + giAxes.YRightAxis.MinValue + ".." + giAxes.YRightAxis.MaxValue);
@@ -79,13 +77,8 @@ giLooks.Title.Text = "Tank levels";
 giLooks.Legend.Visible = true;
 giLooks.MajorGrid = new Dratalin.GI.Grid(true, true, Color.Gray);
 giLooks.MinorGrid = new Dratalin.GI.Grid(true, true, Color.LightGray);
-giLooks.Plots[0].LineWidth = 3;
-giLooks.Plots[0].Color = Color.Green;
-giLooks.Plots[0].HighAlarmValue = 7;
-giLooks.Plots[0].HighAlarmEnable = true;
-giLooks.Plots[0].LowAlarmValue = 3;
-giLooks.Plots[0].LowAlarmColor = Color.Blue;
-giLooks.Plots[0].LowAlarmEnable = true;
+giLooks.Plots[0] = new Dratalin.GI.Plot(Color.Green, Dratalin.GI.PlotType.Line, "Level")
+    { LineWidth = 3, HighAlarmValue = 7, HighAlarmEnable = true, LowAlarmValue = 3, LowAlarmColor = Color.Blue, LowAlarmEnable = true };
 activity.SetContentView(giLooks, new ViewGroup.LayoutParams(480, 320));
 Save(giLooks, "GraphLooks");
 
@@ -124,6 +117,7 @@ Func<MotionEventActions, float, MotionEvent> giPinch = (action, half) => MotionE
     new[] { new MotionEvent.PointerCoords { X = giCx - half, Y = giCy }, new MotionEvent.PointerCoords { X = giCx + half, Y = giCy } }, 0, 1, 1, 0, 0, 0, 0);
 for (int i = 0; i < 2; i++)
 {
+    giCx = giPan.PlotRectangle.Left + giPan.PlotRectangle.Width() / 2;
     giPan.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, giCx - 20, giCy, 0));
     giPan.DispatchTouchEvent(giPinch((MotionEventActions)((int)MotionEventActions.PointerDown | (1 << 8)), 20));
     giPan.DispatchTouchEvent(giPinch(MotionEventActions.Move, 40));

@@ -105,17 +105,18 @@ namespace Dratalin.Tests
             graph.XAxis.MajorTickCount = 3;
             graph.XLabels = new[] { "", "", "", "MMM", "", "", "", "", "", "", "" };
             RectF plot = graph.PlotRectangle, axis = graph.XAxisRectangle;
-            Assert.True(Inked(graph, Px(graph, 3) - 5, axis.Top + axis.Height() / 2 + 1, Px(graph, 3) + 5, axis.Bottom));
+            float row = axis.Top + axis.Height() / 2 + 1;
+            Assert.True(Inked(graph, Px(graph, 3) - 5, row, Px(graph, 3) + 5, axis.Bottom));
 
             // A drag of 3.5 units to the left puts point 3 next to the left edge.
             Host.Touch(graph, MotionEventActions.Down, plot.Right - 10, plot.Top + 20);
             Host.Touch(graph, MotionEventActions.Move, plot.Right - 10 - plot.Width() * 3.5f / 4, plot.Top + 20, 100);
             Host.Touch(graph, MotionEventActions.Up, plot.Right - 10 - plot.Width() * 3.5f / 4, plot.Top + 20, 400);
-            Assert.True(Inked(graph, plot.Left, axis.Top + axis.Height() / 2 + 1, plot.Left + 10, axis.Bottom));
-            Assert.False(Inked(graph, plot.Left + 20, axis.Top + axis.Height() / 2 + 1, plot.Right - 20, axis.Bottom));
+            Assert.True(Inked(graph, plot.Left, row, plot.Left + 10, axis.Bottom));
+            Assert.False(Inked(graph, plot.Left + 20, row, plot.Right - 20, axis.Bottom));
 
             graph.XLabels = null;
-            Assert.True(Inked(graph, plot.Left + plot.Width() / 2 - 10, axis.Top + axis.Height() / 2 + 1, plot.Left + plot.Width() / 2 + 10, axis.Bottom));
+            Assert.True(Inked(graph, plot.Left + plot.Width() / 2 - 10, row, plot.Left + plot.Width() / 2 + 10, axis.Bottom));
         }
 
         [Fact]
@@ -132,7 +133,7 @@ namespace Dratalin.Tests
 
             Assert.Equal(start, graph.XAxis.MinDateValue);
             Assert.Equal(start.AddHours(1), graph.XAxis.MaxDateValue);
-            Host.Touch(graph, MotionEventActions.Down, Px(graph, graph.XAxis.MinValue + 0.31 * (graph.XAxis.MaxValue - graph.XAxis.MinValue)), graph.PlotRectangle.Top + 20);
+            Host.Touch(graph, MotionEventActions.Down, graph.PlotRectangle.Left + graph.PlotRectangle.Width() * 0.31f, graph.PlotRectangle.Top + 20);
             Assert.Equal(start.AddMinutes(18), values[0]);
             Assert.Equal(3.0, values[1]);
         }
