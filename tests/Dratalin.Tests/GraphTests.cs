@@ -43,23 +43,6 @@ namespace Dratalin.Tests
             return false;
         }
 
-        private static MotionEvent Fingers(MotionEventActions action, float x1, float x2, float y)
-        {
-            return MotionEvent.Obtain(0, 0, action, 2, new[] { 0, 1 }, new[] { new MotionEvent.PointerCoords { X = x1, Y = y },
-                new MotionEvent.PointerCoords { X = x2, Y = y } }, 0, 1, 1, 0, 0, 0, 0);
-        }
-
-        // Two fingers spread from 40 to 80 px apart around (x, y): a zoom by 2, the first finger
-        // lifting where it ended.
-        private static void Pinch(Graph graph, float x, float y)
-        {
-            Host.Touch(graph, MotionEventActions.Down, x - 20, y);
-            graph.DispatchTouchEvent(Fingers((MotionEventActions)((int)MotionEventActions.PointerDown | (1 << 8)), x - 20, x + 20, y));
-            graph.DispatchTouchEvent(Fingers(MotionEventActions.Move, x - 40, x + 40, y));
-            graph.DispatchTouchEvent(Fingers((MotionEventActions)((int)MotionEventActions.PointerUp | (1 << 8)), x - 40, x + 40, y));
-            Host.Touch(graph, MotionEventActions.Up, x - 40, y);
-        }
-
         [Fact]
         public void PlotsDrawEachTypeAtItsDataOnAutoScaledAxes()
         {
@@ -230,12 +213,12 @@ namespace Dratalin.Tests
             graph.ZoomedOut += (sender, e) => events += "out ";
             graph.ZoomedNormal += (sender, e) => events += "normal";
 
-            Pinch(graph, Px(graph, 6), Py(graph, 30));
+            Host.Pinch(graph, Px(graph, 6), Py(graph, 30));
             graph.Operate();
             Assert.Equal(3.5, graph.XAxis.MinValue, 3);
             Assert.Equal(8.5, graph.XAxis.MaxValue, 3);
             Assert.Equal(30 - 150 / 4.0, graph.YLeftAxis.MinValue, 3);
-            Pinch(graph, Px(graph, 7), Py(graph, 30));
+            Host.Pinch(graph, Px(graph, 7), Py(graph, 30));
             Assert.Equal(7 - 2.5 / 2, graph.XAxis.MinValue, 3);
             Assert.Equal(7 + 2.5 / 2, graph.XAxis.MaxValue, 3);
 
@@ -260,7 +243,7 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Aqua, Host.Pixel(graph, plot.Right - plot.Width() / 5, plot.Top + plot.Height() * 140 / 150));
 
             // X 8 lies a fifth in from the left edge, Y 50 a third of the way down.
-            Pinch(graph, plot.Left + plot.Width() / 5, plot.Top + plot.Height() / 3);
+            Host.Pinch(graph, plot.Left + plot.Width() / 5, plot.Top + plot.Height() / 3);
             Assert.Equal(5.5, graph.XAxis.MinValue, 3);
             Assert.Equal(10.5, graph.XAxis.MaxValue, 3);
             Assert.Equal(50 - 150 / 4.0, graph.YLeftAxis.MinValue, 3);

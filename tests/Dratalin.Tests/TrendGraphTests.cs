@@ -169,24 +169,13 @@ namespace Dratalin.Tests
             RectF plot = trend.PlotRectangle;
             // The fingers spread from 40 to 80 px apart about a quarter of the width: 61.5 on 49..99.
             float focusX = plot.Left + plot.Width() / 4, focusY = CentreY(trend);
-            void Pinch()
-            {
-                MotionEvent.PointerCoords[] fingers = { new MotionEvent.PointerCoords { X = focusX - 20, Y = focusY }, new MotionEvent.PointerCoords { X = focusX + 20, Y = focusY } };
-                trend.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 1, new[] { 0 }, fingers, 0, 1, 1, 0, 0, 0, 0));
-                trend.DispatchTouchEvent(MotionEvent.Obtain(0, 10, (MotionEventActions)((int)MotionEventActions.PointerDown | (1 << 8)), 2, new[] { 0, 1 }, fingers, 0, 1, 1, 0, 0, 0, 0));
-                fingers = new[] { new MotionEvent.PointerCoords { X = focusX - 40, Y = focusY }, new MotionEvent.PointerCoords { X = focusX + 40, Y = focusY } };
-                trend.DispatchTouchEvent(MotionEvent.Obtain(0, 100, MotionEventActions.Move, 2, new[] { 0, 1 }, fingers, 0, 1, 1, 0, 0, 0, 0));
-                trend.DispatchTouchEvent(MotionEvent.Obtain(0, 200, (MotionEventActions)((int)MotionEventActions.PointerUp | (1 << 8)), 2, new[] { 0, 1 }, fingers, 0, 1, 1, 0, 0, 0, 0));
-                trend.DispatchTouchEvent(MotionEvent.Obtain(0, 300, MotionEventActions.Up, 1, new[] { 0 }, fingers, 0, 1, 1, 0, 0, 0, 0));
-            }
-
-            Pinch();
+            Host.Pinch(trend, focusX, focusY);
             trend.Operate();
             Assert.Equal(49, trend.XAxis.MinValue, 6);
             Assert.Equal(74, trend.XAxis.MaxValue, 6);
             Assert.Equal(50, trend.YLeftAxis.MinValue, 6);
             Assert.Equal(150, trend.YLeftAxis.MaxValue, 6);
-            Pinch();
+            Host.Pinch(trend, focusX, focusY);
             trend.ZoomOut();
             Assert.Equal(74, trend.XAxis.MaxValue, 6);
             trend.ZoomNormal();
