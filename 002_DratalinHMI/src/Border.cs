@@ -70,7 +70,7 @@ namespace Dratalin.HMI
 
 		/// <summary>
 		/// Paints the border and returns the inner rectangle, inset by the size on each side; with
-		/// No_Border returns rc unchanged.
+		/// None returns rc unchanged.
 		/// </summary>
 		internal virtual RectF Draw(Canvas Canvas, RectF rc)
 		{

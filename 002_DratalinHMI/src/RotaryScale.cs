@@ -181,9 +181,9 @@ namespace Dratalin.HMI
       // MajorTickCount and MajorTickIncrement must both be nonzero for this spacing and the value
       // split below to be meaningful.
       float majorTickSpacing = rectangle.Height() / m_majorTickCount;
-      // The cast truncates toward zero, so for a negative value doubleAdj is negative. For
-      // example, -7 with an increment of 10 gives intAdj 0 and doubleAdj -7.
-      int intAdj = (int)(value / m_majorTickIncrement);
+      // Math.Floor rounds down, so doubleAdj is never negative. For example, -7 with an
+      // increment of 10 gives intAdj -1 and doubleAdj 3.
+      int intAdj = (int)Math.Floor(value / m_majorTickIncrement);
       double doubleAdj = value - (intAdj * m_majorTickIncrement);
       // Example: value 37, increment 10, count 5 and height 100 give spacing 20, intAdj 3,
       // doubleAdj 7 and offset1 14. Because 5 is odd, offset1 then becomes 4.
@@ -265,7 +265,7 @@ namespace Dratalin.HMI
       float offset1 = 0;
 
       float majorTickSpacing = rectangle.Width() / m_majorTickCount;
-      int intAdj = (int)(value / m_majorTickIncrement);
+      int intAdj = (int)Math.Floor(value / m_majorTickIncrement);
       double doubleAdj = value - (intAdj * m_majorTickIncrement);
       offset1 = (float)((doubleAdj * majorTickSpacing) / m_majorTickIncrement);
       // An odd tick count moves the scale by half a spacing, so the value lines up with the centre

@@ -980,7 +980,8 @@ namespace Dratalin.HMI
         #region Scale Properties
 
         /// <summary>
-        /// Raising MinValue pulls the current value up to it and rebuilds the step list.
+        /// Raising MinValue rebuilds the step list, then sets Value again, which pulls the whole
+        /// value up to it and redraws.
         /// </summary>
         public decimal MinValue
         {
@@ -988,19 +989,14 @@ namespace Dratalin.HMI
             set
             {
                 m_scale.MinValue = value;
-
-                if (m_internalValue < (double)m_scale.MinValue)
-                {
-                    m_internalValue = (double)m_scale.MinValue;
-                }
-
                 UpdateValueList();
-                Draw();
+                Value = m_internalValue;
             }
         }
 
         /// <summary>
-        /// Lowering MaxValue pulls the current value down to it and rebuilds the step list.
+        /// Lowering MaxValue rebuilds the step list, then sets Value again, which pulls the whole
+        /// value down to it and redraws.
         /// </summary>
         public decimal MaxValue
         {
@@ -1008,14 +1004,8 @@ namespace Dratalin.HMI
             set
             {
                 m_scale.MaxValue = value;
-
-                if (m_internalValue > (double)m_scale.MaxValue)
-                {
-                    m_internalValue = (double)m_scale.MaxValue;
-                }
-
                 UpdateValueList();
-                Draw();
+                Value = m_internalValue;
             }
         }
 

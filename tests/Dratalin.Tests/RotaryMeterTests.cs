@@ -17,6 +17,9 @@ namespace Dratalin.Tests
             // Major tick 40 is half a step (20 px) right of the pointer, 35 itself under it.
             Assert.Equal(Color.Black, Host.Pixel(meter, 136, 18));
             Assert.Equal(Color.White, Host.Pixel(meter, 126, 18));
+            // Below zero too: at -7.5, major tick -30 is drawn 90 px left of the pointer.
+            meter.Value = -7.5;
+            Assert.Equal(Color.Black, Host.Pixel(meter, 26, 18));
         }
 
         [Fact]

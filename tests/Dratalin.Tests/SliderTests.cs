@@ -98,6 +98,20 @@ namespace Dratalin.Tests
         }
 
         [Fact]
+        public void RaisingMinValuePullsValueAndPointerUpToIt()
+        {
+            Host.Show(Create(), 300, 110);
+            float left = Pointer.X;
+            Slider slider = Create();
+            slider.MinValue = 20;
+            slider.MaxValue = 80;
+            Host.Show(slider, 300, 110);
+
+            Assert.Equal(20, slider.Value);
+            Assert.Equal(left, Pointer.X);
+        }
+
+        [Fact]
         public void VerticalSlotWithPointerHeightRunsTheFullLength()
         {
             Slider slider = Create();
