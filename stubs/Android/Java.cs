@@ -5,7 +5,6 @@ namespace Android.Runtime
 {
     public interface IJavaObject : IDisposable
     {
-        IntPtr Handle { get; }
     }
 }
 
@@ -13,8 +12,6 @@ namespace Java.Lang
 {
     public class Object : Android.Runtime.IJavaObject
     {
-        public IntPtr Handle { get { return IntPtr.Zero; } }
-
         public void Dispose()
         {
             Dispose(true);
