@@ -687,9 +687,13 @@ namespace Dratalin.GI
                this.m_xAxis.LabelFormat = LabelFormat.Custom;
                this.m_xAxis.Labels = tickLabels;
             }
-            else
+            else if (this.m_xAxis.LabelFormat == LabelFormat.Custom)
             {
                this.m_xAxis.LabelFormat = LabelFormat.Default;
+            }
+            else
+            {
+               this.m_xAxis.UpdateLabels();
             }
             DrawGraph();
          }
@@ -1105,11 +1109,15 @@ namespace Dratalin.GI
          return false;
       }
       /// <summary>
-      /// Pages the view by one whole span in the fling direction.
+      /// Pages the view by one whole span in the fling direction. A quick marker drag is no fling:
+      /// the detector sees the Up before MouseUp ends the drag.
       /// </summary>
       bool GestureDetector.IOnGestureListener.OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY)
       {
-         this.ScrollFling(e1, e2, velocityX, velocityY);
+         if (this.m_ActiveMarkerIndex == -1)
+         {
+            this.ScrollFling(e1, e2, velocityX, velocityY);
+         }
          return false;
       }
       void GestureDetector.IOnGestureListener.OnLongPress(MotionEvent ev)
@@ -3824,6 +3832,14 @@ namespace Dratalin.GI
             XValue = System.Math.Min(System.Math.Max(XValue, this.XAxis.MinValue), this.XAxis.MaxValue);
             double num = (double)(this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
             float num2 = this.m_plotRectangle.Left + (float)(num * (XValue - this.m_xAxis.MinValue));
+            if (this.m_xAxis.AxisType == AxisType.Inverted)
+            {
+               num2 = this.m_plotRectangle.Right - (float)(num * (XValue - this.m_xAxis.MinValue));
+            }
+            if (this.m_xAxis.AxisType == AxisType.Log)
+            {
+               num2 = this.m_plotRectangle.Left + (float)((System.Math.Log10(XValue) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
+            }
             this.m_Markers[MarkerIndex].XPosition = num2;
             // Uses the last drawn plot rectangle. Calling this before the first draw maps against
             // an empty rectangle.
@@ -3844,6 +3860,14 @@ namespace Dratalin.GI
             double num = System.Math.Min(System.Math.Max((double)ticks, this.XAxis.MinValue), this.XAxis.MaxValue);
             double num2 = (double)(this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
             float num3 = this.m_plotRectangle.Left + (float)(num2 * (num - this.m_xAxis.MinValue));
+            if (this.m_xAxis.AxisType == AxisType.Inverted)
+            {
+               num3 = this.m_plotRectangle.Right - (float)(num2 * (num - this.m_xAxis.MinValue));
+            }
+            if (this.m_xAxis.AxisType == AxisType.Log)
+            {
+               num3 = this.m_plotRectangle.Left + (float)((System.Math.Log10(num) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
+            }
             this.m_Markers[MarkerIndex].XPosition = num3;
             this.m_Markers[MarkerIndex].Rect = new Android.Graphics.RectF(this.m_Markers[MarkerIndex].XPosition - 25f, this.m_plotRectangle.Bottom - 25f, this.m_Markers[MarkerIndex].XPosition + 25f, this.m_DrawingRectangle.Bottom + 25f);
             this.CalculateCursorValues(this.m_Markers[MarkerIndex].XPosition);

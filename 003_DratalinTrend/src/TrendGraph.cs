@@ -434,7 +434,9 @@ namespace Dratalin.Trend
 		
 		bool GestureDetector.IOnGestureListener.OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY)
 		{
-			ScrollFling(e1, e2, velocityX, velocityY);
+			// A quick marker drag is no fling: the detector sees the Up before MouseUp ends the drag.
+			if(m_ActiveMarkerIndex == -1)
+				ScrollFling(e1, e2, velocityX, velocityY);
 			return false;
 		}
 		
@@ -475,15 +477,16 @@ namespace Dratalin.Trend
 
 				double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
 				// The axis value under the focus, which ZoomScale centres on. For an X range of
-				// 0..100 on 200 px with the focus 50 px in, it is 25.
-				m_xOrigin = m_xAxis.MinValue + axisDistance * (m_xFocus - m_plotRectangle.Left);
+				// 0..100 on 200 px with the focus 50 px in, it is 25. An inverted axis measures
+				// from the other edge.
+				m_xOrigin = m_xAxis.MinValue + axisDistance * (m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
 
 				axisDistance = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / m_plotRectangle.Height();
 				// The Y offset is measured up from Bottom because screen Y grows downward.
-				m_yLeftOrigin = m_yLeftAxis.MinValue + axisDistance * (-m_yFocus + m_plotRectangle.Bottom);
+				m_yLeftOrigin = m_yLeftAxis.MinValue + axisDistance * (m_yLeftAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
 
 				axisDistance = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) / m_plotRectangle.Height();
-				m_yRightOrigin = m_yRightAxis.MinValue + axisDistance * (-m_yFocus + m_plotRectangle.Bottom);
+				m_yRightOrigin = m_yRightAxis.MinValue + axisDistance * (m_yRightAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
 
 				// The auto-scale flags are captured only on the first zoom level, so returning to
 				// an empty stack restores the pre-zoom state.
@@ -1634,6 +1637,10 @@ namespace Dratalin.Trend
 				// plus 50.
 				double dif = (double)(m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
 				float pos = m_plotRectangle.Left + (float)(dif * (XValue - m_xAxis.MinValue));
+				if(m_xAxis.AxisType == AxisType.Inverted)
+					pos = m_plotRectangle.Right - (float)(dif * (XValue - m_xAxis.MinValue));
+				if(m_xAxis.AxisType == AxisType.Log)
+					pos = m_plotRectangle.Left + (float)((Math.Log10(XValue) - Math.Log10(m_xAxis.MinValue)) / (Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue)) * m_plotRectangle.Width());
 				m_Markers[MarkerIndex].XPosition = pos;
 				m_Markers[MarkerIndex].Rect = new RectF(
 					m_Markers[MarkerIndex].XPosition-25,
@@ -1643,6 +1650,7 @@ namespace Dratalin.Trend
 				
 				CalculateCursorValues(m_Markers[MarkerIndex].XPosition);
 				m_Markers[MarkerIndex].RaiseMarkerChanged(m_CursorValues);
+				DrawGraph();
 			}
 		}
 		
@@ -1657,6 +1665,10 @@ namespace Dratalin.Trend
 					this.XAxis.MinValue), this.XAxis.MaxValue);
 				double dif = (double)(m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
 				float pos = m_plotRectangle.Left + (float)(dif * (time - m_xAxis.MinValue));
+				if(m_xAxis.AxisType == AxisType.Inverted)
+					pos = m_plotRectangle.Right - (float)(dif * (time - m_xAxis.MinValue));
+				if(m_xAxis.AxisType == AxisType.Log)
+					pos = m_plotRectangle.Left + (float)((Math.Log10(time) - Math.Log10(m_xAxis.MinValue)) / (Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue)) * m_plotRectangle.Width());
 				m_Markers[MarkerIndex].XPosition = pos;
 				m_Markers[MarkerIndex].Rect = new RectF(
 					m_Markers[MarkerIndex].XPosition-25,
@@ -1666,6 +1678,7 @@ namespace Dratalin.Trend
 				
 				CalculateCursorValues(m_Markers[MarkerIndex].XPosition);
 				m_Markers[MarkerIndex].RaiseMarkerChanged(m_CursorValues);
+				DrawGraph();
 			}
 		}
 
@@ -2281,6 +2294,7 @@ namespace Dratalin.Trend
 								plat = Math.Max(plat, j-1);
 								break;
 							}
+							plat = Math.Max(plat, j);
 						}
 						// xIndex advances per visible plot but is clamped to the last X row, so
 						// with a single X row every series reuses row 0.
@@ -2589,6 +2603,7 @@ namespace Dratalin.Trend
                                 plat = Math.Max(plat, j - 1);
                                 break;
                             }
+                            plat = Math.Max(plat, j);
                         }
                         xIndex = Math.Min(xIndex + 1, m_xVals.GetLength(0) - 1);
                     }

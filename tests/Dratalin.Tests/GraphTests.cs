@@ -119,6 +119,15 @@ namespace Dratalin.Tests
             Host.Touch(graph, MotionEventActions.Down, graph.PlotRectangle.Left + graph.PlotRectangle.Width() * 0.31f, graph.PlotRectangle.Top + 20);
             Assert.Equal(start.AddMinutes(18), values[0]);
             Assert.Equal(3.0, values[1]);
+
+            // Dropping custom labels that were never set keeps the dates.
+            graph.XLabels = null;
+            Assert.Equal(LabelFormat.DateTime, graph.XAxis.LabelFormat);
+            graph.Markers[0].Visible = true;
+            graph.Markers[0].MarkerChanged += (sender, e) => values = ((CursorEventArgs)e).Values;
+            graph.XAxis.AxisType = AxisType.Inverted;
+            graph.SetMarkerPosition(0, start.AddMinutes(18));
+            Assert.Equal(start.AddMinutes(18), values[0]);
         }
 
         [Fact]
@@ -176,6 +185,16 @@ namespace Dratalin.Tests
             Assert.Equal(new object[] { 9.0, 81.0 }, marker);
             Assert.NotEqual(Color.Linen, Host.Pixel(graph, Px(graph, 9), plot.Top + 50));
             Assert.Equal(Color.Linen, Host.Pixel(graph, Px(graph, 7.1), plot.Top + 50));
+
+            // Inverted and log X axes place the set value where a touch reads it back.
+            graph.XAxis.AxisType = AxisType.Inverted;
+            graph.SetMarkerPosition(0, 2.0);
+            Assert.Equal(new object[] { 2.0, 4.0 }, marker);
+            graph.XAxisAutoScale = false;
+            graph.XAxis.AxisType = AxisType.Log;
+            graph.XAxis.MinValue = 1;
+            graph.SetMarkerPosition(0, 5.0);
+            Assert.Equal(new object[] { 5.0, 25.0 }, marker);
         }
 
         [Fact]
@@ -255,8 +274,19 @@ namespace Dratalin.Tests
             Graph graph = Show(new double[,] { { 0, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 } });
             graph.XAxisAutoScale = false;
             graph.XAxis.MaxValue = 10;
+            graph.Markers[0].Visible = true;
             graph.Operate();
             RectF plot = graph.PlotRectangle;
+            object[] marker = null;
+            graph.Markers[0].MarkerChanged += (sender, e) => marker = ((CursorEventArgs)e).Values;
+
+            // Marker 1 dragged 80 px in 40 ms from a third of the plot: the marker moves, the axis stays.
+            float m = plot.Left + plot.Width() / 3;
+            Host.Touch(graph, MotionEventActions.Down, m, plot.Bottom - 5, 0);
+            Host.Touch(graph, MotionEventActions.Move, m + 40, plot.Bottom - 5, 20);
+            Host.Touch(graph, MotionEventActions.Up, m + 80, plot.Bottom - 5, 40);
+            Assert.Equal(Math.Round(10 / 3.0 + 80 * 10 / plot.Width()), (double)marker[0]);
+            Assert.Equal(0, graph.XAxis.MinValue);
 
             // 60 px in 40 ms, flung leftward: one page on, plus the two 30 px drag steps.
             float x = plot.Left + plot.Width() / 2, y = plot.Top + plot.Height() / 2;

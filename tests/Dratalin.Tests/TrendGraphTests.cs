@@ -112,6 +112,9 @@ namespace Dratalin.Tests
             RectF plot = trend.PlotRectangle;
             Host.Touch(trend, MotionEventActions.Down, plot.Left + plot.Width() * 20 / 30, CentreY(trend));
             Assert.Equal(new object[] { start.AddMinutes(49), 49.0, 98.0 }, values);
+            trend.Markers[0].Visible = true;
+            trend.SetMarkerPosition(0, start.AddMinutes(49));
+            Assert.NotEqual(Color.Linen, Host.Pixel(trend, plot.Left + plot.Width() * 20 / 30, CentreY(trend)));
         }
 
         [Fact]
@@ -137,6 +140,15 @@ namespace Dratalin.Tests
             Assert.Equal(Math.Round(49 + (to - plot.Left) * 50 / plot.Width()), (double)second[0]);
             trend.SetMarkerPosition(0, 60.0);
             Assert.Equal(new object[] { 60.0, 60.0, 120.0 }, first);
+            Assert.NotEqual(Color.Linen, Host.Pixel(trend, plot.Left + plot.Width() * 11 / 50, CentreY(trend)));
+
+            // Inverted and log X axes place the set value where a touch reads it back.
+            trend.XAxis.AxisType = AxisType.Inverted;
+            trend.SetMarkerPosition(0, 60.0);
+            Assert.Equal(60.0, first[0]);
+            trend.XAxis.AxisType = AxisType.Log;
+            trend.SetMarkerPosition(0, 70.0);
+            Assert.Equal(70.0, first[0]);
         }
 
         [Fact]
@@ -185,18 +197,65 @@ namespace Dratalin.Tests
         }
 
         [Fact]
+        public void PinchOnInvertedAxesZoomsAboutTheValueUnderTheFingers()
+        {
+            TrendGraph trend = ShowSamples();
+            trend.XAxis.AxisType = trend.YLeftAxis.AxisType = AxisType.Inverted;
+            trend.Operate();
+            RectF plot = trend.PlotRectangle;
+
+            // A quarter in from the left and the top lie X 86.5 on 49..99 and Y 50 on 0..200.
+            Host.Pinch(trend, plot.Left + plot.Width() / 4, plot.Top + plot.Height() / 4);
+            Assert.Equal(74, trend.XAxis.MinValue, 6);
+            Assert.Equal(0, trend.YLeftAxis.MinValue, 6);
+            Assert.Equal(100, trend.YLeftAxis.MaxValue, 6);
+        }
+
+        [Fact]
         public void FlingPagesTheXAxis()
         {
             TrendGraph trend = ShowSamples();
+            trend.Markers[0].Visible = true;
+            trend.Operate();
+            object[] marker = null;
+            trend.Markers[0].MarkerChanged += (s, e) => marker = ((CursorEventArgs)e).Values;
+
+            // Marker 1 dragged 80 px left in 40 ms from a third of the plot: the marker moves, the axis stays.
+            RectF plot = trend.PlotRectangle;
+            float m = plot.Left + plot.Width() / 3;
+            Host.Touch(trend, MotionEventActions.Down, m, plot.Bottom - 5, 0);
+            Host.Touch(trend, MotionEventActions.Move, m - 40, plot.Bottom - 5, 20);
+            Host.Touch(trend, MotionEventActions.Up, m - 80, plot.Bottom - 5, 40);
+            Assert.Equal(Math.Round(49 + (m - 80 - plot.Left) * 50 / plot.Width()), (double)marker[0]);
+            Assert.Equal(49, trend.XAxis.MinValue);
 
             // 30 px left in 40 ms: the drag pans by 30 px, the fling pages on by the span of 50.
-            RectF plot = trend.PlotRectangle;
             float centreX = (plot.Left + plot.Right) / 2;
             Host.Touch(trend, MotionEventActions.Down, centreX + 20, CentreY(trend), 0);
             Host.Touch(trend, MotionEventActions.Move, centreX - 10, CentreY(trend), 20);
             Host.Touch(trend, MotionEventActions.Up, centreX - 10, CentreY(trend), 40);
 
             Assert.Equal(49 + 30.0 * 50 / plot.Width() + 50, trend.XAxis.MinValue, 6);
+        }
+
+        [Fact]
+        public void PanPastTheNewestSampleDrawsNoLineToTheOrigin()
+        {
+            TrendGraph trend = Host.Show(new TrendGraph(Host.Activity, null), 400, 260);
+            for (int i = -60; i <= -21; i++)
+                trend.AddPoint(new double[] { i }, new double[] { i + 40 });
+            trend.XAxisAutoScroll = trend.XAxisAutoScale = false;
+            trend.XAxis.MaxValue = 9;
+            trend.XAxis.MinValue = -11;
+            trend.Operate();
+
+            // Halfway from the newest sample (-21, 19) to (0, 0) lies X -10.5, Y 9.5: blank on both axis types.
+            RectF plot = trend.PlotRectangle;
+            float x = plot.Width() / 40, y = plot.Bottom - (float)((9.5 - trend.YLeftAxis.MinValue) / (trend.YLeftAxis.MaxValue - trend.YLeftAxis.MinValue)) * plot.Height();
+            Assert.Equal(Color.Linen, Host.Pixel(trend, plot.Left + x, y));
+            trend.XAxis.AxisType = AxisType.Inverted;
+            trend.Operate();
+            Assert.Equal(Color.Linen, Host.Pixel(trend, plot.Right - x, y));
         }
 
         [Fact]
