@@ -1316,8 +1316,10 @@ namespace Dratalin.GI
             this.SetScales(this.m_MousePosition, currentMousePoint);
             DrawGraph();
          }
-         // Cleared on every lift, so the next touch cannot pan from a stale point.
+         // Cleared on every lift, so the next touch cannot pan from a stale point or drag a
+         // marker it did not touch, and flings page again.
          this.m_MousePosition = null;
+         this.m_ActiveMarkerIndex = -1;
       }
 
       /// <summary>

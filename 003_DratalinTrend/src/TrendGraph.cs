@@ -638,8 +638,10 @@ namespace Dratalin.Trend
 				SetScales(m_MousePosition, mousePosition);
 				DrawGraph();
 			}
-			// Clearing the anchor stops the next gesture from panning relative to this touch.
+			// Clearing the anchor and the marker stops the next gesture from panning relative to
+			// this touch or dragging a marker it did not touch, and lets flings page again.
 			m_MousePosition = null;
+			m_ActiveMarkerIndex = -1;
 		}
 
 		/// <summary>

@@ -280,11 +280,12 @@ namespace Dratalin.Tests
             object[] marker = null;
             graph.Markers[0].MarkerChanged += (sender, e) => marker = ((CursorEventArgs)e).Values;
 
-            // Marker 1 dragged 80 px in 40 ms from a third of the plot: the marker moves, the axis stays.
+            // Marker 1 dragged 80 px in 40 ms from a third of the plot, the finger lifting above
+            // the strip: the marker moves, the axis stays.
             float m = plot.Left + plot.Width() / 3;
             Host.Touch(graph, MotionEventActions.Down, m, plot.Bottom - 5, 0);
-            Host.Touch(graph, MotionEventActions.Move, m + 40, plot.Bottom - 5, 20);
-            Host.Touch(graph, MotionEventActions.Up, m + 80, plot.Bottom - 5, 40);
+            Host.Touch(graph, MotionEventActions.Move, m + 80, plot.Bottom - 5, 20);
+            Host.Touch(graph, MotionEventActions.Up, m + 80, plot.Bottom - 60, 40);
             Assert.Equal(Math.Round(10 / 3.0 + 80 * 10 / plot.Width()), (double)marker[0]);
             Assert.Equal(0, graph.XAxis.MinValue);
 

@@ -220,12 +220,13 @@ namespace Dratalin.Tests
             object[] marker = null;
             trend.Markers[0].MarkerChanged += (s, e) => marker = ((CursorEventArgs)e).Values;
 
-            // Marker 1 dragged 80 px left in 40 ms from a third of the plot: the marker moves, the axis stays.
+            // Marker 1 dragged 80 px left in 40 ms from a third of the plot, the finger lifting
+            // above the strip: the marker moves, the axis stays.
             RectF plot = trend.PlotRectangle;
             float m = plot.Left + plot.Width() / 3;
             Host.Touch(trend, MotionEventActions.Down, m, plot.Bottom - 5, 0);
-            Host.Touch(trend, MotionEventActions.Move, m - 40, plot.Bottom - 5, 20);
-            Host.Touch(trend, MotionEventActions.Up, m - 80, plot.Bottom - 5, 40);
+            Host.Touch(trend, MotionEventActions.Move, m - 80, plot.Bottom - 5, 20);
+            Host.Touch(trend, MotionEventActions.Up, m - 80, plot.Bottom - 60, 40);
             Assert.Equal(Math.Round(49 + (m - 80 - plot.Left) * 50 / plot.Width()), (double)marker[0]);
             Assert.Equal(49, trend.XAxis.MinValue);
 
