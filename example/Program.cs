@@ -16,33 +16,19 @@ Directory.CreateDirectory(folder);
 Activity activity = new Activity();
 
 // HMI display controls
-Led led = new Led(activity, null);
-led.CaptionText = "Pump";
-led.CaptionVisible = true;
-led.Shape = Shape.Circular;
+Led led = new Led(activity, null) { CaptionText = "Pump", CaptionVisible = true, Shape = Shape.Circular };
 led.OnText.Visible = true;
 activity.SetContentView(led, new ViewGroup.LayoutParams(160, 180));
 led.Value = true;
 Save(led, "Led");
 
-LedDisplay ledDisplay = new LedDisplay(activity, null);
-ledDisplay.CaptionText = "Flow";
-ledDisplay.CaptionVisible = true;
-ledDisplay.UnitsText = "l/min";
-ledDisplay.UnitsVisible = true;
-ledDisplay.Precision = 2;
+LedDisplay ledDisplay = new LedDisplay(activity, null) { CaptionText = "Flow", CaptionVisible = true, UnitsText = "l/min", UnitsVisible = true, Precision = 2 };
 activity.SetContentView(ledDisplay, new ViewGroup.LayoutParams(240, 140));
 ledDisplay.Value = 12.34;
 Save(ledDisplay, "LedDisplay");
 
-CircularMeter circularMeter = new CircularMeter(activity, null);
-circularMeter.CaptionText = "Pressure";
-circularMeter.CaptionVisible = true;
-circularMeter.MaxValue = 100;
-circularMeter.LowAlarmEnable = true;
-circularMeter.LowAlarmValue = 20;
-circularMeter.HighAlarmEnable = true;
-circularMeter.HighAlarmValue = 80;
+CircularMeter circularMeter = new CircularMeter(activity, null) { CaptionText = "Pressure", CaptionVisible = true, MaxValue = 100,
+    LowAlarmEnable = true, LowAlarmValue = 20, HighAlarmEnable = true, HighAlarmValue = 80 };
 activity.SetContentView(circularMeter, new ViewGroup.LayoutParams(240, 260));
 circularMeter.Value = 65;
 Save(circularMeter, "CircularMeter");
@@ -52,106 +38,82 @@ activity.SetContentView(rotaryMeter, new ViewGroup.LayoutParams(240, 80));
 rotaryMeter.Value = 37;
 Save(rotaryMeter, "RotaryMeter");
 
-PieChart pieChart = new PieChart(activity, null);
-pieChart.CaptionText = "Energy";
-pieChart.CaptionVisible = true;
-pieChart.DataLabels = new string[] { "Gas", "Oil", "Coal" };
-pieChart.ShowDataLabels = true;
-pieChart.LabelFontSize = 12;
-pieChart.SliceClicked += (sender, e) => Console.WriteLine("PieChart: SliceClicked, SliceIndex = " + pieChart.SliceIndex);
+PieChart pieChart = new PieChart(activity, null) { CaptionText = "Energy", CaptionVisible = true, DataLabels = new string[] { "Gas", "Oil", "Coal" },
+    ShowDataLabels = true, LabelFontSize = 12 };
+pieChart.SliceClicked += (s, e) => Console.WriteLine("PieChart: SliceClicked, SliceIndex = " + pieChart.SliceIndex);
 activity.SetContentView(pieChart, new ViewGroup.LayoutParams(240, 260));
 pieChart.Values = new double[] { 50, 30, 20 };
-pieChart.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 60, 150, 0));
+Touch(pieChart, MotionEventActions.Down, 60, 150);
 Save(pieChart, "PieChart");
 
-BarMeter barMeter = new BarMeter(activity, null);
-barMeter.CaptionText = "Level";
-barMeter.CaptionVisible = true;
-barMeter.MaxValue = 100;
-barMeter.LowAlarmEnable = true;
-barMeter.LowAlarmValue = 20;
-barMeter.HighAlarmEnable = true;
-barMeter.HighAlarmValue = 80;
+BarMeter barMeter = new BarMeter(activity, null) { CaptionText = "Level", CaptionVisible = true, MaxValue = 100,
+    LowAlarmEnable = true, LowAlarmValue = 20, HighAlarmEnable = true, HighAlarmValue = 80 };
 activity.SetContentView(barMeter, new ViewGroup.LayoutParams(140, 320));
 barMeter.Value = 90;
 Save(barMeter, "BarMeter");
 
-Tank tank = new Tank(activity, null);
-tank.CaptionText = "Tank";
-tank.CaptionVisible = true;
-tank.MaxValue = 100;
+Tank tank = new Tank(activity, null) { CaptionText = "Tank", CaptionVisible = true, MaxValue = 100 };
 activity.SetContentView(tank, new ViewGroup.LayoutParams(160, 300));
 tank.Value = 40;
 Save(tank, "Tank");
 
-Thermometer thermometer = new Thermometer(activity, null);
-thermometer.CaptionText = "Temp";
-thermometer.CaptionVisible = true;
-thermometer.LowAlarmEnable = true;
-thermometer.HighAlarmEnable = true;
+Thermometer thermometer = new Thermometer(activity, null) { CaptionText = "Temp", CaptionVisible = true, LowAlarmEnable = true, HighAlarmEnable = true };
 activity.SetContentView(thermometer, new ViewGroup.LayoutParams(140, 340));
 thermometer.Value = 85;
 Save(thermometer, "Thermometer");
 
 // HMI input controls
-LedSwitch ledSwitch = new LedSwitch(activity, null);
-ledSwitch.CaptionText = "Pump";
+LedSwitch ledSwitch = new LedSwitch(activity, null) { CaptionText = "Pump" };
 ledSwitch.ValueChanged += (s, e) => Console.WriteLine("LedSwitch: ValueChanged, Value = " + ledSwitch.Value);
 ledSwitch.Click += (s, e) => Console.WriteLine("LedSwitch: Click");
 activity.SetContentView(ledSwitch, new ViewGroup.LayoutParams(160, 40));
-ledSwitch.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 80, 20, 0));
-ledSwitch.DispatchTouchEvent(MotionEvent.Obtain(0, 80, MotionEventActions.Up, 80, 20, 0));
+Touch(ledSwitch, MotionEventActions.Down, 80, 20);
+Touch(ledSwitch, MotionEventActions.Up, 80, 20, 80);
 Save(ledSwitch, "LedSwitch");
 
 RockerSwitch rocker = new RockerSwitch(activity, null);
 rocker.ValueChanged += (s, e) => Console.WriteLine("RockerSwitch: ValueChanged, Value = " + rocker.Value);
 rocker.Click += (s, e) => Console.WriteLine("RockerSwitch: Click");
 activity.SetContentView(rocker, new ViewGroup.LayoutParams(120, 60));
-rocker.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 60, 30, 0));
+Touch(rocker, MotionEventActions.Down, 60, 30);
 Save(rocker, "RockerSwitch");
 
-SliderSwitch sliderSwitch = new SliderSwitch(activity, null);
-sliderSwitch.TickLabels = new string[] { "Off", "Low", "Mid", "High" };
+SliderSwitch sliderSwitch = new SliderSwitch(activity, null) { TickLabels = new string[] { "Off", "Low", "Mid", "High" } };
 sliderSwitch.ValueChanged += (s, e) => Console.WriteLine("SliderSwitch: ValueChanged, SelectedIndex = " + sliderSwitch.SelectedIndex + ", SelectedValue = " + sliderSwitch.SelectedValue);
 sliderSwitch.PointerDrawing += (s, e) => Console.WriteLine("SliderSwitch: PointerDrawing at x = " + ((DrawEventArgs)e).RectF.Left);
 activity.SetContentView(sliderSwitch, new ViewGroup.LayoutParams(300, 110));
 // Drag from Off past the right end, then back onto Low.
-sliderSwitch.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 16, 60, 0));
-sliderSwitch.DispatchTouchEvent(MotionEvent.Obtain(0, 50, MotionEventActions.Move, 400, 60, 0));
-sliderSwitch.DispatchTouchEvent(MotionEvent.Obtain(0, 100, MotionEventActions.Move, 110, 60, 0));
-sliderSwitch.DispatchTouchEvent(MotionEvent.Obtain(0, 150, MotionEventActions.Up, 110, 60, 0));
+Touch(sliderSwitch, MotionEventActions.Down, 16, 60);
+Touch(sliderSwitch, MotionEventActions.Move, 400, 60, 50);
+Touch(sliderSwitch, MotionEventActions.Move, 110, 60, 100);
+Touch(sliderSwitch, MotionEventActions.Up, 110, 60, 150);
 Save(sliderSwitch, "SliderSwitch");
 
-Slider slider = new Slider(activity, null);
-slider.MaxValue = 100;
-slider.StepSize = 10;
+Slider slider = new Slider(activity, null) { MaxValue = 100, StepSize = 10 };
 slider.ValueChanged += (s, e) => Console.WriteLine("Slider: ValueChanged, Value = " + slider.Value);
 activity.SetContentView(slider, new ViewGroup.LayoutParams(300, 110));
 // Drag from 0 past the right end (100), then back to 62% of the way, which rests on 70.
-slider.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 16, 60, 0));
-slider.DispatchTouchEvent(MotionEvent.Obtain(0, 50, MotionEventActions.Move, 400, 60, 0));
-slider.DispatchTouchEvent(MotionEvent.Obtain(0, 100, MotionEventActions.Move, 182, 60, 0));
+Touch(slider, MotionEventActions.Down, 16, 60);
+Touch(slider, MotionEventActions.Move, 400, 60, 50);
+Touch(slider, MotionEventActions.Move, 182, 60, 100);
 Save(slider, "Slider");
 
 Keypad keypad = new Keypad(activity, null);
 keypad.Click += (s, e) => Console.WriteLine("Keypad: Click, Value = " + keypad.Value);
 activity.SetContentView(keypad, new ViewGroup.LayoutParams(180, 240));
-keypad.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 90, 90, 0));
-keypad.DispatchTouchEvent(MotionEvent.Obtain(0, 80, MotionEventActions.Up, 90, 90, 0));
+Touch(keypad, MotionEventActions.Down, 90, 90);
+Touch(keypad, MotionEventActions.Up, 90, 90, 80);
 Save(keypad, "Keypad");
 
 // TrendGraph: dates, title, legend, grids, the right Y axis and an alarm; then touched: cursor,
 // markers, pan, zoom and fling; saved to a text file.
 Trend.TrendGraph trend = new Trend.TrendGraph(activity, null);
 trend.Title.Text = "Tank 1";
-trend.Legend.Visible = true;
-trend.MajorGrid.HorizontalVisible = true;
-trend.MajorGrid.VerticalVisible = true;
+trend.Legend.Visible = trend.MajorGrid.HorizontalVisible = trend.MajorGrid.VerticalVisible = trend.YRightAxis.Visible = true;
 trend.XAxis.LabelFormat = Trend.LabelFormat.DateTime;
 trend.XAxis.DateTimeFormat = "HH:mm";
 trend.XAxis.MinDateValue = new DateTime(2024, 1, 1, 8, 0, 0);
 trend.XAxis.MaxDateValue = new DateTime(2024, 1, 1, 8, 30, 0);
-trend.YRightAxis.Visible = true;
 trend.Plots[0].Name = "Level";
 trend.Plots[0].HighAlarmEnable = true;
 trend.Plots[0].HighAlarmValue = 13;
@@ -188,11 +150,10 @@ trend.Operate();
 Console.WriteLine("TrendGraph: " + TrendLimits());
 RectF plot = trend.PlotRectangle;
 float centreX = (plot.Left + plot.Right) / 2, centreY = (plot.Top + plot.Bottom) / 2;
-trend.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, centreX, plot.Top + 20, 0));
-trend.DispatchTouchEvent(MotionEvent.Obtain(0, 50, MotionEventActions.Up, centreX, plot.Top + 20, 0));
+Touch(trend, MotionEventActions.Down, centreX, plot.Top + 20);
+Touch(trend, MotionEventActions.Up, centreX, plot.Top + 20, 50);
 Drag(trend, plot.Left + plot.Width() / 3, plot.Bottom - 5, plot.Left + plot.Width() / 3 + 40, plot.Bottom - 5, 400);
 trend.SetMarkerPosition(1, new DateTime(2024, 1, 1, 9, 5, 0));
-trend.Operate();
 Save(trend, "TrendGraph");
 Drag(trend, centreX, centreY, centreX + 70, centreY, 1000);
 Pinch(trend, centreX, centreY);
@@ -238,10 +199,9 @@ activity.SetContentView(graph, new ViewGroup.LayoutParams(480, 320));
 graph.SaveToTextFile(System.IO.Path.Combine(folder, "Graph.txt"), false, 2, "", ";");
 Console.WriteLine("Graph.txt: " + File.ReadAllLines(System.IO.Path.Combine(folder, "Graph.txt"))[0] + " ...");
 plot = graph.PlotRectangle;
-centreX = (plot.Left + plot.Right) / 2;
-centreY = (plot.Top + plot.Bottom) / 2;
-graph.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, plot.Left + plot.Width() * 0.4f, plot.Top + 20, 0));
-graph.DispatchTouchEvent(MotionEvent.Obtain(0, 50, MotionEventActions.Up, plot.Left + plot.Width() * 0.4f, plot.Top + 20, 0));
+(centreX, centreY) = ((plot.Left + plot.Right) / 2, (plot.Top + plot.Bottom) / 2);
+Touch(graph, MotionEventActions.Down, plot.Left + plot.Width() * 0.4f, plot.Top + 20);
+Touch(graph, MotionEventActions.Up, plot.Left + plot.Width() * 0.4f, plot.Top + 20, 50);
 Drag(graph, plot.Left + plot.Width() / 3, plot.Bottom - 5, plot.Left + plot.Width() * 0.1f, plot.Bottom - 5, 600);
 graph.SetMarkerPosition(1, 5.0);
 Save(graph, "Graph");
@@ -272,6 +232,11 @@ Save(dates, "GraphDates");
 // The demo notice shows a second after the first surface is created.
 Thread.Sleep(1500);
 
+void Touch(View view, MotionEventActions action, float x, float y, long time = 0)
+{
+    view.DispatchTouchEvent(MotionEvent.Obtain(0, time, action, x, y, 0));
+}
+
 void Save(SurfaceView view, string name)
 {
     using (FileStream file = File.Create(System.IO.Path.Combine(folder, name + ".png")))
@@ -281,19 +246,19 @@ void Save(SurfaceView view, string name)
 // One finger from (x1, y1) to (x2, y2) in the given milliseconds: a drag, or a fling if quick.
 void Drag(SurfaceView view, float x1, float y1, float x2, float y2, long time)
 {
-    view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x1, y1, 0));
-    view.DispatchTouchEvent(MotionEvent.Obtain(0, time / 2, MotionEventActions.Move, (x1 + x2) / 2, (y1 + y2) / 2, 0));
-    view.DispatchTouchEvent(MotionEvent.Obtain(0, time, MotionEventActions.Up, x2, y2, 0));
+    Touch(view, MotionEventActions.Down, x1, y1);
+    Touch(view, MotionEventActions.Move, (x1 + x2) / 2, (y1 + y2) / 2, time / 2);
+    Touch(view, MotionEventActions.Up, x2, y2, time);
 }
 
 // Two fingers spread from 40 to 80 px apart around (x, y): a zoom in by 2.
 void Pinch(SurfaceView view, float x, float y)
 {
-    view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x - 20, y, 0));
+    Touch(view, MotionEventActions.Down, x - 20, y);
     view.DispatchTouchEvent(Fingers((MotionEventActions)((int)MotionEventActions.PointerDown | (1 << 8)), x, y, 20));
     view.DispatchTouchEvent(Fingers(MotionEventActions.Move, x, y, 40));
     view.DispatchTouchEvent(Fingers((MotionEventActions)((int)MotionEventActions.PointerUp | (1 << 8)), x, y, 40));
-    view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x - 40, y, 0));
+    Touch(view, MotionEventActions.Up, x - 40, y);
 }
 
 MotionEvent Fingers(MotionEventActions action, float x, float y, float half)
@@ -304,8 +269,7 @@ MotionEvent Fingers(MotionEventActions action, float x, float y, float half)
 
 string TrendLimits()
 {
-    return "X " + trend.XAxis.MinDateValue.ToString("HH:mm") + ".." + trend.XAxis.MaxDateValue.ToString("HH:mm") + ", left Y " + trend.YLeftAxis.MinValue.ToString("f1") + ".." + trend.YLeftAxis.MaxValue.ToString("f1")
-        + ", right Y " + trend.YRightAxis.MinValue.ToString("f1") + ".." + trend.YRightAxis.MaxValue.ToString("f1");
+    return "X " + trend.XAxis.MinDateValue.ToString("HH:mm") + ".." + trend.XAxis.MaxDateValue.ToString("HH:mm") + ", left Y " + trend.YLeftAxis.MinValue.ToString("f1") + ".." + trend.YLeftAxis.MaxValue.ToString("f1");
 }
 
 string GraphLimits()
