@@ -3856,26 +3856,7 @@ namespace Dratalin.GI
       /// </summary>
       public void SetMarkerPosition(int MarkerIndex, System.DateTime XValue)
       {
-         if (this.m_Markers != null && MarkerIndex < this.m_Markers.Length && this.m_Markers[MarkerIndex].Visible)
-         {
-            long ticks = XValue.Ticks;
-            double num = System.Math.Min(System.Math.Max((double)ticks, this.XAxis.MinValue), this.XAxis.MaxValue);
-            double num2 = (double)(this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
-            float num3 = this.m_plotRectangle.Left + (float)(num2 * (num - this.m_xAxis.MinValue));
-            if (this.m_xAxis.AxisType == AxisType.Inverted)
-            {
-               num3 = this.m_plotRectangle.Right - (float)(num2 * (num - this.m_xAxis.MinValue));
-            }
-            if (this.m_xAxis.AxisType == AxisType.Log)
-            {
-               num3 = this.m_plotRectangle.Left + (float)((System.Math.Log10(num) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
-            }
-            this.m_Markers[MarkerIndex].XPosition = num3;
-            this.m_Markers[MarkerIndex].Rect = new Android.Graphics.RectF(this.m_Markers[MarkerIndex].XPosition - 25f, this.m_plotRectangle.Bottom - 25f, this.m_Markers[MarkerIndex].XPosition + 25f, this.m_DrawingRectangle.Bottom + 25f);
-            this.CalculateCursorValues(this.m_Markers[MarkerIndex].XPosition);
-            this.m_Markers[MarkerIndex].RaiseMarkerChanged(this.m_CursorValues);
-            DrawGraph();
-         }
+         this.SetMarkerPosition(MarkerIndex, (double)XValue.Ticks);
       }
    }
 }

@@ -1658,30 +1658,8 @@ namespace Dratalin.Trend
 		
 		public void SetMarkerPosition(int MarkerIndex, DateTime XValue)
 		{
-			if(m_Markers != null && MarkerIndex < m_Markers.Length
-				&& m_Markers[MarkerIndex].Visible)
-			{
-				// Date positions use ticks, which matches how DateTime X values are stored.
-				long T = XValue.Ticks;
-				double time = Math.Min(Math.Max((double)T, 
-					this.XAxis.MinValue), this.XAxis.MaxValue);
-				double dif = (double)(m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
-				float pos = m_plotRectangle.Left + (float)(dif * (time - m_xAxis.MinValue));
-				if(m_xAxis.AxisType == AxisType.Inverted)
-					pos = m_plotRectangle.Right - (float)(dif * (time - m_xAxis.MinValue));
-				if(m_xAxis.AxisType == AxisType.Log)
-					pos = m_plotRectangle.Left + (float)((Math.Log10(time) - Math.Log10(m_xAxis.MinValue)) / (Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue)) * m_plotRectangle.Width());
-				m_Markers[MarkerIndex].XPosition = pos;
-				m_Markers[MarkerIndex].Rect = new RectF(
-					m_Markers[MarkerIndex].XPosition-25,
-					m_plotRectangle.Bottom-25,
-					m_Markers[MarkerIndex].XPosition+25,
-					m_DrawingRectangle.Bottom+25);
-				
-				CalculateCursorValues(m_Markers[MarkerIndex].XPosition);
-				m_Markers[MarkerIndex].RaiseMarkerChanged(m_CursorValues);
-				DrawGraph();
-			}
+			// Date positions use ticks, which matches how DateTime X values are stored.
+			SetMarkerPosition(MarkerIndex, (double)XValue.Ticks);
 		}
 
 		#endregion Public Methods
