@@ -2103,10 +2103,10 @@ namespace Dratalin.GI
             GraphicsHelper.DrawBitmap(Canvas, this.m_plotBackgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_plotBackgroundBitmap.Width, this.m_plotBackgroundBitmap.Height), this.m_plotRectangle);
          }
          GraphicsHelper.DrawRectangle(Canvas, rect, this.m_xAxis.TickLabelColor, 1f);
-         Android.Graphics.Rect clipBounds = Canvas.ClipBounds;
-         // Replace sets the clip to the plot rectangle whatever clip was there before. The restore
-         // at the end uses the same op.
-         Canvas.ClipRect(this.m_plotRectangle, Android.Graphics.Region.Op.Replace);
+         Canvas.Save();
+         // The clip narrows to the plot rectangle; the Restore at the end puts back the clip
+         // that was there before.
+         Canvas.ClipRect(this.m_plotRectangle);
          this.DrawGrids(Canvas);
          this.RaiseDrawEvent(this.beforePlotDraw, Canvas, this.m_plotRectangle);
          // The non-short-circuit & evaluates both null tests. Both must be false before anything
@@ -2151,7 +2151,7 @@ namespace Dratalin.GI
                this.DrawCustomLinePlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
             }
          }
-         Canvas.ClipRect(clipBounds, Android.Graphics.Region.Op.Replace);
+         Canvas.Restore();
       }
       /// <summary>
       /// Draws Line, Symbols and LineSymbols plots on linear axes. NaN values leave gaps, and plots

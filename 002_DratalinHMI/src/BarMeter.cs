@@ -254,12 +254,12 @@ namespace Dratalin.HMI
                 else if (m_displayValue.Visible
                     && !m_displayValue.Rectangle.IsEmpty)
                 {
-                    // Replace-clipping to the readout rectangle lets the full background fill
+                    // Clipping to the readout rectangle lets the full background fill
                     // erase the old digits without touching the scale or caption. The previous
                     // clip is restored afterwards so the bar drawing below is not clipped to the
                     // readout.
-                    Rect oldClip = canvas.ClipBounds;
-                    canvas.ClipRect(m_displayValue.Rectangle, Region.Op.Replace);
+                    canvas.Save();
+                    canvas.ClipRect(m_displayValue.Rectangle);
 
                     GraphicsHelper.GradientFillRectangle(canvas,
                         m_DrawingRectangle,
@@ -267,7 +267,7 @@ namespace Dratalin.HMI
                         m_BackgroundGradientColor,
                         m_BackgroundGradient);
 
-                    canvas.ClipRect(oldClip, Region.Op.Replace);
+                    canvas.Restore();
                 }
 
                 // draw the border frame

@@ -357,14 +357,14 @@ namespace Dratalin.HMI
 				{
 					if (m_displayValue.Visible && !m_displayValue.Rectangle.IsEmpty)
 					{
-						Android.Graphics.Rect currentClipBounds = canvas.ClipBounds;
-						canvas.ClipRect(m_displayValue.Rectangle, Region.Op.Replace);
+						canvas.Save();
+						canvas.ClipRect(m_displayValue.Rectangle);
 
 						GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
 
 						// Restores the earlier clip so the slider drawn next is not confined to
 						// the value rectangle.
-						canvas.ClipRect(currentClipBounds, Region.Op.Replace);
+						canvas.Restore();
 					}
 				}
 

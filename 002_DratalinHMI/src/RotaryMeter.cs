@@ -196,14 +196,13 @@ namespace Dratalin.HMI
                         m_BackgroundGradientColor, m_BackgroundGradient) ;
                 else if (m_displayValue.Visible && !m_displayValue.Rectangle.IsEmpty)
                 {// if the value has changed... only need to clear the display
-                    Rect prevClip = canvas.ClipBounds;
-                    // Replace swaps in the readout rectangle as the clip, so the full-area
-                    // gradient fills only the readout. The previous bounds are restored afterwards
-                    // with the same op.
-                    canvas.ClipRect(m_displayValue.Rectangle, Region.Op.Replace);
+                    canvas.Save();
+                    // The readout rectangle narrows the clip, so the full-area
+                    // gradient fills only the readout. The previous clip is restored afterwards.
+                    canvas.ClipRect(m_displayValue.Rectangle);
                     GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, BackColor, 
                         m_BackgroundGradientColor, m_BackgroundGradient);
-                    canvas.ClipRect(prevClip, Region.Op.Replace);
+                    canvas.Restore();
                 }
 
 

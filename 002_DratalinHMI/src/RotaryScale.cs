@@ -149,12 +149,11 @@ namespace Dratalin.HMI
       // lines.
       rectangle = GraphicsHelper.InflateRect(rectangle, -2, -2);
 
-      // The current clip is saved so it can be put back afterwards. Replace overrides any clip the
-      // caller set, so restoring it here is required.
-      Rect currentClipBounds = Canvas.ClipBounds;
+      // The current clip is saved so it can be put back afterwards.
+      Canvas.Save();
       // Ticks and labels are laid out past both ends of the scale so it can scroll. This clip cuts
       // them off at the inner rectangle.
-      Canvas.ClipRect(rectangle, Region.Op.Replace); 
+      Canvas.ClipRect(rectangle);
 
       if (vertical)
       {
@@ -167,7 +166,7 @@ namespace Dratalin.HMI
 
       // The caller's clip is restored, otherwise later drawing on this canvas would be confined to
       // the scale.
-      Canvas.ClipRect(currentClipBounds, Region.Op.Replace);
+      Canvas.Restore();
     }    
 
     /// <summary>

@@ -320,13 +320,13 @@ namespace Dratalin.HMI
                 {
                     if (m_displayValue.Visible && (!m_displayValue.Rectangle.IsEmpty))
                     {
-                        // Region.Op.Replace lets the background fill be limited to the readout
-                        // area, then restores the previous clip.
-                        Rect savedClippingRect = canvas.ClipBounds;
-                        canvas.ClipRect(m_displayValue.Rectangle, Region.Op.Replace);
+                        // Clipping to the readout lets the background fill be limited to that
+                        // area; Restore then puts back the previous clip.
+                        canvas.Save();
+                        canvas.ClipRect(m_displayValue.Rectangle);
                         GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, BackColor,
                                                              m_BackgroundGradientColor, m_BackgroundGradient);
-                        canvas.ClipRect(savedClippingRect, Region.Op.Replace);
+                        canvas.Restore();
                     }
                 }
                 RectF clientRectF = m_DrawingRectF;

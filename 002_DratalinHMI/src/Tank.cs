@@ -202,12 +202,12 @@ namespace Dratalin.HMI
 				}
 				else if (m_displayValue.Visible == true && !m_displayValue.Rectangle.IsEmpty)
 				{
-					Rect savedClipBounds = canvas.ClipBounds;
+					canvas.Save();
 					// The clip limits the background fill to the old readout rectangle so the rest
 					// of the frame survives; the saved clip is restored afterwards.
-					canvas.ClipRect(m_displayValue.Rectangle, Region.Op.Replace);
+					canvas.ClipRect(m_displayValue.Rectangle);
 					GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
-					canvas.ClipRect(savedClipBounds, Region.Op.Replace);
+					canvas.Restore();
 				}
 
 				RectF clientRectF = m_DrawingRectF;

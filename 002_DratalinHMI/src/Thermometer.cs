@@ -240,10 +240,10 @@ namespace Dratalin.HMI
                     // Clipping to the readout rectangle lets the background fill erase the old
                     // number without wiping the rest of the cached image. The previous clip is
                     // restored afterwards.
-                    Rect clipRect = canvas.ClipBounds;
-                    canvas.ClipRect(m_displayValue.Rectangle, Region.Op.Replace);
+                    canvas.Save();
+                    canvas.ClipRect(m_displayValue.Rectangle);
                     GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
-                    canvas.ClipRect(clipRect, Region.Op.Replace);
+                    canvas.Restore();
                 }
 
 

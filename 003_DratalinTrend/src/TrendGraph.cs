@@ -2166,8 +2166,8 @@ namespace Dratalin.Trend
 
 			// Drawing is clipped to the plot rectangle so lines beyond the axes are hidden. The
 			// previous clip is restored afterwards so axes and markers can draw outside it.
-			Rect oldClip = Canvas.ClipBounds;
-			Canvas.ClipRect(m_plotRectangle, Region.Op.Replace);
+			Canvas.Save();
+			Canvas.ClipRect(m_plotRectangle);
 
 			// Draw Grids
 			DrawGrids(Canvas);
@@ -2214,7 +2214,7 @@ namespace Dratalin.Trend
                     DrawCustomLinePlots(Canvas, rc, xScaleFactor, yScaleFactor);
                 }
 			}
-			Canvas.ClipRect(oldClip, Region.Op.Replace);
+			Canvas.Restore();
 		}
 		
 		// DrawLinePlots
