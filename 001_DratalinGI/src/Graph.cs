@@ -1151,9 +1151,9 @@ namespace Dratalin.GI
          if (this.m_bAllowZoom)
          {
             // The focus is in view coordinates. The plot rectangle is in bitmap coordinates, which
-            // are shifted by the padding.
-            this.m_xFocus = detector.FocusX; 
-            this.m_yFocus = detector.FocusY; 
+            // are shifted by the padding, so the padding is taken off as MouseDown does.
+            this.m_xFocus = detector.FocusX - this.PaddingLeft; 
+            this.m_yFocus = detector.FocusY - this.PaddingTop; 
             // Axis units per pixel. Example: a span of 100 from 0 over 500 px gives 0.2 units per
             // px, so a focus 150 px right of the plot's left edge gives the value 30. An inverted
             // axis measures from the other edge.
@@ -2702,7 +2702,7 @@ namespace Dratalin.GI
             Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
             graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
-            int num6 = 0;
+            int num6 = System.Math.Min(this.m_plotCount - 1, this.m_xVals.GetLength(0) - 1);
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
@@ -2732,9 +2732,9 @@ namespace Dratalin.GI
                   }
                   GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
                }
-               // The X row index goes up for every series, including ones not drawn as areas, so
+               // The X row index follows the series down, including ones not drawn as areas, so
                // series i keeps using row i.
-               num6 = System.Math.Min(num6 + 1, this.m_xVals.GetLength(0) - 1);
+               num6 = System.Math.Min(i - 1, this.m_xVals.GetLength(0) - 1);
             }
          }
       }
@@ -2784,7 +2784,7 @@ namespace Dratalin.GI
                graphicsPath[0] = graphicsPath[1];
                graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             }
-            int num7 = 0;
+            int num7 = System.Math.Min(this.m_plotCount - 1, this.m_xVals.GetLength(0) - 1);
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
@@ -2875,7 +2875,7 @@ namespace Dratalin.GI
                   }
                   GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
                }
-               num7 = System.Math.Min(num7 + 1, this.m_xVals.GetLength(0) - 1);
+               num7 = System.Math.Min(i - 1, this.m_xVals.GetLength(0) - 1);
             }
          }
       }
@@ -2923,7 +2923,7 @@ namespace Dratalin.GI
             for (int j = 0; j < this.m_plotCount; j++)
             {
                array[j] = this.m_Plots[j].Color;
-               if (this.m_Plots[j].PlotType == PlotType.Bar)
+               if (this.m_Plots[j].PlotType == PlotType.Bar && this.m_Plots[j].Visible)
                {
                   num5++;
                }
@@ -3044,7 +3044,7 @@ namespace Dratalin.GI
             for (int j = 0; j < this.m_plotCount; j++)
             {
                array[j] = this.m_Plots[j].Color;
-               if (this.m_Plots[j].PlotType == PlotType.Bar)
+               if (this.m_Plots[j].PlotType == PlotType.Bar && this.m_Plots[j].Visible)
                {
                   num5++;
                }

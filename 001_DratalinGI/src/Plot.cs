@@ -20,7 +20,7 @@ namespace Dratalin.GI
 		protected Color m_lowAlarmColor = Color.Red;
 		protected Bitmap m_SymbolBitmap;
 		/// <summary>
-		/// Cleared when Symbol changes so the next SetSymbol call rebuilds the cached bitmap.
+		/// Cleared when Symbol or Color changes so the next SetSymbol call rebuilds the cached bitmap.
 		/// </summary>
 		protected bool m_init;
 		protected bool m_highAlarmEnable;
@@ -68,7 +68,7 @@ namespace Dratalin.GI
 		public Color Color
 		{
 			set
-			{ m_color = value; }
+			{ m_color = value; m_init = false; }
 			get
 			{ return m_color; }
 		}
@@ -195,7 +195,7 @@ namespace Dratalin.GI
 
 		#region Public methods
 		/// <summary>
-		/// Rebuilds the symbol bitmap only on first use after a symbol change or when the
+		/// Rebuilds the symbol bitmap only on first use after a symbol or colour change or when the
 		/// background colour differs; a Custom symbol keeps the caller's bitmap.
 		/// </summary>
 		public void SetSymbol(Color backColor)

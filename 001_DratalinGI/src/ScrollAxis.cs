@@ -897,11 +897,12 @@ namespace Dratalin.GI
         {
             if (this.LabelFormat == LabelFormat.DateTime)
             {
-                // The date branch writes the field directly and does not recompute the scroll
-                // amount, unlike the value setters.
+                // The date branch writes the field directly and recomputes the scroll amount, as
+                // the value setters do.
                 if (m_minDateValue != val)
                 {
                     m_minDateValue = val;
+                    m_scrollAmount = m_scrollStep * (m_maxDateValue - m_minDateValue) / 100;
                     this.m_bRedraw = true;
                     this.UpdateLabels();	// update labels
                 }
@@ -922,6 +923,7 @@ namespace Dratalin.GI
                 if (m_maxDateValue != val)
                 {
                     m_maxDateValue = val;
+                    m_scrollAmount = m_scrollStep * (m_maxDateValue - m_minDateValue) / 100;
                     this.m_bRedraw = true;
                     this.UpdateLabels();	// update labels
                 }
@@ -1059,8 +1061,8 @@ namespace Dratalin.GI
         /// </summary>
         internal virtual void DoUpdateLabels()
         {
-            // check value of max and min
-            if (m_maxValue > m_minValue)
+            // check value of max and min, the dates on a date axis
+            if (this.GetMax() > this.GetMin())
             {
                 if (m_labelFormat == LabelFormat.Default)
                 {
@@ -1240,8 +1242,8 @@ namespace Dratalin.GI
                     {
                         val = Math.Log10(m_minValue);
                         // The log is rounded down to a power of ten, e.g. a minimum of 0.3 becomes
-                        // 0.1.
-                        pow = Math.Floor(Math.Round(val, (int)Math.Abs(val)));
+                        // 0.1 and 4 becomes 1; the rounding only absorbs floating-point error.
+                        pow = Math.Floor(Math.Round(val, 10));
                         if (val != pow)
                         {
                             m_minValue = Math.Pow(10, pow);

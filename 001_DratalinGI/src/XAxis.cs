@@ -235,7 +235,7 @@ namespace Dratalin.GI
                             {
                                 // A label that would run past the right edge is moved back inside
                                 // and drawn right-aligned.
-                                tmp.Offset(rc.Right - tmp.Right + 5, 0);
+                                tmp.Offset(rc.Right - tmp.Right - 5, 0);
                                 GraphicsHelper.DrawStringRight(Canvas, lastLabel,
                                            m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
                             }
@@ -270,7 +270,7 @@ namespace Dratalin.GI
                             }
                             if (tmp.Right > rc.Right)
                             {
-                                tmp.Offset(rc.Right - tmp.Right + 5, 0);
+                                tmp.Offset(rc.Right - tmp.Right - 5, 0);
                                 GraphicsHelper.DrawStringRight(Canvas, lastLabel,
                                            m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
                             }
@@ -346,8 +346,8 @@ namespace Dratalin.GI
                 base.DoUpdateLabels();
                 return;
             }
-            // check value of max and min
-            if (m_maxValue > m_minValue)
+            // check value of max and min, the dates on a date axis
+            if (this.GetMax() > this.GetMin())
             {
                 if (m_labelFormat == LabelFormat.Default)
                 {
@@ -400,7 +400,7 @@ namespace Dratalin.GI
                     strLabel = dt.ToString(m_strDateTimeFormat);
                     m_labels.Add(new TickLabel(m_minDateValue, strLabel));
 
-                    for (int i = 1; i <= m_majorTickCount; i++)
+                    for (int i = 1; i < m_majorTickCount; i++)
                     {
                         double tickValue = i * ((m_maxDateValue - m_minDateValue) / m_majorTickCount);
                         tickValue += m_minDateValue;

@@ -58,6 +58,31 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Green, Host.Pixel(graph, Px(graph, 5), Py(graph, 6)));
             Assert.Equal(Color.RoyalBlue, Host.Pixel(graph, Px(graph, 0.5), Py(graph, 3.5)));
             Assert.Equal(Color.Aqua, Host.Pixel(graph, Px(graph, 1.5), Py(graph, 1)));
+
+            // A new colour rebuilds the symbol; a hidden bar series takes no room from the shown one.
+            graph.Plots[1].Color = Color.Blue;
+            graph.Plots[3].PlotType = PlotType.Bar;
+            graph.Plots[3].Visible = false;
+            graph.Operate();
+            Assert.Equal(Color.Blue, Host.Pixel(graph, Px(graph, 5), Py(graph, 6)));
+            Assert.Equal(Color.RoyalBlue, Host.Pixel(graph, Px(graph, 8.5), Py(graph, 2.5)));
+        }
+
+        [Fact]
+        public void AreaSeriesUseTheirOwnXRows()
+        {
+            Graph graph = new Graph(Host.Activity, null);
+            graph.Plots = new[] { new Plot(Color.Red, PlotType.Area, "Left"), new Plot(Color.Aqua, PlotType.Area, "Right") };
+            graph.XSeriesValues = new double[,] { { 0, 5, 10 }, { 10, 15, 20 } };
+            graph.YValues = new double[,] { { 8, 8, 8 }, { 4, 4, 4 } };
+            Host.Show(graph, 400, 300);
+            RectF plot = graph.PlotRectangle;
+
+            // The red series spans X 0..10, the left half; at a quarter its fill reaches 6.
+            Assert.Equal(Color.Red, Host.Pixel(graph, plot.Left + plot.Width() / 4, Py(graph, 6)));
+            graph.XAxis.AxisType = AxisType.Inverted;
+            graph.Operate();
+            Assert.Equal(Color.Red, Host.Pixel(graph, plot.Right - plot.Width() / 4, Py(graph, 6)));
         }
 
         [Fact]
@@ -67,13 +92,15 @@ namespace Dratalin.Tests
                 new Plot(Color.Red, PlotType.Line, "Log") { LineWidth = 3 }, new Plot(Color.Blue, PlotType.Line, "Inverted") { LineWidth = 3, YAxisIndex = 1 });
             graph.YLeftAxisAutoScale = graph.YRightAxisAutoScale = false;
             graph.YLeftAxis.AxisType = AxisType.Log;
-            graph.YLeftAxis.MinValue = 1;
+            graph.YLeftAxis.MinValue = 4;
             graph.YLeftAxis.MaxValue = 1000;
             graph.YRightAxis.Visible = true;
             graph.YRightAxis.AxisType = AxisType.Inverted;
             graph.YRightAxis.MaxValue = 10;
             graph.Operate();
 
+            // The minimum 4 rounds down to the decade 1.
+            Assert.Equal(1, graph.YLeftAxis.MinValue);
             RectF plot = graph.PlotRectangle;
             Assert.Equal(Color.Red, Host.Pixel(graph, Px(graph, 5), plot.Bottom - plot.Height() / 3));
             Assert.Equal(Color.Blue, Host.Pixel(graph, Px(graph, 5), plot.Top + plot.Height() / 4));
@@ -128,6 +155,12 @@ namespace Dratalin.Tests
             graph.XAxis.AxisType = AxisType.Inverted;
             graph.SetMarkerPosition(0, start.AddMinutes(18));
             Assert.Equal(start.AddMinutes(18), values[0]);
+
+            // A date axis built with no numeric range still gets its date labels.
+            graph.XAxis = new XAxis(0, 0, start, start.AddHours(1), 4, 4, Color.Red, Color.Black, Color.Black, Color.Black,
+                Typeface.SansSerif, 10, Typeface.SansSerif, 10, 1, "", "h:mm", LabelFormat.DateTime, AxisType.Normal, true, 10);
+            RectF axis = graph.XAxisRectangle;
+            Assert.True(Inked(graph, axis.Left, axis.Top + axis.Height() / 2, axis.Left + 20, axis.Bottom));
         }
 
         [Fact]
