@@ -211,7 +211,7 @@ namespace Dratalin.Trend
 			case LegendPlacement.Right:
 
 				
-				m_legendRectangle = new RectF(rc.Left + rc.Width() - labelLength + 4, rc.Top, rc.Left + rc.Width() + 4, rc.Top + rc.Height());
+				m_legendRectangle = new RectF(rc.Left + rc.Width() - labelLength - 4, rc.Top, rc.Left + rc.Width() - 4, rc.Top + rc.Height());
 				rc.Right -= (labelLength + 8);
 				break;
 			}

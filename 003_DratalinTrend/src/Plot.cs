@@ -99,7 +99,10 @@ namespace Dratalin.Trend
 		#region Public properties
 		public Android.Graphics.Color Color {
 			get { return m_color; }
-			set { m_color = value; }
+			set {
+				m_color = value;
+				m_init = false;
+			}
 		}
 		public bool Visible {
 			get { return m_visible; }
@@ -213,8 +216,8 @@ namespace Dratalin.Trend
 		#region Protected members
 
 		/// <summary>
-		/// Rebuilds the cached symbol bitmap only on first use or when the background colour
-		/// changes, so it is not redrawn on every paint.
+		/// Rebuilds the cached symbol bitmap only on first use, after a Symbol or Color change, or
+		/// when the background colour changes, so it is not redrawn on every paint.
 		/// </summary>
 		public void SetSymbol (Android.Graphics.Color backColor)
 		{
@@ -226,8 +229,8 @@ namespace Dratalin.Trend
 					m_SymbolBitmap = CreateSymbolBitmap (m_Symbol, backColor);
 				}
 			}
-			// The flag is set even when nothing was built, so a later Symbol change is the only
-			// way to force a rebuild with the same background.
+			// The flag is set even when nothing was built, so only a later Symbol or Color change
+			// forces a rebuild with the same background.
 			m_init = true;
 		}
 		/// <summary>

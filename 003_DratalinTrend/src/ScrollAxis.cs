@@ -1254,10 +1254,9 @@ namespace Dratalin.Trend
                     {
                         minPower = Math.Log10(m_minValue);
 
-                        // The log of the minimum is rounded to |power| decimals and then floored.
-                        // For a minimum of 0.05 the power is -1.30, which rounds to -1.3 and
-                        // floors to -2, so the minimum becomes 0.01.
-                        endFloor = Math.Floor((double)Math.Round(minPower, (int)Math.Abs(minPower)));
+                        // The log of the minimum is floored. For a minimum of 0.05 the power is
+                        // -1.30, which floors to -2, so the minimum becomes 0.01.
+                        endFloor = Math.Floor(minPower);
                         // Both branches store the same value, so the minimum always becomes 10 to
                         // the floored power.
                         if (minPower != endFloor)

@@ -1509,7 +1509,8 @@ namespace Dratalin.Trend
 		{
 			if(m_xVals != null && m_yValues != null)
 			{
-				StreamWriter sw = new StreamWriter(file, append);
+				using(StreamWriter sw = new StreamWriter(file, append))
+				{
 				DateTime tempDate = DateTime.Now;
 				// Builds a composite format such as "{0:f3}" for precision 3, so 2.5 is written as
 				// "2.500".
@@ -1575,6 +1576,7 @@ namespace Dratalin.Trend
 					// always writes GetLength(1) lines starting from startIndex.
 					for(int j=0;j<m_yValues.GetLength(1);j++)
 					{
+						tempString = "";
 						if(m_xAxis.LabelFormat == LabelFormat.DateTime)
 						{
 							try
@@ -1607,6 +1609,7 @@ namespace Dratalin.Trend
 					}
 				}
 				sw.Close();
+				}
 			}
 		}
 

@@ -41,6 +41,14 @@ namespace Dratalin.Tests
             RectF plot = trend.PlotRectangle;
             float y = plot.Bottom - (float)(plot.Height() * 6 / trend.YLeftAxis.MaxValue);
             Assert.Equal(trend.Plots[0].Color, Host.Pixel(trend, (plot.Left + plot.Right) / 2, y));
+
+            // Circle symbols drawn once take a colour set afterwards.
+            trend.Plots[0].PlotType = PlotType.Symbols;
+            trend.Plots[0].Symbol = Symbol.Circle;
+            trend.Operate();
+            trend.Plots[0].Color = Color.Blue;
+            trend.Operate();
+            Assert.Equal(Color.Blue, Host.Pixel(trend, (plot.Left + plot.Right) / 2, y));
         }
 
         [Fact]
@@ -149,6 +157,10 @@ namespace Dratalin.Tests
             trend.XAxis.AxisType = AxisType.Log;
             trend.SetMarkerPosition(0, 70.0);
             Assert.Equal(70.0, first[0]);
+            // A log axis widens to whole decades, so a minimum of 5 shows from 1.
+            trend.XAxis.MinValue = 5;
+            trend.SetMarkerPosition(0, 70.0);
+            Assert.Equal(1, trend.XAxis.MinValue);
         }
 
         [Fact]
