@@ -3732,7 +3732,8 @@ namespace Dratalin.GI
       {
          if (this.m_xVals != null && this.m_yValues != null)
          {
-            StreamWriter streamWriter = new StreamWriter(file, append);
+            using (StreamWriter streamWriter = new StreamWriter(file, append))
+            {
             System.DateTime now = System.DateTime.Now;
             // Builds the format "{0:fN}". Example: precision 2 gives "{0:f2}", so 3.14159 is
             // written as 3.14.
@@ -3775,6 +3776,7 @@ namespace Dratalin.GI
                // Shared X: the line starts with X, followed by one value per series.
                for (int i = 0; i < this.m_yValues.GetLength(1); i++)
                {
+                  str = "";
                   if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
                   {
                      try
@@ -3799,6 +3801,7 @@ namespace Dratalin.GI
                }
             }
             streamWriter.Close();
+            }
          }
       }
       public void ZoomOut()

@@ -192,7 +192,7 @@ namespace Dratalin.GI
 
 				case LegendPlacement.Right:
 					{
-						m_legendRectangle = new RectF(rc.Left + rc.Width() - MaxTextWidth + 4f, rc.Top, rc.Left + rc.Width() + 4f, rc.Top + rc.Height());
+						m_legendRectangle = new RectF(rc.Left + rc.Width() - MaxTextWidth - 4f, rc.Top, rc.Left + rc.Width() - 4f, rc.Top + rc.Height());
 						rc.Right -= MaxTextWidth + 8;
 						break;
 					}

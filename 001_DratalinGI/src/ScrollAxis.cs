@@ -1242,8 +1242,8 @@ namespace Dratalin.GI
                     {
                         val = Math.Log10(m_minValue);
                         // The log is rounded down to a power of ten, e.g. a minimum of 0.3 becomes
-                        // 0.1 and 4 becomes 1; the rounding only absorbs floating-point error.
-                        pow = Math.Floor(Math.Round(val, 10));
+                        // 0.1 and 4 becomes 1.
+                        pow = Math.Floor(val);
                         if (val != pow)
                         {
                             m_minValue = Math.Pow(10, pow);

@@ -936,8 +936,8 @@ namespace Dratalin.Trend
         }
         
         /// <summary>
-        /// In date mode the raw tick value is written without recalculating the scroll amount,
-        /// unlike the public setters. In value mode it goes through MinValue.
+        /// In date mode the raw tick value is written and the scroll amount recalculated, as the
+        /// public setters do. In value mode it goes through MinValue.
         /// </summary>
         internal void SetMin(double val)
         {
@@ -946,6 +946,7 @@ namespace Dratalin.Trend
                 if (m_minDateValue != val)
                 {
                     m_minDateValue = val;
+                    m_scrollAmount = m_scrollStep * (m_maxDateValue - m_minDateValue) / 100;
                     m_bRedraw = true;
                     UpdateLabels();
                 }
@@ -963,6 +964,7 @@ namespace Dratalin.Trend
                 if (m_maxDateValue != val)
                 {
                     m_maxDateValue = val;
+                    m_scrollAmount = m_scrollStep * (m_maxDateValue - m_minDateValue) / 100;
                     m_bRedraw = true;
                     UpdateLabels();
                 }
@@ -1075,9 +1077,9 @@ namespace Dratalin.Trend
 
         internal virtual void DoUpdateLabels()
         {
-            // Both branches depend on this numeric check, including the date branch. If the value
-            // range is empty or reversed, the labels are left as they were.
-            if (m_maxValue > m_minValue)
+            // The range checked is the dates on a date axis, else the values. If it is empty or
+            // reversed, the labels are left as they were.
+            if (GetMax() > GetMin())
             {
                 if (m_labelFormat == LabelFormat.Default)
                 {
@@ -1544,7 +1546,7 @@ namespace Dratalin.Trend
                         if (rect.Right > rc.Right)
                         {
                             // move left
-                            rect.Offset(rc.Right - rect.Right + 5f, 0f);
+                            rect.Offset(rc.Right - rect.Right - 5f, 0f);
                             GraphicsHelper.DrawStringRight(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, rect);
                         }
                         else
@@ -1574,7 +1576,7 @@ namespace Dratalin.Trend
                         if (rect.Right > rc.Right)
                         {
                             // move left
-                            rect.Offset(rc.Right - rect.Right + 5f, 0f);
+                            rect.Offset(rc.Right - rect.Right - 5f, 0f);
                             GraphicsHelper.DrawStringRight(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor,
                                 rect);
                         }

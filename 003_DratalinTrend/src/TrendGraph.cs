@@ -472,8 +472,9 @@ namespace Dratalin.Trend
 		{
 			if(m_bAllowZoom == true)
 			{
-				m_xFocus = detector.FocusX;
-				m_yFocus = detector.FocusY;
+				// The focus is in view coordinates; the padding is taken off as MouseDown does.
+				m_xFocus = detector.FocusX - PaddingLeft;
+				m_yFocus = detector.FocusY - PaddingTop;
 
 				double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
 				// The axis value under the focus, which ZoomScale centres on. For an X range of

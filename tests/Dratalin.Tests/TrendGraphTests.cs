@@ -123,6 +123,12 @@ namespace Dratalin.Tests
             trend.Markers[0].Visible = true;
             trend.SetMarkerPosition(0, start.AddMinutes(49));
             Assert.NotEqual(Color.Linen, Host.Pixel(trend, plot.Left + plot.Width() * 20 / 30, CentreY(trend)));
+
+            // A date axis built with no numeric range still gets its labels, so the plot still draws.
+            trend.XAxis = new XAxis(0, 0, start.AddMinutes(29), start.AddMinutes(59), 4, 4, Color.Red, Color.Black, Color.Black,
+                Color.Black, Typeface.SansSerif, 10, Typeface.SansSerif, 10, 1, "", "HH:mm", LabelFormat.DateTime, AxisType.Normal, true, 10);
+            plot = trend.PlotRectangle;
+            Assert.Equal(Color.Linen, Host.Pixel(trend, plot.Left + 5, plot.Top + 5));
         }
 
         [Fact]
