@@ -369,8 +369,10 @@ namespace Dratalin.HMI
 				if (value != null)
 				{
 					Type type = value.GetType();
-                    // A one-dimensional array is reduced to the mean of its entries. For example
-                    // {2, 4, 9} gives 15 / 3 = 5. Arrays of higher rank leave m_value as it was.
+                    // A one-dimensional array is reduced to the mean of its entries, held within
+                    // the scale range like a single value. For example {2, 4, 9} gives 15 / 3 = 5.
+                    // The mean stops before an entry that cannot be converted. An array with no
+                    // entry to average, or of higher rank, leaves m_value as it was.
                     if (type.IsArray)
                     {
                         System.Array array = value as System.Array;
@@ -387,10 +389,12 @@ namespace Dratalin.HMI
                                 }
                                 catch
                                 {
+                                    N = i;
                                     break;  // error: do not process any more entries
                                 }
                             }
-                            m_value = sum / N;
+                            if (N > 0)
+                                m_value = Math.Min(Math.Max(sum / N, (double)m_scale.MinValue), (double)m_scale.MaxValue);
                         }
                     }
                     else
@@ -417,10 +421,11 @@ namespace Dratalin.HMI
                     }
                                            
 					m_internalValue = m_value; 
-                    // Asks OnDraw for a value-only repaint. OnDraw sets the flag back to true when
-                    // it finishes.
+                    // Asks OnDraw for a value-only repaint, and only for this Draw: one that does
+                    // not render (no surface yet, layout suspended) leaves the next a full repaint.
                     m_repaint = false;
 					Draw();
+                    m_repaint = true;
 				}
 
 			}
@@ -1185,7 +1190,7 @@ namespace Dratalin.HMI
             {
                 m_barRectF.Left = drawingRectF.Right - m_barWidth;
                 m_barRectF.Right = m_barRectF.Left + m_barWidth;
-                m_scaleRectF.Left = m_barRectF.Left - 2 - m_scaleRectF.Width();
+                m_scaleRectF.OffsetTo(m_barRectF.Left - 2 - m_scaleRectF.Width(), m_scaleRectF.Top);
             }
             m_barRectF = GraphicsHelper.InflateRect(m_barRectF, 0, -5); 
             
@@ -1440,7 +1445,7 @@ namespace Dratalin.HMI
             {
                 m_barRectF.Top = drawingRectF.Bottom - m_barWidth;
                 m_barRectF.Bottom = m_barRectF.Top + m_barWidth;
-                m_scaleRectF.Top = m_barRectF.Top - 2 - m_scaleRectF.Height();
+                m_scaleRectF.OffsetTo(m_scaleRectF.Left, m_barRectF.Top - 2 - m_scaleRectF.Height());
             }
             m_barRectF = GraphicsHelper.InflateRect(m_barRectF, -5, 0);  
 

@@ -316,11 +316,16 @@ namespace Dratalin.HMI
 								}
 								catch
 								{
+									// The average is taken over the entries before the first one
+									// that cannot be converted.
+									arrayLength = i;
 									break;
 								}
 							}
-							// Unlike a single value, the average is not clamped to the scale.
-							m_value = total / arrayLength;
+							// Like a single value, the average is clamped to the scale; with no
+							// entry to average the value is unchanged.
+							if (arrayLength > 0)
+								m_value = Math.Min(Math.Max(total / arrayLength, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 						}
 					}
 					else
@@ -339,9 +344,11 @@ namespace Dratalin.HMI
 					}
 
 					m_internalValue = m_value;
-					// Requests a value-only redraw; see OnDraw.
+					// Requests a value-only redraw for this Draw only (see OnDraw); one that does
+					// not render (no surface yet, layout suspended) leaves the next a full repaint.
 					m_repaint = false;
 					Draw();
+					m_repaint = true;
 				}
 			}
 		}
@@ -779,7 +786,7 @@ namespace Dratalin.HMI
 			{
 				m_barRectF.Left = drawingRectF.Right - m_barWidth;
 				m_barRectF.Right = m_barRectF.Left + m_barWidth;
-				m_scaleRectF.Left = m_barRectF.Left - 2 - m_scaleRectF.Width();
+				m_scaleRectF.OffsetTo(m_barRectF.Left - 2 - m_scaleRectF.Width(), m_scaleRectF.Top);
 			}
 
 			m_barRectF = GraphicsHelper.InflateRect(m_barRectF, 0, -5);

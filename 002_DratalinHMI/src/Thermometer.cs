@@ -339,20 +339,21 @@ namespace Dratalin.HMI
                         {
                             try
                             {
-                                // On the first element that cannot be converted, the sum stops
-                                // there but is still divided by the full length. An empty array
-                                // gives 0/0, which is NaN.
+                                // On the first element that cannot be converted, the average is
+                                // taken over the elements before it.
                                 accumlation += (double)Convert.ChangeType(values.GetValue(i), TypeCode.Double);
                             }
                             catch
                             {
+                                length = i;
                                 break;
                             }
                         }
 
-                        // Array averages are not clamped to MinValue and MaxValue, unlike single
-                        // values.
-                        this.m_value = accumlation / (double)length;
+                        // Array averages are clamped to MinValue and MaxValue like single values.
+                        // With no element to average, the value is unchanged.
+                        if (length > 0)
+                            this.m_value = Math.Min(Math.Max(accumlation / (double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
                     }
                 }
                 else
@@ -374,10 +375,13 @@ namespace Dratalin.HMI
 
 
                 this.m_internalValue = this.m_value;
-                // Requests the cheap partial repaint that only refreshes the bar and readout.
+                // Requests the cheap partial repaint that only refreshes the bar and readout, for
+                // this Draw only: one that does not render (no surface yet, layout suspended)
+                // leaves the next a full repaint.
                 this.m_repaint = false;
 
                 Draw();
+                this.m_repaint = true;
             }
         }
 
@@ -1037,8 +1041,8 @@ namespace Dratalin.HMI
 
         /// <summary>
         /// Lays out the scale on the left and the bar just to its right, then draws the bulb and
-        /// the bar contents. barWidth is whatever width is left after the scale and 4 pixels of
-        /// spacing.
+        /// the bar contents. barWidth, the bulb's width, is twice a positive BarWidth, and
+        /// otherwise whatever width is left after the scale and 4 pixels of spacing.
         /// </summary>
         protected void DrawVerticalBar(Canvas Canvas, RectF drawingRectF)
         {
@@ -1061,11 +1065,12 @@ namespace Dratalin.HMI
             m_scaleRectF.Right = m_scaleRectF.Left + labelOffset + (.5f * textRect.Height()); // label width + tick width
             m_scaleRectF = GraphicsHelper.InflateRect(m_scaleRectF, 0, -14);
 
-            float barWidth = (float)(drawingRectF.Width() - m_scaleRectF.Width() - 4);
+            float barWidth = m_barWidth > 0 ? 2 * m_barWidth : (float)(drawingRectF.Width() - m_scaleRectF.Width() - 4);
 
-            // Shifts the scale right by a quarter of the bar width and lifts its bottom by three
-            // quarters. This keeps the scale's zero level with the top of the bulb.
-            m_scaleRectF.Offset(barWidth / 4, 0);
+            // Shifts the scale right so the bulb ends at the right edge (by a quarter of the bar
+            // width when that fills the space) and lifts its bottom by three quarters of the bar
+            // width. This keeps the scale's zero level with the top of the bulb.
+            m_scaleRectF.Offset(drawingRectF.Width() - m_scaleRectF.Width() - 4 - 3 * barWidth / 4, 0);
             m_scaleRectF.Bottom = m_scaleRectF.Bottom - (3 * barWidth / 4);
 
             // On a value-only update (m_repaint false) the scale still shows on the cached bitmap
@@ -1082,8 +1087,8 @@ namespace Dratalin.HMI
             m_barRectF.Right = (float)(m_barRectF.Left + barWidth);
             m_barRectF = GraphicsHelper.InflateRect(m_barRectF, 0, -10);
             m_barRectF.Bottom = (m_barRectF.Bottom - (3 * barWidth / 4));
-            // Inflating by a negative half width on each side gives the bar a width of 0 when
-            // computed from barWidth. The OffsetTo then moves it next to the scale.
+            // InflateRect takes a quarter of barWidth off each side, so the column is half as
+            // wide as the bulb. The OffsetTo then moves it next to the scale.
             m_barRectF = GraphicsHelper.InflateRect(m_barRectF, -barWidth / 2, 0);
             m_barRectF.OffsetTo(m_scaleRectF.Right + 2, m_barRectF.Top);
 

@@ -34,6 +34,10 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Silver, Host.Pixel(vertical, 70, 368 - 0.95f * 354));
             // The readout "90" is drawn under the bar.
             Assert.Contains(Enumerable.Range(20, 60), x => Host.Pixel(vertical, x, 384).R < 100);
+            // An array's mean, 300, is held at MaxValue like a single value: the bar ends at y 14.
+            vertical.Value = new[] { 250.0, 350.0 };
+            Assert.Equal(100.0, vertical.Value);
+            Assert.Equal(Color.White, Host.Pixel(vertical, 70, 5));
 
             // 400x100 is horizontal: the scale runs from 0 at x 17 to 100 at x 382, the bar at y 50.
             BarMeter horizontal = Meter(400, 100);
@@ -60,6 +64,29 @@ namespace Dratalin.Tests
             early.Value = 60;
             Host.Show(early, 100, 400);
             Assert.Equal(Color.Aqua, Host.Pixel(early, 70, 368 - 0.50f * 354));
+
+            // A Value set while layout is suspended leaves ResumeLayout a full repaint.
+            BarMeter suspended = new BarMeter(Host.Activity, null);
+            suspended.MaxValue = 100;
+            suspended.QuickDrawMode = true;
+            suspended.SuspendLayout();
+            Host.Show(suspended, 100, 400);
+            suspended.Value = 60;
+            suspended.ResumeLayout();
+            Assert.Equal(Color.Aqua, Host.Pixel(suspended, 70, 368 - 0.50f * 354));
+        }
+
+        [Fact]
+        public void PositiveBarWidthKeepsTheScaleBesideTheBar()
+        {
+            // 200x400 with a 20 px bar at x 173 to 193: the ticks end 2 px left of it, at x 170.
+            BarMeter vertical = Meter(200, 400);
+            vertical.BarWidth = 20;
+            Assert.Contains(Enumerable.Range(20, 360), y => Host.Pixel(vertical, 170, y) != Color.White);
+            // 400x150 with a 20 px bar at y 109 to 128: the ticks end 2 px above it, at y 105.
+            BarMeter horizontal = Meter(400, 150);
+            horizontal.BarWidth = 20;
+            Assert.Contains(Enumerable.Range(20, 360), x => Host.Pixel(horizontal, x, 105) != Color.White);
         }
 
         [Fact]

@@ -22,6 +22,22 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Aqua, Host.Pixel(thermometer, 70, 339 - 0.50f * 322));
             Assert.Equal(Color.Red, Host.Pixel(thermometer, 70, 339 - 0.78f * 322));
             Assert.Equal(Color.Silver, Host.Pixel(thermometer, 70, 339 - 0.95f * 322));
+            // An array's mean, 300, is held at MaxValue like a single value: the column ends at y 17.
+            thermometer.Value = new[] { 250.0, 350.0 };
+            Assert.Equal(100.0, thermometer.Value);
+            Assert.Equal(Color.White, Host.Pixel(thermometer, 70, 5));
+        }
+
+        [Fact]
+        public void BarWidthSetsTheColumnWidthAtTheRightEdge()
+        {
+            // 200x400 with BarWidth 10: the column runs x 175 to 185, beside the 20 px bulb.
+            Thermometer thermometer = Host.Show(new Thermometer(Host.Activity, null), 200, 400);
+            thermometer.QuickDrawMode = true;
+            thermometer.BarWidth = 10;
+            thermometer.Value = 60;
+            Assert.Equal(Color.Aqua, Host.Pixel(thermometer, 180, 200));
+            Assert.Equal(Color.White, Host.Pixel(thermometer, 150, 200));
         }
 
         [Fact]
@@ -33,6 +49,15 @@ namespace Dratalin.Tests
             Host.Show(thermometer, 100, 400);
             Assert.Equal(Color.Aqua, Host.Pixel(thermometer, 70, 339 - 0.50f * 322));
             Assert.Equal(Color.Silver, Host.Pixel(thermometer, 70, 339 - 0.70f * 322));
+
+            // A Value set while layout is suspended leaves ResumeLayout a full repaint.
+            Thermometer suspended = new Thermometer(Host.Activity, null);
+            suspended.QuickDrawMode = true;
+            suspended.SuspendLayout();
+            Host.Show(suspended, 100, 400);
+            suspended.Value = 60;
+            suspended.ResumeLayout();
+            Assert.Equal(Color.Aqua, Host.Pixel(suspended, 70, 339 - 0.50f * 322));
         }
     }
 }
