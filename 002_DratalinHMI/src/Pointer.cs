@@ -105,7 +105,7 @@ namespace Dratalin.HMI
 				if (vertical)
 				{
 					System.Single y = rectangle.Top + rectangle.Height() / 2;
-					GraphicsHelper.DrawLine(Canvas, rectangle.Left, y, rectangle.Right, y, m_lineColor, 1);
+					GraphicsHelper.DrawLine(Canvas, rectangle.Left, y, rectangle.Right, y, m_lineColor, m_lineWidth);
 					// Line style draws only the guide line.
 					if (m_pointerStyle != PointerStyle.Line)
 					{
@@ -131,7 +131,7 @@ namespace Dratalin.HMI
 				else
 				{
 					System.Single x = rectangle.Left + rectangle.Width() / 2;
-					GraphicsHelper.DrawLine(Canvas, x, rectangle.Top, x, rectangle.Bottom, m_lineColor, 1);
+					GraphicsHelper.DrawLine(Canvas, x, rectangle.Top, x, rectangle.Bottom, m_lineColor, m_lineWidth);
 					if (m_pointerStyle != PointerStyle.Line)
 					{
 						Android.Graphics.Point[] Pts = new Android.Graphics.Point[3];
