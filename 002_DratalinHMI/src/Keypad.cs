@@ -131,6 +131,14 @@ namespace Dratalin.HMI
 
             m_DrawingRectF = new RectF(0, 0, Right - this.PaddingRight - Left - this.PaddingLeft, Bottom - this.PaddingBottom - Top - this.PaddingTop);
 
+            // A zero-sized area, as when measured with no height in a scroll container, gets no
+            // bitmap; the old one is kept until a real size comes.
+            if (m_DrawingRectF.Width() <= 0 || m_DrawingRectF.Height() <= 0)
+                return;
+
+            // The old bitmap is freed before the new one replaces it.
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
             m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
@@ -169,7 +177,7 @@ namespace Dratalin.HMI
 				{
 					for (int i = 0; i < 12; i++)
 					{
-                        m_Buttons.Add(new KeypadButton((i + 1).ToString(), m_ButtonBorderColor, m_ButtonBorderShadowColor, m_ButtonBorderSize));
+                        m_Buttons.Add(new KeypadButton((i + 1).ToString(), m_ButtonBorderColor, m_ButtonBorderShadowColor, m_ButtonBorderSize) { ForeColor = m_ForeColor, Typeface = m_Typeface, FontSize = m_FontSize });
 					}
 					m_Buttons[9].Text = "*";
 					m_Buttons[10].Text = "0";
@@ -319,20 +327,38 @@ namespace Dratalin.HMI
         public Color ForeColor
         {
 			get { return m_ForeColor; }
-			set { m_ForeColor = value; Draw(); }
+			set
+			{
+				m_ForeColor = value;
+				foreach (KeypadButton button in m_Buttons)
+					button.ForeColor = value;
+				Draw();
+			}
         }
 
 
         public Font Typeface
         {
 			get { return m_Typeface; }
-			set { m_Typeface = value; Draw(); }
+			set
+			{
+				m_Typeface = value;
+				foreach (KeypadButton button in m_Buttons)
+					button.Typeface = value;
+				Draw();
+			}
         }
 
         public float FontSize
         {
 			get { return m_FontSize; }
-			set { m_FontSize = value; Draw(); }
+			set
+			{
+				m_FontSize = value;
+				foreach (KeypadButton button in m_Buttons)
+					button.FontSize = value;
+				Draw();
+			}
         }
 
 
@@ -410,6 +436,8 @@ namespace Dratalin.HMI
 			get { return m_ButtonBorderColor; }
 			set { 
 				m_ButtonBorderColor = value;
+				foreach (KeypadButton button in m_Buttons)
+					button.BorderColor = value;
 				Draw(); 
 			}
         }
@@ -418,6 +446,8 @@ namespace Dratalin.HMI
 			get { return m_ButtonBorderShadowColor; }
 			set { 
 				m_ButtonBorderShadowColor = value;
+				foreach (KeypadButton button in m_Buttons)
+					button.BorderShadowColor = value;
 				Draw(); 
 			}
         }
@@ -427,6 +457,8 @@ namespace Dratalin.HMI
 			get { return m_ButtonBorderSize; }
 			set { 
 				m_ButtonBorderSize = value;
+				foreach (KeypadButton button in m_Buttons)
+					button.BorderSize = value;
 				Draw(); 
 			}
         }

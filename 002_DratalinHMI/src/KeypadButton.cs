@@ -452,9 +452,8 @@ namespace Dratalin.HMI
                     if (m_ImageAlignment == Alignment.Right && (rect.Right - _ImageLeft) <= image.Width)
                     {
                         _ImageLeft = rect.Right - image.Width;
-                        // This sets a width from an absolute coordinate, so it matches the space
-                        // left of the image only when rect.Left is zero.
-                        titleRectangleWidth = _ImageLeft;
+                        // The text keeps the space from the inner rectangle's left edge to the image.
+                        titleRectangleWidth = _ImageLeft - rect.Left;
                     }
 
                     GraphicsHelper.DrawBitmap(Canvas, image, _ImageLeft, _ImageTop);

@@ -26,6 +26,8 @@ namespace Dratalin.HMI
 				// Throws InvalidCastException for anything but a KeypadButton; Add and Insert do
 				// not check the type.
 				m_List[index] = (KeypadButton)value;
+				if (Changed != null)
+					Changed(this, null);
 			}
 		}
 
@@ -42,8 +44,7 @@ namespace Dratalin.HMI
 		{
 			get
 			{
-				// Reports synchronized although the list itself takes no lock.
-				return true;
+				return m_List.IsSynchronized;
 			}
 		}
 
@@ -56,6 +57,7 @@ namespace Dratalin.HMI
 		}
 		public void CopyTo(Array ar, int index)
 		{
+			m_List.CopyTo(ar, index);
 		}
 		#endregion
 
@@ -67,8 +69,9 @@ namespace Dratalin.HMI
 			}
 			set
 			{
-				// Index setters replace an item without raising Changed.
 				m_List[index] = value;
+				if (Changed != null)
+					Changed(this, null);
 			}
 		}
 
@@ -98,8 +101,9 @@ namespace Dratalin.HMI
 
 		public void Clear()
 		{
-			// Clear does not raise Changed.
 			m_List.Clear();
+			if (Changed != null)
+				Changed(this, null);
 		}
 
 		public bool Contains(object item)

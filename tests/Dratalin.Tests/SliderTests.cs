@@ -109,6 +109,12 @@ namespace Dratalin.Tests
 
             Assert.Equal(20, slider.Value);
             Assert.Equal(left, Pointer.X);
+            // Lowering MaxValue below the value pulls it and the pointer down to the new end.
+            slider.Value = 80;
+            float right = Pointer.X;
+            slider.MaxValue = 50;
+            Assert.Equal(50, slider.Value);
+            Assert.Equal(right, Pointer.X);
         }
 
         [Fact]
@@ -117,6 +123,8 @@ namespace Dratalin.Tests
             Slider slider = Create();
             slider.PointerHeight = 30;
             slider.SlotColor = Color.Blue;
+            // A first layout with no height, as in a scroll container, draws nothing and throws nothing.
+            slider.Layout(0, 0, 110, 0);
             Host.Show(slider, 110, 300);
 
             // The pointer sits at 0, at the bottom; the slot goes on above it.
