@@ -10,8 +10,8 @@ namespace Dratalin.HMI
         /// </summary>
         protected bool			m_bVisible;					// True if we should draw
         /// <summary>
-        /// The base Precision setter keeps this in range; code writing the field directly,
-        /// including the TextDisplay setter, bypasses that clamp.
+        /// The base Precision setter keeps this in range, and the TextDisplay setter goes through
+        /// it; code writing the field directly bypasses that clamp.
         /// </summary>
         protected int			m_precision;				// Decimal place precision, always from 0 to 5
         protected RectF			m_rectangle;				// Whole display rectangle including any caption
@@ -137,10 +137,8 @@ namespace Dratalin.HMI
 
 		public override int Precision
 		{
-			// This setter stores the raw value without the base clamp, but the getter goes through
-			// the base getter, which only reads the field, so out-of-range values set here are
-			// kept and returned as given.
-			set    { m_precision = value; }
+			// Both go through the base property, so values set here are clamped to 0..5 as well.
+			set    { base.Precision = value; }
 			get { return base.Precision; }
 		}
 

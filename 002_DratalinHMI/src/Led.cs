@@ -209,9 +209,12 @@ namespace Dratalin.HMI
             // The drawing area is the view size minus padding, starting at 0,0 inside the bitmap,
             // which Draw later copies at the padding offset.
             m_DrawingRectF = new RectF(0, 0,  Right - PaddingRight - Left - PaddingLeft, Bottom - PaddingBottom - Top - PaddingTop);
-            // A new bitmap is made on every layout. A zero width or height after padding makes
-            // CreateBitmap fail.
-            m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+            // A new bitmap is made on every layout and the old one's pixels are freed. CreateBitmap
+            // fails for a zero or negative width or height after padding, so such an area gets a
+            // 1x1 bitmap.
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
+            m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
 
@@ -321,8 +324,7 @@ namespace Dratalin.HMI
                     GraphicsHelper.DrawLine(canvas, clientRectF.Left, clientRectF.Top, clientRectF.Right - 1, clientRectF.Top, m_Border.Color, 1);
                     GraphicsHelper.DrawLine(canvas, clientRectF.Left, clientRectF.Top, clientRectF.Left, clientRectF.Bottom - 1, m_Border.Color, 1);
                     GraphicsHelper.DrawLine(canvas, clientRectF.Right - 1, clientRectF.Top + 1, clientRectF.Right - 1, clientRectF.Bottom - 1, m_Border.ShadowColor, 1);
-                    // This line repeats the right edge, so no bottom edge line is drawn.
-                    GraphicsHelper.DrawLine(canvas, clientRectF.Right - 1, clientRectF.Top + 1, clientRectF.Right - 1, clientRectF.Bottom - 1, m_Border.ShadowColor, 1);
+                    GraphicsHelper.DrawLine(canvas, clientRectF.Left + 1, clientRectF.Bottom - 1, clientRectF.Right - 1, clientRectF.Bottom - 1, m_Border.ShadowColor, 1);
 
                     clientRectF = GraphicsHelper.InflateRect(clientRectF, -2, -2);
                     Graphics.Color clr;
@@ -430,8 +432,8 @@ namespace Dratalin.HMI
         {
             get { return m_value; }
             // Only the lamp and its text change, so the background and caption are left as they
-            // were.
-            set { m_value = value; m_repaint = false; Draw(); }
+            // were; a draw skipped here leaves the next one full.
+            set { m_value = value; m_repaint = false; Draw(); m_repaint = true; }
         }
 
         /// <summary>

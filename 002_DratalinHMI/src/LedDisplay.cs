@@ -184,8 +184,12 @@ namespace Dratalin.HMI
 			m_DrawingRectF = new RectF(0, 0, Right - PaddingRight - Left - PaddingLeft,
 				Bottom - PaddingBottom - Top - PaddingTop);
 			
-			// A new bitmap is created on every layout pass, sized to the view minus padding.
-			m_Bitmap = Bitmap.CreateBitmap((int) m_DrawingRectF.Width(), (int) m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+			// A new bitmap is created on every layout pass, sized to the view minus padding, and the
+			// old one's pixels are freed. CreateBitmap throws for a zero or negative size, so such
+			// an area, as in an unbounded container, gets a 1x1 bitmap.
+			if (m_Bitmap != null)
+				m_Bitmap.Recycle();
+			m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int) m_DrawingRectF.Width()), Math.Max(1, (int) m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
 			m_Canvas = new Canvas();
 			m_Canvas.SetBitmap(m_Bitmap);
 
@@ -295,10 +299,12 @@ namespace Dratalin.HMI
 
                 SetSegmentValues(m_ValueString);
 				
-				// A value change redraws only the segments, not the background or captions.
+				// A value change redraws only the segments, not the background or captions; a draw
+				// skipped here leaves the next one full.
 				m_repaint = false;
 				
 				Draw();
+				m_repaint = true;
             }
         }
 
@@ -427,10 +433,11 @@ namespace Dratalin.HMI
                     else CreateSegments();
 
                     // A colour change for segments needs only the segment pass, not a full
-                    // background repaint.
+                    // background repaint; a draw skipped here leaves the next one full.
                     m_repaint = false;
 					
 					Draw();
+					m_repaint = true;
                 }
             }
         }
@@ -453,6 +460,7 @@ namespace Dratalin.HMI
                     else CreateSegments();
 					m_repaint = false;
 					Draw();
+					m_repaint = true;
                 }
             }
         }
@@ -590,7 +598,7 @@ namespace Dratalin.HMI
             set
             {
                 m_caption.Text = value;
-                
+                SizeSegments(m_DrawingRectF);
 				m_repaint = true;
 				
 				Draw();
@@ -668,7 +676,7 @@ namespace Dratalin.HMI
             set
             {
                 m_units.Text = value;
-                
+                SizeSegments(m_DrawingRectF);
 				m_repaint = true;
 				
 				Draw();

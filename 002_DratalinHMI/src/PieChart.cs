@@ -150,9 +150,12 @@ namespace Dratalin.HMI
             // gives a 180x130 drawing area at origin 0,0.
             m_DrawingRectF = new RectF(0, 0, Right - this.PaddingRight - Left - this.PaddingLeft, Bottom - this.PaddingBottom - Top - this.PaddingTop);
 
-            // Recreated on every layout, so the next draw is a full pass; a zero-sized area makes
-            // CreateBitmap throw.
-            m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+            // Recreated on every layout, so the next draw is a full pass; the old one's pixels are
+            // freed. CreateBitmap throws for a zero or negative size, so a zero-sized area, as in
+            // an unbounded container, gets a 1x1 bitmap.
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
+            m_Bitmap = Bitmap.CreateBitmap(System.Math.Max(1, (int)m_DrawingRectF.Width()), System.Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
             m_repaint = true;
@@ -161,9 +164,9 @@ namespace Dratalin.HMI
 
         }
         /// <summary>
-        /// When m_repaint is false (set only by the Values setter) background, border and caption
-        /// are left as they are and only the chart is redrawn over them. The flag always returns to
-        /// true afterwards.
+        /// When m_repaint is false (set only by the Values setter) border and caption are left as
+        /// they are and only the chart rectangle of the last full pass is cleared and redrawn. The
+        /// flag always returns to true afterwards.
         /// </summary>
         protected override void OnDraw(Canvas canvas)
         {
@@ -174,6 +177,14 @@ namespace Dratalin.HMI
                 if (m_repaint)
                 {
                     GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, this.BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
+                }
+                else
+                {
+                    // The background is cleared under the old pie only, so no old slice is left.
+                    canvas.Save();
+                    canvas.ClipRect(m_ChartRectF);
+                    GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, this.BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
+                    canvas.Restore();
                 }
                 RectF r = m_DrawingRectF;
                 // With m_repaint false the border and caption are skipped, so the chart keeps the
@@ -311,10 +322,11 @@ namespace Dratalin.HMI
                 if (value != null)
                 {
                     m_values = value;
-                    // Skips the background, border and caption repaint for this draw, which makes
-                    // data updates cheaper.
+                    // Skips the border and caption repaint for this draw only, which makes data
+                    // updates cheaper; a draw skipped here leaves the next one full.
                     m_repaint = false;
                     Draw();
+                    m_repaint = true;
                 }
 			}
 		}

@@ -11,6 +11,9 @@ namespace Dratalin.Tests
         public void LampCentreShowsOnColorWhenTrueAndOffColorWhenFalse()
         {
             Led led = Host.Show(new Led(Host.Activity, null), 120, 120);
+            // Laid out at zero size, as in an unbounded container, then at its size again.
+            led.Layout(0, 0, 0, 0);
+            led.Layout(0, 0, 120, 120);
             led.OnColor = Color.Lime;
             led.OffColor = Color.Blue;
 
@@ -18,6 +21,20 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Lime, Host.Pixel(led, 60, 60));
             led.Value = false;
             Assert.Equal(Color.Blue, Host.Pixel(led, 60, 60));
+        }
+
+        [Fact]
+        public void ValueSetWhileSuspendedLeavesTheResumedDrawFull()
+        {
+            Led led = Host.Show(new Led(Host.Activity, null), 120, 120);
+            led.SuspendLayout();
+            led.Value = true;
+            led.BackColor = Color.Lime;
+            led.ResumeLayout();
+
+            // The corner, inside the 1 px border and outside the lamp, takes the new back colour.
+            Assert.Equal(Color.Lime, Host.Pixel(led, 3, 3));
+            Assert.Equal(Color.Red, Host.Pixel(led, 60, 60));
         }
 
         [Fact]

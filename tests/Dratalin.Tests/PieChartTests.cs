@@ -33,7 +33,7 @@ namespace Dratalin.Tests
         }
 
         [Fact]
-        public void ValuesDrawThePieBelowTheCaption()
+        public void ValuesDrawThePieBelowTheCaptionAndClearTheLastPie()
         {
             PieChart pie = Host.Show(new PieChart(Host.Activity, null), 200, 200);
             pie.CaptionText = "Pie";
@@ -42,14 +42,34 @@ namespace Dratalin.Tests
             pie.Values = new double[] { 50, 25, 25 };
             // Inside the full-area circle but in the caption band, beside the caption's text.
             Assert.Equal(Color.White, Host.Pixel(pie, 125, 12));
+            // All zero: no slice is drawn, and nothing of the red half is left.
+            pie.Values = new double[] { 0, 0, 0 };
+            Assert.Equal(Color.White, Host.Pixel(pie, 100, 160));
         }
 
         [Fact]
-        public void ValuesSetBeforeLayoutShowOnTheFirstFrame()
+        public void ValuesSetWhileSuspendedLeaveTheResumedPassFull()
+        {
+            PieChart pie = Host.Show(new PieChart(Host.Activity, null), 200, 200);
+            pie.SuspendLayout();
+            pie.Values = new double[] { 50, 25, 25 };
+            pie.BackColor = Color.Lime;
+            pie.ResumeLayout();
+
+            // The corner, inside the 1 px border and outside the pie, takes the new back colour.
+            Assert.Equal(Color.Lime, Host.Pixel(pie, 3, 3));
+            Assert.Equal(Color.Red, Host.Pixel(pie, 100, 180));
+        }
+
+        [Fact]
+        public void ValuesSetBeforeLayoutShowOnTheFirstFrameAndAfterAZeroSizeLayout()
         {
             PieChart pie = new PieChart(Host.Activity, null);
             pie.Values = new double[] { 50, 25, 25 };
             Host.Show(pie, 200, 200);
+            // Laid out at zero size, as in an unbounded container, then at its size again.
+            pie.Layout(0, 0, 0, 0);
+            pie.Layout(0, 0, 200, 200);
 
             Assert.Equal(Color.Red, Host.Pixel(pie, 100, 180));
         }
