@@ -49,8 +49,16 @@ namespace Dratalin.HMI
             this.m_maxAngle = (30f * this.m_stopPosition) - 90f;
             // This is the clockwise sweep from the start position to the stop position. For
             // example, start 7 and stop 5 give min 120 and max 60, so the range is 360 - 60 = 300
-            // degrees. Equal positions give a full 360.
-            this.m_range = 360f - System.Math.Abs(this.m_minAngle - this.m_maxAngle);
+            // degrees, and start 0 and stop 9 give min -90 and max 180, so it is 270. Equal
+            // positions give a full 360.
+            if (this.m_maxAngle > this.m_minAngle)
+            {
+                this.m_range = this.m_maxAngle - this.m_minAngle;
+            }
+            else
+            {
+                this.m_range = 360f - System.Math.Abs(this.m_minAngle - this.m_maxAngle);
+            }
         }
 
         public override int MinorTickCount
@@ -371,10 +379,10 @@ namespace Dratalin.HMI
                 RectF stringRect = new RectF(this.GetMaxLabelRect(Canvas));
                 float height = stringRect.Height();
                 float maxLabelWidth = stringRect.Width() * 1.1f;
-                for (int i = 0; i < this.m_majorTickCount; i++)
+                for (int i = 0; (i < this.m_majorTickCount) && (i < this.m_defaultLabels.Count); i++)
                 {
-                    // m_defaultLabels must hold at least m_majorTickCount entries, one per major
-                    // tick and in order.
+                    // One label per major tick, in order. While MaxValue is not above MinValue the
+                    // old labels are kept, so there may be fewer labels than ticks.
                     TickLabel label = (TickLabel)this.m_defaultLabels[i];
                     string text = label.Label;
                     float labelWidth = GraphicsHelper.GetStringRect(Canvas, text, this.m_Typeface, this.m_FontSize, this.m_TickLabelColor).Width();

@@ -263,8 +263,9 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
             Type valueType = value.GetType();
 
             // A one-dimensional array sets the value to the mean of its elements. For {10, 20, 30}
-            // the value is 20. Arrays of any other rank leave the value as it was, but the control
-            // still redraws.
+            // the value is 20. If an element cannot be converted, the value stays as it was and
+            // nothing is redrawn. Arrays of any other rank leave the value as it was, but the
+            // control still redraws.
             if (valueType.IsArray)
             {
               Array aray = value as Array;
@@ -281,7 +282,7 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
                   }
                   catch
                   {
-                    break;
+                    return;
                   }
                 }
                 m_value = val / n;
@@ -1048,7 +1049,7 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
                   rc.Bottom = rc.Top + rc.Width();
 
               // Center
-              float left = (clientRectF.Width() - rc.Width()) / 2 - rc.Left;
+              float left = clientRectF.Left + (clientRectF.Width() - rc.Width()) / 2 - rc.Left;
               rc.Offset(left, 0);
 
               // Offset
@@ -1152,7 +1153,7 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
               break;
 
             default:
-                m_displayValue.Rectangle.OffsetTo((rc.Width() - m_displayValue.Rectangle.Width()) / 2 + h, rc.Top + (2 * (rc.Height() / 3)) + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Left + (rc.Width() - m_displayValue.Rectangle.Width()) / 2 + h, rc.Top + (2 * (rc.Height() / 3)) + v);
               break;
           }
 

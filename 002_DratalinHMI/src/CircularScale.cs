@@ -491,12 +491,12 @@ namespace Dratalin.HMI
 				// of that width, so labels centre in equal boxes.
 				maxLabelRectangle.Right += maxLabelRectangle.Width()*1.1f;
 
-				for (int i=0; i<m_majorTickCount; i++)
+				for (int i=0; (i<m_majorTickCount) && (i<m_defaultLabels.Count); i++)
 				{
 					PointF tickPoint = CalculatePointOnScale(tickRadius, angle, centerPoint);
 
-					// Assumes UpdateLabels has filled exactly m_majorTickCount labels; the count
-					// check above only guards the empty case.
+					// UpdateLabels keeps the old labels while max is not above min, so a changed
+					// tick count can leave fewer labels than ticks.
 					TickLabel tl = (TickLabel)(m_defaultLabels[i]);
 					string label = tl.Label;
 

@@ -146,7 +146,7 @@ namespace Dratalin.HMI
 				float TopOffset = (Rect.Height() - iHeight * String.Length) / 2;
 				float LeftOffset;
 				if ( LeftAlign )	LeftOffset = Rect.Left;
-				else LeftOffset = Rect.Right - iWidth;
+				else LeftOffset = Rect.Right - (float)(iWidth * 1.5);
 				// Each cell is 1.5 times the widest glyph so narrower characters can be centred
 				// inside it, e.g. a 10 px widest glyph gives a 15 px cell.
 				RectF rcChar = new RectF(LeftOffset, Rect.Top + TopOffset, LeftOffset + (float)(iWidth * 1.5), Rect.Top + TopOffset + iHeight);
@@ -233,19 +233,18 @@ namespace Dratalin.HMI
 				return;
 			}
 
-			// The gradient line starts at the canvas origin, not the rectangle corner, so a
-			// rectangle away from the origin shows only the later part of the colour ramp; Clamp
-			// holds the end colour beyond X2 or Y2.
-			float X1 = 0, Y1 = 0, X2, Y2;
+			// The gradient line runs from the rectangle's left or top edge to its right or bottom
+			// edge, so the whole colour ramp shows wherever the rectangle sits.
+			float X1 = Rect.Left, Y1 = Rect.Top, X2, Y2;
 			
 			if ( Gradient == Gradient.Horizontal )
 			{
 				X2 = Rect.Right;
-				Y2 = 0;
+				Y2 = Rect.Top;
 			}
 			else
 			{
-				X2 = 0;
+				X2 = Rect.Left;
 				Y2 = Rect.Bottom;
 			}
 			using ( Paint Paint = new Paint() )
@@ -275,18 +274,18 @@ namespace Dratalin.HMI
 				return;
 			}
 
-			// As in the RectF overload, the gradient runs from the origin to the far edge, so its
-			// visible span depends on where the rectangle sits.
-			float X1 = 0, Y1 = 0, X2, Y2;
+			// As in the RectF overload, the gradient runs from the near edge to the far edge of the
+			// rectangle.
+			float X1 = X, Y1 = Y, X2, Y2;
 			
 			if ( Gradient == Gradient.Horizontal )
 			{
 				X2 = X + Width;
-				Y2 = 0;
+				Y2 = Y;
 			}
 			else
 			{
-				X2 = 0;
+				X2 = X;
 				Y2 = Y + Height;
 			}
 			using ( Paint Paint = new Paint() )

@@ -35,5 +35,19 @@ namespace Dratalin.Tests
             Assert.Equal(Color.Black, Host.Pixel(meter, 156, 18));
             Assert.Equal(Color.White, Host.Pixel(meter, 136, 18));
         }
+
+        [Fact]
+        public void ScaleGradientRunsFromTheTapesTopEdgeToItsBottomEdge()
+        {
+            RotaryMeter meter = new RotaryMeter(Host.Activity, null);
+            meter.RotaryScale.BackgroundGradient = Gradient.Vertical;
+            meter.RotaryScale.BackgroundGradientColor = Color.Blue;
+            Host.Show(meter, 233, 80);
+
+            // The tape spans y = 14 to 64: just below its top edge the ramp from white has hardly
+            // begun, near its bottom edge it is almost blue.
+            Assert.True(Host.Pixel(meter, 136, 16).R > 230);
+            Assert.True(Host.Pixel(meter, 136, 58).R < 60);
+        }
     }
 }
