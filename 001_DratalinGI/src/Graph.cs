@@ -1493,7 +1493,10 @@ namespace Dratalin.GI
          // Example: a view 400 px wide with 10 px padding on each side gives a 380 px wide drawing
          // rectangle starting at 0.
          this.m_DrawingRectangle = new Android.Graphics.RectF(0f, 0f, (float)(base.Right - this.PaddingRight - base.Left - this.PaddingLeft), (float)(base.Bottom - this.PaddingBottom - base.Top - this.PaddingTop));
-         this.m_Bitmap = Bitmap.CreateBitmap((int)this.m_DrawingRectangle.Width(), (int)this.m_DrawingRectangle.Height(), Bitmap.Config.Argb8888);
+         // The old bitmap is freed; a zero-size area gets a 1x1 bitmap, as CreateBitmap fails for it.
+         if (this.m_Bitmap != null)
+            this.m_Bitmap.Recycle();
+         this.m_Bitmap = Bitmap.CreateBitmap(System.Math.Max(1, (int)this.m_DrawingRectangle.Width()), System.Math.Max(1, (int)this.m_DrawingRectangle.Height()), Bitmap.Config.Argb8888);
          this.m_Canvas = new Canvas();
          this.m_Canvas.SetBitmap(m_Bitmap);
          DrawGraph();

@@ -203,8 +203,10 @@ namespace Dratalin.HMI
             // padding 5 on each side gives a width of 200 - 5 - 5 = 190.
             m_DrawingRectangle = new RectF(0, 0, Right - this.PaddingRight - this.Left - this.PaddingLeft, Bottom - this.PaddingBottom - this.Top - this.PaddingTop);
 
-            //Set up the bitmap
-            m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectangle.Width(), (int)m_DrawingRectangle.Height(), Bitmap.Config.Argb8888);
+            //Set up the bitmap, freeing the old one; a zero-size area gets 1x1, as CreateBitmap fails for it
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
+            m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectangle.Width()), Math.Max(1, (int)m_DrawingRectangle.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
             // The new bitmap is blank, so its first draw is a full repaint, even when a Value set

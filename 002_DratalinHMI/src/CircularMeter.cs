@@ -179,8 +179,11 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
         // onto the surface at PaddingLeft, PaddingTop.
         m_DrawingRectF = new RectF(0, 0, Right - PaddingRight - Left - PaddingLeft, Bottom - PaddingBottom  - Top - PaddingTop);
         // A new bitmap and canvas are created on every layout pass, so anything drawn earlier is
-        // discarded and a full redraw follows at once.
-        m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+        // discarded and a full redraw follows at once. The old bitmap is freed, and a zero-size
+        // area gets a 1x1 bitmap, as CreateBitmap fails for it.
+        if (m_Bitmap != null)
+            m_Bitmap.Recycle();
+        m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
 
         m_Canvas = new Canvas();
         m_Canvas.SetBitmap(m_Bitmap);

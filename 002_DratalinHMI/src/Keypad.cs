@@ -131,15 +131,12 @@ namespace Dratalin.HMI
 
             m_DrawingRectF = new RectF(0, 0, Right - this.PaddingRight - Left - this.PaddingLeft, Bottom - this.PaddingBottom - Top - this.PaddingTop);
 
-            // A zero-sized area, as when measured with no height in a scroll container, gets no
-            // bitmap; the old one is kept until a real size comes.
-            if (m_DrawingRectF.Width() <= 0 || m_DrawingRectF.Height() <= 0)
-                return;
-
-            // The old bitmap is freed before the new one replaces it.
+            // The old bitmap is freed before the new one replaces it. A zero-sized area, as when
+            // measured with no height in a scroll container, gets a 1x1 bitmap, as CreateBitmap
+            // fails for it.
             if (m_Bitmap != null)
                 m_Bitmap.Recycle();
-            m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+            m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
 

@@ -135,9 +135,11 @@ namespace Dratalin.HMI
 			// Drawing area in local coordinates, padding removed; e.g. a 200x50 view with padding
 			// 4 gives 192x42.
 			m_DrawingRectF = new RectF(0, 0, Right - PaddingRight - Left - PaddingLeft, Bottom - PaddingBottom - Top - PaddingTop);
-			// A new bitmap is made on every layout; a zero width or height makes CreateBitmap
-			// throw.
-			m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+			// A new bitmap is made on every layout and the old one's pixels are freed. CreateBitmap
+			// fails for a zero or negative width or height, so such an area gets a 1x1 bitmap.
+			if (m_Bitmap != null)
+				m_Bitmap.Recycle();
+			m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
 			m_Canvas = new Canvas();
 			m_Canvas.SetBitmap(m_Bitmap);
 			Draw();

@@ -173,9 +173,11 @@ namespace Dratalin.HMI
 			// way. For example, Left=0, Right=200 and padding 10 on each side gives a width of
 			// 180.
 			m_DrawingRectF = new RectF (0, 0, (float) (this.Right - this.PaddingRight - this.Left - this.PaddingLeft), (float) (this.Bottom - this.PaddingBottom - this.Top - this.PaddingTop));
-			// The bitmap is recreated on every layout. A zero-size content area makes CreateBitmap
-			// throw.
-			m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int) m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+			// The bitmap is recreated on every layout and the old one's pixels are freed. A
+			// zero-size content area gets a 1x1 bitmap, as CreateBitmap fails for it.
+			if (m_Bitmap != null)
+				m_Bitmap.Recycle();
+			m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
 			m_Canvas = new Canvas();
 			m_Canvas.SetBitmap(m_Bitmap);
 			Draw();

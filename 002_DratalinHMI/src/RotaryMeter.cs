@@ -163,8 +163,11 @@ namespace Dratalin.HMI
             m_DrawingRectF = new RectF(0, 0, Right - PaddingRight - Left - PaddingLeft, Bottom - PaddingBottom - Top - PaddingTop);
 
             // create a bitmap for the off-screen drawing (double-buffering); it starts blank, so
-            // the next draw is a full pass
-            m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+            // the next draw is a full pass. The old bitmap is freed, and a zero-size area gets a
+            // 1x1 bitmap, as CreateBitmap fails for it.
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
+            m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
             m_repaint = true;

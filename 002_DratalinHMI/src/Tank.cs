@@ -171,8 +171,11 @@ namespace Dratalin.HMI
 			// Drawing area is the view size minus padding, with origin 0,0 inside the bitmap.
 			m_DrawingRectF = new RectF(0,0,(float)(Right-PaddingRight-Left-PaddingLeft), (float)(Bottom-PaddingBottom-Top-PaddingTop));
 			
-			// Width, height, bitmap configuration (4 bytes per pixel)
-			m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectF.Width(), (int)m_DrawingRectF.Height(), Bitmap.Config.Argb8888);
+			// Width, height, bitmap configuration (4 bytes per pixel); the old bitmap is freed, and a
+			// zero-size area gets 1x1, as CreateBitmap fails for it.
+			if (m_Bitmap != null)
+				m_Bitmap.Recycle();
+			m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
 			
 			// Associate bitmap with canvas
 			m_Canvas = new Canvas();

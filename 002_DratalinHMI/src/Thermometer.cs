@@ -208,8 +208,11 @@ namespace Dratalin.HMI
             m_DrawingRectF = new RectF(0, 0, Right - PaddingRight - Left - PaddingLeft, Bottom - PaddingBottom - Top - PaddingTop);
 
 
-            // A new bitmap is allocated on every layout pass so its size matches the padded view.
-            m_Bitmap = Bitmap.CreateBitmap((int)(m_DrawingRectF.Width()), (int)(m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
+            // A new bitmap is allocated on every layout pass so its size matches the padded view;
+            // the old one is freed, and a zero-size area gets 1x1, as CreateBitmap fails for it.
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
+            m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectF.Width()), Math.Max(1, (int)m_DrawingRectF.Height()), Bitmap.Config.Argb8888);
             m_Canvas = new Canvas();
             m_Canvas.SetBitmap(m_Bitmap);
             // The new bitmap is blank, so its first draw is a full repaint, even when a Value set

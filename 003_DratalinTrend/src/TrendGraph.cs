@@ -253,9 +253,12 @@ namespace Dratalin.Trend
 			                                                 - Left - PaddingLeft, 
 				Bottom - PaddingBottom - Top - PaddingTop);
 
-            // Setup ther Bitmap Object and the Canvas
-            m_Bitmap = Bitmap.CreateBitmap((int)m_DrawingRectangle.Width(),
-                (int)m_DrawingRectangle.Height(), Android.Graphics.Bitmap.Config.Argb8888);
+            // Setup ther Bitmap Object and the Canvas, freeing the old bitmap; a zero-size area
+            // gets a 1x1 bitmap, as CreateBitmap fails for it.
+            if (m_Bitmap != null)
+                m_Bitmap.Recycle();
+            m_Bitmap = Bitmap.CreateBitmap(Math.Max(1, (int)m_DrawingRectangle.Width()),
+                Math.Max(1, (int)m_DrawingRectangle.Height()), Android.Graphics.Bitmap.Config.Argb8888);
 
             // Setup the m_Canvas
             m_Canvas = new Canvas();

@@ -62,6 +62,8 @@ namespace Dratalin.Tests
             early.MaxValue = 100;
             early.QuickDrawMode = true;
             early.Value = 60;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            early.Layout(0, 0, 100, 0);
             Host.Show(early, 100, 400);
             Assert.Equal(Color.Aqua, Host.Pixel(early, 70, 368 - 0.50f * 354));
 

@@ -52,6 +52,8 @@ namespace Dratalin.Tests
             CircularMeter meter = new CircularMeter(Host.Activity, null);
             meter.MaxValue = 100;
             meter.Value = 50;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            meter.Layout(0, 0, 201, 0);
             Host.Show(meter, 201, 200);
 
             Assert.Equal(Color.DarkRed, Host.Pixel(meter, 100, 80));

@@ -137,6 +137,8 @@ namespace Dratalin.Tests
             DateTime start = new DateTime(2024, 5, 1, 8, 0, 0);
             for (int i = 0; i <= 10; i++)
                 graph.AddPoint(start.AddMinutes(6 * i), new double[] { i });
+            // A first layout with no height, as in a scroll container, throws nothing.
+            graph.Layout(0, 0, 400, 0);
             Host.Show(graph, 400, 300);
             object[] values = null;
             graph.CursorChanged += (sender, e) => values = ((CursorEventArgs)e).Values;

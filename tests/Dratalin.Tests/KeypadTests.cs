@@ -35,7 +35,7 @@ namespace Dratalin.Tests
         {
             Keypad keypad = new Keypad(Host.Activity, null);
             keypad.ForeColor = Color.Lime;
-            // A first layout with no height, as in a scroll container, draws nothing and throws nothing.
+            // A first layout with no height, as in a scroll container, throws nothing.
             keypad.Layout(0, 0, 180, 0);
             Host.Show(keypad, 180, 240);
             keypad.FontSize = 40;

@@ -16,6 +16,8 @@ namespace Dratalin.Tests
             int changes = 0, clicks = 0;
             ledSwitch.ValueChanged += (s, e) => changes++;
             ledSwitch.Click += (s, e) => clicks++;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            ledSwitch.Layout(0, 0, 160, 0);
             Host.Show(ledSwitch, 160, 40);
             // The 16 px LED starts half a diameter inside the 1 px border, centred in height.
             float x = 1 + 8 + 8, y = 20;

@@ -18,6 +18,8 @@ namespace Dratalin.Tests
             int changes = 0, clicks = 0;
             rocker.ValueChanged += (s, e) => changes++;
             rocker.Click += (s, e) => clicks++;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            rocker.Layout(0, 0, width, 0);
             Host.Show(rocker, width, height);
             // The lamp sits in the raised face, a quarter of the way along the long side,
             // whether the face is at the start (on) or after the colour strip (off).

@@ -28,6 +28,8 @@ namespace Dratalin.Tests
             RotaryMeter meter = new RotaryMeter(Host.Activity, null);
             meter.DisplayValue.Visible = true;
             meter.Value = 35;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            meter.Layout(0, 0, 233, 0);
             Host.Show(meter, 233, 80);
             Assert.Equal(Color.Black, Host.Pixel(meter, 136, 18));
 

@@ -63,7 +63,7 @@ namespace Dratalin.Tests
             sliderSwitch.PointerDrawing += (s, e) => m_pointer = ((DrawEventArgs)e).RectF;
             sliderSwitch.PointerHeight = 30;
             sliderSwitch.SlotColor = Color.Blue;
-            // A first layout with no height, as in a scroll container, draws nothing and throws nothing.
+            // A first layout with no height, as in a scroll container, throws nothing.
             sliderSwitch.Layout(0, 0, 110, 0);
             Host.Show(sliderSwitch, 110, 300);
 

@@ -123,7 +123,7 @@ namespace Dratalin.Tests
             Slider slider = Create();
             slider.PointerHeight = 30;
             slider.SlotColor = Color.Blue;
-            // A first layout with no height, as in a scroll container, draws nothing and throws nothing.
+            // A first layout with no height, as in a scroll container, throws nothing.
             slider.Layout(0, 0, 110, 0);
             Host.Show(slider, 110, 300);
 

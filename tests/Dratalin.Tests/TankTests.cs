@@ -39,6 +39,8 @@ namespace Dratalin.Tests
             Tank tank = new Tank(Host.Activity, null);
             tank.MaxValue = 100;
             tank.Value = 40;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            tank.Layout(0, 0, 100, 0);
             Host.Show(tank, 100, 400);
             Assert.Equal(Color.Aqua, Host.Pixel(tank, 70, 371 - 0.20f * 358));
             Assert.Equal(Color.Silver, Host.Pixel(tank, 70, 371 - 0.60f * 358));

@@ -46,6 +46,8 @@ namespace Dratalin.Tests
             Thermometer thermometer = new Thermometer(Host.Activity, null);
             thermometer.QuickDrawMode = true;
             thermometer.Value = 60;
+            // A first layout with no height, as in a scroll container, throws nothing.
+            thermometer.Layout(0, 0, 100, 0);
             Host.Show(thermometer, 100, 400);
             Assert.Equal(Color.Aqua, Host.Pixel(thermometer, 70, 339 - 0.50f * 322));
             Assert.Equal(Color.Silver, Host.Pixel(thermometer, 70, 339 - 0.70f * 322));

@@ -30,6 +30,9 @@ namespace Dratalin.Tests
         public void AddPointThenOperateDrawsTheNewestSpan()
         {
             TrendGraph trend = Host.Show(new TrendGraph(Host.Activity, null), 400, 260);
+            // A layout with no height, as in a scroll container, throws nothing.
+            trend.Layout(0, 0, 400, 0);
+            trend.Layout(0, 0, 400, 260);
             trend.Plots[0].LineWidth = 3;
             trend.XAxis.MaxValue = 50;
             for (int i = 0; i < 100; i++)
