@@ -157,11 +157,11 @@ namespace Dratalin.Trend
                 }
                 else
                 {
-                    X = Rect.Right - MaxWidth;
+                    X = Rect.Right - (float)(1.5 * MaxWidth);
                 }
 
-                // The character slot is 1.5 times the widest glyph, so right-aligned text spills
-                // past Rect.Right by half of MaxWidth.
+                // The character slot is 1.5 times the widest glyph, so right-aligned text starts
+                // one and a half widths left of Rect.Right.
                 Android.Graphics.RectF CharRect = new Android.Graphics.RectF(X, Rect.Top + Y, X + (float)(1.5 * MaxWidth), Rect.Top + Y + MaxHeight);
 
                 float Offset;
@@ -228,18 +228,18 @@ namespace Dratalin.Trend
                 return;
             }
 
-            // The gradient runs from the canvas origin, not from the rect's own corner, so a rect
-            // away from the origin shows only the later part of the colour ramp.
-            float X0= 0, Y0 = 0, X1, Y1;
+            // The gradient runs from the rect's left or top edge to its right or bottom edge, so the
+            // whole colour ramp shows wherever the rect sits.
+            float X0= Rect.Left, Y0 = Rect.Top, X1, Y1;
 
             if (Gradient == Dratalin.Trend.Gradient.Horizontal)
             {
                 X1 = Rect.Right;
-                Y1 = 0;
+                Y1 = Rect.Top;
             }
             else
             {
-                X1 = 0;
+                X1 = Rect.Left;
                 Y1 = Rect.Bottom;
             }
 
@@ -261,18 +261,18 @@ namespace Dratalin.Trend
                 return;
             }
 
-            // Same origin-anchored gradient as the RectF overload; X1 or Y1 is the far edge in
-            // canvas coordinates.
-            float X0= 0, Y0 = 0, X1, Y1;
+            // As in the RectF overload, the gradient runs from the near edge to the far edge; X1 or
+            // Y1 is the far edge in canvas coordinates.
+            float X0= X, Y0 = Y, X1, Y1;
 
             if (Gradient == Dratalin.Trend.Gradient.Horizontal)
             {
                 X1 = X + Width;
-                Y1 = 0;
+                Y1 = Y;
             }
             else
             {
-                X1 = 0;
+                X1 = X;
                 Y1 = Y + Height;
             }
 
