@@ -266,9 +266,9 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
             Type valueType = value.GetType();
 
             // A one-dimensional array sets the value to the mean of its elements. For {10, 20, 30}
-            // the value is 20. If an element cannot be converted, the value stays as it was and
-            // nothing is redrawn. Arrays of any other rank leave the value as it was, but the
-            // control still redraws.
+            // the value is 20, clamped to [MinValue, MaxValue] like a scalar. If an element cannot
+            // be converted, the mean covers the elements before it. Arrays of any other rank leave
+            // the value as it was, but the control still redraws.
             if (valueType.IsArray)
             {
               Array aray = value as Array;
@@ -285,10 +285,13 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
                   }
                   catch
                   {
-                    return;
+                    n = i;
+                    break;
                   }
                 }
-                m_value = val / n;
+                // With no element to average, the value stays as it was.
+                if (n > 0)
+                  m_value = Math.Min(Math.Max(val / n, (double)m_scale.MinValue), (double)m_scale.MaxValue);
               }
             }
             else
@@ -311,10 +314,12 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
             m_internalValue = m_value;
             // Only a value change with a gradient background repaints everything. Without a
             // gradient, DrawMeter takes its cheaper branch: it fills the old face circle and draws
-            // the new pointer over the previous bitmap. OnDraw sets m_repaint back to true, so
-            // this partial redraw lasts for one frame only.
+            // the new pointer over the previous bitmap. m_repaint is set back to true after the
+            // draw, so this partial redraw lasts for one frame only, and a draw that did not render
+            // (layout suspended, no surface) leaves the next a full repaint.
             m_repaint = (this.BackgroundGradient != Gradient.None);
             this.Draw();
+            m_repaint = true;
           }
         }
       }

@@ -351,10 +351,12 @@ namespace Dratalin.HMI
                 {
                     // Only the readout area is cleared and redrawn on the next pass; the dial is
                     // drawn on top without a background refill. If the readout is hidden, the
-                    // whole control is repainted.
+                    // whole control is repainted. A draw that did not render leaves the next a
+                    // full repaint.
                     m_repaint = false;
                 }
                 Draw();
+                m_repaint = true;
             }
         }
 

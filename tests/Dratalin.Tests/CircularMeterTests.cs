@@ -28,6 +28,10 @@ namespace Dratalin.Tests
             Assert.Contains(Enumerable.Range(101, 100), x => Host.Pixel(meter, x, 100).R > 150 && Host.Pixel(meter, x, 100).B < 100);
             // The readout sits two thirds down the control.
             Assert.Contains(Enumerable.Range(80, 35), x => Host.Pixel(meter, x, 137).R < 100);
+
+            // An array's mean is held within the scale, like a single value.
+            meter.Value = new[] { 250.0, 350.0 };
+            Assert.Equal(100.0, meter.Value);
         }
 
         [Fact]
@@ -57,6 +61,13 @@ namespace Dratalin.Tests
             Host.Show(meter, 201, 200);
 
             Assert.Equal(Color.DarkRed, Host.Pixel(meter, 100, 80));
+
+            // A Value set while layout is suspended leaves ResumeLayout a full repaint.
+            meter.SuspendLayout();
+            meter.Value = 60;
+            meter.BackColor = Color.Blue;
+            meter.ResumeLayout();
+            Assert.Equal(Color.Blue, Host.Pixel(meter, 2, 2));
         }
 
         [Fact]

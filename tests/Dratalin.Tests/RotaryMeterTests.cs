@@ -36,6 +36,13 @@ namespace Dratalin.Tests
             meter.Value = 30; // tick 40 now a whole step (40 px) right of the pointer
             Assert.Equal(Color.Black, Host.Pixel(meter, 156, 18));
             Assert.Equal(Color.White, Host.Pixel(meter, 136, 18));
+
+            // A Value set while layout is suspended leaves ResumeLayout a full repaint.
+            meter.SuspendLayout();
+            meter.Value = 40;
+            meter.BackColor = Color.Blue;
+            meter.ResumeLayout();
+            Assert.Equal(Color.Blue, Host.Pixel(meter, 2, 2));
         }
 
         [Fact]
