@@ -20,6 +20,10 @@ namespace Dratalin.Tests
             // Below zero too: at -7.5, major tick -30 is drawn 90 px left of the pointer.
             meter.Value = -7.5;
             Assert.Equal(Color.Black, Host.Pixel(meter, 26, 18));
+            // The pointer's guide line takes its LineWidth: 5 px reach 2 px either side of it.
+            meter.Pointer.LineWidth = 5;
+            meter.Value = 30;
+            Assert.Equal(Color.Black, Host.Pixel(meter, 114, 28));
         }
 
         [Fact]
