@@ -2705,9 +2705,10 @@ namespace Dratalin.GI
             Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
             graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
-            int num6 = System.Math.Min(this.m_plotCount - 1, this.m_xVals.GetLength(0) - 1);
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
+               // Series i uses X row i, or the last row when there are fewer rows.
+               int num6 = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
                {
                   num2 = (double)plotRectangle.Left + 1.0 + (double)xScaleFactor * (this.m_xVals[num6, 0] - this.m_xAxis.MinValue);
@@ -2735,9 +2736,6 @@ namespace Dratalin.GI
                   }
                   GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
                }
-               // The X row index follows the series down, including ones not drawn as areas, so
-               // series i keeps using row i.
-               num6 = System.Math.Min(i - 1, this.m_xVals.GetLength(0) - 1);
             }
          }
       }
@@ -2787,9 +2785,10 @@ namespace Dratalin.GI
                graphicsPath[0] = graphicsPath[1];
                graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             }
-            int num7 = System.Math.Min(this.m_plotCount - 1, this.m_xVals.GetLength(0) - 1);
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
+               // Series i uses X row i, or the last row when there are fewer rows.
+               int num7 = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
                {
                   switch (this.m_xAxis.AxisType)
@@ -2878,7 +2877,6 @@ namespace Dratalin.GI
                   }
                   GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
                }
-               num7 = System.Math.Min(i - 1, this.m_xVals.GetLength(0) - 1);
             }
          }
       }
