@@ -304,8 +304,7 @@ namespace Dratalin.GI
                 {
                     // Tick counts outside the DateTime range make the constructor throw, and the
                     // current time is returned instead.
-                    DateTime ret = new DateTime((long)m_minDateValue);
-                    return ret;
+                    return new DateTime((long)m_minDateValue);
                 }
                 catch
                 {
@@ -317,8 +316,7 @@ namespace Dratalin.GI
                 // The value is compared in ticks, so setting the same instant again does no work.
                 if (m_minDateValue != value.Ticks)
                 {
-                    double tmpDate = value.Ticks;
-                    m_minDateValue = tmpDate;
+                    m_minDateValue = value.Ticks;
                     if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
@@ -370,8 +368,7 @@ namespace Dratalin.GI
             {
                 try
                 {
-                    DateTime ret = new DateTime((long)m_maxDateValue);
-                    return ret;
+                    return new DateTime((long)m_maxDateValue);
                 }
                 catch
                 {
@@ -382,8 +379,7 @@ namespace Dratalin.GI
             {
                 if (m_maxDateValue != value.Ticks)
                 {
-                    double tmpDate = value.Ticks;
-                    m_maxDateValue = tmpDate;
+                    m_maxDateValue = value.Ticks;
                     if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
@@ -1068,8 +1064,8 @@ namespace Dratalin.GI
                 {
                     string strLabel;
                     // With precision 2 this builds "{0:f2}", so 3.14159 is shown as "3.14".
-                    string s = string.Format("0:f{0}", m_labelPrecision);
-                    string format = "{" + s + "}";
+                    string formatSpec = string.Format("0:f{0}", m_labelPrecision);
+                    string format = "{" + formatSpec + "}";
 
                     m_labels.Clear();
 
@@ -1103,20 +1099,20 @@ namespace Dratalin.GI
                 if (m_labelFormat == LabelFormat.DateTime)
                 {
                     string strLabel;
-                    System.DateTime dt = System.DateTime.Now;
-                    long ticks = System.DateTime.Now.Ticks;
+                    System.DateTime labelTime = System.DateTime.Now;
+                    long nowTicks = System.DateTime.Now.Ticks;
                     try
                     {
                         // The fallback is the current time, so a tick value that is out of range
                         // is labelled with now.
-                        dt = new System.DateTime((long)m_minDateValue);
+                        labelTime = new System.DateTime((long)m_minDateValue);
                     }
                     catch
                     {
                     }
                     m_labels.Clear();
 
-                    strLabel = dt.ToString(m_strDateTimeFormat);
+                    strLabel = labelTime.ToString(m_strDateTimeFormat);
                     m_labels.Add(new TickLabel(m_minDateValue, strLabel));
 
                     for (int i = 1; i <= m_majorTickCount; i++)
@@ -1125,27 +1121,27 @@ namespace Dratalin.GI
                         tickValue += m_minDateValue;
                         try
                         {
-                            dt = new System.DateTime((long)tickValue);
+                            labelTime = new System.DateTime((long)tickValue);
                         }
                         catch
                         {
                             // The offset from the minimum is added to now, which keeps the spacing
                             // between labels.
-                            dt = new System.DateTime((long)(ticks + tickValue - m_minDateValue));
+                            labelTime = new System.DateTime((long)(nowTicks + tickValue - m_minDateValue));
                         }
 
-                        strLabel = dt.ToString(m_strDateTimeFormat);
+                        strLabel = labelTime.ToString(m_strDateTimeFormat);
                         m_labels.Add(new TickLabel(tickValue, strLabel));
                     }
 
                     try
                     {
-                        dt = new System.DateTime((long)m_maxDateValue);
+                        labelTime = new System.DateTime((long)m_maxDateValue);
                     }
                     catch
                     {
                     }
-                    strLabel = dt.ToString(m_strDateTimeFormat);
+                    strLabel = labelTime.ToString(m_strDateTimeFormat);
                     m_labels.Add(new TickLabel(m_maxDateValue, strLabel));
                 }
             }
@@ -1163,12 +1159,12 @@ namespace Dratalin.GI
         {
             float maxWidth = 0;
             float labelWidth = 0;
-            string str = String.Empty;
+            string labelText = String.Empty;
             foreach (TickLabel label in m_labels)
             {
-                str = label.Label;
+                labelText = label.Label;
                 labelWidth = GraphicsHelper.GetStringRect(Canvas,
-                    str,
+                    labelText,
                     m_tickLabelTypeface,
                     m_tickLabelFontSize,
                     m_tickLabelColor).Width();
@@ -1223,28 +1219,28 @@ namespace Dratalin.GI
             //If the axis is a log axis, we need to make sure the properties are appropriate.
             if (log)
             {
-                double val;
+                double logValue;
                 //First, we can't handle values less than zero or anything between -1 and 1.
                 if (m_maxValue > 0)
                 {
                     //Now, we need to round the top number up to the next logical number that is a power of 10.
-                    val = Math.Log10(m_maxValue);
+                    logValue = Math.Log10(m_maxValue);
                     // The log is rounded up, e.g. a maximum of 50 gives log 1.7, rounded to 2, so
                     // the top becomes 100.
-                    val = Math.Ceiling(val);
-                    double pow = Math.Pow(10, val - 1);
+                    logValue = Math.Ceiling(logValue);
+                    double pow = Math.Pow(10, logValue - 1);
                     if (m_maxValue != pow)
                     {
-                        m_maxValue = Math.Pow(10, val);
+                        m_maxValue = Math.Pow(10, logValue);
                     }
                     //Now, we need to round down the bottom value to the next logical number that is a power of 10.
                     if (m_minValue > 0 && m_minValue < m_maxValue)
                     {
-                        val = Math.Log10(m_minValue);
+                        logValue = Math.Log10(m_minValue);
                         // The log is rounded down to a power of ten, e.g. a minimum of 0.3 becomes
                         // 0.1 and 4 becomes 1.
-                        pow = Math.Floor(val);
-                        if (val != pow)
+                        pow = Math.Floor(logValue);
+                        if (logValue != pow)
                         {
                             m_minValue = Math.Pow(10, pow);
                         }
@@ -1256,10 +1252,10 @@ namespace Dratalin.GI
                     else
                     {
                         //in this case we should probably make the range bigger.
-                        val = Math.Log10(m_maxValue) - 3;
+                        logValue = Math.Log10(m_maxValue) - 3;
                         // An invalid minimum is set to three decades below the maximum, e.g. a
                         // maximum of 100 gives a minimum of 0.1.
-                        m_minValue = Math.Pow(10, val);
+                        m_minValue = Math.Pow(10, logValue);
                     }
                 }
                 else
@@ -1271,10 +1267,10 @@ namespace Dratalin.GI
                 }
                 //Because this is a log axis, our major tic count can be set and minor tick counts.
                 m_minorTickCount = 8;
-                val = Math.Log10(m_maxValue) - Math.Log10(m_minValue);
+                logValue = Math.Log10(m_maxValue) - Math.Log10(m_minValue);
                 // A range of 0.1..100 covers 3 decades, which gives 2 major ticks between its
                 // ends.
-                m_majorTickCount = (int)(val - 1);
+                m_majorTickCount = (int)(logValue - 1);
                 //We need to increase the precision on the labels to catch tenths, etc.
                 if (Math.Log10(m_minValue) < 0)
                 {

@@ -352,8 +352,8 @@ namespace Dratalin.GI
                 if (m_labelFormat == LabelFormat.Default)
                 {
                     string strLabel;
-                    string s = string.Format("0:f{0}", m_labelPrecision);
-                    string format = "{" + s + "}";
+                    string formatSpec = string.Format("0:f{0}", m_labelPrecision);
+                    string format = "{" + formatSpec + "}";
 
                     m_labels.Clear();
 
@@ -386,18 +386,18 @@ namespace Dratalin.GI
                 if (m_labelFormat == LabelFormat.DateTime)
                 {
                     string strLabel;
-                    System.DateTime dt = System.DateTime.Now;
-                    long ticks = System.DateTime.Now.Ticks;
+                    System.DateTime labelTime = System.DateTime.Now;
+                    long nowTicks = System.DateTime.Now.Ticks;
                     try
                     {
-                        dt = new System.DateTime((long)m_minDateValue);
+                        labelTime = new System.DateTime((long)m_minDateValue);
                     }
                     catch
                     {
                     }
                     m_labels.Clear();
 
-                    strLabel = dt.ToString(m_strDateTimeFormat);
+                    strLabel = labelTime.ToString(m_strDateTimeFormat);
                     m_labels.Add(new TickLabel(m_minDateValue, strLabel));
 
                     for (int i = 1; i < m_majorTickCount; i++)
@@ -406,27 +406,27 @@ namespace Dratalin.GI
                         tickValue += m_minDateValue;
                         try
                         {
-                            dt = new System.DateTime((long)tickValue);
+                            labelTime = new System.DateTime((long)tickValue);
                         }
                         catch
                         {
-                            dt = new System.DateTime((long)(ticks + tickValue - m_minDateValue));
+                            labelTime = new System.DateTime((long)(nowTicks + tickValue - m_minDateValue));
                         }
 
                         // Passing the previous label lets a repeated date move forward to the next
                         // day, month or year.
-                        strLabel = GetDateTimeLabel(dt, m_strDateTimeFormat, strLabel);
+                        strLabel = GetDateTimeLabel(labelTime, m_strDateTimeFormat, strLabel);
                         m_labels.Add(new TickLabel(tickValue, strLabel));
                     }
 
                     try
                     {
-                        dt = new System.DateTime((long)m_maxDateValue);
+                        labelTime = new System.DateTime((long)m_maxDateValue);
                     }
                     catch
                     {
                     }
-                    strLabel = GetDateTimeLabel(dt, m_strDateTimeFormat, strLabel);
+                    strLabel = GetDateTimeLabel(labelTime, m_strDateTimeFormat, strLabel);
                     m_labels.Add(new TickLabel(m_maxDateValue, strLabel));
                 }
             }
