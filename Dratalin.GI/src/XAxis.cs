@@ -136,7 +136,7 @@ namespace Dratalin.GI
             float labelWidth = GetMaxLabelSize(Canvas);
 
             // draw minor tick marks
-            float gap = (rc.Right - rc.Left) / (float)ticks;
+            float gap = (rc.Right - rc.Left) / ticks;
             float currentX = rc.Left;
             float topTickVal = rc.Top + fontHeight;
             float bottomTickVal = topTickVal - fontHeight / 2f;
@@ -160,20 +160,20 @@ namespace Dratalin.GI
             }
             else
             {
-                float minorGap = (rc.Right - rc.Left) / majTics;
-                float logVal = currentX;
-                float start = currentX;
+                float decadeWidth = (rc.Right - rc.Left) / majTics;
+                float decadeX = currentX;
+                float baseX = currentX;
                 for (i = 0; i <= ticks; i++)
                 {
                     // Every ninth index starts a new decade; the ones between are placed at log10
                     // of 2 through 9 inside it.
                     if (i % 9 == 0)
                     {
-                        logVal = start + minorGap * (i / 9);
+                        decadeX = baseX + decadeWidth * (i / 9);
                     }
                     else
                     {
-                        currentX = logVal + (int)(minorGap * Math.Log10(i % 9 + 1));
+                        currentX = decadeX + (int)(decadeWidth * Math.Log10(i % 9 + 1));
                         this.m_minorTickXValues[i] = currentX;
 
                         GraphicsHelper.DrawLine(Canvas, currentX, topTickVal, currentX, bottomTickVal, m_minorTickColor, 1.0f);
@@ -184,7 +184,7 @@ namespace Dratalin.GI
             topTickVal = rc.Top + fontHeight;
             bottomTickVal = rc.Top + 1.0f;
             // draw major tick marks
-            gap = (rc.Right - rc.Left) / (float)majTics;
+            gap = (rc.Right - rc.Left) / majTics;
             m_majorTickXValues = new float[majTics + 1];
             for (i = 0; i <= majTics; i++)
             {
@@ -202,10 +202,10 @@ namespace Dratalin.GI
             else
             {
                 // draw labels
-                currentX = rc.Bottom - fontHeight;
-                float currentY = rc.Left - labelWidth / 2;
+                float labelY = rc.Bottom - fontHeight;
+                float labelX = rc.Left - labelWidth / 2;
 
-                int maxCount = Math.Min(m_labels.Count - 1, majTics);
+                int lastIndex = Math.Min(m_labels.Count - 1, majTics);
                 int first = 0;
                 string lastLabel = "";
 
@@ -213,12 +213,12 @@ namespace Dratalin.GI
                 {
                     // In Custom format the labels shown start from TickIndex and run for one axis
                     // width.
-                    maxCount = Math.Min(m_labels.Count - 1, TickIndex + majTics);
+                    lastIndex = Math.Min(m_labels.Count - 1, TickIndex + majTics);
                     first = TickIndex;
                 }
                 if (m_axisType == AxisType.Inverted)
                 {
-                    for (i = maxCount; i >= first && i >= 0; i--)
+                    for (i = lastIndex; i >= first && i >= 0; i--)
                     {
                         TickLabel label = (TickLabel)m_labels[i];
 
@@ -226,36 +226,36 @@ namespace Dratalin.GI
                         if (lastLabel != label.Label)
                         {// only draw string once
                             lastLabel = label.Label;
-                            RectF tmp = new RectF(currentY, currentX, currentY + labelWidth, currentX + fontHeight);
-                            if (tmp.Left < rc.Left)
+                            RectF labelRect = new RectF(labelX, labelY, labelX + labelWidth, labelY + fontHeight);
+                            if (labelRect.Left < rc.Left)
                             {
-                                tmp.Offset(2, 0);
+                                labelRect.Offset(2, 0);
                             }
-                            if (tmp.Right > rc.Right)
+                            if (labelRect.Right > rc.Right)
                             {
                                 // A label that would run past the right edge is moved back inside
                                 // and drawn right-aligned.
-                                tmp.Offset(rc.Right - tmp.Right - 5, 0);
+                                labelRect.Offset(rc.Right - labelRect.Right - 5, 0);
                                 GraphicsHelper.DrawStringRight(Canvas, lastLabel,
-                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
+                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, labelRect);
                             }
                             else
                             {
                                 GraphicsHelper.DrawStringCenter(Canvas, lastLabel,
-                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
+                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, labelRect);
                             }
                         }
-                        currentY += gap;
+                        labelX += gap;
                     }
                 }
                 else
                 {
-                    for (i = first; i <= maxCount; i++)
+                    for (i = first; i <= lastIndex; i++)
                     {
                         // Slots left of the first point, after a pan past it, stay empty.
                         if (i < 0)
                         {
-                            currentY += gap;
+                            labelX += gap;
                             continue;
                         }
                         TickLabel label = (TickLabel)m_labels[i];
@@ -263,24 +263,24 @@ namespace Dratalin.GI
                         if (lastLabel != label.Label)
                         {// only draw string once
                             lastLabel = label.Label;
-                            RectF tmp = new RectF(currentY, currentX, currentY + labelWidth, currentX + fontHeight);
-                            if (tmp.Left < rc.Left)
+                            RectF labelRect = new RectF(labelX, labelY, labelX + labelWidth, labelY + fontHeight);
+                            if (labelRect.Left < rc.Left)
                             {
-                                tmp.Offset(2, 0);
+                                labelRect.Offset(2, 0);
                             }
-                            if (tmp.Right > rc.Right)
+                            if (labelRect.Right > rc.Right)
                             {
-                                tmp.Offset(rc.Right - tmp.Right - 5, 0);
+                                labelRect.Offset(rc.Right - labelRect.Right - 5, 0);
                                 GraphicsHelper.DrawStringRight(Canvas, lastLabel,
-                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
+                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, labelRect);
                             }
                             else
                             {
                                 GraphicsHelper.DrawStringCenter(Canvas, lastLabel,
-                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
+                                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, labelRect);
                             }
                         }
-                        currentY += gap;
+                        labelX += gap;
                     }
                 }
             }
@@ -289,12 +289,12 @@ namespace Dratalin.GI
         protected void DrawCustomLabels(Canvas Canvas, RectF rc, int majTics, int minTics, int fontHeight, float labelWidth, int index)
         {
             // draw labels
-            float gap = (rc.Right - rc.Left) / (float)majTics;
-            float currentX = rc.Bottom - fontHeight;
-            float currentY = rc.Left - labelWidth / 2;
+            float gap = (rc.Right - rc.Left) / majTics;
+            float labelY = rc.Bottom - fontHeight;
+            float labelX = rc.Left - labelWidth / 2;
             // Centred labels sit halfway between major ticks, so the first is moved half a gap to
             // the right.
-            currentY += gap / 2;
+            labelX += gap / 2;
 
             int maxCount = Math.Min(m_labels.Count, (index + majTics));
 
@@ -302,10 +302,10 @@ namespace Dratalin.GI
             {
                 TickLabel tlabel = (TickLabel)m_labels[i];
                 string label = tlabel.Label;
-                RectF tmp = new RectF(currentY, currentX, currentY + labelWidth, currentX + fontHeight);
+                RectF labelRect = new RectF(labelX, labelY, labelX + labelWidth, labelY + fontHeight);
                 GraphicsHelper.DrawStringCenter(Canvas, label,
-                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, tmp);
-                currentY += gap;
+                           m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, labelRect);
+                labelX += gap;
             }
         }
         /// <summary>
@@ -325,8 +325,8 @@ namespace Dratalin.GI
                 RectF rcLabelArea = new RectF(rc.Left, rc.Bottom - 1.1f * stringHeight, 
                     rc.Left + rc.Width(), rc.Bottom);
                 
-                float strWidth = rcLabelArea.Width() - stringSize.Width();
-                float halfOffset = strWidth / 2;
+                float spareWidth = rcLabelArea.Width() - stringSize.Width();
+                float halfOffset = spareWidth / 2;
                 // draw label
                 GraphicsHelper.DrawString(Canvas, m_label, m_labelTypeface, m_labelFontSize, m_labelColor,
                     rcLabelArea.Left + halfOffset - 1, rcLabelArea.Bottom);
