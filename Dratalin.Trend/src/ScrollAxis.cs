@@ -356,8 +356,7 @@ namespace Dratalin.Trend
                 {
                     // Stored ticks outside the DateTime range throw here, so the current time is
                     // returned instead.
-                    DateTime time = new DateTime((long)m_minDateValue);
-                    return time;
+                    return new DateTime((long)m_minDateValue);
                 }
                 catch
                 {
@@ -368,8 +367,7 @@ namespace Dratalin.Trend
             {
                 if (m_minDateValue != value.Ticks)
                 {
-                    double val = value.Ticks;
-                    m_minDateValue = val;
+                    m_minDateValue = value.Ticks;
                     if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
@@ -421,8 +419,7 @@ namespace Dratalin.Trend
             {
                 try
                 {
-                    DateTime time = new DateTime((long)m_maxDateValue);
-                    return time;
+                    return new DateTime((long)m_maxDateValue);
                 }
                 catch
                 {
@@ -433,8 +430,7 @@ namespace Dratalin.Trend
             {
                 if (m_maxDateValue != value.Ticks)
                 {
-                    double val = value.Ticks;
-                    m_maxDateValue = val;
+                    m_maxDateValue = value.Ticks;
                     if (m_labelFormat == LabelFormat.Default)
                     {
                         m_scrollAmount = m_scrollStep * (m_maxValue - m_minValue) / 100;
@@ -1085,8 +1081,8 @@ namespace Dratalin.Trend
                 {
                     // This builds a format string such as "{0:f2}" from the precision. The braces
                     // are added separately so that string.Format does not consume them.
-                    string strLabel = string.Format("0:f{0}", m_labelPrecision);
-                    string strFormat = "{" + strLabel + "}";
+                    string formatSpec = string.Format("0:f{0}", m_labelPrecision);
+                    string strFormat = "{" + formatSpec + "}";
                     m_labels.Clear();
                     if (m_axisType == AxisType.Log)
                     {
@@ -1094,7 +1090,7 @@ namespace Dratalin.Trend
                         SetLogProperties(true);
                     }
                     // create labels for min...max
-                    strLabel = string.Format(strFormat, m_minValue);
+                    string strLabel = string.Format(strFormat, m_minValue);
                     m_labels.Add(new TickLabel(m_minValue, strLabel));
                     for (int i = 1; i <= m_majorTickCount; i++)
                     {
@@ -1121,13 +1117,13 @@ namespace Dratalin.Trend
                 if (m_labelFormat == LabelFormat.DateTime)
                 {
                     string strLabel;
-                    DateTime minTime = DateTime.Now;
-                    long now = DateTime.Now.Ticks;
+                    DateTime labelTime = DateTime.Now;
+                    long nowTicks = DateTime.Now.Ticks;
                     try
                     {
                         // If the minimum date cannot be built, the label falls back to the current
                         // time that was set above.
-                        minTime = new DateTime((long)m_minDateValue);
+                        labelTime = new DateTime((long)m_minDateValue);
                     }
                     catch
                     {
@@ -1135,7 +1131,7 @@ namespace Dratalin.Trend
                     }
                     m_labels.Clear();
                     // create labels for min...max
-                    strLabel = minTime.ToString(m_strDateTimeFormat);
+                    strLabel = labelTime.ToString(m_strDateTimeFormat);
                     m_labels.Add(new TickLabel(m_minDateValue, strLabel));
 
                     for (int i = 1; i <= m_majorTickCount; i++)
@@ -1147,29 +1143,29 @@ namespace Dratalin.Trend
                         tick += m_minDateValue;
                         try
                         {
-                            minTime = new DateTime((long)tick);
+                            labelTime = new DateTime((long)tick);
                         }
                         catch
                         {
                             // If the tick's ticks are out of range for DateTime, the label is
                             // shifted to count from the current time by the same offset from the
                             // minimum.
-                            minTime = new DateTime((long)(now + tick - m_minDateValue));
+                            labelTime = new DateTime((long)(nowTicks + tick - m_minDateValue));
                         }
-                        strLabel = minTime.ToString(m_strDateTimeFormat);
+                        strLabel = labelTime.ToString(m_strDateTimeFormat);
                         m_labels.Add(new TickLabel(tick, strLabel));
                     }
                     try
                     {
                         // If this fails, the last successfully built time is reused for the
                         // maximum label.
-                        minTime = new DateTime((long)m_maxDateValue);
+                        labelTime = new DateTime((long)m_maxDateValue);
                     }
                     catch
                     {
                         //ignore
                     }
-                    strLabel = minTime.ToString(m_strDateTimeFormat);
+                    strLabel = labelTime.ToString(m_strDateTimeFormat);
                     m_labels.Add(new TickLabel(m_maxDateValue, strLabel));
                 }
             }
@@ -1186,12 +1182,12 @@ namespace Dratalin.Trend
         {
             float maxSize = 0;
             float curSize = 0;
-            string widest = string.Empty;
+            string labelText = string.Empty;
             
             foreach (TickLabel label in m_labels)
             {
-                widest = label.Label;
-                curSize = GraphicsHelper.GetStringRect(canvas, widest, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor).Width();
+                labelText = label.Label;
+                curSize = GraphicsHelper.GetStringRect(canvas, labelText, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor).Width();
                 if (curSize > maxSize)
                 {
                     maxSize = curSize;
@@ -1238,30 +1234,30 @@ namespace Dratalin.Trend
         {
             if (log)
             {
-                double minPower;
+                double logValue;
                 double endFloor;
                 if (m_maxValue > 0)
                 {
                     // The maximum is raised to the next power of ten. For 250, ceil(log10) is 3,
                     // so the maximum becomes 1000. An exact power such as 100 stays 100.
-                    minPower = Math.Log10(m_maxValue);
-                    minPower = Math.Ceiling(minPower);
-                    endFloor = Math.Pow(10, minPower - 1);
+                    logValue = Math.Log10(m_maxValue);
+                    logValue = Math.Ceiling(logValue);
+                    endFloor = Math.Pow(10, logValue - 1);
                     if (m_maxValue != endFloor)
                     {
-                        m_maxValue = Math.Pow(10, minPower);
+                        m_maxValue = Math.Pow(10, logValue);
                     }
 
                     if ((m_minValue > 0) && (m_minValue < m_maxValue))
                     {
-                        minPower = Math.Log10(m_minValue);
+                        logValue = Math.Log10(m_minValue);
 
                         // The log of the minimum is floored. For a minimum of 0.05 the power is
                         // -1.30, which floors to -2, so the minimum becomes 0.01.
-                        endFloor = Math.Floor(minPower);
+                        endFloor = Math.Floor(logValue);
                         // Both branches store the same value, so the minimum always becomes 10 to
                         // the floored power.
-                        if (minPower != endFloor)
+                        if (logValue != endFloor)
                         {
                             m_minValue = (Math.Pow(10, endFloor));
                         }
@@ -1275,8 +1271,8 @@ namespace Dratalin.Trend
                         // When the minimum is not positive or not below the maximum, the range is
                         // set to three decades under the maximum. A maximum of 1000 gives a
                         // minimum of 1.
-                        minPower = Math.Log10(m_maxValue) - 3;
-                        m_minValue = Math.Pow(10, minPower);
+                        logValue = Math.Log10(m_maxValue) - 3;
+                        m_minValue = Math.Pow(10, logValue);
                     }
                 }
                 else
@@ -1287,10 +1283,10 @@ namespace Dratalin.Trend
                     m_maxValue = 100;
                 }
                 m_minorTickCount = 8;
-                minPower = (Math.Log10(m_maxValue) - Math.Log10(m_minValue));
+                logValue = (Math.Log10(m_maxValue) - Math.Log10(m_minValue));
                 // There is one major tick per inner decade. The range 1 to 1000 spans three
                 // decades and gives two major ticks.
-                m_majorTickCount = (int)(minPower - 1);
+                m_majorTickCount = (int)(logValue - 1);
 
                 // set precision
                 // to cope with 3 places of decimals
