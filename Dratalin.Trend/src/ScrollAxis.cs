@@ -1437,16 +1437,16 @@ namespace Dratalin.Trend
             int charSize = GraphicsHelper.GetStringRect(canvas, Labels[0].ToString(), m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor).Height();
             float maxLabelSize = GetMaxLabelSize(canvas);
             // graduation spacing
-            float hSpacing = (float)(rc.Right - rc.Left) / (ticks);
+            float hSpacing = (rc.Right - rc.Left) / (ticks);
             // horizontal position
-            float xPos = (float)rc.Left;
+            float xPos = rc.Left;
             // vertical pos
-            float yPos = (float)(rc.Top) + charSize;
+            float yPos = rc.Top + charSize;
             // vertical pos
             float yPos2 = yPos - (charSize / 2f);
             
-            int z;
-            float width;
+            int lastIndex;
+            float decadeWidth;
 
             m_minorTickXValues = new float[ticks + 1];
             if (m_axisType != AxisType.Log)
@@ -1466,8 +1466,8 @@ namespace Dratalin.Trend
             else
             {
                 // log value axis
-                width = (float)(rc.Right - rc.Left) / majorTicks;
-                float startX = xPos;
+                decadeWidth = (rc.Right - rc.Left) / majorTicks;
+                float decadeX = xPos;
                 float baseX = xPos;
                 // The loop runs to ticks inclusive, which is the last slot of the ticks + 1 array.
                 // The fixed 9 matches the minor count of 8 that SetLogProperties forces, since
@@ -1477,14 +1477,14 @@ namespace Dratalin.Trend
                     // increment the base pos every 9th loop
                     if (i % 9 == 0)
                     {
-                        startX = baseX + (width * (i / 9));
+                        decadeX = baseX + (decadeWidth * (i / 9));
                     }
                     else
                     {
                         // Log minor ticks sit at log10(n) of a decade's width for n = 2..9. With a
                         // width of 100, n = 2 lands at 30 and n = 5 at 69, truncated to whole
                         // pixels.
-                        xPos = startX + (int)(width * Math.Log10(i % 9 + 1));
+                        xPos = decadeX + (int)(decadeWidth * Math.Log10(i % 9 + 1));
                         m_minorTickXValues[i] = xPos;
 
                         GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, yPos2, m_minorTickColor, 1f);
@@ -1493,10 +1493,10 @@ namespace Dratalin.Trend
             }
 
             // draw major ticks
-            xPos = (float)rc.Left;
-            yPos = (float)rc.Top + charSize;
+            xPos = rc.Left;
+            yPos = rc.Top + charSize;
             yPos2 = rc.Top + 1f;
-            hSpacing = (float)(rc.Right - rc.Left) / majorTicks;
+            hSpacing = (rc.Right - rc.Left) / majorTicks;
             // Major ticks include both ends, so there are majorTicks + 1 positions.
             m_majorTickXValues = new float[majorTicks + 1];
             for (i = 0; i <= (majorTicks); i++)
@@ -1519,12 +1519,12 @@ namespace Dratalin.Trend
             string prevLabel = "";
             // This stops at the last label or the last tick, whichever comes first, so that a tick
             // with no label is never indexed.
-            z = Math.Min(m_labels.Count - 1, majorTicks);
+            lastIndex = Math.Min(m_labels.Count - 1, majorTicks);
             if (m_axisType == AxisType.Inverted)
             {
                 // An inverted axis places labels from the highest index down, starting from the
                 // left.
-                for (i = (z); i >= 0; i--)
+                for (i = (lastIndex); i >= 0; i--)
                 {
                     TickLabel tick = (TickLabel)m_labels[i];
                     // A label that repeats the one just drawn is skipped. This happens when the
@@ -1533,22 +1533,22 @@ namespace Dratalin.Trend
                     {
                         prevLabel = tick.Label;
 
-                        RectF rect = new RectF(xPos, yPos, xPos + maxLabelSize, yPos + charSize);
-                        if (rect.Left < rc.Left)
+                        RectF labelRect = new RectF(xPos, yPos, xPos + maxLabelSize, yPos + charSize);
+                        if (labelRect.Left < rc.Left)
                         {
                             // move right
-                            rect.Offset(2f, 0f);
+                            labelRect.Offset(2f, 0f);
                         }
-                        if (rect.Right > rc.Right)
+                        if (labelRect.Right > rc.Right)
                         {
                             // move left
-                            rect.Offset(rc.Right - rect.Right - 5f, 0f);
-                            GraphicsHelper.DrawStringRight(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, rect);
+                            labelRect.Offset(rc.Right - labelRect.Right - 5f, 0f);
+                            GraphicsHelper.DrawStringRight(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, labelRect);
                         }
                         else
                         {
                             GraphicsHelper.DrawStringCenter(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, 
-                                rect);
+                                labelRect);
                         }
                     }
                     xPos += hSpacing;
@@ -1556,30 +1556,30 @@ namespace Dratalin.Trend
             }
             else
             {
-                for (i = 0; i <= (z); i++)
+                for (i = 0; i <= (lastIndex); i++)
                 {
                     TickLabel tick = (TickLabel)m_labels[i];
                     if (prevLabel != tick.Label)
                     {
                         prevLabel = tick.Label;
 
-                        RectF rect = new RectF(xPos, yPos, xPos + maxLabelSize , yPos + charSize );
-                        if (rect.Left < rc.Left)
+                        RectF labelRect = new RectF(xPos, yPos, xPos + maxLabelSize , yPos + charSize );
+                        if (labelRect.Left < rc.Left)
                         {
                             // move right
-                            rect.Offset(2f, 0f);
+                            labelRect.Offset(2f, 0f);
                         }
-                        if (rect.Right > rc.Right)
+                        if (labelRect.Right > rc.Right)
                         {
                             // move left
-                            rect.Offset(rc.Right - rect.Right - 5f, 0f);
+                            labelRect.Offset(rc.Right - labelRect.Right - 5f, 0f);
                             GraphicsHelper.DrawStringRight(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor,
-                                rect);
+                                labelRect);
                         }
                         else
                         {
                             GraphicsHelper.DrawStringCenter(canvas, prevLabel, m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor, 
-                                rect);
+                                labelRect);
                         }
                     }
                     xPos += hSpacing;

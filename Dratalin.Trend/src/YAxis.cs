@@ -77,14 +77,14 @@ namespace Dratalin.Trend
             int tickLength = GraphicsHelper.GetStringRect(Canvas,
                 Labels[0].ToString(), m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor).Height();
 
-            float width = GetMaxLabelSize(Canvas);	//longest text width
+            float labelWidth = GetMaxLabelSize(Canvas);	//longest text width
 
             float y = rc.Top;											//draw from top down
 
             // The slots are spaced evenly from top to bottom. The last slot ends at rc.Bottom,
             // which the loop does not reach.
-            float yDiv = (float)(rc.Bottom - rc.Top) / ticks;					//length divided
-            float x1 = rc.Left + width + 2;									//start x1
+            float yDiv = (rc.Bottom - rc.Top) / ticks;					//length divided
+            float x1 = rc.Left + labelWidth + 2;									//start x1
             float x2 = x1 + (tickLength) / 2;									//end x2
 
             // There is one more element than there are slots, and the last one is never written.
@@ -110,9 +110,9 @@ namespace Dratalin.Trend
             else
             {   // log labels. We assume the label is set to Power and the labels are
                 // 10^1, then going 2..9, 10^2, going 2..9 back to our two labels
-                float stepVal = (float)(rc.Bottom - rc.Top) / majTicks;       //length divided
-                float recOffset = (float)rc.Bottom;
-                float recOffsetBase = recOffset;
+                float decadeHeight = (rc.Bottom - rc.Top) / majTicks;       //length divided
+                float decadeY = rc.Bottom;
+                float baseY = decadeY;
 
                 for (i = 0; i < ticks; i++)
                 {
@@ -124,14 +124,14 @@ namespace Dratalin.Trend
                         // With i / 9 as integer division, the decade index rises by one every nine
                         // slots. For example, i = 18 puts the base two major steps above the
                         // bottom.
-                        recOffset = recOffsetBase - (stepVal * (i / 9));
+                        decadeY = baseY - (decadeHeight * (i / 9));
                         continue;
                     }
 
                     // Minor ticks sit at log10 of 2..9 within the decade, measured up from its
-                    // base. With stepVal 100, the mark for 2 lands about 30 pixels above the base
+                    // base. With decadeHeight 100, the mark for 2 lands about 30 pixels above the base
                     // and the mark for 9 about 95 pixels above it.
-                    y = recOffset - (int)(stepVal * System.Math.Log10(((i % 9) + 1)));
+                    y = decadeY - (int)(decadeHeight * System.Math.Log10(((i % 9) + 1)));
                     m_minorTickYValues[i] = y;
                     GraphicsHelper.DrawLine(Canvas, x1, y, x2, y, m_minorTickColor, 1);
                 }
@@ -139,7 +139,7 @@ namespace Dratalin.Trend
 
 
             //draw major tick marks over them too...
-            yDiv = (float)(rc.Bottom - rc.Top) / majTicks;						//length divided
+            yDiv = (rc.Bottom - rc.Top) / majTicks;						//length divided
             y = rc.Top;											//draw from top down
             x2 = x1 + tickLength - 1;							//end x2
             // There are majTicks + 1 major lines, the first at rc.Top and the last at rc.Bottom,
@@ -169,14 +169,14 @@ namespace Dratalin.Trend
                 {
                     // m_labels must hold at least majTicks + 1 entries. Otherwise the indexing
                     // fails.
-                    TickLabel tl = (TickLabel)m_labels[i];			//next label
+                    TickLabel tickLabel = (TickLabel)m_labels[i];			//next label
                     // A label equal to the one drawn just before it is skipped, so repeated values
                     // are not printed twice. The y position still advances, so the later labels
                     // stay on their ticks.
-                    if (lastLabel != tl.Label)						//if not same, draw in proper spot
+                    if (lastLabel != tickLabel.Label)						//if not same, draw in proper spot
                     {
-                        lastLabel = tl.Label;						//record
-                        RectF rectLabel = new RectF(x1, y, x1 + width, y + tickLength);
+                        lastLabel = tickLabel.Label;						//record
+                        RectF rectLabel = new RectF(x1, y, x1 + labelWidth, y + tickLength);
 
                         rectLabel.Offset(-1, 0);
                         // Labels on the left axis are right-justified inside the label column, so
@@ -191,11 +191,11 @@ namespace Dratalin.Trend
             {
                 for (i = 0; i <= majTicks; i++)
                 {
-                    TickLabel tl = (TickLabel)m_labels[i];			//next label
-                    if (lastLabel != tl.Label)						//if not same, draw in proper spot
+                    TickLabel tickLabel = (TickLabel)m_labels[i];			//next label
+                    if (lastLabel != tickLabel.Label)						//if not same, draw in proper spot
                     {
-                        lastLabel = tl.Label;						//record
-                        RectF rectLabel = new RectF(x1, y, x1 + width, y + tickLength);
+                        lastLabel = tickLabel.Label;						//record
+                        RectF rectLabel = new RectF(x1, y, x1 + labelWidth, y + tickLength);
 
                         rectLabel.Offset(-1, 0);
                         GraphicsHelper.DrawStringRight(Canvas, lastLabel, m_tickLabelTypeface,
@@ -238,11 +238,11 @@ namespace Dratalin.Trend
             int tickLength = GraphicsHelper.GetStringRect(Canvas, 
                 Labels[0].ToString(), m_tickLabelTypeface, m_tickLabelFontSize, m_tickLabelColor).Height();
 
-            float width = GetMaxLabelSize(Canvas);	//longest text width
+            float labelWidth = GetMaxLabelSize(Canvas);	//longest text width
 
             float y = rc.Top;											//draw from top down
 
-            float yDiv = (float)(rc.Bottom - rc.Top) / ticks;					//length divided
+            float yDiv = (rc.Bottom - rc.Top) / ticks;					//length divided
             // On the right, the minor ticks start half a tick length in from the left edge. That
             // way they end at x2, where the axis line is drawn.
             float x1 = rc.Left + tickLength / 2 + 1;							//start x1
@@ -265,19 +265,19 @@ namespace Dratalin.Trend
             else
             {   // log labels. We assume the label is set to Power and the labels are
                 // 10^1, then going 2..9, 10^2, going 2..9 back to our two labels
-                float stepVal = (float)(rc.Bottom - rc.Top) / majTicks;       //length divided
-                float recOffset = (float)rc.Bottom;
-                float recOffsetBase = recOffset;
+                float decadeHeight = (rc.Bottom - rc.Top) / majTicks;       //length divided
+                float decadeY = rc.Bottom;
+                float baseY = decadeY;
 
                 for (i = 0; i < ticks; i++)
                 {
                     if (i % 9 == 0)
                     {
-                        recOffset = recOffsetBase - (stepVal * (i / 9));
+                        decadeY = baseY - (decadeHeight * (i / 9));
                         continue;
                     }
 
-                    y = recOffset - (int)(stepVal * System.Math.Log10(((i % 9) + 1)));
+                    y = decadeY - (int)(decadeHeight * System.Math.Log10(((i % 9) + 1)));
                     m_minorTickYValues[i] = y;
 
                     GraphicsHelper.DrawLine(Canvas, x1, y, x2, y, m_minorTickColor, 1);
@@ -285,7 +285,7 @@ namespace Dratalin.Trend
             }
 
             //draw major tick marks
-            yDiv = (float)(rc.Bottom - rc.Top) / majTicks;						//length divided
+            yDiv = (rc.Bottom - rc.Top) / majTicks;						//length divided
             y = rc.Top;											//draw from top down
             x1 = rc.Left + 2;									//start x1
             x2 = x1 + tickLength - 1;							//end x2
@@ -310,11 +310,11 @@ namespace Dratalin.Trend
             {
                 for (i = majTicks; i >= 0; i--)
                 {
-                    TickLabel tl = (TickLabel)m_labels[i];			//next label
-                    if (lastLabel != tl.Label)						//if not same, draw in proper spot
+                    TickLabel tickLabel = (TickLabel)m_labels[i];			//next label
+                    if (lastLabel != tickLabel.Label)						//if not same, draw in proper spot
                     {
-                        lastLabel = tl.Label;						//record
-                        RectF rectLabel = new RectF(x1, y, x1 + width, y + tickLength);
+                        lastLabel = tickLabel.Label;						//record
+                        RectF rectLabel = new RectF(x1, y, x1 + labelWidth, y + tickLength);
 
                         rectLabel.Offset(-1, 0);
                         GraphicsHelper.DrawString(Canvas, lastLabel, m_tickLabelTypeface,
@@ -328,11 +328,11 @@ namespace Dratalin.Trend
             {
                 for (i = 0; i <= majTicks; i++)
                 {
-                    TickLabel tl = (TickLabel)m_labels[i];			//next label
-                    if (lastLabel != tl.Label)						//if not same, draw in proper spot
+                    TickLabel tickLabel = (TickLabel)m_labels[i];			//next label
+                    if (lastLabel != tickLabel.Label)						//if not same, draw in proper spot
                     {
-                        lastLabel = tl.Label;						//record
-                        RectF rectLabel = new RectF(x1, y, x1 + width, y + tickLength);
+                        lastLabel = tickLabel.Label;						//record
+                        RectF rectLabel = new RectF(x1, y, x1 + labelWidth, y + tickLength);
 
                         rectLabel.Offset(-1, 0);
                         GraphicsHelper.DrawString(Canvas, lastLabel, m_tickLabelTypeface,
