@@ -138,8 +138,8 @@ namespace Dratalin.GI
             // draw minor tick marks
             float gap = (rc.Right - rc.Left) / ticks;
             float currentX = rc.Left;
-            float topTickVal = rc.Top + fontHeight;
-            float bottomTickVal = topTickVal - fontHeight / 2f;
+            float tickBaseY = rc.Top + fontHeight;
+            float tickTipY = tickBaseY - fontHeight / 2f;
             
             // The array has one slot more than the linear loop fills, so its last entry stays
             // zero.
@@ -153,7 +153,7 @@ namespace Dratalin.GI
                     // draw minor tick
                     if (i % minTics != 0)
                     {
-                        GraphicsHelper.DrawLine(Canvas, currentX, topTickVal, currentX, bottomTickVal, m_minorTickColor, 1.0f);
+                        GraphicsHelper.DrawLine(Canvas, currentX, tickBaseY, currentX, tickTipY, m_minorTickColor, 1.0f);
                     }
                     currentX += gap;
                 }
@@ -176,13 +176,13 @@ namespace Dratalin.GI
                         currentX = decadeX + (int)(decadeWidth * Math.Log10(i % 9 + 1));
                         this.m_minorTickXValues[i] = currentX;
 
-                        GraphicsHelper.DrawLine(Canvas, currentX, topTickVal, currentX, bottomTickVal, m_minorTickColor, 1.0f);
+                        GraphicsHelper.DrawLine(Canvas, currentX, tickBaseY, currentX, tickTipY, m_minorTickColor, 1.0f);
                     }
                 }
             }
             currentX = rc.Left ;
-            topTickVal = rc.Top + fontHeight;
-            bottomTickVal = rc.Top + 1.0f;
+            tickBaseY = rc.Top + fontHeight;
+            tickTipY = rc.Top + 1.0f;
             // draw major tick marks
             gap = (rc.Right - rc.Left) / majTics;
             m_majorTickXValues = new float[majTics + 1];
@@ -190,7 +190,7 @@ namespace Dratalin.GI
             {
                 this.m_majorTickXValues[i] = currentX;
                 // draw major tick
-                GraphicsHelper.DrawLine(Canvas, currentX, topTickVal, currentX, bottomTickVal, m_majorTickColor, 1.0f);
+                GraphicsHelper.DrawLine(Canvas, currentX, tickBaseY, currentX, tickTipY, m_majorTickColor, 1.0f);
                 currentX += gap;
             }
             GraphicsHelper.DrawLine(Canvas, rc.Left, rc.Top + fontHeight, rc.Right, rc.Top + fontHeight, m_minorTickColor, 1.0f);
