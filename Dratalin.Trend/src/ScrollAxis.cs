@@ -1443,7 +1443,7 @@ namespace Dratalin.Trend
             // vertical pos
             float yPos = rc.Top + charSize;
             // vertical pos
-            float yPos2 = yPos - (charSize / 2f);
+            float tickTipY = yPos - (charSize / 2f);
             
             int lastIndex;
             float decadeWidth;
@@ -1458,7 +1458,7 @@ namespace Dratalin.Trend
                     // positions of major ticks are drawn separately
                     if (i % minorTicks != 0)
                     {
-                        GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, yPos2, m_minorTickColor, 1f);
+                        GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, tickTipY, m_minorTickColor, 1f);
                     }
                     xPos += hSpacing;
                 }
@@ -1487,7 +1487,7 @@ namespace Dratalin.Trend
                         xPos = decadeX + (int)(decadeWidth * Math.Log10(i % 9 + 1));
                         m_minorTickXValues[i] = xPos;
 
-                        GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, yPos2, m_minorTickColor, 1f);
+                        GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, tickTipY, m_minorTickColor, 1f);
                     }
                 }
             }
@@ -1495,7 +1495,7 @@ namespace Dratalin.Trend
             // draw major ticks
             xPos = rc.Left;
             yPos = rc.Top + charSize;
-            yPos2 = rc.Top + 1f;
+            tickTipY = rc.Top + 1f;
             hSpacing = (rc.Right - rc.Left) / majorTicks;
             // Major ticks include both ends, so there are majorTicks + 1 positions.
             m_majorTickXValues = new float[majorTicks + 1];
@@ -1503,7 +1503,7 @@ namespace Dratalin.Trend
             {
                 m_majorTickXValues[i] = xPos;
                 // draw the major ticks up the sides
-                GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, yPos2, m_majorTickColor, 1f);
+                GraphicsHelper.DrawLine(canvas, xPos, yPos, xPos, tickTipY, m_majorTickColor, 1f);
                 // increment position
                 xPos += hSpacing;
             }
