@@ -166,7 +166,7 @@ namespace Dratalin.GI
 				ydepth = (int)Math.Ceiling(count / (double)Legendperside);
 			}
 			else
-			{ ydepth = (int)count; }
+			{ ydepth = count; }
 
 			int TextHeight = GraphicsHelper.GetStringRect(Canvas, "0", m_Typeface, m_FontSize, m_ForeColor).Height();
 			// Line height never drops below 12 so the 8-pixel marker always fits in a line.
