@@ -233,16 +233,16 @@ namespace Dratalin.GI
 				w = 7;
 				h = 7;
 			}
-			Bitmap bm = Bitmap.CreateBitmap(w, h, Bitmap.Config.Argb8888);
-			Canvas g = new Canvas();
-			g.SetBitmap(bm);
-			GraphicsHelper.FillRectangle(g, 0, 0, w, h, backColor);
+			Bitmap bitmap = Bitmap.CreateBitmap(w, h, Bitmap.Config.Argb8888);
+			Canvas canvas = new Canvas();
+			canvas.SetBitmap(bitmap);
+			GraphicsHelper.FillRectangle(canvas, 0, 0, w, h, backColor);
 
 			switch (symbol)
 			{
 				case Symbol.Circle:
 					{
-						GraphicsHelper.FillEllipse(g, 0, 0, w, h, this.m_color);
+						GraphicsHelper.FillEllipse(canvas, 0, 0, w, h, this.m_color);
 						break;
 					}
 				case Symbol.Diamond:
@@ -253,7 +253,7 @@ namespace Dratalin.GI
 																				  new Point(w - 1, h / 2),
 																				  new Point(w / 2, h - 1),
 																				  new Point(0, h / 2)};
-						GraphicsHelper.FillPolygon(g, points, this.m_color, true);
+						GraphicsHelper.FillPolygon(canvas, points, this.m_color, true);
 						break;
 					}
 				case Symbol.InvertedTriangle:
@@ -261,12 +261,12 @@ namespace Dratalin.GI
 						Point[] points = new Point[] {  new Point(0, 0),
 																				  new Point(w - 1, 0),
 																				  new Point(w / 2, h - 1)};
-						GraphicsHelper.FillPolygon(g, points, this.m_color, true);
+						GraphicsHelper.FillPolygon(canvas, points, this.m_color, true);
 						break;
 					}
 				case Symbol.Square:
 					{
-						GraphicsHelper.FillRectangle(g, 0, 0, w, h, this.m_color);
+						GraphicsHelper.FillRectangle(canvas, 0, 0, w, h, this.m_color);
 						break;
 					}
 				case Symbol.Triangle:
@@ -274,11 +274,11 @@ namespace Dratalin.GI
 						Point[] points = new Point[] {  new Point(w / 2, 0),
 																				  new Point(w - 1, h - 1),
 																				  new Point(0, h - 1)};
-						GraphicsHelper.FillPolygon(g, points, this.m_color, true);
+						GraphicsHelper.FillPolygon(canvas, points, this.m_color, true);
 						break;
 					}
 			}
-			return bm;
+			return bitmap;
 		}
 		#endregion
 	}
