@@ -143,34 +143,34 @@ namespace Dratalin.GI
 			// is null.
 			if (count == 0)
 			{ return rc; }
-			int MaxTextWidth = 0;
+			int columnWidth = 0;
 
 			for (int i = 0; i < m_Labels.Length; i++)
 			{
 				if (m_Labels[i] != "" && m_LabelsVisible[i])
 				{
-					MaxTextWidth = Math.Max(MaxTextWidth, GraphicsHelper.GetStringRect(Canvas, m_Labels[i], m_Typeface, m_FontSize, m_ForeColor).Width());
+					columnWidth = Math.Max(columnWidth, GraphicsHelper.GetStringRect(Canvas, m_Labels[i], m_Typeface, m_FontSize, m_ForeColor).Width());
 				}
 			}
 
 			// Adds 20 to each column's width for the 8-pixel marker, the 4-pixel gap before the
 			// text and some padding.
-			MaxTextWidth += 20;
-			int Legendperside = 1;
-			int ydepth = 0;
+			columnWidth += 20;
+			int cols = 1;
+			int rows = 0;
 			if (m_Location == LegendPlacement.Bottom)
 			{
 				// At the bottom, labels fill columns side by side: a 300-wide area with 100-wide
 				// columns gives 3 per row, and 7 labels then need ceil(7/3) = 3 lines.
-				Legendperside = Math.Max(1, (int)rc.Width() / MaxTextWidth);
-				ydepth = (int)Math.Ceiling(count / (double)Legendperside);
+				cols = Math.Max(1, (int)rc.Width() / columnWidth);
+				rows = (int)Math.Ceiling(count / (double)cols);
 			}
 			else
-			{ ydepth = count; }
+			{ rows = count; }
 
-			int TextHeight = GraphicsHelper.GetStringRect(Canvas, "0", m_Typeface, m_FontSize, m_ForeColor).Height();
+			int textHeight = GraphicsHelper.GetStringRect(Canvas, "0", m_Typeface, m_FontSize, m_ForeColor).Height();
 			// Line height never drops below 12 so the 8-pixel marker always fits in a line.
-			int lineheight = 4 + Math.Max(8, TextHeight);
+			int lineHeight = 4 + Math.Max(8, textHeight);
 
 			switch (m_Location)
 			{
@@ -178,37 +178,37 @@ namespace Dratalin.GI
 					{
 						// Mutates the caller's rectangle in place as well as returning it; the
 						// legend band sits directly below the new bottom edge.
-						rc.Bottom -= (ydepth * lineheight) + 4;
-						m_legendRectangle = new RectF(rc.Left, rc.Top + rc.Height() + 4, rc.Left + rc.Width(), rc.Top + rc.Height() + 4f + ydepth * lineheight + 2);
+						rc.Bottom -= (rows * lineHeight) + 4;
+						m_legendRectangle = new RectF(rc.Left, rc.Top + rc.Height() + 4, rc.Left + rc.Width(), rc.Top + rc.Height() + 4f + rows * lineHeight + 2);
 						break;
 					}
 
 				case LegendPlacement.Left:
 					{
-						m_legendRectangle = new RectF(rc.Left, rc.Top, rc.Left + MaxTextWidth, rc.Top + rc.Height());
-						rc.Left += MaxTextWidth;
+						m_legendRectangle = new RectF(rc.Left, rc.Top, rc.Left + columnWidth, rc.Top + rc.Height());
+						rc.Left += columnWidth;
 						break;
 					}
 
 				case LegendPlacement.Right:
 					{
-						m_legendRectangle = new RectF(rc.Left + rc.Width() - MaxTextWidth - 4f, rc.Top, rc.Left + rc.Width() - 4f, rc.Top + rc.Height());
-						rc.Right -= MaxTextWidth + 8;
+						m_legendRectangle = new RectF(rc.Left + rc.Width() - columnWidth - 4f, rc.Top, rc.Left + rc.Width() - 4f, rc.Top + rc.Height());
+						rc.Right -= columnWidth + 8;
 						break;
 					}
 			}
 
 
 			GraphicsHelper.GradientFillRectangle(Canvas, m_legendRectangle, m_BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
-			int sq = 8;
+			int boxSize = 8;
 
 			float xpos = m_legendRectangle.Left + 4;
-			// Starts ydepth lines up from the legend bottom, so bottom legends are packed at the
+			// Starts rows lines up from the legend bottom, so bottom legends are packed at the
 			// bottom of their band.
-			float ypos = m_legendRectangle.Bottom - (lineheight * ydepth) + 4f;
-			// Centres the text baseline on the marker: with TextHeight 10, (8 + 10) / 2 - 1 = 8.
-			float YOffset = (sq + TextHeight) / 2 - 1f;
-			int countdown = 0;
+			float ypos = m_legendRectangle.Bottom - (lineHeight * rows) + 4f;
+			// Centres the text baseline on the marker: with textHeight 10, (8 + 10) / 2 - 1 = 8.
+			float YOffset = (boxSize + textHeight) / 2 - 1f;
+			int row = 0;
 
 
 			for (int i = 0; i < m_Labels.Length; i++)
@@ -217,27 +217,27 @@ namespace Dratalin.GI
 				{
 					if (m_LegendSymbol == LegendSymbol.Square)
 					{
-						GraphicsHelper.FillRectangle(Canvas, xpos, ypos, sq, sq, m_SeriesColors[i]);
-						GraphicsHelper.DrawRectangle(Canvas, xpos, ypos, sq, sq, Color.Black, 1f);
+						GraphicsHelper.FillRectangle(Canvas, xpos, ypos, boxSize, boxSize, m_SeriesColors[i]);
+						GraphicsHelper.DrawRectangle(Canvas, xpos, ypos, boxSize, boxSize, Color.Black, 1f);
 					}
 					else
 					{
-						GraphicsHelper.FillEllipse(Canvas, xpos, ypos, sq, sq, m_SeriesColors[i]);
-						GraphicsHelper.DrawEllipse(Canvas, xpos, ypos, sq, sq, Color.Black, 1f);
+						GraphicsHelper.FillEllipse(Canvas, xpos, ypos, boxSize, boxSize, m_SeriesColors[i]);
+						GraphicsHelper.DrawEllipse(Canvas, xpos, ypos, boxSize, boxSize, Color.Black, 1f);
 					}
 
 					GraphicsHelper.DrawString(Canvas, m_Labels[i], m_Typeface, m_FontSize, m_ForeColor, xpos + 12, ypos + YOffset);
 
-					ypos += lineheight;
-					countdown++;
-					// Once a column holds ydepth entries, moves one column width to the right and
-					// back to the top line; side legends have ydepth = count and so keep a single
+					ypos += lineHeight;
+					row++;
+					// Once a column holds rows entries, moves one column width to the right and
+					// back to the top line; side legends have rows = count and so keep a single
 					// column.
-					if (countdown >= ydepth)
+					if (row >= rows)
 					{
-						countdown = 0;
-						xpos += MaxTextWidth;
-						ypos = m_legendRectangle.Bottom - (lineheight * ydepth) + 4f;
+						row = 0;
+						xpos += columnWidth;
+						ypos = m_legendRectangle.Bottom - (lineHeight * rows) + 4f;
 					}
 				}
 			}
