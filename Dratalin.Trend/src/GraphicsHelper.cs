@@ -123,7 +123,7 @@ namespace Dratalin.Trend
             {
                 SetTypeface(Paint, Typeface, FontSize, Color);
 
-                char[] C = String.ToCharArray();
+                char[] Chars = String.ToCharArray();
 
                 Android.Graphics.Rect Bounds = new Android.Graphics.Rect();
 
@@ -135,7 +135,7 @@ namespace Dratalin.Trend
                 // before anything is drawn.
                 for (int i = 0; i < String.Length; i++)
                 {
-                    s = C[i].ToString();
+                    s = Chars[i].ToString();
                     Paint.GetTextBounds(s, 0, s.Length, Bounds);
                     MaxHeight = Math.Max(MaxHeight, Bounds.Height());
                     MaxWidth = Math.Max(MaxWidth, Bounds.Width());
@@ -164,18 +164,18 @@ namespace Dratalin.Trend
                 // one and a half widths left of Rect.Right.
                 Android.Graphics.RectF CharRect = new Android.Graphics.RectF(X, Rect.Top + Y, X + (float)(1.5 * MaxWidth), Rect.Top + Y + MaxHeight);
 
-                float Offset;
+                float CharX;
                 float AvailableWidth = CharRect.Width();
                 for (int i = 0; i < String.Length; i++)
                 {
-                    s = C[i].ToString();
+                    s = Chars[i].ToString();
                     Paint.GetTextBounds(s, 0, s.Length, Bounds);
                     // Each glyph is centred in the slot on its own measured width, so narrow
                     // characters line up with wide ones.
-                    Offset = CharRect.Left + (AvailableWidth - Bounds.Width()) / 2;
+                    CharX = CharRect.Left + (AvailableWidth - Bounds.Width()) / 2;
                     // DrawText takes a baseline, so the bottom of the slot is used as the baseline
                     // for each character.
-                    Canvas.DrawText(s, Offset, CharRect.Top + MaxHeight, Paint);
+                    Canvas.DrawText(s, CharX, CharRect.Top + MaxHeight, Paint);
                     // Moves the slot down one row per character; the rect is mutated in place
                     // rather than recomputed.
                     CharRect.Offset(0, MaxHeight);
@@ -309,9 +309,9 @@ namespace Dratalin.Trend
         public static Android.Graphics.RectF InflateRect(Android.Graphics.RectF Rect, float DX, float DY)
         {
             // DX and DY are total growth, split evenly; inflating by 10 moves each side out by 5.
-            float DX2 = DX / 2;
-            float DY2 = DY / 2;
-            return new Android.Graphics.RectF(Rect.Left - DX2, Rect.Top - DY2, Rect.Right + DX2, Rect.Bottom + DY2);
+            float HalfDX = DX / 2;
+            float HalfDY = DY / 2;
+            return new Android.Graphics.RectF(Rect.Left - HalfDX, Rect.Top - HalfDY, Rect.Right + HalfDX, Rect.Bottom + HalfDY);
         }
 
         public static void FillEllipse(Android.Graphics.Canvas Canvas, Android.Graphics.RectF Rect, Android.Graphics.Color Color)
