@@ -402,12 +402,12 @@ namespace Dratalin.Trend
 
                 using (Android.Graphics.Path Path = new Android.Graphics.Path()) 
                 {
-                    Path.MoveTo((float)points[0].X, (float)points[0].Y);
+                    Path.MoveTo(points[0].X, points[0].Y);
                     // Runs one step past the last point; the modulo brings it back to points[0] so
                     // the outline is closed explicitly. An empty array throws on points[0].
                     for (int i = 1; i <= points.Length; i++)
                     {
-                        Path.LineTo((float)points[i % points.Length].X, (float)points[i % points.Length].Y);
+                        Path.LineTo(points[i % points.Length].X, points[i % points.Length].Y);
                     }
 
                     Paint.SetStyle(Android.Graphics.Paint.Style.Fill);

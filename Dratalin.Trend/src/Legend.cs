@@ -174,7 +174,7 @@ namespace Dratalin.Trend
 			int labelLength = 0;
 			for (int ki = 0; ki < m_Labels.Length; ki++) {
 				if ((m_Labels[ki] != "") && (m_LabelsVisible[ki] == true)) {
-					labelLength = (int)System.Math.Max(labelLength, GraphicsHelper.GetStringRect(Canvas, m_Labels[ki], m_Typeface, m_FontSize, m_ForeColor).Width());
+					labelLength = System.Math.Max(labelLength, GraphicsHelper.GetStringRect(Canvas, m_Labels[ki], m_Typeface, m_FontSize, m_ForeColor).Width());
 				}
 			}
 		
@@ -195,7 +195,7 @@ namespace Dratalin.Trend
 		
 			int ystep = GraphicsHelper.GetStringRect(Canvas, "0", m_Typeface, m_FontSize, m_ForeColor).Height();
 			// Each row is at least 8 high so the symbol box fits, plus 4 of spacing.
-			int height = 4 + (int)System.Math.Max(8, ystep);
+			int height = 4 + System.Math.Max(8, ystep);
 		
 			switch (m_Location) {
 			case LegendPlacement.Bottom:
