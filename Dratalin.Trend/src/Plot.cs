@@ -250,16 +250,16 @@ namespace Dratalin.Trend
 				w = 7;
 				h = 7;
 			}
-			Android.Graphics.Bitmap m = Android.Graphics.Bitmap.CreateBitmap (w, h, Android.Graphics.Bitmap.Config.Argb8888);
-			Canvas c = new Canvas ();
-			c.SetBitmap (m);
+			Android.Graphics.Bitmap bitmap = Android.Graphics.Bitmap.CreateBitmap (w, h, Android.Graphics.Bitmap.Config.Argb8888);
+			Canvas canvas = new Canvas ();
+			canvas.SetBitmap (bitmap);
 			// The background fill goes first so that the pixels the shape leaves uncovered match
 			// the plot background.
-			GraphicsHelper.FillRectangle (c, 0, 0, w, h, backColor);
+			GraphicsHelper.FillRectangle (canvas, 0, 0, w, h, backColor);
 		
 			switch (symbol) {
 			case Symbol.Circle:
-				GraphicsHelper.FillEllipse (c, 0, 0, w, h, m_color);
+				GraphicsHelper.FillEllipse (canvas, 0, 0, w, h, m_color);
 				break;
 			case Symbol.Diamond:
 				// Vertices use w - 1 and h - 1 so the shape stays inside the bitmap. For w = 8 the
@@ -270,7 +270,7 @@ namespace Dratalin.Trend
 													  new Android.Graphics.Point(w / 2, h - 1),
 													  new Android.Graphics.Point(0, h / 2)
 												     };
-				GraphicsHelper.FillPolygon (c, diamond, m_color, true);
+				GraphicsHelper.FillPolygon (canvas, diamond, m_color, true);
 				break;
 			case Symbol.InvertedTriangle:
 				Android.Graphics.Point[] inverted = new Android.Graphics.Point[3] {
@@ -278,10 +278,10 @@ namespace Dratalin.Trend
 													   new Android.Graphics.Point(w - 1, 0),
 													   new Android.Graphics.Point(w / 2, h - 1)
 												      };
-				GraphicsHelper.FillPolygon (c, inverted, m_color, true);
+				GraphicsHelper.FillPolygon (canvas, inverted, m_color, true);
 				break;
 			case Symbol.Square:
-				GraphicsHelper.FillRectangle (c, 0, 0, w, h, m_color);
+				GraphicsHelper.FillRectangle (canvas, 0, 0, w, h, m_color);
 				break;
 			case Symbol.Triangle:
 				Android.Graphics.Point[] triangle = new Android.Graphics.Point[3] {
@@ -289,10 +289,10 @@ namespace Dratalin.Trend
 													   new Android.Graphics.Point(w - 1, h - 1),
 													   new Android.Graphics.Point(0, h - 1)
 												    };
-				GraphicsHelper.FillPolygon (c, triangle, m_color, true);
+				GraphicsHelper.FillPolygon (canvas, triangle, m_color, true);
 				break;
 			}
-			return m;
+			return bitmap;
 		}
 		#endregion
 	}
