@@ -171,48 +171,48 @@ namespace Dratalin.Trend
 				return rc;
 			}
 		
-			int labelLength = 0;
+			int columnWidth = 0;
 			for (int ki = 0; ki < m_Labels.Length; ki++) {
 				if ((m_Labels[ki] != "") && (m_LabelsVisible[ki] == true)) {
-					labelLength = System.Math.Max(labelLength, GraphicsHelper.GetStringRect(Canvas, m_Labels[ki], m_Typeface, m_FontSize, m_ForeColor).Width());
+					columnWidth = System.Math.Max(columnWidth, GraphicsHelper.GetStringRect(Canvas, m_Labels[ki], m_Typeface, m_FontSize, m_ForeColor).Width());
 				}
 			}
 		
 			// Adds 20 to the widest label to leave room for the 8-pixel symbol, the 12-pixel text
 			// offset and the gaps.
-			labelLength += 20;
+			columnWidth += 20;
 		
 			int cols = 1;
 			int rows = 0;
 			if (m_Location == LegendPlacement.Bottom) {
 				// At the bottom, entries wrap into as many columns as fit. For example, a width of
-				// 300 with labelLength 70 gives 4 columns, and 6 entries then need 2 rows.
-				cols = System.Math.Max(1, (int)rc.Width() / labelLength);
+				// 300 with columnWidth 70 gives 4 columns, and 6 entries then need 2 rows.
+				cols = System.Math.Max(1, (int)rc.Width() / columnWidth);
 				rows = (int)(System.Math.Ceiling(((double)count) / cols));
 			} else {
 				rows = count;
 			}
 		
-			int ystep = GraphicsHelper.GetStringRect(Canvas, "0", m_Typeface, m_FontSize, m_ForeColor).Height();
+			int textHeight = GraphicsHelper.GetStringRect(Canvas, "0", m_Typeface, m_FontSize, m_ForeColor).Height();
 			// Each row is at least 8 high so the symbol box fits, plus 4 of spacing.
-			int height = 4 + System.Math.Max(8, ystep);
+			int lineHeight = 4 + System.Math.Max(8, textHeight);
 		
 			switch (m_Location) {
 			case LegendPlacement.Bottom:
-				rc.Bottom -= rows * height + 4;
+				rc.Bottom -= rows * lineHeight + 4;
 				// The legend sits just below the shrunk plot area, starting 4 below its new
 				// bottom.
-				m_legendRectangle = new RectF(rc.Left, rc.Top + rc.Height() + 4, rc.Left + rc.Width(), rc.Top + rc.Height() + 4 + rows * height + 2);
+				m_legendRectangle = new RectF(rc.Left, rc.Top + rc.Height() + 4, rc.Left + rc.Width(), rc.Top + rc.Height() + 4 + rows * lineHeight + 2);
 				break;
 			case LegendPlacement.Left:
-				m_legendRectangle = new RectF(rc.Left, rc.Top, rc.Left + labelLength, rc.Top + rc.Height());
-				rc.Left += labelLength;
+				m_legendRectangle = new RectF(rc.Left, rc.Top, rc.Left + columnWidth, rc.Top + rc.Height());
+				rc.Left += columnWidth;
 				break;
 			case LegendPlacement.Right:
 
 				
-				m_legendRectangle = new RectF(rc.Left + rc.Width() - labelLength - 4, rc.Top, rc.Left + rc.Width() - 4, rc.Top + rc.Height());
-				rc.Right -= (labelLength + 8);
+				m_legendRectangle = new RectF(rc.Left + rc.Width() - columnWidth - 4, rc.Top, rc.Left + rc.Width() - 4, rc.Top + rc.Height());
+				rc.Right -= (columnWidth + 8);
 				break;
 			}
 		
@@ -222,11 +222,11 @@ namespace Dratalin.Trend
 			float x = m_legendRectangle.Left + 4;
 			// Drawing starts at the top of the block of rows, measured from the legend bottom so
 			// entries align to the bottom edge.
-			float y = m_legendRectangle.Bottom - height * rows + 4;
+			float y = m_legendRectangle.Bottom - lineHeight * rows + 4;
 		
 			// Offsets the text baseline so the text is roughly centred on the symbol box.
-			float dy = (boxSize + ystep) / 2 - 1;
-			int n = 0;
+			float dy = (boxSize + textHeight) / 2 - 1;
+			int row = 0;
 		
 			for (int ki = 0; ki < m_Labels.Length; ki++) {
 				if ((m_LabelsVisible[ki] == true) && (m_Labels[ki] != "")) {
@@ -239,16 +239,16 @@ namespace Dratalin.Trend
 						GraphicsHelper.DrawEllipse(Canvas, x, y, boxSize, boxSize, Android.Graphics.Color.Black, 1);
 					}
 					GraphicsHelper.DrawString(Canvas, m_Labels[ki], m_Typeface, m_FontSize, m_ForeColor, x + 12, y + dy);
-					y += height;
-					n++;
+					y += lineHeight;
+					row++;
 		
 					// After filling a column, moves right by one label width and restarts at the
 					// top row. For Left and Right placement rows equals count, so this happens
 					// only after the last entry.
-					if (n >= rows) {
-						n = 0;
-						x += labelLength;
-						y = m_legendRectangle.Bottom - height * rows + 4;
+					if (row >= rows) {
+						row = 0;
+						x += columnWidth;
+						y = m_legendRectangle.Bottom - lineHeight * rows + 4;
 					}
 				}
 			}
