@@ -308,15 +308,15 @@ namespace Dratalin.HMI
                     clientRectF.Offset(1, 0);
                     GraphicsHelper.FillEllipse(canvas, clientRectF, this.m_Border.ShadowColor);
 
-                    Graphics.Color clr;
+                    Graphics.Color lampColor;
                     if (m_value == true)
-                        clr = m_colorOn;
+                        lampColor = m_colorOn;
                     else
-                        clr = m_colorOff;
+                        lampColor = m_colorOff;
 
                     clientRectF.Offset(-1, 0);
                     clientRectF = GraphicsHelper.InflateRect(clientRectF, -2, -2);
-                    GraphicsHelper.FillEllipse(canvas, clientRectF, clr);
+                    GraphicsHelper.FillEllipse(canvas, clientRectF, lampColor);
                 }
                 else
                 {
@@ -327,12 +327,12 @@ namespace Dratalin.HMI
                     GraphicsHelper.DrawLine(canvas, clientRectF.Left + 1, clientRectF.Bottom - 1, clientRectF.Right - 1, clientRectF.Bottom - 1, m_Border.ShadowColor, 1);
 
                     clientRectF = GraphicsHelper.InflateRect(clientRectF, -2, -2);
-                    Graphics.Color clr;
+                    Graphics.Color lampColor;
                     if (m_value == true)
-                        clr = this.m_colorOn;
+                        lampColor = this.m_colorOn;
                     else
-                        clr = this.m_colorOff;
-                    GraphicsHelper.FillRectangle(canvas, clientRectF, clr);
+                        lampColor = this.m_colorOff;
+                    GraphicsHelper.FillRectangle(canvas, clientRectF, lampColor);
                 }
 
                 //Draw the text
@@ -493,24 +493,24 @@ namespace Dratalin.HMI
         /// <returns>A representation of a captions rectangle</returns>
         protected Graphics.RectF CalculateCaptionRectF(Canvas Canvas, Graphics.RectF clientRectF)
         {
-            Graphics.Rect textRectF = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
+            Graphics.Rect textRect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
             // Adds 4 pixels to the text height as padding for the caption band.
-            int captionheight = textRectF.Height() + 4;
+            int captionheight = textRect.Height() + 4;
 
-            Graphics.RectF rcT = new Graphics.RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionheight);
+            Graphics.RectF captionRectF = new Graphics.RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionheight);
             if (m_caption.Placement == CaptionPlacement.Top)
             {
-                rcT.Offset(0, 1);
+                captionRectF.Offset(0, 1);
             }
             else
             {
                 // A bottom caption sits against the bottom of the client area and is raised by 1
                 // pixel, while a top caption is lowered by 1 pixel.
-                rcT.OffsetTo(rcT.Left, clientRectF.Bottom - captionheight);
-                rcT.Offset(0, -1);
+                captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - captionheight);
+                captionRectF.Offset(0, -1);
             }
 
-            return (rcT);
+            return (captionRectF);
         }
 
         /// <summary>
