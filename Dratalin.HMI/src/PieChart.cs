@@ -186,25 +186,25 @@ namespace Dratalin.HMI
                     GraphicsHelper.GradientFillRectangle(canvas, m_DrawingRectF, this.BackColor, m_BackgroundGradientColor, m_BackgroundGradient);
                     canvas.Restore();
                 }
-                RectF r = m_DrawingRectF;
+                RectF clientRectF = m_DrawingRectF;
                 // With m_repaint false the border and caption are skipped, so the chart keeps the
                 // rectangle of the last full pass.
                 if (m_Border.Style != BorderStyle.None && m_repaint)
                 {
-                    r = m_Border.Draw(canvas, m_DrawingRectF);
+                    clientRectF = m_Border.Draw(canvas, m_DrawingRectF);
                 }
 
                 // Leaves an 8-pixel margin on each side between frame and pie.
-                r = GraphicsHelper.InflateRect(r, -8F, -8F);
+                clientRectF = GraphicsHelper.InflateRect(clientRectF, -8F, -8F);
 
                 if (m_repaint)
-                    m_ChartRectF = r;
+                    m_ChartRectF = clientRectF;
 
                 //if drawing captions
                 if ((m_repaint) && (m_caption.Visible))
                 {
 
-                    m_caption.Rectangle = CalculateCaptionRectF(canvas, r);
+                    m_caption.Rectangle = CalculateCaptionRectF(canvas, clientRectF);
                     m_caption.Draw(canvas, m_caption.Rectangle);
 
                     // Takes the caption's height off the chart area. At the bottom an extra 4
@@ -268,14 +268,14 @@ namespace Dratalin.HMI
 
             if (m_PieCenter != null)
             {
-                PointF pnt = new PointF(ev.GetX() - this.PaddingLeft, ev.GetY() - this.PaddingTop);
-                if (GetLength(pnt, m_PieCenter) < m_Radius)
+                PointF touchPoint = new PointF(ev.GetX() - this.PaddingLeft, ev.GetY() - this.PaddingTop);
+                if (GetLength(touchPoint, m_PieCenter) < m_Radius)
                 {
                     if (m_SliceAngles != null)
                     {
                         // m_SliceAngles holds each slice's cumulative end angle in ascending
                         // order, so the first bound above the touch angle picks the slice.
-                        double angle = GetAngle(pnt, m_PieCenter);
+                        double angle = GetAngle(touchPoint, m_PieCenter);
                         for (int i = 0; i < m_SliceAngles.Length; i++)
                         {
                             if (angle < m_SliceAngles[i])
@@ -511,9 +511,9 @@ namespace Dratalin.HMI
 
         protected RectF CalculateCaptionRectF(Canvas Canvas, RectF clientRectF)
         {
-            Rect TextSize = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
+            Rect textRect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
             // Adds 4 pixels to the text height. e.g. 20-pixel text gives a 24-pixel band.
-            int height = TextSize.Height() + 4; //+4 to keep a little space around
+            int height = textRect.Height() + 4; //+4 to keep a little space around
             RectF captionBounds = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + (clientRectF.Width()), clientRectF.Top + height);
 
             if (m_caption.Placement == CaptionPlacement.Top)
@@ -580,9 +580,9 @@ namespace Dratalin.HMI
 					continue;
 
 				double middle = ((i == 0 ? 0 : m_SliceAngles[i - 1]) + m_SliceAngles[i]) / 2 * System.Math.PI / 180;
-				Rect size = GraphicsHelper.GetStringRect(Canvas, text, m_LabelTypeface, m_LabelFontSize, m_LabelColor);
-				float x = m_PieCenter.X + (float)(System.Math.Cos(middle) * m_Radius * 0.6) - size.Width() / 2;
-				float y = m_PieCenter.Y + (float)(System.Math.Sin(middle) * m_Radius * 0.6) + size.Height() / 2;
+				Rect textRect = GraphicsHelper.GetStringRect(Canvas, text, m_LabelTypeface, m_LabelFontSize, m_LabelColor);
+				float x = m_PieCenter.X + (float)(System.Math.Cos(middle) * m_Radius * 0.6) - textRect.Width() / 2;
+				float y = m_PieCenter.Y + (float)(System.Math.Sin(middle) * m_Radius * 0.6) + textRect.Height() / 2;
 				GraphicsHelper.DrawString(Canvas, text, m_LabelTypeface, m_LabelFontSize, m_LabelColor, x, y);
 			}
 		}
@@ -605,7 +605,7 @@ namespace Dratalin.HMI
 			{
                 // Atan2 returns radians in (-180, 180] degrees; negative results are wrapped, e.g.
                 // -90 becomes 270.
-                dAngle = System.Math.Atan2((double)dy, (double)dx);
+                dAngle = System.Math.Atan2(dy, dx);
 				dAngle *= 180 / System.Math.PI;
 				if (dAngle < 0)
 					dAngle += 360;
