@@ -89,7 +89,7 @@ namespace Dratalin.HMI
 
 		private void Draw()
 		{
-			Canvas c = null;
+			Canvas canvas = null;
 
 			// Re-entrant calls are dropped rather than queued: a property set during a draw is not
 			// repainted until the next Draw(). Nothing is drawn before the surface exists, so
@@ -100,10 +100,10 @@ namespace Dratalin.HMI
 				{
 					m_Drawing = true;
 
-					bool lockAcquiredInside1 = false;
+					bool drawLockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(drawLock, ref lockAcquiredInside1);
+						System.Threading.Monitor.Enter(drawLock, ref drawLockTaken);
 						// Rendering goes into the offscreen m_Canvas first and is then copied to
 						// the surface. OnLayout must have created m_Bitmap and m_Canvas before
 						// this runs with a live surface.
@@ -111,28 +111,28 @@ namespace Dratalin.HMI
 					}
 					finally
 					{
-						if (lockAcquiredInside1)
+						if (drawLockTaken)
 							System.Threading.Monitor.Exit(drawLock);
 					}
 
 					// LockCanvas can return null when the surface is not ready. The bitmap copy is
 					// skipped in that case and nothing is posted.
-					c = m_Surface_Holder.LockCanvas();
+					canvas = m_Surface_Holder.LockCanvas();
 	
-					bool lockAcquiredInside2 = false;
+					bool syncLockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(syncLock, ref lockAcquiredInside2);
-						if (c != null)
+						System.Threading.Monitor.Enter(syncLock, ref syncLockTaken);
+						if (canvas != null)
 						{
 							// The bitmap is sized to the padded content area, so it is placed at
 							// the padding offset instead of at 0,0.
-							c.DrawBitmap(m_Bitmap, this.PaddingLeft, this.PaddingTop, null);
+							canvas.DrawBitmap(m_Bitmap, this.PaddingLeft, this.PaddingTop, null);
 						}
 					}
 					finally
 					{
-						if (lockAcquiredInside2)
+						if (syncLockTaken)
 							System.Threading.Monitor.Exit(syncLock);
 					}
 				}
@@ -141,8 +141,8 @@ namespace Dratalin.HMI
 					// Only a canvas that was actually locked is unlocked and posted. m_Drawing is
 					// reset even if rendering throws, so later Draw() calls are not blocked for
 					// good.
-					if (c != null)
-						m_Surface_Holder.UnlockCanvasAndPost(c);
+					if (canvas != null)
+						m_Surface_Holder.UnlockCanvasAndPost(canvas);
 					m_Drawing = false;
 				}	
 			}
@@ -161,9 +161,9 @@ namespace Dratalin.HMI
 		{
 			// The spec is passed as both the desired size and the spec, so the measured size
 			// follows whatever the parent offers.
-			int w = ResolveSize(widthMeasureSpec, widthMeasureSpec);
-			int h = ResolveSize(heightMeasureSpec, heightMeasureSpec);
-			SetMeasuredDimension(w, h);
+			int width = ResolveSize(widthMeasureSpec, widthMeasureSpec);
+			int height = ResolveSize(heightMeasureSpec, heightMeasureSpec);
+			SetMeasuredDimension(width, height);
 		}
 
 		protected override void OnLayout (bool changed, int left, int top, int right, int bottom)
@@ -578,10 +578,10 @@ namespace Dratalin.HMI
 
 		protected RectF CalculateCaptionRectF(Canvas Canvas, RectF clientRectF) 
 		{
-			Rect rect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
+			Rect textRect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
 			// The caption is 4 pixels taller than its text. It is then nudged 1 pixel inward from
 			// the top or bottom edge.
-			int captionHeight = (rect.Height() + 4);
+			int captionHeight = (textRect.Height() + 4);
 
 			RectF resultRect = new RectF((float)clientRectF.Left, (float)clientRectF.Top, (float)(clientRectF.Left + clientRectF.Width()), (float)(clientRectF.Top + captionHeight));
 
