@@ -172,7 +172,7 @@ namespace Dratalin.HMI
 			// Width is the view width minus left and right padding, and height is found the same
 			// way. For example, Left=0, Right=200 and padding 10 on each side gives a width of
 			// 180.
-			m_DrawingRectF = new RectF (0, 0, (float) (this.Right - this.PaddingRight - this.Left - this.PaddingLeft), (float) (this.Bottom - this.PaddingBottom - this.Top - this.PaddingTop));
+			m_DrawingRectF = new RectF (0, 0, this.Right - this.PaddingRight - this.Left - this.PaddingLeft, this.Bottom - this.PaddingBottom - this.Top - this.PaddingTop);
 			// The bitmap is recreated on every layout and the old one's pixels are freed. A
 			// zero-size content area gets a 1x1 bitmap, as CreateBitmap fails for it.
 			if (m_Bitmap != null)
@@ -583,7 +583,7 @@ namespace Dratalin.HMI
 			// the top or bottom edge.
 			int captionHeight = (textRect.Height() + 4);
 
-			RectF resultRect = new RectF((float)clientRectF.Left, (float)clientRectF.Top, (float)(clientRectF.Left + clientRectF.Width()), (float)(clientRectF.Top + captionHeight));
+			RectF resultRect = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
 
 			if (m_caption.Placement.Equals(CaptionPlacement.Top)) 
 			{
