@@ -275,16 +275,16 @@ namespace Dratalin.HMI
 						
 						// The length is counted without the decimal separator, because the
 						// separator shares a cell with the digit before it.
-						int l = m_ValueString.Length;
+						int cellCount = m_ValueString.Length;
 						if (m_ValueString.IndexOf(
 			                         System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator)!=-1){
 							
-							l--;
+							cellCount--;
 						}
 						
                         // Example with 4 cells and precision 2: 12.34 formats as " 12.34", which
                         // is 5 cells, so the leading space is dropped and "12.34" is shown.
-                        if (l > (int)m_Resolution)
+                        if (cellCount > (int)m_Resolution)
                         {
 	                       m_ValueString = m_ValueString.Remove(0, 1);
 						}
@@ -719,26 +719,26 @@ namespace Dratalin.HMI
         /// </summary>
         protected RectF CalculateCaptionRectF(Canvas Canvas, RectF clientRectF, Caption caption)
         {
-            Rect rect = GraphicsHelper.GetStringRect(Canvas, caption.Text, caption.Typeface, 
+            Rect textRect = GraphicsHelper.GetStringRect(Canvas, caption.Text, caption.Typeface, 
 			                                         caption.FontSize, caption.Color);
 			
-			int height = rect.Height() + 4;
+			int height = textRect.Height() + 4;
 			
-            RectF rectF = new RectF(clientRectF.Left, clientRectF.Top, 
+            RectF captionRectF = new RectF(clientRectF.Left, clientRectF.Top, 
 			                        clientRectF.Left + clientRectF.Width(), 
 			                        clientRectF.Top + height);
             
 			if (caption.Placement == CaptionPlacement.Top)
             {
-                rectF.Offset(0, 1);
+                captionRectF.Offset(0, 1);
             }
             else
             {
-                rectF.OffsetTo(rectF.Left, clientRectF.Bottom - height);
-                rectF.Offset(0, -1);
+                captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - height);
+                captionRectF.Offset(0, -1);
             }
 			
-			return rectF;
+			return captionRectF;
         }
 
 
@@ -766,10 +766,10 @@ namespace Dratalin.HMI
 			
 			if (m_units.Visible || m_caption.Visible) {
 				// A bare canvas is used only for measuring text when sizing the caption strips.
-				Canvas Canvas = new Canvas();
+				Canvas measuringCanvas = new Canvas();
 				
 				if (m_caption.Visible) {
-					m_caption.Rectangle = CalculateCaptionRectF(Canvas, rc, m_caption);
+					m_caption.Rectangle = CalculateCaptionRectF(measuringCanvas, rc, m_caption);
 					// The caption strip is removed from the digit area. Moving the area down for a
 					// top caption keeps the digits below the strip.
 					rc.Bottom -= m_caption.Rectangle.Height();
@@ -783,7 +783,7 @@ namespace Dratalin.HMI
 				if (m_units.Visible) {
 					// Units are measured against the area already reduced by the caption, so both
 					// strips stack when placed on the same side.
-					m_units.Rectangle = CalculateCaptionRectF(Canvas, rc, m_units);
+					m_units.Rectangle = CalculateCaptionRectF(measuringCanvas, rc, m_units);
 					rc.Bottom -= m_units.Rectangle.Height();
 					
 					if (m_units.Placement == CaptionPlacement.Top)
@@ -795,11 +795,11 @@ namespace Dratalin.HMI
 			
             // Cells have equal integer width, and the leftover is split on both sides. Example:
             // 203 px and 4 cells give a cell width of 50 and an offset of 1.
-            int hwidth = (int)(rc.Width() / (int)m_Resolution);
-            int hoffset = ((int)rc.Width() - hwidth * (int)m_Resolution) / 2;
+            int cellWidth = (int)(rc.Width() / (int)m_Resolution);
+            int cellOffset = ((int)rc.Width() - cellWidth * (int)m_Resolution) / 2;
             
-			Rect rect = new Rect((int)rc.Left + hoffset, (int)rc.Top, 
-			                     (int)rc.Left + hoffset + hwidth, (int)rc.Bottom);
+			Rect cellRect = new Rect((int)rc.Left + cellOffset, (int)rc.Top, 
+			                     (int)rc.Left + cellOffset + cellWidth, (int)rc.Bottom);
 
             if (m_Segments == null)
             {
@@ -808,8 +808,8 @@ namespace Dratalin.HMI
 
             for (int i = 0; i < m_Segments.Length; i++)
             {
-                m_Segments[i].Resize(rect);
-                rect.Offset(hwidth, 0);
+                m_Segments[i].Resize(cellRect);
+                cellRect.Offset(cellWidth, 0);
             }
 
             
@@ -848,7 +848,7 @@ namespace Dratalin.HMI
             }
             
             int index = 0;
-            char DecimalSeparator;
+            char decimalSeparator;
             int blanks = 0;
             if (length < m_Segments.Length)
             {
@@ -863,12 +863,12 @@ namespace Dratalin.HMI
             for (int i = blanks; i < m_Segments.Length; i++)
             {
                 m_Segments[i].Value = values[index].ToString();
-                DecimalSeparator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
+                decimalSeparator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
                 if ((index + 1) < values.Length)
                 {
                     // A separator right after a character lights that cell's decimal point and is
                     // skipped, so the next cell takes the following character.
-                    if (values[index + 1] == DecimalSeparator)
+                    if (values[index + 1] == decimalSeparator)
                     {
                         m_Segments[i].DecimalPoint = true;
                         index++;
