@@ -337,7 +337,7 @@ namespace Dratalin.HMI
             {
                 // The new precision takes effect only on the next Value assignment. The current
                 // string is not re-formatted.
-                m_Precision = (int)value;            
+                m_Precision = value;            
                
 				Draw();
             }
