@@ -109,7 +109,7 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
       /// </summary>
       private void Draw()
       {
-        Canvas c = null;
+        Canvas canvas = null;
 
         // m_Drawing stops a nested call, for example a property setter reached while OnDraw runs,
         // from locking the surface canvas a second time.
@@ -126,20 +126,20 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
 
             // LockCanvas can return null when the surface is not ready. The bitmap is still
             // redrawn, but nothing is posted.
-            c = m_Surface_Holder.LockCanvas();
+            canvas = m_Surface_Holder.LockCanvas();
 
             lock (syncLock)
             {
-              if (c != null)
-                c.DrawBitmap(m_Bitmap, this.PaddingLeft, this.PaddingTop, null);
+              if (canvas != null)
+                canvas.DrawBitmap(m_Bitmap, this.PaddingLeft, this.PaddingTop, null);
             }
           }
           finally
           {
             // The canvas must be unlocked and posted even if OnDraw or the copy throws, or the
             // surface stays locked and later LockCanvas calls fail.
-            if (c != null)
-              m_Surface_Holder.UnlockCanvasAndPost(c);
+            if (canvas != null)
+              m_Surface_Holder.UnlockCanvasAndPost(canvas);
             m_Drawing = false;
           }
         }
@@ -162,9 +162,9 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
       {
 		    // The spec's own size is passed as the desired size, so the view takes whatever size
 		    // its parent offers.
-		    int w = ResolveSize(widthMeasureSpec, widthMeasureSpec);
-		    int h = ResolveSize(heightMeasureSpec, heightMeasureSpec);
-        this.SetMeasuredDimension(w, h);
+		    int width = ResolveSize(widthMeasureSpec, widthMeasureSpec);
+		    int height = ResolveSize(heightMeasureSpec, heightMeasureSpec);
+        this.SetMeasuredDimension(width, height);
       }
 
             ISurfaceHolder m_Surface_Holder;
@@ -271,27 +271,27 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
             // the value as it was, but the control still redraws.
             if (valueType.IsArray)
             {
-              Array aray = value as Array;
-              int rank = aray.Rank;
+              Array valueArray = value as Array;
+              int rank = valueArray.Rank;
               if (rank == 1)
               {
-                int n = aray.Length;
-                double val = 0.0;
-                for (int i = 0; i < n; i++)
+                int count = valueArray.Length;
+                double sum = 0.0;
+                for (int i = 0; i < count; i++)
                 {
                   try
                   {
-                      val += (double)Convert.ChangeType(aray.GetValue(i), TypeCode.Double, null);
+                      sum += (double)Convert.ChangeType(valueArray.GetValue(i), TypeCode.Double, null);
                   }
                   catch
                   {
-                    n = i;
+                    count = i;
                     break;
                   }
                 }
                 // With no element to average, the value stays as it was.
-                if (n > 0)
-                  m_value = Math.Min(Math.Max(val / n, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+                if (count > 0)
+                  m_value = Math.Min(Math.Max(sum / count, (double)m_scale.MinValue), (double)m_scale.MaxValue);
               }
             }
             else
@@ -1015,8 +1015,8 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
         /// </summary>
         protected RectF CalculateCaptionRectF(Canvas Canvas, RectF clientRectF)
         {
-          Rect captionRect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
-            int captionHeight = captionRect.Height() + 4;
+          Rect textRect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
+            int captionHeight = textRect.Height() + 4;
 
           RectF captionRectF = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
 
@@ -1035,9 +1035,9 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
         {
           // Builds a composite format such as "{0:f2}" for precision 2, so 3.14159 becomes "3.14".
           // Precision 0 rounds to a whole number.
-          string fmt = string.Format("0:f{0}", m_displayValue.Precision);
-          string fmt1 = "{" + fmt + "}";
-          return string.Format(fmt1, value);
+          string formatString = string.Format("0:f{0}", m_displayValue.Precision);
+          string actualFormatString = "{" + formatString + "}";
+          return string.Format(actualFormatString, value);
         }
 
         protected void DrawMeter(Canvas Canvas, RectF clientRectF)
@@ -1057,13 +1057,13 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
                   rc.Bottom = rc.Top + rc.Width();
 
               // Center
-              float left = clientRectF.Left + (clientRectF.Width() - rc.Width()) / 2 - rc.Left;
-              rc.Offset(left, 0);
+              float centeringOffset = clientRectF.Left + (clientRectF.Width() - rc.Width()) / 2 - rc.Left;
+              rc.Offset(centeringOffset, 0);
 
               // Offset
-              float h = clientRectF.Width() * (m_horizontalOffset / 100.0F);
-              float v = clientRectF.Height() * (m_verticalOffset / 100.0F);
-              rc.Offset(h, v);
+              float horizontalShift = clientRectF.Width() * (m_horizontalOffset / 100.0F);
+              float verticalShift = clientRectF.Height() * (m_verticalOffset / 100.0F);
+              rc.Offset(horizontalShift, verticalShift);
 
               // Scale Stretch
               float scaleStretch = rc.Width() * (m_scaleStretch / 100.0F);
@@ -1079,8 +1079,8 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
               float pointerAngle = CalculatePointerAngle(m_internalValue);
               radius = m_scale.Radius;
 
-              PointF p = CalculatePointOnMeter(radius, m_scale.RadiansToDegrees(pointerAngle));
-              GraphicsHelper.DrawLine(Canvas, m_scale.CenterPoint.X, m_scale.CenterPoint.Y, p.X, p.Y, m_pointerColor, 1);
+              PointF pointerEnd = CalculatePointOnMeter(radius, m_scale.RadiansToDegrees(pointerAngle));
+              GraphicsHelper.DrawLine(Canvas, m_scale.CenterPoint.X, m_scale.CenterPoint.Y, pointerEnd.X, pointerEnd.Y, m_pointerColor, 1);
 
               // Draw center point
               m_PointerCenterRectF = new RectF(rc.Left + (rc.Width() / 2) - 5, rc.Top + (rc.Height() / 2) - 5, rc.Left + (rc.Width() / 2) - 5 + 10, rc.Top + (rc.Height() / 2) - 5 + 10);
@@ -1098,9 +1098,9 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
 
               float pointerAngle = CalculatePointerAngle(m_internalValue);
               radius = m_scale.Radius;
-              PointF p = CalculatePointOnMeter(radius, m_scale.RadiansToDegrees(pointerAngle));
+              PointF pointerEnd = CalculatePointOnMeter(radius, m_scale.RadiansToDegrees(pointerAngle));
 
-              GraphicsHelper.DrawLine(Canvas, m_scale.CenterPoint.X, m_scale.CenterPoint.Y, p.X, p.Y, m_pointerColor, 1);
+              GraphicsHelper.DrawLine(Canvas, m_scale.CenterPoint.X, m_scale.CenterPoint.Y, pointerEnd.X, pointerEnd.Y, m_pointerColor, 1);
               GraphicsHelper.FillEllipse(Canvas, m_PointerCenterRectF, m_ForeColor);
           }
         }
@@ -1119,13 +1119,12 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
           m_displayValue.Rectangle.Bottom = m_displayValue.Rectangle.Top + stringRect.Height();
           m_displayValue.Rectangle.Right = m_displayValue.Rectangle.Left + stringRect.Width();
 
-          float h = rc.Width() * (m_horizontalOffset / 100.0F);
-          float v = rc.Height() * (m_verticalOffset / 100.0F);
+          float horizontalShift = rc.Width() * (m_horizontalOffset / 100.0F);
+          float verticalShift = rc.Height() * (m_verticalOffset / 100.0F);
 
           // Vertically, the text sits at the top, at one third or at two thirds of rc. Only the
-          // middle and bottom rows add the vertical offset v. The default case covers
-          // BottomCenter, which is the constructor's choice. It is the only case that also adds
-          // the horizontal offset h.
+          // middle and bottom rows add verticalShift. The default case covers BottomCenter, which
+          // is the constructor's choice. It is the only case that also adds horizontalShift.
           switch (m_displayValueAlign)
           {
             case DisplayAlignment.TopLeft:
@@ -1141,27 +1140,27 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
               break;
 
             case DisplayAlignment.MiddleLeft:
-                m_displayValue.Rectangle.OffsetTo(rc.Left, rc.Top + rc.Height()/3 + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Left, rc.Top + rc.Height()/3 + verticalShift);
               break;
 
             case DisplayAlignment.MiddleCenter:
-                m_displayValue.Rectangle.OffsetTo(rc.Left + (rc.Width() - m_displayValue.Rectangle.Width()) / 2, rc.Top + rc.Height() / 3 + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Left + (rc.Width() - m_displayValue.Rectangle.Width()) / 2, rc.Top + rc.Height() / 3 + verticalShift);
               break;
 
             case DisplayAlignment.MiddleRight:
-                m_displayValue.Rectangle.OffsetTo(rc.Right - m_displayValue.Rectangle.Width(), rc.Top + rc.Height() / 3 + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Right - m_displayValue.Rectangle.Width(), rc.Top + rc.Height() / 3 + verticalShift);
               break;
 
             case DisplayAlignment.BottomLeft:
-                m_displayValue.Rectangle.OffsetTo(rc.Left, rc.Top + (2 * (rc.Height() / 3)) + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Left, rc.Top + (2 * (rc.Height() / 3)) + verticalShift);
               break;
 
             case DisplayAlignment.BottomRight:
-                m_displayValue.Rectangle.OffsetTo(rc.Right - m_displayValue.Rectangle.Width(), rc.Top + (2 * (rc.Height() / 3)) + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Right - m_displayValue.Rectangle.Width(), rc.Top + (2 * (rc.Height() / 3)) + verticalShift);
               break;
 
             default:
-                m_displayValue.Rectangle.OffsetTo(rc.Left + (rc.Width() - m_displayValue.Rectangle.Width()) / 2 + h, rc.Top + (2 * (rc.Height() / 3)) + v);
+                m_displayValue.Rectangle.OffsetTo(rc.Left + (rc.Width() - m_displayValue.Rectangle.Width()) / 2 + horizontalShift, rc.Top + (2 * (rc.Height() / 3)) + verticalShift);
               break;
           }
 
@@ -1183,14 +1182,14 @@ context.RunOnUiThread(() => Message.Show(this.Context, "Thank you for trying the
         /// </summary>
         protected PointF CalculatePointOnMeter(float radius, float angle)
         {
-          float a = angle;
+          float wrappedAngle = angle;
 
-          if (a > 360)
-            a -= 360;
+          if (wrappedAngle > 360)
+            wrappedAngle -= 360;
 
-          float degrees = m_scale.DegreesToRadians(a);
-          float cos = (float)Math.Cos(degrees);
-          float sin = (float)Math.Sin(degrees);
+          float radians = m_scale.DegreesToRadians(wrappedAngle);
+          float cos = (float)Math.Cos(radians);
+          float sin = (float)Math.Sin(radians);
 
           // The end point is measured from the scale's centre, not from the m_centerPoint computed
           // in OnDraw.
