@@ -104,8 +104,8 @@ namespace Dratalin.HMI
 			// can paint over the pointer after it is drawn.
 			if (outputEvent != null)
 			{
-				DrawEventArgs de = new DrawEventArgs(Canvas, rc);
-				outputEvent(this, de);
+				DrawEventArgs drawEventArgs = new DrawEventArgs(Canvas, rc);
+				outputEvent(this, drawEventArgs);
 			}
 		}
 		#endregion
@@ -536,20 +536,20 @@ namespace Dratalin.HMI
 			m_mousePosition.X = p.X;
 			m_mousePosition.Y = p.Y;
 
-			Direction dirType;
+			Direction direction;
 			if (m_orientation == Orientation.Vertical)
 			{
 				// Vertically, down the screen means a lower value; horizontally, moving left means
 				// a lower value. The direction only picks which end of the scale the point is
 				// clamped against.
-				dirType = (m_mousePosition.Y > m_previousMousePosition.Y) ? Direction.Down : Direction.Up;
+				direction = (m_mousePosition.Y > m_previousMousePosition.Y) ? Direction.Down : Direction.Up;
 			}
 			else
 			{
-				dirType = (m_mousePosition.X < m_previousMousePosition.X) ? Direction.Down : Direction.Up;
+				direction = (m_mousePosition.X < m_previousMousePosition.X) ? Direction.Down : Direction.Up;
 			}
 
-			if (dirType == Direction.Down)
+			if (direction == Direction.Down)
 			{
 				if (m_orientation == Orientation.Vertical)
 				{
@@ -1119,10 +1119,10 @@ namespace Dratalin.HMI
 		protected RectF CalculateCaptionRectF(Canvas Canvas, RectF clientRectF)
 		{
 			// calculate caption height
-			Rect rcsSize = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
+			Rect textRect = GraphicsHelper.GetStringRect(Canvas, m_caption.Text, m_caption.Typeface, m_caption.FontSize, m_caption.Color);
 
 			// The text height plus 4 gives 2 pixels of margin above and below the caption text.
-			int captionHeight = rcsSize.Height() + 4; // 2 pixels indent at top + 2 pixels indent at bottom
+			int captionHeight = textRect.Height() + 4; // 2 pixels indent at top + 2 pixels indent at bottom
 
 			RectF captionRectF = new RectF(
 				clientRectF.Left,
@@ -1147,9 +1147,9 @@ namespace Dratalin.HMI
 		protected RectF CalculateValueRectF(Canvas Canvas, RectF clientRectF, RectF captionRectF, string value)
 		{
 			// calculate display value height
-			Rect rcsSize = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
+			Rect textRect = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
 
-			int displayValueHeight = rcsSize.Height() + 4; // 2 pixels indent at top + 2 pixels indent at bottom
+			int displayValueHeight = textRect.Height() + 4; // 2 pixels indent at top + 2 pixels indent at bottom
 
 			RectF displayValueRectF = new RectF(
 				clientRectF.Left,
