@@ -479,18 +479,18 @@ namespace Dratalin.Trend
 				m_xFocus = detector.FocusX - PaddingLeft;
 				m_yFocus = detector.FocusY - PaddingTop;
 
-				double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+				double unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
 				// The axis value under the focus, which ZoomScale centres on. For an X range of
 				// 0..100 on 200 px with the focus 50 px in, it is 25. An inverted axis measures
 				// from the other edge.
-				m_xOrigin = m_xAxis.MinValue + axisDistance * (m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
+				m_xOrigin = m_xAxis.MinValue + unitsPerPixel * (m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
 
-				axisDistance = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / m_plotRectangle.Height();
+				unitsPerPixel = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / m_plotRectangle.Height();
 				// The Y offset is measured up from Bottom because screen Y grows downward.
-				m_yLeftOrigin = m_yLeftAxis.MinValue + axisDistance * (m_yLeftAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
+				m_yLeftOrigin = m_yLeftAxis.MinValue + unitsPerPixel * (m_yLeftAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
 
-				axisDistance = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) / m_plotRectangle.Height();
-				m_yRightOrigin = m_yRightAxis.MinValue + axisDistance * (m_yRightAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
+				unitsPerPixel = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) / m_plotRectangle.Height();
+				m_yRightOrigin = m_yRightAxis.MinValue + unitsPerPixel * (m_yRightAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
 
 				// The auto-scale flags are captured only on the first zoom level, so returning to
 				// an empty stack restores the pre-zoom state.
@@ -662,64 +662,64 @@ namespace Dratalin.Trend
 				return;
 			}
 
-			double dX = NewPoint.X - PreviousPoint.X;
-			double dY = NewPoint.Y - PreviousPoint.Y;
+			double deltaX = NewPoint.X - PreviousPoint.X;
+			double deltaY = NewPoint.Y - PreviousPoint.Y;
 
-			double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-			double axisShift = axisDistance * dX;
+			double unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+			double xAxisShift = unitsPerPixel * deltaX;
 
-			axisDistance = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / 
+			unitsPerPixel = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / 
 				m_plotRectangle.Height();
-			double axisShift2 = axisDistance * dY;
+			double yAxisShift = unitsPerPixel * deltaY;
 
 			// The setter order changes with the direction, perhaps so that min never passes max
 			// mid-update.
 			if(m_xAxis.AxisType != AxisType.Inverted)
 			{
-				m_xAxis.SetMax(m_xAxis.MaxValue - axisShift);
-				m_xAxis.SetMin(m_xAxis.MinValue - axisShift);
+				m_xAxis.SetMax(m_xAxis.MaxValue - xAxisShift);
+				m_xAxis.SetMin(m_xAxis.MinValue - xAxisShift);
 			}
 			else
 			{
-				m_xAxis.SetMin(m_xAxis.MinValue + axisShift);
-				m_xAxis.SetMax(m_xAxis.MaxValue + axisShift);
+				m_xAxis.SetMin(m_xAxis.MinValue + xAxisShift);
+				m_xAxis.SetMax(m_xAxis.MaxValue + xAxisShift);
 			}
 
 			if(m_yLeftAxis.AxisType != AxisType.Inverted)
 			{
-				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue + axisShift2);
-				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue + axisShift2);
+				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue + yAxisShift);
+				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue + yAxisShift);
 			}
 			else
 			{
-				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue - axisShift2);
-				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue - axisShift2);
+				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue - yAxisShift);
+				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue - yAxisShift);
 			}
-			if(dX != 0)
+			if(deltaX != 0)
 			{
 				RaiseScrollEvent(XAxisScrollChanged, m_xAxis);
 			}
-			if(dY !=0)
+			if(deltaY !=0)
 			{
 				RaiseScrollEvent(YLeftAxisScrollChanged, m_yLeftAxis);
 			}
 			if(m_yRightAxis.Visible == true)
 			{
-				axisDistance = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) /
+				unitsPerPixel = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) /
 					m_plotRectangle.Height();
-				axisShift2 = axisDistance * dY;
+				yAxisShift = unitsPerPixel * deltaY;
 
 				if(m_yRightAxis.AxisType != AxisType.Inverted)
 				{
-					m_yRightAxis.SetMin(m_yRightAxis.MinValue + axisShift2);
-					m_yRightAxis.SetMax(m_yRightAxis.MaxValue + axisShift2);
+					m_yRightAxis.SetMin(m_yRightAxis.MinValue + yAxisShift);
+					m_yRightAxis.SetMax(m_yRightAxis.MaxValue + yAxisShift);
 				}
 				else
 				{
-					m_yRightAxis.SetMax(m_yRightAxis.MaxValue - axisShift2);
-					m_yRightAxis.SetMin(m_yRightAxis.MinValue - axisShift2);
+					m_yRightAxis.SetMax(m_yRightAxis.MaxValue - yAxisShift);
+					m_yRightAxis.SetMin(m_yRightAxis.MinValue - yAxisShift);
 				}
-				if(dY != 0)
+				if(deltaY != 0)
 				{
 					RaiseScrollEvent(YRightAxisScrollChanged, m_yRightAxis);
 				}
