@@ -1807,22 +1807,22 @@ namespace Dratalin.Trend
 				return 0;
 			}
 
-			double num1 =  Math.Floor(Math.Log10(range));
-			double num2 = Math.Pow(10, num1);
-			double num3 = Math.Floor(range / num2);
+			double exponent =  Math.Floor(Math.Log10(range));
+			double power = Math.Pow(10, exponent);
+			double leadingDigit = Math.Floor(range / power);
 
 			// A fraction above one half rounds the leading digit up to the next integer. Otherwise
 			// adding 0.5 lifts it to the half step, so the result is never below the input.
-			if((range / num2 - num3) > 0.5)
+			if((range / power - leadingDigit) > 0.5)
 			{
-				num3 += 1;
+				leadingDigit += 1;
 			}
 			else
 			{
-				num3 += 0.5;
+				leadingDigit += 0.5;
 			}
 
-			return num3 * num2;
+			return leadingDigit * power;
 		}
 
 
