@@ -2039,9 +2039,8 @@ namespace Dratalin.Trend
 			{
 				if(m_yLeftAxis.Visible && (m_yLeftAxis.MinorTickYValues != null))
 				{
-					foreach(float Value in m_yLeftAxis.MinorTickYValues)
+					foreach(float yValue in m_yLeftAxis.MinorTickYValues)
 					{
-						float yValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue,
                             m_plotRectangle.Right, yValue, 
 							m_minorGrid.Color, m_minorGrid.LineThickness);
@@ -2049,9 +2048,8 @@ namespace Dratalin.Trend
 				}
 				if(m_yRightAxis.Visible && (m_yRightAxis.MinorTickYValues != null))
 				{
-					foreach(float Value in m_yRightAxis.MinorTickYValues)
+					foreach(float yValue in m_yRightAxis.MinorTickYValues)
 					{
-					float yValue = (float)Value;
 					GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue,
                         m_plotRectangle.Right, yValue,
 						m_minorGrid.Color, m_minorGrid.LineThickness);
@@ -2062,9 +2060,8 @@ namespace Dratalin.Trend
 			{
 				if(m_xAxis.MinorTickXValues != null)
 				{
-					foreach(float Value in m_xAxis.MinorTickXValues)
+					foreach(float xValue in m_xAxis.MinorTickXValues)
 					{
-					float xValue = (float)Value;
 					GraphicsHelper.DrawLine(Canvas, xValue, m_plotRectangle.Top,
                         xValue, m_plotRectangle.Bottom,
 						m_minorGrid.Color, m_minorGrid.LineThickness);
@@ -2077,9 +2074,8 @@ namespace Dratalin.Trend
 			{
 				if(m_yLeftAxis.Visible && (m_yLeftAxis.MajorTickYValues != null))
 				{
-					foreach(float Value in m_yLeftAxis.MajorTickYValues)
+					foreach(float yValue in m_yLeftAxis.MajorTickYValues)
 					{
-						float yValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue, 
                             m_plotRectangle.Right, yValue,
 							m_majorGrid.Color, m_majorGrid.LineThickness);
@@ -2087,9 +2083,8 @@ namespace Dratalin.Trend
 				}
 				if(m_yRightAxis.Visible && (m_yRightAxis.MajorTickYValues != null))
 				{
-					foreach(float Value in m_yRightAxis.MajorTickYValues)
+					foreach(float yValue in m_yRightAxis.MajorTickYValues)
 					{
-						float yValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue,
                             m_plotRectangle.Right, yValue,
 							m_majorGrid.Color, m_majorGrid.LineThickness);
@@ -2100,9 +2095,8 @@ namespace Dratalin.Trend
 			{
 				if(m_xAxis.MajorTickXValues != null)
 				{
-					foreach(float Value in m_xAxis.MajorTickXValues)
+					foreach(float xValue in m_xAxis.MajorTickXValues)
 					{
-						float xValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, xValue, m_plotRectangle.Top,
                             xValue, m_plotRectangle.Bottom,
 							m_majorGrid.Color, m_majorGrid.LineThickness);
