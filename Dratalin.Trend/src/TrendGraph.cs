@@ -205,7 +205,7 @@ namespace Dratalin.Trend
                         {
                             // The bitmap covers only the area inside the padding, so it is offset
                             // by the padding when it is posted.
-                            canvas.DrawBitmap(m_Bitmap, (float)PaddingLeft, (float)PaddingTop, null);
+                            canvas.DrawBitmap(m_Bitmap, PaddingLeft, PaddingTop, null);
                         }
                     }
                 }
@@ -1644,7 +1644,7 @@ namespace Dratalin.Trend
 				XValue = Math.Min(Math.Max(XValue, this.XAxis.MinValue), this.XAxis.MaxValue);
 				// Pixels per unit. With a 200 px width over 0..100 and X=25, the position is Left
 				// plus 50.
-				double dif = (double)(m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
+				double dif = (m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
 				float pos = m_plotRectangle.Left + (float)(dif * (XValue - m_xAxis.MinValue));
 				if(m_xAxis.AxisType == AxisType.Inverted)
 					pos = m_plotRectangle.Right - (float)(dif * (XValue - m_xAxis.MinValue));
@@ -1666,7 +1666,7 @@ namespace Dratalin.Trend
 		public void SetMarkerPosition(int MarkerIndex, DateTime XValue)
 		{
 			// Date positions use ticks, which matches how DateTime X values are stored.
-			SetMarkerPosition(MarkerIndex, (double)XValue.Ticks);
+			SetMarkerPosition(MarkerIndex, XValue.Ticks);
 		}
 
 		#endregion Public Methods
@@ -2178,11 +2178,11 @@ namespace Dratalin.Trend
 			if(m_xVals != null && m_yValues != null)
 			{
 				// Determine X Axis Scaling Factor
-				float xScaleFactor = (float)(rc.Right - rc.Left)/(float)(m_xAxis.MaxValue - m_xAxis.MinValue);
+				float xScaleFactor = (rc.Right - rc.Left)/(float)(m_xAxis.MaxValue - m_xAxis.MinValue);
 				// Determine Y Axis Scaling Factor
                 float[] yScaleFactor = new float[2];
-                yScaleFactor[0] = (float)(rc.Bottom - rc.Top) / (float)(m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue);
-                yScaleFactor[1] = (float)(rc.Bottom - rc.Top) / (float)(m_yRightAxis.MaxValue - m_yRightAxis.MinValue);
+                yScaleFactor[0] = (rc.Bottom - rc.Top) / (float)(m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue);
+                yScaleFactor[1] = (rc.Bottom - rc.Top) / (float)(m_yRightAxis.MaxValue - m_yRightAxis.MinValue);
                 if ((m_xAxis.AxisType == AxisType.Normal) &&
                     (m_yLeftAxis.AxisType == AxisType.Normal) &&
                     (m_yRightAxis.AxisType == AxisType.Normal))
@@ -2197,17 +2197,17 @@ namespace Dratalin.Trend
 				// 1..100, that gives 100 px per decade.
 				if(m_xAxis.AxisType == AxisType.Log)
 				{
-					xScaleFactor = (float)(rc.Right - rc.Left) /
+					xScaleFactor = (rc.Right - rc.Left) /
 						(float)(Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue));
 				}
 					if (m_yLeftAxis.AxisType == AxisType.Log)
 					{
-						yScaleFactor[0] = (float)(rc.Bottom - rc.Top) /
+						yScaleFactor[0] = (rc.Bottom - rc.Top) /
 							(float)(Math.Log10(m_yLeftAxis.MaxValue) - Math.Log10(m_yLeftAxis.MinValue));
 					}
 					if (m_yRightAxis.AxisType == AxisType.Log)
 					{
-						yScaleFactor[1] = (float)(rc.Bottom - rc.Top) /
+						yScaleFactor[1] = (rc.Bottom - rc.Top) /
 							(float)(Math.Log10(m_yRightAxis.MaxValue) - Math.Log10(m_yRightAxis.MinValue));
 					}
 	
@@ -3227,7 +3227,7 @@ namespace Dratalin.Trend
 				{
 					// Log axis: the fraction of width scales the decade span. At half the width
 					// over 1..100, the result is 10.
-					double number = (double)(pos - m_plotRectangle.Left) / (double)m_plotRectangle.Width();
+					double number = (double)(pos - m_plotRectangle.Left) / m_plotRectangle.Width();
 					number *= Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue);
 
 					number = Math.Pow(10, number) * m_xAxis.MinValue;
