@@ -1644,10 +1644,10 @@ namespace Dratalin.Trend
 				XValue = Math.Min(Math.Max(XValue, this.XAxis.MinValue), this.XAxis.MaxValue);
 				// Pixels per unit. With a 200 px width over 0..100 and X=25, the position is Left
 				// plus 50.
-				double dif = (m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
-				float pos = m_plotRectangle.Left + (float)(dif * (XValue - m_xAxis.MinValue));
+				double pixelsPerUnit = (m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
+				float pos = m_plotRectangle.Left + (float)(pixelsPerUnit * (XValue - m_xAxis.MinValue));
 				if(m_xAxis.AxisType == AxisType.Inverted)
-					pos = m_plotRectangle.Right - (float)(dif * (XValue - m_xAxis.MinValue));
+					pos = m_plotRectangle.Right - (float)(pixelsPerUnit * (XValue - m_xAxis.MinValue));
 				if(m_xAxis.AxisType == AxisType.Log)
 					pos = m_plotRectangle.Left + (float)((Math.Log10(XValue) - Math.Log10(m_xAxis.MinValue)) / (Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue)) * m_plotRectangle.Width());
 				m_Markers[MarkerIndex].XPosition = pos;
@@ -3211,16 +3211,16 @@ namespace Dratalin.Trend
 				
 				m_CursorValues = new object[m_plotCount+1];
 
-                double delta = 1;
+                double unitsPerPixel = 1;
 				if(m_xAxis.AxisType == AxisType.Inverted)
 				{
                     // Inverted axes measure from the right edge. For a span of 0..100 on 200 px, a
                     // touch 50 px from the right edge gives 25.
-                    delta = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-                    m_CursorValues[0] = m_xAxis.MinValue + (m_plotRectangle.Right - pos) * delta; } if(m_xAxis.AxisType == AxisType.Normal)
+                    unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+                    m_CursorValues[0] = m_xAxis.MinValue + (m_plotRectangle.Right - pos) * unitsPerPixel; } if(m_xAxis.AxisType == AxisType.Normal)
 				{
-                    delta = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-                    m_CursorValues[0] = m_xAxis.MinValue + (pos - m_plotRectangle.Left) * delta;
+                    unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+                    m_CursorValues[0] = m_xAxis.MinValue + (pos - m_plotRectangle.Left) * unitsPerPixel;
 				}
 
 				if(m_xAxis.AxisType == AxisType.Log)
