@@ -2247,35 +2247,35 @@ namespace Dratalin.Trend
 					startIndex = m_endOfBuffer;
 				}
 				
-				int index2 = 0;
-                float delta = 0;
+				int firstDrawnIndex = 0;
+                float yScale = 0;
 
-				int plat = 0;
+				int skippedPoints = 0;
 				for(int i=0;i<m_plotCount;i++)
 				{
 					if(m_Plots[i].Visible)
 					{
-						index2 = startIndex;
+						firstDrawnIndex = startIndex;
 						for(int j=1;j<m_numberOfPoints;j++)
 						{
-							index2++;
-							if(index2 >= m_bufferSize)
+							firstDrawnIndex++;
+							if(firstDrawnIndex >= m_bufferSize)
 							{
-								index2 = 0;
+								firstDrawnIndex = 0;
 							}
-							if(m_xVals[xIndex, index2] >= m_xAxis.MinValue)
+							if(m_xVals[xIndex, firstDrawnIndex] >= m_xAxis.MinValue)
 							{
-								index2--;
-								if(index2 < 0)
+								firstDrawnIndex--;
+								if(firstDrawnIndex < 0)
 								{
-									index2 = m_bufferSize-1;
+									firstDrawnIndex = m_bufferSize-1;
 								}
-								// plat keeps the largest number of skipped leading samples over
-								// all visible plots. pastPoint is the count that remains to draw.
-								plat = Math.Max(plat, j-1);
+								// skippedPoints keeps the largest number of skipped leading samples over
+								// all visible plots. pointsToDraw is the count that remains to draw.
+								skippedPoints = Math.Max(skippedPoints, j-1);
 								break;
 							}
-							plat = Math.Max(plat, j);
+							skippedPoints = Math.Max(skippedPoints, j);
 						}
 						// xIndex advances per visible plot but is clamped to the last X row, so
 						// with a single X row every series reuses row 0.
@@ -2284,8 +2284,8 @@ namespace Dratalin.Trend
 				}
 				// Only the index found for the last visible plot is kept as the shared start for
 				// all plots.
-				startIndex = index2;
-				int pastPoint = (m_numberOfPoints - plat);
+				startIndex = firstDrawnIndex;
+				int pointsToDraw = (m_numberOfPoints - skippedPoints);
 				
 				xIndex = 0;
 
@@ -2317,10 +2317,10 @@ namespace Dratalin.Trend
 						// unit and MinValue=100, X=105 maps to 20.
 						x = plotRectangle.Left + xScaleFactor *
 							(m_xVals[xIndex, startIndex] - m_xAxis.MinValue);
-						delta = yScaleFactor[m_Plots[i].YAxisIndex];
+						yScale = yScaleFactor[m_Plots[i].YAxisIndex];
 						// Screen Y grows downward, so values are subtracted from Bottom and
 						// measured from the axis minimum.
-						y = plotRectangle.Bottom - delta *
+						y = plotRectangle.Bottom - yScale *
 							(m_yValues[i, startIndex] - baseValue[m_Plots[i].YAxisIndex]);
 
 						bool bOutOfRange = false;
@@ -2344,7 +2344,7 @@ namespace Dratalin.Trend
                             // The whole series is collected into one Path and stroked once, then
                             // reset so the next plot starts empty.
                             gPath.MoveTo((float)tempX, (float)tempY);
-							for(int j=1;j<pastPoint;j++)
+							for(int j=1;j<pointsToDraw;j++)
 							{
 								index++;
 								if(index >= m_bufferSize)
@@ -2374,7 +2374,7 @@ namespace Dratalin.Trend
 								}
 								else
 								{
-									tempY = plotRectangle.Bottom - delta *
+									tempY = plotRectangle.Bottom - yScale *
 										(m_yValues[i, index] -
 										baseValue[m_Plots[i].YAxisIndex]);
 									if(bDrawing == true)
@@ -2421,7 +2421,7 @@ namespace Dratalin.Trend
 								// Alarm thresholds are converted to pixel Y on the plot's own
 								// axis, so a value of the low alarm lands on the same scale as the
 								// data.
-								LowAlarmYValue = plotRectangle.Bottom - (float)(delta *
+								LowAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 									(m_Plots[i].LowAlarmValue -
 									baseValue[m_Plots[i].YAxisIndex]));
 							}
@@ -2434,7 +2434,7 @@ namespace Dratalin.Trend
 							float HighAlarmYValue = 0;
 							if(m_Plots[i].HighAlarmEnable == true)
 							{
-								HighAlarmYValue = plotRectangle.Bottom - (float)(delta *
+								HighAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 									(m_Plots[i].HighAlarmValue -
 									baseValue[m_Plots[i].YAxisIndex]));
 							}
@@ -2452,7 +2452,7 @@ namespace Dratalin.Trend
 														
 							index = startIndex;
 							bOutOfRange = false;
-							for(int j=1;j<pastPoint;j++)
+							for(int j=1;j<pointsToDraw;j++)
 							{
 								index++;
 								if(index >= m_bufferSize)
@@ -2481,7 +2481,7 @@ namespace Dratalin.Trend
 								}
 								else
 								{
-									tempY = plotRectangle.Bottom - delta *
+									tempY = plotRectangle.Bottom - yScale *
 										(m_yValues[i, index] -
 										baseValue[m_Plots[i].YAxisIndex]);
 									point1 = new PointF((float)tempX, (float)tempY);
@@ -2553,44 +2553,44 @@ namespace Dratalin.Trend
                     startIndex = m_endOfBuffer;
                 }
 
-                int index2 = 0;
-                float delta = 0;
+                int firstDrawnIndex = 0;
+                float yScale = 0;
 
-                int plat = 0;
+                int skippedPoints = 0;
                 for (int i = 0; i < m_plotCount; i++)
                 {
                     if (m_Plots[i].Visible)
                     {
-                        index2 = startIndex;
+                        firstDrawnIndex = startIndex;
                         for (int j = 1; j < m_numberOfPoints; j++)
                         {
-                            index2++;
+                            firstDrawnIndex++;
 
                             // Circle Buffer
-                            if (index2 >= m_bufferSize)
+                            if (firstDrawnIndex >= m_bufferSize)
                             {
-                                index2 = 0;
+                                firstDrawnIndex = 0;
                             }
 
                             // Multi or single X axis
-                            if (m_xVals[xIndex, index2] >= m_xAxis.MinValue)
+                            if (m_xVals[xIndex, firstDrawnIndex] >= m_xAxis.MinValue)
                             {
-                                index2--;
+                                firstDrawnIndex--;
                                 // Circle buffer
-                                if (index2 < 0)
+                                if (firstDrawnIndex < 0)
                                 {
-                                    index2 = m_bufferSize - 1;
+                                    firstDrawnIndex = m_bufferSize - 1;
                                 }
-                                plat = Math.Max(plat, j - 1);
+                                skippedPoints = Math.Max(skippedPoints, j - 1);
                                 break;
                             }
-                            plat = Math.Max(plat, j);
+                            skippedPoints = Math.Max(skippedPoints, j);
                         }
                         xIndex = Math.Min(xIndex + 1, m_xVals.GetLength(0) - 1);
                     }
                 }
-                startIndex = index2;
-                int pastPoint = (m_numberOfPoints - plat);
+                startIndex = firstDrawnIndex;
+                int pointsToDraw = (m_numberOfPoints - skippedPoints);
 
                 xIndex = 0;
 
@@ -2645,21 +2645,21 @@ namespace Dratalin.Trend
 								break;
 						}
 
-                        delta = yScaleFactor[m_Plots[i].YAxisIndex];
+                        yScale = yScaleFactor[m_Plots[i].YAxisIndex];
 						switch (axisType[m_Plots[i].YAxisIndex])
 						{
 							case AxisType.Normal:
-		                        y = plotRectangle.Bottom - delta *
+		                        y = plotRectangle.Bottom - yScale *
 		                            (m_yValues[i, startIndex] - baseValue[m_Plots[i].YAxisIndex]);
 								break;
 							case AxisType.Inverted:
-		                        y = plotRectangle.Top + delta *
+		                        y = plotRectangle.Top + yScale *
 		                            (m_yValues[i, startIndex] - baseValue[m_Plots[i].YAxisIndex]);
 								break;
 							case AxisType.Log:
                                 if (m_yValues[i, startIndex] > 0.0)
                                 {
-                                    y = plotRectangle.Bottom - delta *
+                                    y = plotRectangle.Bottom - yScale *
                                         ((Math.Log10(m_yValues[i, startIndex])) -
                                         (Math.Log10(baseValue[m_Plots[i].YAxisIndex])));
                                 }
@@ -2688,7 +2688,7 @@ namespace Dratalin.Trend
 
 							// Move Pen to the Start Position
 							gPath.MoveTo((float)tempX, (float)tempY);
-                            for (int j = 1; j < pastPoint; j++)
+                            for (int j = 1; j < pointsToDraw; j++)
                             {
                                 index++;
                                 if (index >= m_bufferSize)
@@ -2739,19 +2739,19 @@ namespace Dratalin.Trend
 									switch (axisType[m_Plots[i].YAxisIndex])
 									{
 										case AxisType.Normal:
-											tempY = plotRectangle.Bottom - delta *
+											tempY = plotRectangle.Bottom - yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Inverted:
-		                                    tempY = plotRectangle.Top + delta *
+		                                    tempY = plotRectangle.Top + yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Log:
                                             if (m_yValues[i, index] > 0.0)
                                             {
-                                                tempY = plotRectangle.Bottom - delta *
+                                                tempY = plotRectangle.Bottom - yScale *
                                                     ((Math.Log10(m_yValues[i, index])) -
                                                     (Math.Log10(baseValue[m_Plots[i].YAxisIndex])));
                                             }
@@ -2812,12 +2812,12 @@ namespace Dratalin.Trend
 								switch (axisType[m_Plots[i].YAxisIndex])
 								{
 									case AxisType.Normal:
-	                                    LowAlarmYValue = plotRectangle.Bottom - (float)(delta *
+	                                    LowAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 	                                        (m_Plots[i].LowAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
 									case AxisType.Inverted:
-	                                    LowAlarmYValue = plotRectangle.Top + (float)(delta *
+	                                    LowAlarmYValue = plotRectangle.Top + (float)(yScale *
 	                                        (m_Plots[i].LowAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
@@ -2825,7 +2825,7 @@ namespace Dratalin.Trend
 
 										if (m_Plots[i].LowAlarmValue > 0)
                                         {
-                                            LowAlarmYValue = plotRectangle.Bottom - (float)(delta *
+                                            LowAlarmYValue = plotRectangle.Bottom - (float)(yScale *
                                                 ((Math.Log10(m_Plots[i].LowAlarmValue)) -
                                                 (Math.Log10(baseValue[m_Plots[i].YAxisIndex]))));
                                         }
@@ -2838,19 +2838,19 @@ namespace Dratalin.Trend
 								switch (axisType[m_Plots[i].YAxisIndex])
 								{
 									case AxisType.Normal:
-	                                    HighAlarmYValue = plotRectangle.Bottom - (float)(delta *
+	                                    HighAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 	                                        (m_Plots[i].HighAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
 									case AxisType.Inverted:
-	                                    HighAlarmYValue = plotRectangle.Top + (float)(delta *
+	                                    HighAlarmYValue = plotRectangle.Top + (float)(yScale *
 	                                        (m_Plots[i].HighAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
 									case AxisType.Log:
                                         if (m_Plots[i].HighAlarmValue > 0)
                                         {
-                                            HighAlarmYValue = plotRectangle.Bottom - (float)(delta *
+                                            HighAlarmYValue = plotRectangle.Bottom - (float)(yScale *
                                                 ((Math.Log10(m_Plots[i].HighAlarmValue)) -
                                                 (Math.Log10(baseValue[m_Plots[i].YAxisIndex]))));
                                         }
@@ -2867,7 +2867,7 @@ namespace Dratalin.Trend
 
                             index = startIndex;
                             bOutOfRange = false;
-                            for (int j = 1; j < pastPoint; j++)
+                            for (int j = 1; j < pointsToDraw; j++)
                             {
                                 index++;
                                 if (index >= m_bufferSize)
@@ -2918,19 +2918,19 @@ namespace Dratalin.Trend
 									switch (axisType[m_Plots[i].YAxisIndex])
 									{
 										case AxisType.Normal:
-		                                    tempY = plotRectangle.Bottom - delta *
+		                                    tempY = plotRectangle.Bottom - yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Inverted:
-		                                    tempY = plotRectangle.Top + delta *
+		                                    tempY = plotRectangle.Top + yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Log:
                                             if( m_yValues[i, index] > 0.0)
                                             {
-                                            tempY = plotRectangle.Bottom - delta *
+                                            tempY = plotRectangle.Bottom - yScale *
                                                 ((Math.Log10(m_yValues[i, index])) -
                                                 (Math.Log10(baseValue[m_Plots[i].YAxisIndex])));
                                             }
