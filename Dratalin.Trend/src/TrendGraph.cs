@@ -2993,7 +2993,7 @@ namespace Dratalin.Trend
 			// each piece. On a normal axis larger pixel Y means a lower value, so "over lowAlarm"
 			// in pixel terms means below the low alarm in value. The inverted branch flips every
 			// comparison.
-			float AlarmValue;
+			float crossingX;
 
 			if (axisType != AxisType.Inverted)
 			{
@@ -3007,30 +3007,30 @@ namespace Dratalin.Trend
 				// Point 1 over low Alarm, Point 2 is in the middle
 				if (point1.Y > lowAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
 				// Point 1 over low alarm, point 2 over high alarm
 				if (point1.Y > lowAlarm && point2.Y < highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 between alarms, Point 2 Below low
 				if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y > lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
@@ -3044,30 +3044,30 @@ namespace Dratalin.Trend
 				// Point 1 between alarms, point 2 over high alarm
 				if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y < highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 over high alarm, point 2 is under the low alarm
 				if (point1.Y < highAlarm && point2.Y > lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
 				// Point 1 is over the high alarm, point 2 is between the alarms
 				if (point1.Y < highAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
@@ -3090,30 +3090,30 @@ namespace Dratalin.Trend
 				// Point 1 under low Alarm, Point 2 is in the middle
 				if (point1.Y < lowAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
 				// Point 1 under low alarm, point 2 over high alarm
 				if (point1.Y < lowAlarm && point2.Y > highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 between alarms, Point 2 under low
 				if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y < lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
@@ -3127,30 +3127,30 @@ namespace Dratalin.Trend
 				// Point 1 between alarms, point 2 over high alarm
 				if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y > highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 over high alarm, point 2 is under the low alarm
 				if (point1.Y > highAlarm && point2.Y < lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
 				// Point 1 is over the high alarm, point 2 is between the alarms
 				if (point1.Y > highAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
