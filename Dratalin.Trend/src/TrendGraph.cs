@@ -3259,35 +3259,35 @@ namespace Dratalin.Trend
 		{
 			double time = (double)values[0];
 
-			int maxIndex = -1;
-			double tempTime = double.MaxValue;
-			double min = double.MaxValue;
+			int nearestIndex = -1;
+			double distance = double.MaxValue;
+			double minDistance = double.MaxValue;
 
 			// Multi X axis and 1 Y axis
 			if(m_xVals.GetLength(0) == m_plotCount)
 			{
-				for(int column=0;column<m_plotCount;column++)
+				for(int series=0;series<m_plotCount;series++)
 				{
-					maxIndex = -1;
-					tempTime = double.MaxValue;
-					min = double.MaxValue;
+					nearestIndex = -1;
+					distance = double.MaxValue;
+					minDistance = double.MaxValue;
 
 					for(int i=0;i<m_xVals.GetLength(1);i++)
 					{
-						tempTime = Math.Abs(time - m_xVals[column, i]);
-						if(tempTime < min)
+						distance = Math.Abs(time - m_xVals[series, i]);
+						if(distance < minDistance)
 						{
-							maxIndex = i;
-							min = tempTime;
+							nearestIndex = i;
+							minDistance = distance;
 						}
 					}
 					
-					if(maxIndex != -1)
+					if(nearestIndex != -1)
 					{
-						values[0] = m_xVals[0, maxIndex];
+						values[0] = m_xVals[0, nearestIndex];
 						try
 						{
-                            values[column + 1] = m_yValues[column, maxIndex];
+                            values[series + 1] = m_yValues[series, nearestIndex];
 						}
 						catch{}
 					}
@@ -3297,23 +3297,23 @@ namespace Dratalin.Trend
 			{
 				for(int i=0;i<m_xVals.GetLength(1);i++)
 				{
-					tempTime = Math.Abs(time - m_xVals[0, i]);
-					if(tempTime < min)
+					distance = Math.Abs(time - m_xVals[0, i]);
+					if(distance < minDistance)
 					{
-						maxIndex = i;
-						min = tempTime;
+						nearestIndex = i;
+						minDistance = distance;
 					}
 				}
 				
-				if(maxIndex != -1)
+				if(nearestIndex != -1)
 				{
-					values[0] = m_xVals[0, maxIndex];
+					values[0] = m_xVals[0, nearestIndex];
 					// Get Y Values for Each Selected Series
 					for(int index=0;index<m_yValues.GetLength(0);index++)
 					{
 						try
 						{
-							values[index+1] = m_yValues[index, maxIndex];
+							values[index+1] = m_yValues[index, nearestIndex];
 						}
 						catch{}
 					}
