@@ -1515,11 +1515,11 @@ namespace Dratalin.Trend
 			{
 				using(StreamWriter sw = new StreamWriter(file, append))
 				{
-				DateTime tempDate = DateTime.Now;
+				DateTime date = DateTime.Now;
 				// Builds a composite format such as "{0:f3}" for precision 3, so 2.5 is written as
 				// "2.500".
 				string numberFormat = "{"+string.Format("0:f{0}", precision)+"}";
-				string tempString = "";
+				string line = "";
 				
 				// Same oldest-sample rule as GetYMinMax. The rows are written oldest first,
 				// wrapping at m_bufferSize.
@@ -1535,7 +1535,7 @@ namespace Dratalin.Trend
 				{
 					for(int j=0;j<m_numberOfPoints;j++)
 					{
-						tempString = "";
+						line = "";
 						for(int i=0;i<m_plotCount;i++)
 						{
 							if(m_xAxis.LabelFormat == LabelFormat.DateTime)
@@ -1545,8 +1545,8 @@ namespace Dratalin.Trend
 									// Converting ticks back to a DateTime throws when the value is
 									// outside the DateTime range. The catch drops that X field and
 									// leaves the line without it.
-									tempDate = new DateTime((long)m_xVals[i, index]);
-									tempString = tempString + tempDate.ToString(dateFormat) + delimiter + " ";
+									date = new DateTime((long)m_xVals[i, index]);
+									line = line + date.ToString(dateFormat) + delimiter + " ";
 								}
 								catch
 								{
@@ -1554,18 +1554,18 @@ namespace Dratalin.Trend
 							}
 							else
 							{
-								tempString = tempString + 
+								line = line + 
 									string.Format(numberFormat, m_xVals[i, index]) + 
 									delimiter + " ";
 							}
-							tempString = tempString + string.Format(numberFormat, m_yValues[i,index])
+							line = line + string.Format(numberFormat, m_yValues[i,index])
 								+ delimiter + " ";
 						}
 						// Strips the delimiter and the single space added after the last field.
 						// For a delimiter of "," that is 2 characters.
-						tempString = tempString.Remove(tempString.Length - (delimiter.Length + 1), 
+						line = line.Remove(line.Length - (delimiter.Length + 1), 
 							delimiter.Length + 1);
-						sw.WriteLine(tempString);
+						sw.WriteLine(line);
 						index++;
 						if(index >= m_bufferSize)
 						{
@@ -1580,13 +1580,13 @@ namespace Dratalin.Trend
 					// always writes GetLength(1) lines starting from startIndex.
 					for(int j=0;j<m_yValues.GetLength(1);j++)
 					{
-						tempString = "";
+						line = "";
 						if(m_xAxis.LabelFormat == LabelFormat.DateTime)
 						{
 							try
 							{
-								tempDate = new DateTime((long)m_xVals[0, index]);
-								tempString = tempDate.ToString(dateFormat) + delimiter + " ";
+								date = new DateTime((long)m_xVals[0, index]);
+								line = date.ToString(dateFormat) + delimiter + " ";
 							}
 							catch
 							{
@@ -1594,17 +1594,17 @@ namespace Dratalin.Trend
 						}
 						else
 						{
-							tempString = string.Format(numberFormat, m_xVals[0, index])
+							line = string.Format(numberFormat, m_xVals[0, index])
 								+ delimiter + " ";
 						}
 						for(int i=0;i<m_yValues.GetLength(0);i++)
 						{
-							tempString = tempString + string.Format(numberFormat, m_yValues[i,index])
+							line = line + string.Format(numberFormat, m_yValues[i,index])
 								+ delimiter + " ";
 						}
-						tempString = tempString.Remove(tempString.Length - (delimiter.Length + 1), 
+						line = line.Remove(line.Length - (delimiter.Length + 1), 
 							delimiter.Length + 1);
-						sw.WriteLine(tempString);
+						sw.WriteLine(line);
 						index++;
 						if(index >= m_bufferSize)
 						{
