@@ -508,10 +508,10 @@ namespace Dratalin.Trend
 				}
 
 				// Save the current zoom state
-				double[] axis = new double[] { m_xAxis.MinValue, m_xAxis.MaxValue,
+				double[] ranges = new double[] { m_xAxis.MinValue, m_xAxis.MaxValue,
 					m_yLeftAxis.MinValue, m_yLeftAxis.MaxValue, 
 					m_yRightAxis.MinValue, m_yRightAxis.MaxValue };
-				m_ZoomStack.Push(axis);
+				m_ZoomStack.Push(ranges);
 
 				m_bInZoom = true;
 			}
@@ -839,13 +839,13 @@ namespace Dratalin.Trend
 				SuspendLayout();
 				try
 				{
-					double[] axis = (double[])m_ZoomStack.Pop();
-					m_xAxis.SetMin(axis[0]);
-					m_xAxis.SetMax(axis[1]);
-					m_yLeftAxis.SetMin(axis[2]);
-					m_yLeftAxis.SetMax(axis[3]);
-					m_yRightAxis.SetMin(axis[4]);
-					m_yRightAxis.SetMax(axis[5]);
+					double[] ranges = (double[])m_ZoomStack.Pop();
+					m_xAxis.SetMin(ranges[0]);
+					m_xAxis.SetMax(ranges[1]);
+					m_yLeftAxis.SetMin(ranges[2]);
+					m_yLeftAxis.SetMax(ranges[3]);
+					m_yRightAxis.SetMin(ranges[4]);
+					m_yRightAxis.SetMax(ranges[5]);
 					
 					// Emptying the stack restores the auto-scale flags and nulls the stack, which
 					// lets Operate auto-scroll again.
@@ -887,17 +887,17 @@ namespace Dratalin.Trend
 				SuspendLayout();
 				try
 				{
-					double[] axis = null;
+					double[] ranges = null;
 					while(m_ZoomStack.Count > 0)
 					{
-						axis = (double[])m_ZoomStack.Pop();
+						ranges = (double[])m_ZoomStack.Pop();
 					}
-					m_xAxis.SetMin(axis[0]);
-					m_xAxis.SetMax(axis[1]);
-					m_yLeftAxis.SetMin(axis[2]);
-					m_yLeftAxis.SetMax(axis[3]);
-					m_yRightAxis.SetMin(axis[4]);
-					m_yRightAxis.SetMax(axis[5]);
+					m_xAxis.SetMin(ranges[0]);
+					m_xAxis.SetMax(ranges[1]);
+					m_yLeftAxis.SetMin(ranges[2]);
+					m_yLeftAxis.SetMax(ranges[3]);
+					m_yRightAxis.SetMin(ranges[4]);
+					m_yRightAxis.SetMax(ranges[5]);
 					
 					//Restore auto scale data
 					XAxisAutoScale = m_xAutoScaled;
