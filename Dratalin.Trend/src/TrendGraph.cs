@@ -205,7 +205,7 @@ namespace Dratalin.Trend
                         {
                             // The bitmap covers only the area inside the padding, so it is offset
                             // by the padding when it is posted.
-                            canvas.DrawBitmap(m_Bitmap, (float)PaddingLeft, (float)PaddingTop, null);
+                            canvas.DrawBitmap(m_Bitmap, PaddingLeft, PaddingTop, null);
                         }
                     }
                 }
@@ -479,18 +479,18 @@ namespace Dratalin.Trend
 				m_xFocus = detector.FocusX - PaddingLeft;
 				m_yFocus = detector.FocusY - PaddingTop;
 
-				double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+				double unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
 				// The axis value under the focus, which ZoomScale centres on. For an X range of
 				// 0..100 on 200 px with the focus 50 px in, it is 25. An inverted axis measures
 				// from the other edge.
-				m_xOrigin = m_xAxis.MinValue + axisDistance * (m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
+				m_xOrigin = m_xAxis.MinValue + unitsPerPixel * (m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
 
-				axisDistance = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / m_plotRectangle.Height();
+				unitsPerPixel = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / m_plotRectangle.Height();
 				// The Y offset is measured up from Bottom because screen Y grows downward.
-				m_yLeftOrigin = m_yLeftAxis.MinValue + axisDistance * (m_yLeftAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
+				m_yLeftOrigin = m_yLeftAxis.MinValue + unitsPerPixel * (m_yLeftAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
 
-				axisDistance = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) / m_plotRectangle.Height();
-				m_yRightOrigin = m_yRightAxis.MinValue + axisDistance * (m_yRightAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
+				unitsPerPixel = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) / m_plotRectangle.Height();
+				m_yRightOrigin = m_yRightAxis.MinValue + unitsPerPixel * (m_yRightAxis.AxisType != AxisType.Inverted ? m_plotRectangle.Bottom - m_yFocus : m_yFocus - m_plotRectangle.Top);
 
 				// The auto-scale flags are captured only on the first zoom level, so returning to
 				// an empty stack restores the pre-zoom state.
@@ -508,10 +508,10 @@ namespace Dratalin.Trend
 				}
 
 				// Save the current zoom state
-				double[] axis = new double[] { m_xAxis.MinValue, m_xAxis.MaxValue,
+				double[] ranges = new double[] { m_xAxis.MinValue, m_xAxis.MaxValue,
 					m_yLeftAxis.MinValue, m_yLeftAxis.MaxValue, 
 					m_yRightAxis.MinValue, m_yRightAxis.MaxValue };
-				m_ZoomStack.Push(axis);
+				m_ZoomStack.Push(ranges);
 
 				m_bInZoom = true;
 			}
@@ -662,64 +662,64 @@ namespace Dratalin.Trend
 				return;
 			}
 
-			double dX = NewPoint.X - PreviousPoint.X;
-			double dY = NewPoint.Y - PreviousPoint.Y;
+			double deltaX = NewPoint.X - PreviousPoint.X;
+			double deltaY = NewPoint.Y - PreviousPoint.Y;
 
-			double axisDistance = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-			double axisShift = axisDistance * dX;
+			double unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+			double xAxisShift = unitsPerPixel * deltaX;
 
-			axisDistance = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / 
+			unitsPerPixel = (m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue) / 
 				m_plotRectangle.Height();
-			double axisShift2 = axisDistance * dY;
+			double yAxisShift = unitsPerPixel * deltaY;
 
 			// The setter order changes with the direction, perhaps so that min never passes max
 			// mid-update.
 			if(m_xAxis.AxisType != AxisType.Inverted)
 			{
-				m_xAxis.SetMax(m_xAxis.MaxValue - axisShift);
-				m_xAxis.SetMin(m_xAxis.MinValue - axisShift);
+				m_xAxis.SetMax(m_xAxis.MaxValue - xAxisShift);
+				m_xAxis.SetMin(m_xAxis.MinValue - xAxisShift);
 			}
 			else
 			{
-				m_xAxis.SetMin(m_xAxis.MinValue + axisShift);
-				m_xAxis.SetMax(m_xAxis.MaxValue + axisShift);
+				m_xAxis.SetMin(m_xAxis.MinValue + xAxisShift);
+				m_xAxis.SetMax(m_xAxis.MaxValue + xAxisShift);
 			}
 
 			if(m_yLeftAxis.AxisType != AxisType.Inverted)
 			{
-				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue + axisShift2);
-				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue + axisShift2);
+				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue + yAxisShift);
+				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue + yAxisShift);
 			}
 			else
 			{
-				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue - axisShift2);
-				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue - axisShift2);
+				m_yLeftAxis.SetMax(m_yLeftAxis.MaxValue - yAxisShift);
+				m_yLeftAxis.SetMin(m_yLeftAxis.MinValue - yAxisShift);
 			}
-			if(dX != 0)
+			if(deltaX != 0)
 			{
 				RaiseScrollEvent(XAxisScrollChanged, m_xAxis);
 			}
-			if(dY !=0)
+			if(deltaY !=0)
 			{
 				RaiseScrollEvent(YLeftAxisScrollChanged, m_yLeftAxis);
 			}
 			if(m_yRightAxis.Visible == true)
 			{
-				axisDistance = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) /
+				unitsPerPixel = (m_yRightAxis.MaxValue - m_yRightAxis.MinValue) /
 					m_plotRectangle.Height();
-				axisShift2 = axisDistance * dY;
+				yAxisShift = unitsPerPixel * deltaY;
 
 				if(m_yRightAxis.AxisType != AxisType.Inverted)
 				{
-					m_yRightAxis.SetMin(m_yRightAxis.MinValue + axisShift2);
-					m_yRightAxis.SetMax(m_yRightAxis.MaxValue + axisShift2);
+					m_yRightAxis.SetMin(m_yRightAxis.MinValue + yAxisShift);
+					m_yRightAxis.SetMax(m_yRightAxis.MaxValue + yAxisShift);
 				}
 				else
 				{
-					m_yRightAxis.SetMax(m_yRightAxis.MaxValue - axisShift2);
-					m_yRightAxis.SetMin(m_yRightAxis.MinValue - axisShift2);
+					m_yRightAxis.SetMax(m_yRightAxis.MaxValue - yAxisShift);
+					m_yRightAxis.SetMin(m_yRightAxis.MinValue - yAxisShift);
 				}
-				if(dY != 0)
+				if(deltaY != 0)
 				{
 					RaiseScrollEvent(YRightAxisScrollChanged, m_yRightAxis);
 				}
@@ -839,13 +839,13 @@ namespace Dratalin.Trend
 				SuspendLayout();
 				try
 				{
-					double[] axis = (double[])m_ZoomStack.Pop();
-					m_xAxis.SetMin(axis[0]);
-					m_xAxis.SetMax(axis[1]);
-					m_yLeftAxis.SetMin(axis[2]);
-					m_yLeftAxis.SetMax(axis[3]);
-					m_yRightAxis.SetMin(axis[4]);
-					m_yRightAxis.SetMax(axis[5]);
+					double[] ranges = (double[])m_ZoomStack.Pop();
+					m_xAxis.SetMin(ranges[0]);
+					m_xAxis.SetMax(ranges[1]);
+					m_yLeftAxis.SetMin(ranges[2]);
+					m_yLeftAxis.SetMax(ranges[3]);
+					m_yRightAxis.SetMin(ranges[4]);
+					m_yRightAxis.SetMax(ranges[5]);
 					
 					// Emptying the stack restores the auto-scale flags and nulls the stack, which
 					// lets Operate auto-scroll again.
@@ -887,17 +887,17 @@ namespace Dratalin.Trend
 				SuspendLayout();
 				try
 				{
-					double[] axis = null;
+					double[] ranges = null;
 					while(m_ZoomStack.Count > 0)
 					{
-						axis = (double[])m_ZoomStack.Pop();
+						ranges = (double[])m_ZoomStack.Pop();
 					}
-					m_xAxis.SetMin(axis[0]);
-					m_xAxis.SetMax(axis[1]);
-					m_yLeftAxis.SetMin(axis[2]);
-					m_yLeftAxis.SetMax(axis[3]);
-					m_yRightAxis.SetMin(axis[4]);
-					m_yRightAxis.SetMax(axis[5]);
+					m_xAxis.SetMin(ranges[0]);
+					m_xAxis.SetMax(ranges[1]);
+					m_yLeftAxis.SetMin(ranges[2]);
+					m_yLeftAxis.SetMax(ranges[3]);
+					m_yRightAxis.SetMin(ranges[4]);
+					m_yRightAxis.SetMax(ranges[5]);
 					
 					//Restore auto scale data
 					XAxisAutoScale = m_xAutoScaled;
@@ -1515,11 +1515,11 @@ namespace Dratalin.Trend
 			{
 				using(StreamWriter sw = new StreamWriter(file, append))
 				{
-				DateTime tempDate = DateTime.Now;
+				DateTime date = DateTime.Now;
 				// Builds a composite format such as "{0:f3}" for precision 3, so 2.5 is written as
 				// "2.500".
 				string numberFormat = "{"+string.Format("0:f{0}", precision)+"}";
-				string tempString = "";
+				string line = "";
 				
 				// Same oldest-sample rule as GetYMinMax. The rows are written oldest first,
 				// wrapping at m_bufferSize.
@@ -1535,7 +1535,7 @@ namespace Dratalin.Trend
 				{
 					for(int j=0;j<m_numberOfPoints;j++)
 					{
-						tempString = "";
+						line = "";
 						for(int i=0;i<m_plotCount;i++)
 						{
 							if(m_xAxis.LabelFormat == LabelFormat.DateTime)
@@ -1545,8 +1545,8 @@ namespace Dratalin.Trend
 									// Converting ticks back to a DateTime throws when the value is
 									// outside the DateTime range. The catch drops that X field and
 									// leaves the line without it.
-									tempDate = new DateTime((long)m_xVals[i, index]);
-									tempString = tempString + tempDate.ToString(dateFormat) + delimiter + " ";
+									date = new DateTime((long)m_xVals[i, index]);
+									line = line + date.ToString(dateFormat) + delimiter + " ";
 								}
 								catch
 								{
@@ -1554,18 +1554,18 @@ namespace Dratalin.Trend
 							}
 							else
 							{
-								tempString = tempString + 
+								line = line + 
 									string.Format(numberFormat, m_xVals[i, index]) + 
 									delimiter + " ";
 							}
-							tempString = tempString + string.Format(numberFormat, m_yValues[i,index])
+							line = line + string.Format(numberFormat, m_yValues[i,index])
 								+ delimiter + " ";
 						}
 						// Strips the delimiter and the single space added after the last field.
 						// For a delimiter of "," that is 2 characters.
-						tempString = tempString.Remove(tempString.Length - (delimiter.Length + 1), 
+						line = line.Remove(line.Length - (delimiter.Length + 1), 
 							delimiter.Length + 1);
-						sw.WriteLine(tempString);
+						sw.WriteLine(line);
 						index++;
 						if(index >= m_bufferSize)
 						{
@@ -1580,13 +1580,13 @@ namespace Dratalin.Trend
 					// always writes GetLength(1) lines starting from startIndex.
 					for(int j=0;j<m_yValues.GetLength(1);j++)
 					{
-						tempString = "";
+						line = "";
 						if(m_xAxis.LabelFormat == LabelFormat.DateTime)
 						{
 							try
 							{
-								tempDate = new DateTime((long)m_xVals[0, index]);
-								tempString = tempDate.ToString(dateFormat) + delimiter + " ";
+								date = new DateTime((long)m_xVals[0, index]);
+								line = date.ToString(dateFormat) + delimiter + " ";
 							}
 							catch
 							{
@@ -1594,17 +1594,17 @@ namespace Dratalin.Trend
 						}
 						else
 						{
-							tempString = string.Format(numberFormat, m_xVals[0, index])
+							line = string.Format(numberFormat, m_xVals[0, index])
 								+ delimiter + " ";
 						}
 						for(int i=0;i<m_yValues.GetLength(0);i++)
 						{
-							tempString = tempString + string.Format(numberFormat, m_yValues[i,index])
+							line = line + string.Format(numberFormat, m_yValues[i,index])
 								+ delimiter + " ";
 						}
-						tempString = tempString.Remove(tempString.Length - (delimiter.Length + 1), 
+						line = line.Remove(line.Length - (delimiter.Length + 1), 
 							delimiter.Length + 1);
-						sw.WriteLine(tempString);
+						sw.WriteLine(line);
 						index++;
 						if(index >= m_bufferSize)
 						{
@@ -1644,10 +1644,10 @@ namespace Dratalin.Trend
 				XValue = Math.Min(Math.Max(XValue, this.XAxis.MinValue), this.XAxis.MaxValue);
 				// Pixels per unit. With a 200 px width over 0..100 and X=25, the position is Left
 				// plus 50.
-				double dif = (double)(m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
-				float pos = m_plotRectangle.Left + (float)(dif * (XValue - m_xAxis.MinValue));
+				double pixelsPerUnit = (m_plotRectangle.Right - m_plotRectangle.Left) / (m_xAxis.MaxValue - m_xAxis.MinValue);
+				float pos = m_plotRectangle.Left + (float)(pixelsPerUnit * (XValue - m_xAxis.MinValue));
 				if(m_xAxis.AxisType == AxisType.Inverted)
-					pos = m_plotRectangle.Right - (float)(dif * (XValue - m_xAxis.MinValue));
+					pos = m_plotRectangle.Right - (float)(pixelsPerUnit * (XValue - m_xAxis.MinValue));
 				if(m_xAxis.AxisType == AxisType.Log)
 					pos = m_plotRectangle.Left + (float)((Math.Log10(XValue) - Math.Log10(m_xAxis.MinValue)) / (Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue)) * m_plotRectangle.Width());
 				m_Markers[MarkerIndex].XPosition = pos;
@@ -1666,7 +1666,7 @@ namespace Dratalin.Trend
 		public void SetMarkerPosition(int MarkerIndex, DateTime XValue)
 		{
 			// Date positions use ticks, which matches how DateTime X values are stored.
-			SetMarkerPosition(MarkerIndex, (double)XValue.Ticks);
+			SetMarkerPosition(MarkerIndex, XValue.Ticks);
 		}
 
 		#endregion Public Methods
@@ -1807,22 +1807,22 @@ namespace Dratalin.Trend
 				return 0;
 			}
 
-			double num1 =  Math.Floor(Math.Log10(range));
-			double num2 = Math.Pow(10, num1);
-			double num3 = Math.Floor(range / num2);
+			double exponent =  Math.Floor(Math.Log10(range));
+			double power = Math.Pow(10, exponent);
+			double leadingDigit = Math.Floor(range / power);
 
 			// A fraction above one half rounds the leading digit up to the next integer. Otherwise
 			// adding 0.5 lifts it to the half step, so the result is never below the input.
-			if((range / num2 - num3) > 0.5)
+			if((range / power - leadingDigit) > 0.5)
 			{
-				num3 += 1;
+				leadingDigit += 1;
 			}
 			else
 			{
-				num3 += 0.5;
+				leadingDigit += 0.5;
 			}
 
-			return num3 * num2;
+			return leadingDigit * power;
 		}
 
 
@@ -2039,9 +2039,8 @@ namespace Dratalin.Trend
 			{
 				if(m_yLeftAxis.Visible && (m_yLeftAxis.MinorTickYValues != null))
 				{
-					foreach(float Value in m_yLeftAxis.MinorTickYValues)
+					foreach(float yValue in m_yLeftAxis.MinorTickYValues)
 					{
-						float yValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue,
                             m_plotRectangle.Right, yValue, 
 							m_minorGrid.Color, m_minorGrid.LineThickness);
@@ -2049,9 +2048,8 @@ namespace Dratalin.Trend
 				}
 				if(m_yRightAxis.Visible && (m_yRightAxis.MinorTickYValues != null))
 				{
-					foreach(float Value in m_yRightAxis.MinorTickYValues)
+					foreach(float yValue in m_yRightAxis.MinorTickYValues)
 					{
-					float yValue = (float)Value;
 					GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue,
                         m_plotRectangle.Right, yValue,
 						m_minorGrid.Color, m_minorGrid.LineThickness);
@@ -2062,9 +2060,8 @@ namespace Dratalin.Trend
 			{
 				if(m_xAxis.MinorTickXValues != null)
 				{
-					foreach(float Value in m_xAxis.MinorTickXValues)
+					foreach(float xValue in m_xAxis.MinorTickXValues)
 					{
-					float xValue = (float)Value;
 					GraphicsHelper.DrawLine(Canvas, xValue, m_plotRectangle.Top,
                         xValue, m_plotRectangle.Bottom,
 						m_minorGrid.Color, m_minorGrid.LineThickness);
@@ -2077,9 +2074,8 @@ namespace Dratalin.Trend
 			{
 				if(m_yLeftAxis.Visible && (m_yLeftAxis.MajorTickYValues != null))
 				{
-					foreach(float Value in m_yLeftAxis.MajorTickYValues)
+					foreach(float yValue in m_yLeftAxis.MajorTickYValues)
 					{
-						float yValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue, 
                             m_plotRectangle.Right, yValue,
 							m_majorGrid.Color, m_majorGrid.LineThickness);
@@ -2087,9 +2083,8 @@ namespace Dratalin.Trend
 				}
 				if(m_yRightAxis.Visible && (m_yRightAxis.MajorTickYValues != null))
 				{
-					foreach(float Value in m_yRightAxis.MajorTickYValues)
+					foreach(float yValue in m_yRightAxis.MajorTickYValues)
 					{
-						float yValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, m_plotRectangle.Left, yValue,
                             m_plotRectangle.Right, yValue,
 							m_majorGrid.Color, m_majorGrid.LineThickness);
@@ -2100,9 +2095,8 @@ namespace Dratalin.Trend
 			{
 				if(m_xAxis.MajorTickXValues != null)
 				{
-					foreach(float Value in m_xAxis.MajorTickXValues)
+					foreach(float xValue in m_xAxis.MajorTickXValues)
 					{
-						float xValue = (float)Value;
 						GraphicsHelper.DrawLine(Canvas, xValue, m_plotRectangle.Top,
                             xValue, m_plotRectangle.Bottom,
 							m_majorGrid.Color, m_majorGrid.LineThickness);
@@ -2184,11 +2178,11 @@ namespace Dratalin.Trend
 			if(m_xVals != null && m_yValues != null)
 			{
 				// Determine X Axis Scaling Factor
-				float xScaleFactor = (float)(rc.Right - rc.Left)/(float)(m_xAxis.MaxValue - m_xAxis.MinValue);
+				float xScaleFactor = (rc.Right - rc.Left)/(float)(m_xAxis.MaxValue - m_xAxis.MinValue);
 				// Determine Y Axis Scaling Factor
                 float[] yScaleFactor = new float[2];
-                yScaleFactor[0] = (float)(rc.Bottom - rc.Top) / (float)(m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue);
-                yScaleFactor[1] = (float)(rc.Bottom - rc.Top) / (float)(m_yRightAxis.MaxValue - m_yRightAxis.MinValue);
+                yScaleFactor[0] = (rc.Bottom - rc.Top) / (float)(m_yLeftAxis.MaxValue - m_yLeftAxis.MinValue);
+                yScaleFactor[1] = (rc.Bottom - rc.Top) / (float)(m_yRightAxis.MaxValue - m_yRightAxis.MinValue);
                 if ((m_xAxis.AxisType == AxisType.Normal) &&
                     (m_yLeftAxis.AxisType == AxisType.Normal) &&
                     (m_yRightAxis.AxisType == AxisType.Normal))
@@ -2203,17 +2197,17 @@ namespace Dratalin.Trend
 				// 1..100, that gives 100 px per decade.
 				if(m_xAxis.AxisType == AxisType.Log)
 				{
-					xScaleFactor = (float)(rc.Right - rc.Left) /
+					xScaleFactor = (rc.Right - rc.Left) /
 						(float)(Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue));
 				}
 					if (m_yLeftAxis.AxisType == AxisType.Log)
 					{
-						yScaleFactor[0] = (float)(rc.Bottom - rc.Top) /
+						yScaleFactor[0] = (rc.Bottom - rc.Top) /
 							(float)(Math.Log10(m_yLeftAxis.MaxValue) - Math.Log10(m_yLeftAxis.MinValue));
 					}
 					if (m_yRightAxis.AxisType == AxisType.Log)
 					{
-						yScaleFactor[1] = (float)(rc.Bottom - rc.Top) /
+						yScaleFactor[1] = (rc.Bottom - rc.Top) /
 							(float)(Math.Log10(m_yRightAxis.MaxValue) - Math.Log10(m_yRightAxis.MinValue));
 					}
 	
@@ -2253,35 +2247,35 @@ namespace Dratalin.Trend
 					startIndex = m_endOfBuffer;
 				}
 				
-				int index2 = 0;
-                float delta = 0;
+				int firstDrawnIndex = 0;
+                float yScale = 0;
 
-				int plat = 0;
+				int skippedPoints = 0;
 				for(int i=0;i<m_plotCount;i++)
 				{
 					if(m_Plots[i].Visible)
 					{
-						index2 = startIndex;
+						firstDrawnIndex = startIndex;
 						for(int j=1;j<m_numberOfPoints;j++)
 						{
-							index2++;
-							if(index2 >= m_bufferSize)
+							firstDrawnIndex++;
+							if(firstDrawnIndex >= m_bufferSize)
 							{
-								index2 = 0;
+								firstDrawnIndex = 0;
 							}
-							if(m_xVals[xIndex, index2] >= m_xAxis.MinValue)
+							if(m_xVals[xIndex, firstDrawnIndex] >= m_xAxis.MinValue)
 							{
-								index2--;
-								if(index2 < 0)
+								firstDrawnIndex--;
+								if(firstDrawnIndex < 0)
 								{
-									index2 = m_bufferSize-1;
+									firstDrawnIndex = m_bufferSize-1;
 								}
-								// plat keeps the largest number of skipped leading samples over
-								// all visible plots. pastPoint is the count that remains to draw.
-								plat = Math.Max(plat, j-1);
+								// skippedPoints keeps the largest number of skipped leading samples over
+								// all visible plots. pointsToDraw is the count that remains to draw.
+								skippedPoints = Math.Max(skippedPoints, j-1);
 								break;
 							}
-							plat = Math.Max(plat, j);
+							skippedPoints = Math.Max(skippedPoints, j);
 						}
 						// xIndex advances per visible plot but is clamped to the last X row, so
 						// with a single X row every series reuses row 0.
@@ -2290,8 +2284,8 @@ namespace Dratalin.Trend
 				}
 				// Only the index found for the last visible plot is kept as the shared start for
 				// all plots.
-				startIndex = index2;
-				int pastPoint = (m_numberOfPoints - plat);
+				startIndex = firstDrawnIndex;
+				int pointsToDraw = (m_numberOfPoints - skippedPoints);
 				
 				xIndex = 0;
 
@@ -2323,10 +2317,10 @@ namespace Dratalin.Trend
 						// unit and MinValue=100, X=105 maps to 20.
 						x = plotRectangle.Left + xScaleFactor *
 							(m_xVals[xIndex, startIndex] - m_xAxis.MinValue);
-						delta = yScaleFactor[m_Plots[i].YAxisIndex];
+						yScale = yScaleFactor[m_Plots[i].YAxisIndex];
 						// Screen Y grows downward, so values are subtracted from Bottom and
 						// measured from the axis minimum.
-						y = plotRectangle.Bottom - delta *
+						y = plotRectangle.Bottom - yScale *
 							(m_yValues[i, startIndex] - baseValue[m_Plots[i].YAxisIndex]);
 
 						bool bOutOfRange = false;
@@ -2350,7 +2344,7 @@ namespace Dratalin.Trend
                             // The whole series is collected into one Path and stroked once, then
                             // reset so the next plot starts empty.
                             gPath.MoveTo((float)tempX, (float)tempY);
-							for(int j=1;j<pastPoint;j++)
+							for(int j=1;j<pointsToDraw;j++)
 							{
 								index++;
 								if(index >= m_bufferSize)
@@ -2380,7 +2374,7 @@ namespace Dratalin.Trend
 								}
 								else
 								{
-									tempY = plotRectangle.Bottom - delta *
+									tempY = plotRectangle.Bottom - yScale *
 										(m_yValues[i, index] -
 										baseValue[m_Plots[i].YAxisIndex]);
 									if(bDrawing == true)
@@ -2427,7 +2421,7 @@ namespace Dratalin.Trend
 								// Alarm thresholds are converted to pixel Y on the plot's own
 								// axis, so a value of the low alarm lands on the same scale as the
 								// data.
-								LowAlarmYValue = plotRectangle.Bottom - (float)(delta *
+								LowAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 									(m_Plots[i].LowAlarmValue -
 									baseValue[m_Plots[i].YAxisIndex]));
 							}
@@ -2440,7 +2434,7 @@ namespace Dratalin.Trend
 							float HighAlarmYValue = 0;
 							if(m_Plots[i].HighAlarmEnable == true)
 							{
-								HighAlarmYValue = plotRectangle.Bottom - (float)(delta *
+								HighAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 									(m_Plots[i].HighAlarmValue -
 									baseValue[m_Plots[i].YAxisIndex]));
 							}
@@ -2458,7 +2452,7 @@ namespace Dratalin.Trend
 														
 							index = startIndex;
 							bOutOfRange = false;
-							for(int j=1;j<pastPoint;j++)
+							for(int j=1;j<pointsToDraw;j++)
 							{
 								index++;
 								if(index >= m_bufferSize)
@@ -2487,7 +2481,7 @@ namespace Dratalin.Trend
 								}
 								else
 								{
-									tempY = plotRectangle.Bottom - delta *
+									tempY = plotRectangle.Bottom - yScale *
 										(m_yValues[i, index] -
 										baseValue[m_Plots[i].YAxisIndex]);
 									point1 = new PointF((float)tempX, (float)tempY);
@@ -2559,44 +2553,44 @@ namespace Dratalin.Trend
                     startIndex = m_endOfBuffer;
                 }
 
-                int index2 = 0;
-                float delta = 0;
+                int firstDrawnIndex = 0;
+                float yScale = 0;
 
-                int plat = 0;
+                int skippedPoints = 0;
                 for (int i = 0; i < m_plotCount; i++)
                 {
                     if (m_Plots[i].Visible)
                     {
-                        index2 = startIndex;
+                        firstDrawnIndex = startIndex;
                         for (int j = 1; j < m_numberOfPoints; j++)
                         {
-                            index2++;
+                            firstDrawnIndex++;
 
                             // Circle Buffer
-                            if (index2 >= m_bufferSize)
+                            if (firstDrawnIndex >= m_bufferSize)
                             {
-                                index2 = 0;
+                                firstDrawnIndex = 0;
                             }
 
                             // Multi or single X axis
-                            if (m_xVals[xIndex, index2] >= m_xAxis.MinValue)
+                            if (m_xVals[xIndex, firstDrawnIndex] >= m_xAxis.MinValue)
                             {
-                                index2--;
+                                firstDrawnIndex--;
                                 // Circle buffer
-                                if (index2 < 0)
+                                if (firstDrawnIndex < 0)
                                 {
-                                    index2 = m_bufferSize - 1;
+                                    firstDrawnIndex = m_bufferSize - 1;
                                 }
-                                plat = Math.Max(plat, j - 1);
+                                skippedPoints = Math.Max(skippedPoints, j - 1);
                                 break;
                             }
-                            plat = Math.Max(plat, j);
+                            skippedPoints = Math.Max(skippedPoints, j);
                         }
                         xIndex = Math.Min(xIndex + 1, m_xVals.GetLength(0) - 1);
                     }
                 }
-                startIndex = index2;
-                int pastPoint = (m_numberOfPoints - plat);
+                startIndex = firstDrawnIndex;
+                int pointsToDraw = (m_numberOfPoints - skippedPoints);
 
                 xIndex = 0;
 
@@ -2651,21 +2645,21 @@ namespace Dratalin.Trend
 								break;
 						}
 
-                        delta = yScaleFactor[m_Plots[i].YAxisIndex];
+                        yScale = yScaleFactor[m_Plots[i].YAxisIndex];
 						switch (axisType[m_Plots[i].YAxisIndex])
 						{
 							case AxisType.Normal:
-		                        y = plotRectangle.Bottom - delta *
+		                        y = plotRectangle.Bottom - yScale *
 		                            (m_yValues[i, startIndex] - baseValue[m_Plots[i].YAxisIndex]);
 								break;
 							case AxisType.Inverted:
-		                        y = plotRectangle.Top + delta *
+		                        y = plotRectangle.Top + yScale *
 		                            (m_yValues[i, startIndex] - baseValue[m_Plots[i].YAxisIndex]);
 								break;
 							case AxisType.Log:
                                 if (m_yValues[i, startIndex] > 0.0)
                                 {
-                                    y = plotRectangle.Bottom - delta *
+                                    y = plotRectangle.Bottom - yScale *
                                         ((Math.Log10(m_yValues[i, startIndex])) -
                                         (Math.Log10(baseValue[m_Plots[i].YAxisIndex])));
                                 }
@@ -2694,7 +2688,7 @@ namespace Dratalin.Trend
 
 							// Move Pen to the Start Position
 							gPath.MoveTo((float)tempX, (float)tempY);
-                            for (int j = 1; j < pastPoint; j++)
+                            for (int j = 1; j < pointsToDraw; j++)
                             {
                                 index++;
                                 if (index >= m_bufferSize)
@@ -2745,19 +2739,19 @@ namespace Dratalin.Trend
 									switch (axisType[m_Plots[i].YAxisIndex])
 									{
 										case AxisType.Normal:
-											tempY = plotRectangle.Bottom - delta *
+											tempY = plotRectangle.Bottom - yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Inverted:
-		                                    tempY = plotRectangle.Top + delta *
+		                                    tempY = plotRectangle.Top + yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Log:
                                             if (m_yValues[i, index] > 0.0)
                                             {
-                                                tempY = plotRectangle.Bottom - delta *
+                                                tempY = plotRectangle.Bottom - yScale *
                                                     ((Math.Log10(m_yValues[i, index])) -
                                                     (Math.Log10(baseValue[m_Plots[i].YAxisIndex])));
                                             }
@@ -2818,12 +2812,12 @@ namespace Dratalin.Trend
 								switch (axisType[m_Plots[i].YAxisIndex])
 								{
 									case AxisType.Normal:
-	                                    LowAlarmYValue = plotRectangle.Bottom - (float)(delta *
+	                                    LowAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 	                                        (m_Plots[i].LowAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
 									case AxisType.Inverted:
-	                                    LowAlarmYValue = plotRectangle.Top + (float)(delta *
+	                                    LowAlarmYValue = plotRectangle.Top + (float)(yScale *
 	                                        (m_Plots[i].LowAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
@@ -2831,7 +2825,7 @@ namespace Dratalin.Trend
 
 										if (m_Plots[i].LowAlarmValue > 0)
                                         {
-                                            LowAlarmYValue = plotRectangle.Bottom - (float)(delta *
+                                            LowAlarmYValue = plotRectangle.Bottom - (float)(yScale *
                                                 ((Math.Log10(m_Plots[i].LowAlarmValue)) -
                                                 (Math.Log10(baseValue[m_Plots[i].YAxisIndex]))));
                                         }
@@ -2844,19 +2838,19 @@ namespace Dratalin.Trend
 								switch (axisType[m_Plots[i].YAxisIndex])
 								{
 									case AxisType.Normal:
-	                                    HighAlarmYValue = plotRectangle.Bottom - (float)(delta *
+	                                    HighAlarmYValue = plotRectangle.Bottom - (float)(yScale *
 	                                        (m_Plots[i].HighAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
 									case AxisType.Inverted:
-	                                    HighAlarmYValue = plotRectangle.Top + (float)(delta *
+	                                    HighAlarmYValue = plotRectangle.Top + (float)(yScale *
 	                                        (m_Plots[i].HighAlarmValue -
 	                                        baseValue[m_Plots[i].YAxisIndex]));
 										break;
 									case AxisType.Log:
                                         if (m_Plots[i].HighAlarmValue > 0)
                                         {
-                                            HighAlarmYValue = plotRectangle.Bottom - (float)(delta *
+                                            HighAlarmYValue = plotRectangle.Bottom - (float)(yScale *
                                                 ((Math.Log10(m_Plots[i].HighAlarmValue)) -
                                                 (Math.Log10(baseValue[m_Plots[i].YAxisIndex]))));
                                         }
@@ -2873,7 +2867,7 @@ namespace Dratalin.Trend
 
                             index = startIndex;
                             bOutOfRange = false;
-                            for (int j = 1; j < pastPoint; j++)
+                            for (int j = 1; j < pointsToDraw; j++)
                             {
                                 index++;
                                 if (index >= m_bufferSize)
@@ -2924,19 +2918,19 @@ namespace Dratalin.Trend
 									switch (axisType[m_Plots[i].YAxisIndex])
 									{
 										case AxisType.Normal:
-		                                    tempY = plotRectangle.Bottom - delta *
+		                                    tempY = plotRectangle.Bottom - yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Inverted:
-		                                    tempY = plotRectangle.Top + delta *
+		                                    tempY = plotRectangle.Top + yScale *
 		                                        (m_yValues[i, index] -
 		                                        baseValue[m_Plots[i].YAxisIndex]);
 											break;
 										case AxisType.Log:
                                             if( m_yValues[i, index] > 0.0)
                                             {
-                                            tempY = plotRectangle.Bottom - delta *
+                                            tempY = plotRectangle.Bottom - yScale *
                                                 ((Math.Log10(m_yValues[i, index])) -
                                                 (Math.Log10(baseValue[m_Plots[i].YAxisIndex])));
                                             }
@@ -2999,7 +2993,7 @@ namespace Dratalin.Trend
 			// each piece. On a normal axis larger pixel Y means a lower value, so "over lowAlarm"
 			// in pixel terms means below the low alarm in value. The inverted branch flips every
 			// comparison.
-			float AlarmValue;
+			float crossingX;
 
 			if (axisType != AxisType.Inverted)
 			{
@@ -3013,30 +3007,30 @@ namespace Dratalin.Trend
 				// Point 1 over low Alarm, Point 2 is in the middle
 				if (point1.Y > lowAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
 				// Point 1 over low alarm, point 2 over high alarm
 				if (point1.Y > lowAlarm && point2.Y < highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 between alarms, Point 2 Below low
 				if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y > lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
@@ -3050,30 +3044,30 @@ namespace Dratalin.Trend
 				// Point 1 between alarms, point 2 over high alarm
 				if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y < highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 over high alarm, point 2 is under the low alarm
 				if (point1.Y < highAlarm && point2.Y > lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
 				// Point 1 is over the high alarm, point 2 is between the alarms
 				if (point1.Y < highAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
@@ -3096,30 +3090,30 @@ namespace Dratalin.Trend
 				// Point 1 under low Alarm, Point 2 is in the middle
 				if (point1.Y < lowAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
 				// Point 1 under low alarm, point 2 over high alarm
 				if (point1.Y < lowAlarm && point2.Y > highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, lowColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 between alarms, Point 2 under low
 				if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y < lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
@@ -3133,30 +3127,30 @@ namespace Dratalin.Trend
 				// Point 1 between alarms, point 2 over high alarm
 				if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y > highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
 					return;
 				}
 
 				// Point 1 over high alarm, point 2 is under the low alarm
 				if (point1.Y > highAlarm && point2.Y < lowAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, lowAlarm);
-					float AlarmValue2 = Interpolate(point1, point2, highAlarm);
+					crossingX = Interpolate(point1, point2, lowAlarm);
+					float highCrossingX = Interpolate(point1, point2, highAlarm);
 
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, lowAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, lowAlarm, AlarmValue2, highAlarm, plotColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, lowAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
 					return;
 				}
 
 				// Point 1 is over the high alarm, point 2 is between the alarms
 				if (point1.Y > highAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
 				{
-					AlarmValue = Interpolate(point1, point2, highAlarm);
-					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, AlarmValue, highAlarm, highColor, lineWidth);
-					GraphicsHelper.DrawLine(Canvas, AlarmValue, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+					crossingX = Interpolate(point1, point2, highAlarm);
+					GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, crossingX, highAlarm, highColor, lineWidth);
+					GraphicsHelper.DrawLine(Canvas, crossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
 					return;
 				}
 
@@ -3217,23 +3211,23 @@ namespace Dratalin.Trend
 				
 				m_CursorValues = new object[m_plotCount+1];
 
-                double delta = 1;
+                double unitsPerPixel = 1;
 				if(m_xAxis.AxisType == AxisType.Inverted)
 				{
                     // Inverted axes measure from the right edge. For a span of 0..100 on 200 px, a
                     // touch 50 px from the right edge gives 25.
-                    delta = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-                    m_CursorValues[0] = m_xAxis.MinValue + (m_plotRectangle.Right - pos) * delta; } if(m_xAxis.AxisType == AxisType.Normal)
+                    unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+                    m_CursorValues[0] = m_xAxis.MinValue + (m_plotRectangle.Right - pos) * unitsPerPixel; } if(m_xAxis.AxisType == AxisType.Normal)
 				{
-                    delta = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
-                    m_CursorValues[0] = m_xAxis.MinValue + (pos - m_plotRectangle.Left) * delta;
+                    unitsPerPixel = (m_xAxis.MaxValue - m_xAxis.MinValue) / m_plotRectangle.Width();
+                    m_CursorValues[0] = m_xAxis.MinValue + (pos - m_plotRectangle.Left) * unitsPerPixel;
 				}
 
 				if(m_xAxis.AxisType == AxisType.Log)
 				{
 					// Log axis: the fraction of width scales the decade span. At half the width
 					// over 1..100, the result is 10.
-					double number = (double)(pos - m_plotRectangle.Left) / (double)m_plotRectangle.Width();
+					double number = (double)(pos - m_plotRectangle.Left) / m_plotRectangle.Width();
 					number *= Math.Log10(m_xAxis.MaxValue) - Math.Log10(m_xAxis.MinValue);
 
 					number = Math.Pow(10, number) * m_xAxis.MinValue;
@@ -3265,35 +3259,35 @@ namespace Dratalin.Trend
 		{
 			double time = (double)values[0];
 
-			int maxIndex = -1;
-			double tempTime = double.MaxValue;
-			double min = double.MaxValue;
+			int nearestIndex = -1;
+			double distance = double.MaxValue;
+			double minDistance = double.MaxValue;
 
 			// Multi X axis and 1 Y axis
 			if(m_xVals.GetLength(0) == m_plotCount)
 			{
-				for(int column=0;column<m_plotCount;column++)
+				for(int series=0;series<m_plotCount;series++)
 				{
-					maxIndex = -1;
-					tempTime = double.MaxValue;
-					min = double.MaxValue;
+					nearestIndex = -1;
+					distance = double.MaxValue;
+					minDistance = double.MaxValue;
 
 					for(int i=0;i<m_xVals.GetLength(1);i++)
 					{
-						tempTime = Math.Abs(time - m_xVals[column, i]);
-						if(tempTime < min)
+						distance = Math.Abs(time - m_xVals[series, i]);
+						if(distance < minDistance)
 						{
-							maxIndex = i;
-							min = tempTime;
+							nearestIndex = i;
+							minDistance = distance;
 						}
 					}
 					
-					if(maxIndex != -1)
+					if(nearestIndex != -1)
 					{
-						values[0] = m_xVals[0, maxIndex];
+						values[0] = m_xVals[0, nearestIndex];
 						try
 						{
-                            values[column + 1] = m_yValues[column, maxIndex];
+                            values[series + 1] = m_yValues[series, nearestIndex];
 						}
 						catch{}
 					}
@@ -3303,23 +3297,23 @@ namespace Dratalin.Trend
 			{
 				for(int i=0;i<m_xVals.GetLength(1);i++)
 				{
-					tempTime = Math.Abs(time - m_xVals[0, i]);
-					if(tempTime < min)
+					distance = Math.Abs(time - m_xVals[0, i]);
+					if(distance < minDistance)
 					{
-						maxIndex = i;
-						min = tempTime;
+						nearestIndex = i;
+						minDistance = distance;
 					}
 				}
 				
-				if(maxIndex != -1)
+				if(nearestIndex != -1)
 				{
-					values[0] = m_xVals[0, maxIndex];
+					values[0] = m_xVals[0, nearestIndex];
 					// Get Y Values for Each Selected Series
 					for(int index=0;index<m_yValues.GetLength(0);index++)
 					{
 						try
 						{
-							values[index+1] = m_yValues[index, maxIndex];
+							values[index+1] = m_yValues[index, nearestIndex];
 						}
 						catch{}
 					}
