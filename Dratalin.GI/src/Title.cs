@@ -78,8 +78,6 @@ namespace Dratalin.GI
 			// rectangle.
 			if (m_Visible && !String.IsNullOrEmpty(m_Text)) {
 				Rect rcText = GraphicsHelper.GetStringRect (Canvas, m_Text, m_Typeface, m_FontSize, m_Color);
-				float w = (rc.Width () - rcText.Width ()) / 2;
-				float x = rc.Left;
 				GraphicsHelper.DrawStringCenter (Canvas, m_Text, m_Typeface, m_FontSize, m_Color, rc);
 				// This changes the caller's RectF in place as well as returning it.
 				rc.Top += rcText.Height ();
