@@ -246,7 +246,7 @@ namespace Dratalin.HMI
 				}
 
 				// Get the real display value
-				string theintDisplayValue = GetDisplayValue(m_internalValue);				
+				string displayValue = GetDisplayValue(m_internalValue);				
 
 				// Draw Bottom Display
 				if (m_repaint == true)
@@ -254,7 +254,7 @@ namespace Dratalin.HMI
 					if (m_displayValue.Visible == true)
 					{
 						// Calculate rectangle
-						m_displayValue.Rectangle = CalculateValueRectF(canvas, clientRectF, m_caption.Rectangle, theintDisplayValue);
+						m_displayValue.Rectangle = CalculateValueRectF(canvas, clientRectF, m_caption.Rectangle, displayValue);
 						// Adjust client rectangle
 						clientRectF.Bottom -= m_displayValue.Rectangle.Height();
 						// Move rectangle down for nice shadow
@@ -276,7 +276,7 @@ namespace Dratalin.HMI
 
 				if (m_displayValue.Visible == true && !m_displayValue.Rectangle.IsEmpty)
 				{
-					m_displayValue.Draw(canvas, m_displayValue.Rectangle, theintDisplayValue);
+					m_displayValue.Draw(canvas, m_displayValue.Rectangle, displayValue);
 				}
 			}
 			catch
@@ -730,21 +730,21 @@ namespace Dratalin.HMI
 			// The 4 pixels give padding around the text.
 			int captionHeight = stringRect.Height() + 4; // give it some space
 
-			RectF rectF = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
+			RectF captionRectF = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
 
 			if (m_caption.Placement == CaptionPlacement.Top)
 			{
 				// Top captions sit 1 pixel below the client top; bottom ones are aligned to the
 				// client bottom and raised 1 pixel.
-				rectF.Offset(0, 1);
+				captionRectF.Offset(0, 1);
 			}
 			else
 			{
-				rectF.OffsetTo(rectF.Left, clientRectF.Bottom - captionHeight);
-				rectF.Offset(0, -1);
+				captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - captionHeight);
+				captionRectF.Offset(0, -1);
 			}
 
-			return rectF;
+			return captionRectF;
 		}
 
 		protected string GetDisplayValue(double value)
@@ -845,17 +845,17 @@ namespace Dratalin.HMI
 			Rect stringRect = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
 			int newHeight = stringRect.Height() + 4; // give it some space
 
-			RectF rectF = new RectF(clientRectF.Left,
+			RectF valueRectF = new RectF(clientRectF.Left,
 										clientRectF.Bottom - newHeight,
 										clientRectF.Right,
 										clientRectF.Bottom);
 
 			if (m_caption.Visible == true && captionRectF.IsEmpty == false && m_caption.Placement == CaptionPlacement.Bottom)
 			{
-				rectF.Top = captionRectF.Top - newHeight - 4;
+				valueRectF.Top = captionRectF.Top - newHeight - 4;
 			}
 
-			return rectF;
+			return valueRectF;
 		}
 
 		/// <summary>
