@@ -169,7 +169,7 @@ namespace Dratalin.HMI
 			base.OnLayout(changed, left, top, right, bottom);
 			
 			// Drawing area is the view size minus padding, with origin 0,0 inside the bitmap.
-			m_DrawingRectF = new RectF(0,0,(float)(Right-PaddingRight-Left-PaddingLeft), (float)(Bottom-PaddingBottom-Top-PaddingTop));
+			m_DrawingRectF = new RectF(0,0,Right-PaddingRight-Left-PaddingLeft, Bottom-PaddingBottom-Top-PaddingTop);
 			
 			// Width, height, bitmap configuration (4 bytes per pixel); the old bitmap is freed, and a
 			// zero-size area gets 1x1, as CreateBitmap fails for it.
