@@ -250,19 +250,19 @@ namespace Dratalin.HMI
                 }
 
 
-                RectF newRect = m_DrawingRectF;
+                RectF clientRectF = m_DrawingRectF;
 
                 if (m_Border.Style != BorderStyle.None && m_repaint)
-                    newRect = m_Border.Draw(canvas, m_DrawingRectF);
+                    clientRectF = m_Border.Draw(canvas, m_DrawingRectF);
 
                 // Keeps an 8-pixel margin inside the border, or inside the view edge when there is
                 // no border.
-                newRect = GraphicsHelper.InflateRect(newRect, -8, -8);
+                clientRectF = GraphicsHelper.InflateRect(clientRectF, -8, -8);
 
 
                 if (m_repaint && m_caption.Visible)
                 {
-                    m_caption.Rectangle = this.CalculateCaptionRectF(canvas, newRect);
+                    m_caption.Rectangle = this.CalculateCaptionRectF(canvas, clientRectF);
 
                     // This is already inside an m_repaint test, so it always draws.
                     if (m_repaint)
@@ -271,9 +271,9 @@ namespace Dratalin.HMI
                     float captionHeight = m_caption.Rectangle.Height();
 
                     if (m_caption.Placement == CaptionPlacement.Top)
-                        newRect.Top = (newRect.Top + captionHeight);
+                        clientRectF.Top = (clientRectF.Top + captionHeight);
                     else
-                        newRect.Bottom = (newRect.Bottom - (captionHeight + 4));
+                        clientRectF.Bottom = (clientRectF.Bottom - (captionHeight + 4));
                 }
 
 
@@ -284,16 +284,16 @@ namespace Dratalin.HMI
                 {
                     if (m_displayValue.Visible)
                     {
-                        m_displayValue.Rectangle = this.CalculateValueRectF(canvas, newRect, m_caption.Rectangle, displayValue);
-                        newRect.Bottom = (newRect.Bottom - m_displayValue.Rectangle.Height());
+                        m_displayValue.Rectangle = this.CalculateValueRectF(canvas, clientRectF, m_caption.Rectangle, displayValue);
+                        clientRectF.Bottom = (clientRectF.Bottom - m_displayValue.Rectangle.Height());
                         // The readout text moves 2 pixels down after the bar area has been reduced
                         // by its full height.
                         m_displayValue.Rectangle.Offset(0, 2);
                     }
 
-                    newRect = GraphicsHelper.InflateRect(newRect, -6, -12);
+                    clientRectF = GraphicsHelper.InflateRect(clientRectF, -6, -12);
 
-                    m_drawRectF = newRect;
+                    m_drawRectF = clientRectF;
                 }
 
             
@@ -1012,19 +1012,19 @@ namespace Dratalin.HMI
 
             int captionHeight = captionRect.Height() + 4;
 
-            RectF newRect = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
+            RectF captionRectF = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
 
             if (m_caption.Placement == CaptionPlacement.Top)
             {
-                newRect.Offset(0, 1);
+                captionRectF.Offset(0, 1);
             }
             else
             {
-                newRect.OffsetTo(newRect.Left, clientRectF.Bottom - captionHeight);
-                newRect.Offset(0, -1);
+                captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - captionHeight);
+                captionRectF.Offset(0, -1);
             }
 
-            return newRect;
+            return captionRectF;
         }
 
 
@@ -1308,16 +1308,16 @@ namespace Dratalin.HMI
         /// </summary>
         protected RectF CalculateValueRectF(Canvas Canvas, RectF clientRectF, RectF captionRectF, String value)
         {
-            Rect labelRect = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
+            Rect textRect = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
 
-            int labelHeight = labelRect.Height() + 4;
+            int valueHeight = textRect.Height() + 4;
 
-            RectF newRect = new RectF(clientRectF.Left, clientRectF.Bottom - labelHeight, clientRectF.Right, clientRectF.Bottom);
+            RectF valueRectF = new RectF(clientRectF.Left, clientRectF.Bottom - valueHeight, clientRectF.Right, clientRectF.Bottom);
 
             if (m_caption.Visible && !captionRectF.IsEmpty && m_caption.Placement == CaptionPlacement.Bottom)
-                newRect.Top = captionRectF.Top - labelHeight - 4;
+                valueRectF.Top = captionRectF.Top - valueHeight - 4;
 
-            return newRect;
+            return valueRectF;
         }
 
 
