@@ -356,7 +356,7 @@ namespace Dratalin.HMI
                         // Array averages are clamped to MinValue and MaxValue like single values.
                         // With no element to average, the value is unchanged.
                         if (length > 0)
-                            this.m_value = Math.Min(Math.Max(accumlation / (double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+                            this.m_value = Math.Min(Math.Max(accumlation / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
                     }
                 }
                 else
@@ -1068,7 +1068,7 @@ namespace Dratalin.HMI
             m_scaleRectF.Right = m_scaleRectF.Left + labelOffset + (.5f * textRect.Height()); // label width + tick width
             m_scaleRectF = GraphicsHelper.InflateRect(m_scaleRectF, 0, -14);
 
-            float barWidth = m_barWidth > 0 ? 2 * m_barWidth : (float)(drawingRectF.Width() - m_scaleRectF.Width() - 4);
+            float barWidth = m_barWidth > 0 ? 2 * m_barWidth : drawingRectF.Width() - m_scaleRectF.Width() - 4;
 
             // Shifts the scale right so the bulb ends at the right edge (by a quarter of the bar
             // width when that fills the space) and lifts its bottom by three quarters of the bar
@@ -1086,8 +1086,8 @@ namespace Dratalin.HMI
             // Draw the bar...
             m_barRectF = new RectF(drawingRectF);
 
-            m_barRectF.Left = (float)m_scaleRectF.Right + 2;
-            m_barRectF.Right = (float)(m_barRectF.Left + barWidth);
+            m_barRectF.Left = m_scaleRectF.Right + 2;
+            m_barRectF.Right = m_barRectF.Left + barWidth;
             m_barRectF = GraphicsHelper.InflateRect(m_barRectF, 0, -10);
             m_barRectF.Bottom = (m_barRectF.Bottom - (3 * barWidth / 4));
             // InflateRect takes a quarter of barWidth off each side, so the column is half as
@@ -1340,11 +1340,11 @@ namespace Dratalin.HMI
             else
                 percent = 0;
 
-            double y = (double)m_scaleRectF.Bottom - percent * (double)(m_scaleRectF.Bottom - m_scaleRectF.Top);
+            double y = m_scaleRectF.Bottom - percent * (m_scaleRectF.Bottom - m_scaleRectF.Top);
 
             // X is the centre of the last computed bar rectangle. DrawVerticalBar must set
             // m_barRectF and m_scaleRectF before this is called.
-            PointF barPosition = new PointF((float)((m_barRectF.Left + m_barRectF.Right) / 2), (float)y);
+            PointF barPosition = new PointF((m_barRectF.Left + m_barRectF.Right) / 2, (float)y);
 
             return barPosition;
         }
