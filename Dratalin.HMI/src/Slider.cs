@@ -352,28 +352,28 @@ namespace Dratalin.HMI
                         if (m_repaint)
                             m_caption.Draw(canvas, m_caption.Rectangle);
 
-                        float y = m_caption.Rectangle.Height();
+                        float captionHeight = m_caption.Rectangle.Height();
                         if (m_caption.Placement == CaptionPlacement.Top)
                         {
-                            clientRectF.Top += y;
+                            clientRectF.Top += captionHeight;
                         }
                         else
                         {
                             // The extra 4 pixels matches the gap CalculateValueRectF leaves
                             // between the readout and a bottom caption.
-                            clientRectF.Bottom -= (y + 4);
+                            clientRectF.Bottom -= (captionHeight + 4);
 
                         }
                     }
                 }
-                string strValue = GetDisplayValue(m_internalValue);
+                string displayValue = GetDisplayValue(m_internalValue);
 
                 if (m_repaint)
                 {
                     if (m_displayValue.Visible)
                     {
                         m_displayValue.Rectangle = CalculateValueRectF(canvas, clientRectF, m_caption.Rectangle,
-                                                                       strValue);
+                                                                       displayValue);
 
                         // The readout takes its height from the bottom of the slider area.
                         clientRectF.Bottom -= m_displayValue.Rectangle.Height();
@@ -411,7 +411,7 @@ namespace Dratalin.HMI
                 //value display
                 if (m_displayValue.Visible && (!m_displayValue.Rectangle.IsEmpty))
                 {
-                    m_displayValue.Draw(canvas, m_displayValue.Rectangle, strValue);
+                    m_displayValue.Draw(canvas, m_displayValue.Rectangle, displayValue);
                 }
             }
             catch
@@ -581,12 +581,12 @@ namespace Dratalin.HMI
                     if (m_internalValue < m_previousValue)
                     {
                         // For steps up to 1, a decreasing value snaps to a step counted down from
-                        // the next whole number. Example: value 4.3, step 0.25: a = 5, d = 0.7, n
-                        // = 2, result 5 - 0.5 = 4.5.
-                        double a = Math.Ceiling(m_internalValue);
-                        double d = a - m_internalValue;
-                        int n = (int)(d / m_stepSize);
-                        m_internalValue = a - m_stepSize * n;
+                        // the next whole number. Example: value 4.3, step 0.25: whole = 5,
+                        // distance = 0.7, steps = 2, result 5 - 0.5 = 4.5.
+                        double whole = Math.Ceiling(m_internalValue);
+                        double distance = whole - m_internalValue;
+                        int steps = (int)(distance / m_stepSize);
+                        m_internalValue = whole - m_stepSize * steps;
                     }
                     else
                     {
@@ -597,7 +597,7 @@ namespace Dratalin.HMI
                 }
                 else //STEP SIZE > 1
                 {
-                    double t = m_internalValue;
+                    double snappedValue = m_internalValue;
                     // Searching upward returns the smallest list entry that lies between the new
                     // value and the previous one, inclusive. Example: list 0, 3, 6, 9, previous 9,
                     // raw value 4.2 gives 6. When no entry is crossed, the previous value is kept.
@@ -606,16 +606,16 @@ namespace Dratalin.HMI
                         if (m_internalValue <= (double)m_valueList[i] &&
                             m_previousValue >= (double)m_valueList[i])
                         {
-                            t = (double)m_valueList[i];
+                            snappedValue = (double)m_valueList[i];
                             break;
                         }
                         else
                         {
-                            t = m_previousValue;
+                            snappedValue = m_previousValue;
                         }
                     }
 
-                    m_internalValue = t;
+                    m_internalValue = snappedValue;
                 }
             }
             else //IncreaseValue
@@ -625,11 +625,12 @@ namespace Dratalin.HMI
                     if (m_internalValue > m_previousValue)
                     {
                         // Mirror of the decrease case: snaps down from the whole number below.
-                        // Example: value 4.3, step 0.25: a = 4, d = 0.3, n = 1, result 4.25.
-                        double a = Math.Floor(m_internalValue);
-                        double d = m_internalValue - a;
-                        int n = (int)(d / m_stepSize);
-                        m_internalValue = a + m_stepSize * n;
+                        // Example: value 4.3, step 0.25: whole = 4, distance = 0.3, steps = 1,
+                        // result 4.25.
+                        double whole = Math.Floor(m_internalValue);
+                        double distance = m_internalValue - whole;
+                        int steps = (int)(distance / m_stepSize);
+                        m_internalValue = whole + m_stepSize * steps;
                     }
                     else
                     {
@@ -638,7 +639,7 @@ namespace Dratalin.HMI
                 }
                 else //STEP SIZE > 1
                 {
-                    double t = m_internalValue;
+                    double snappedValue = m_internalValue;
                     // Searching downward returns the largest list entry between the previous value
                     // and the new one. Example: list 0, 3, 6, 9, previous 0, raw value 7.1 gives
                     // 6.
@@ -647,16 +648,16 @@ namespace Dratalin.HMI
                         if (m_internalValue >= (double)m_valueList[i] &&
                             m_previousValue <= (double)m_valueList[i])
                         {
-                            t = (double)m_valueList[i];
+                            snappedValue = (double)m_valueList[i];
                             break;
                         }
                         else
                         {
-                            t = m_previousValue;
+                            snappedValue = m_previousValue;
                         }
                     }
 
-                    m_internalValue = t;
+                    m_internalValue = snappedValue;
                 }
             }
 
@@ -1220,8 +1221,8 @@ namespace Dratalin.HMI
         {
 
             string format = string.Format("0:f{0}", m_displayValue.Precision);
-            string str = "{" + format + "}";
-            return string.Format(str, value == 0 ? 0 : value);
+            string formatString = "{" + format + "}";
+            return string.Format(formatString, value == 0 ? 0 : value);
         }
 
         /// <summary>
@@ -1233,19 +1234,19 @@ namespace Dratalin.HMI
                                                        m_caption.Color);
 
             int height = bounds.Height() + 4;
-            var r = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + height);
+            var captionRectF = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + height);
 
             if (m_caption.Placement == CaptionPlacement.Top)
             {
-                r.Offset(0, 1);
+                captionRectF.Offset(0, 1);
             }
             else
             {
-                r.OffsetTo(r.Left, clientRectF.Bottom - height);
-                r.Offset(0, -1);
+                captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - height);
+                captionRectF.Offset(0, -1);
             }
 
-            return r;
+            return captionRectF;
         }
 
         protected RectF CalculateValueRectF(Canvas Canvas, RectF clientRectF, RectF captionRectF, String value)
@@ -1254,16 +1255,16 @@ namespace Dratalin.HMI
                                                        m_displayValue.FontSize, m_displayValue.Color);
 
             int height = bounds.Height() + 4;
-            var r = new RectF(clientRectF.Left, clientRectF.Bottom - height, clientRectF.Right, clientRectF.Bottom);
+            var valueRectF = new RectF(clientRectF.Left, clientRectF.Bottom - height, clientRectF.Right, clientRectF.Bottom);
 
             // A bottom caption moves the readout above it, with a 4-pixel gap.
             if (m_caption.Visible && !captionRectF.IsEmpty)
             {
                 if (m_caption.Placement == CaptionPlacement.Bottom)
-                    r.Top = captionRectF.Top - height - 4;
+                    valueRectF.Top = captionRectF.Top - height - 4;
             }
 
-            return r;
+            return valueRectF;
         }
 
         /// <summary>
@@ -1341,25 +1342,25 @@ namespace Dratalin.HMI
 
             // The pointer is 12 pixels tall before the 2-pixel inset, centred on the pointer
             // position.
-            var r = new RectF(m_sliderRectangle.Left, m_sliderRectangle.Top, m_sliderRectangle.Right,
+            var pointerRectF = new RectF(m_sliderRectangle.Left, m_sliderRectangle.Top, m_sliderRectangle.Right,
                               m_sliderRectangle.Top + 12);
-            r = GraphicsHelper.InflateRect(r, -2, -2);
-            r.OffsetTo(r.Left, m_mousePosition.Y - r.Height() / 2);
-            if (r.Width() == 0)
+            pointerRectF = GraphicsHelper.InflateRect(pointerRectF, -2, -2);
+            pointerRectF.OffsetTo(pointerRectF.Left, m_mousePosition.Y - pointerRectF.Height() / 2);
+            if (pointerRectF.Width() == 0)
             {
-                r.Right = r.Left + 2;
+                pointerRectF.Right = pointerRectF.Left + 2;
             }
-            m_pointerRectangle = r;
+            m_pointerRectangle = pointerRectF;
 
-            GraphicsHelper.FillRectangle(Canvas, r, m_PointerColor);
+            GraphicsHelper.FillRectangle(Canvas, pointerRectF, m_PointerColor);
 
-            float x1 = r.Left;
-            float x2 = r.Right;
-            float y1 = r.Top + r.Height() / 2;
+            float x1 = pointerRectF.Left;
+            float x2 = pointerRectF.Right;
+            float y1 = pointerRectF.Top + pointerRectF.Height() / 2;
 
             GraphicsHelper.DrawLine(Canvas, x1, y1, x2, y1, m_scale.MajorTickColor, 1);
 
-            GraphicsHelper.DrawRectangle(Canvas, r, Color.Black, 1);
+            GraphicsHelper.DrawRectangle(Canvas, pointerRectF, Color.Black, 1);
             // PointerDrawing listeners can draw over the finished pointer, using the rectangle
             // passed in DrawEventArgs.
             RaiseDrawEvent(m_pointerDrawing, Canvas, m_pointerRectangle);
@@ -1375,20 +1376,20 @@ namespace Dratalin.HMI
 
             m_scaleRectangle = new RectF(drawingRectangle);
             // Requires the scale to hold at least one label.
-            Rect rcMaxLabel = GraphicsHelper.GetStringRect(Canvas, ((TickLabel)m_scale.Labels[0]).Label,
+            Rect labelRect = GraphicsHelper.GetStringRect(Canvas, ((TickLabel)m_scale.Labels[0]).Label,
                                                            m_scale.LabelTypeface, m_scale.LabelFontSize,
                                                            m_scale.MajorTickColor);
-            int man_LabelHieght = rcMaxLabel.Height();
+            int labelHeight = labelRect.Height();
             if (m_bShowTicks)
             {
                 int labelsHeight;
                 if (m_scale.LabelsVisible == true)
                 {
-                    labelsHeight = (int)(1.5 * man_LabelHieght);
+                    labelsHeight = (int)(1.5 * labelHeight);
                 }
                 else
                 {
-                    labelsHeight = (int)(0.5 * man_LabelHieght);
+                    labelsHeight = (int)(0.5 * labelHeight);
                 }
 
                 m_scaleRectangle.Bottom = m_scaleRectangle.Top + labelsHeight;
@@ -1445,21 +1446,21 @@ namespace Dratalin.HMI
 
             // The pointer is 12 pixels wide, or 8 after the inset, centred on the pointer
             // position.
-            var r = new RectF(m_sliderRectangle.Left, m_sliderRectangle.Top, m_sliderRectangle.Left + 12,
+            var pointerRectF = new RectF(m_sliderRectangle.Left, m_sliderRectangle.Top, m_sliderRectangle.Left + 12,
                               m_sliderRectangle.Top + m_sliderRectangle.Height());
-            r = GraphicsHelper.InflateRect(r, -2, -2);
-            r.OffsetTo(m_mousePosition.X - r.Width() / 2, r.Top);
-            m_pointerRectangle = r;
+            pointerRectF = GraphicsHelper.InflateRect(pointerRectF, -2, -2);
+            pointerRectF.OffsetTo(m_mousePosition.X - pointerRectF.Width() / 2, pointerRectF.Top);
+            m_pointerRectangle = pointerRectF;
 
-            GraphicsHelper.FillRectangle(Canvas, r, m_PointerColor);
+            GraphicsHelper.FillRectangle(Canvas, pointerRectF, m_PointerColor);
 
-            float y1 = r.Top;
-            float y2 = r.Bottom;
-            int x1 = (int)((r.Left + r.Right)/2);
+            float y1 = pointerRectF.Top;
+            float y2 = pointerRectF.Bottom;
+            int x1 = (int)((pointerRectF.Left + pointerRectF.Right)/2);
            
             GraphicsHelper.DrawLine(Canvas, x1, y1, x1, y2, m_scale.MajorTickColor, 1);
 
-            GraphicsHelper.DrawRectangle(Canvas, r, Color.Black, 1);
+            GraphicsHelper.DrawRectangle(Canvas, pointerRectF, Color.Black, 1);
             RaiseDrawEvent(m_pointerDrawing, Canvas, m_pointerRectangle);
         }
 
@@ -1548,10 +1549,10 @@ namespace Dratalin.HMI
             int iCount = m_valueList.Length;
             for (int i = 0; i < iCount; i++)
             {
-                double d = (double)m_valueList[i];
-                if (val >= d)
+                double listValue = (double)m_valueList[i];
+                if (val >= listValue)
                 {
-                    result = d;
+                    result = listValue;
                 }
             }
 
