@@ -44,7 +44,7 @@ namespace Dratalin.HMI
             m_caption = new Caption();
 
             m_displayValue = new ReadOnlyDisplay();
-            m_displayValue.Precision = (int)0;
+            m_displayValue.Precision = 0;
             m_displayValue.Visible = true;
             m_previousValue = 0;
             m_stepSize = 1;
@@ -1283,7 +1283,7 @@ namespace Dratalin.HMI
                 int labelsWidth;
                 if (m_scale.LabelsVisible)
                 {
-                    labelsWidth = (int)(rcMaxLabel.Width());
+                    labelsWidth = rcMaxLabel.Width();
                 }
                 else
                 {
