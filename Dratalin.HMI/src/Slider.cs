@@ -1479,14 +1479,12 @@ namespace Dratalin.HMI
             if (m_orientation == Orientation.Vertical)
             {
                 double y = (m_scaleRectangle.Bottom - ratio * (m_scaleRectangle.Bottom - m_scaleRectangle.Top));
-                var p = new PointF((m_sliderRectangle.Left + m_sliderRectangle.Right) / 2, (float)y);
-                return p;
+                return new PointF((m_sliderRectangle.Left + m_sliderRectangle.Right) / 2, (float)y);
             }
 
 
             double x = (m_scaleRectangle.Left + ratio * (m_scaleRectangle.Right - m_scaleRectangle.Left));
-            var r = new PointF((float)x, (m_sliderRectangle.Top + m_sliderRectangle.Bottom) / 2);
-            return r;
+            return new PointF((float)x, (m_sliderRectangle.Top + m_sliderRectangle.Bottom) / 2);
         }
 
         /// <summary>
@@ -1501,16 +1499,14 @@ namespace Dratalin.HMI
             if (m_orientation == Orientation.Vertical)
             {
                 double ratio = (double)(m_scaleRectangle.Bottom - mousePosition.Y) / (m_scaleRectangle.Bottom - m_scaleRectangle.Top);
-                double v = minValue + ratio * (maxValue - minValue);
 
-                return v;
+                return minValue + ratio * (maxValue - minValue);
             }
             else
             {
                 double ratio = (double)(mousePosition.X - m_scaleRectangle.Left) / (m_scaleRectangle.Right - m_scaleRectangle.Left);
-                double v = minValue + ratio * (maxValue - minValue);
 
-                return v;
+                return minValue + ratio * (maxValue - minValue);
             }
         }
 
