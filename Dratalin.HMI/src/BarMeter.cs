@@ -179,10 +179,10 @@ namespace Dratalin.HMI
         protected  override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
             //Define the width and height
-            int _Width = ResolveSize(widthMeasureSpec, widthMeasureSpec);
-            int _Height = ResolveSize(heightMeasureSpec, heightMeasureSpec);
+            int width = ResolveSize(widthMeasureSpec, widthMeasureSpec);
+            int height = ResolveSize(heightMeasureSpec, heightMeasureSpec);
 
-            SetMeasuredDimension(_Width, _Height);
+            SetMeasuredDimension(width, height);
         }
 
 
@@ -306,12 +306,12 @@ namespace Dratalin.HMI
 
 
                 // align and draw the displayValue
-                string dispvalue = GetDisplayValue(m_internalValue);
+                string displayValue = GetDisplayValue(m_internalValue);
                 if (m_repaint)
                 {
                     if (m_displayValue.Visible)
                     {
-                        m_displayValue.Rectangle = CalculateValueRectF(canvas, gaugeRectF, m_caption.Rectangle, dispvalue);
+                        m_displayValue.Rectangle = CalculateValueRectF(canvas, gaugeRectF, m_caption.Rectangle, displayValue);
                         // The gauge area is shrunk before the readout rectangle is nudged down 2
                         // px, so the nudge does not reduce the space left for the bar.
                         gaugeRectF.Bottom -= m_displayValue.Rectangle.Height();
@@ -344,7 +344,7 @@ namespace Dratalin.HMI
                 // draw the displayValue
                 if (m_displayValue.Visible && !m_displayValue.Rectangle.IsEmpty)
                 {
-                    m_displayValue.Draw(canvas, m_displayValue.Rectangle, dispvalue);
+                    m_displayValue.Draw(canvas, m_displayValue.Rectangle, displayValue);
                 }
             }
             catch
@@ -377,26 +377,26 @@ namespace Dratalin.HMI
                     // entry to average, or of higher rank, leaves m_value as it was.
                     if (type.IsArray)
                     {
-                        System.Array array = value as System.Array;
-                        int rank = array.Rank;
+                        System.Array values = value as System.Array;
+                        int rank = values.Rank;
                         if (rank == 1)
                         {
-                            int N = array.Length;
+                            int length = values.Length;
                             double sum = 0;
-                            for (int i = 0; i < N; i++)
+                            for (int i = 0; i < length; i++)
                             {
                                 try
                                 {
-                                    sum += (double)System.Convert.ChangeType(array.GetValue(i), TypeCode.Double);
+                                    sum += (double)System.Convert.ChangeType(values.GetValue(i), TypeCode.Double);
                                 }
                                 catch
                                 {
-                                    N = i;
+                                    length = i;
                                     break;  // error: do not process any more entries
                                 }
                             }
-                            if (N > 0)
-                                m_value = Math.Min(Math.Max(sum / N, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+                            if (length > 0)
+                                m_value = Math.Min(Math.Max(sum / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
                         }
                     }
                     else
@@ -1141,9 +1141,9 @@ namespace Dratalin.HMI
         {
             // Builds a composite format such as "{0:f2}" for Precision 2, so 3.14159 is shown as
             // "3.14". The current culture's decimal separator applies.
-            String criteria = String.Format("0:f{0}", m_displayValue.Precision);
-            String format = "{" + criteria + "}";
-            return String.Format(format, value);
+            String format = String.Format("0:f{0}", m_displayValue.Precision);
+            String formatString = "{" + format + "}";
+            return String.Format(formatString, value);
         }
 
 
