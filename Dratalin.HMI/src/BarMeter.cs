@@ -1158,7 +1158,7 @@ namespace Dratalin.HMI
 
             // make room for major tick labels: the string 
             // width must be adapted to the max length of the labels plust room for majortick
-            float tickHeight;
+            float scaleWidth;
             
             // The scale column has to be as wide as the widest tick label plus half a label height
             // as the gap between tick and text. Example: a label 40 wide and 12 high gives 1.1 *
@@ -1167,13 +1167,13 @@ namespace Dratalin.HMI
             
             if (m_scale.LabelsVisible)
             {
-                tickHeight = 1.1f * labelRect.Width(); // added 10% for safety
+                scaleWidth = 1.1f * labelRect.Width(); // added 10% for safety
             }
             else
             {
-                tickHeight = 2f;
+                scaleWidth = 2f;
             }
-            m_scaleRectF.Right = m_scaleRectF.Left + (tickHeight + 0.5f * labelRect.Height()); // add 0.5 * height for the gap between tick and labels
+            m_scaleRectF.Right = m_scaleRectF.Left + (scaleWidth + 0.5f * labelRect.Height()); // add 0.5 * height for the gap between tick and labels
             // The scale is inset 7 px at the top and bottom while the bar is inset only 5, so the
             // ends of the bar extend slightly past the first and last ticks.
             m_scaleRectF = GraphicsHelper.InflateRect(m_scaleRectF, 0, -7);
@@ -1231,59 +1231,59 @@ namespace Dratalin.HMI
         {
             barRectF = GraphicsHelper.InflateRect(barRectF, 0, -2);
             m_barPosition = CalculateBarPosition(value);
-            float lowy = CalculateBarPosition((double)m_scale.LowAlarmValue).Y;
-            float highy = CalculateBarPosition((double)m_scale.HighAlarmValue).Y;
+            float yLowAlarm = CalculateBarPosition((double)m_scale.LowAlarmValue).Y;
+            float yHighAlarm = CalculateBarPosition((double)m_scale.HighAlarmValue).Y;
 
-            PointF p1 = new PointF(barRectF.Left + 2, barRectF.Bottom - 1);
-            PointF p2 = new PointF(barRectF.Right - 2, barRectF.Bottom - 1);
+            PointF vectorStart = new PointF(barRectF.Left + 2, barRectF.Bottom - 1);
+            PointF vectorEnd = new PointF(barRectF.Right - 2, barRectF.Bottom - 1);
 
             // draw alarms (straight lines)
             // m_scale.LowAlarmValue and m_scale.HighAlarmValue are both in the interval [min max]
             // just check if the bar is under/over the alarm level
             // the case where both are triggered is treated as the low alarm case !! (alarm must be set accordingly)
-            if (m_scale.LowAlarmEnable && lowy < p1.Y)
+            if (m_scale.LowAlarmEnable && yLowAlarm < vectorStart.Y)
             {
-                GraphicsHelper.DrawLine(Canvas, p1.X, lowy, p2.X, lowy, lowColor, 1f);
+                GraphicsHelper.DrawLine(Canvas, vectorStart.X, yLowAlarm, vectorEnd.X, yLowAlarm, lowColor, 1f);
             }
-            if (m_scale.HighAlarmEnable && highy > barRectF.Top)
+            if (m_scale.HighAlarmEnable && yHighAlarm > barRectF.Top)
             {
-                GraphicsHelper.DrawLine(Canvas, p1.X, highy, p2.X, highy, highColor, 1f);
+                GraphicsHelper.DrawLine(Canvas, vectorStart.X, yHighAlarm, vectorEnd.X, yHighAlarm, highColor, 1f);
             }
 
             // draw the bar
             // the bargradient will contain n segments of alarmcolor
-            while (p1.Y >= m_barPosition.Y)
+            while (vectorStart.Y >= m_barPosition.Y)
             {
                 // Rows at or below the low alarm line take the low colour, and rows at or above
                 // the high line take the high colour. The low test comes first, so if the two
                 // zones overlap the low colour wins.
-                if (m_scale.LowAlarmEnable && p1.Y >= lowy)
+                if (m_scale.LowAlarmEnable && vectorStart.Y >= yLowAlarm)
                 {
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, lowColor, 1f);
-                    p1.Y -= 1;
-                    p2.Y -= 1;
-					GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, Graphics.Color.Black, 1f);
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, lowColor, 1f);
+                    vectorStart.Y -= 1;
+                    vectorEnd.Y -= 1;
+					GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, Graphics.Color.Black, 1f);
 					
-                    p1.Y -= 2;
-                    p2.Y -= 2;
+                    vectorStart.Y -= 2;
+                    vectorEnd.Y -= 2;
                 }
-                else if (m_scale.HighAlarmEnable && p1.Y <= highy)
+                else if (m_scale.HighAlarmEnable && vectorStart.Y <= yHighAlarm)
                 {
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, highColor, 1f);
-                    p1.Y -= 1;
-                    p2.Y -= 1;
-					GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, Graphics.Color.Black, 1f);
-                    p1.Y -= 2;
-                    p2.Y -= 2;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, highColor, 1f);
+                    vectorStart.Y -= 1;
+                    vectorEnd.Y -= 1;
+					GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, Graphics.Color.Black, 1f);
+                    vectorStart.Y -= 2;
+                    vectorEnd.Y -= 2;
                 }
                 else
                 {
-					GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, normalColor, 1f);
-                    p1.Y -= 1;
-                    p2.Y -= 1;
-					GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, Graphics.Color.Black, 1f);
-                    p1.Y -= 2;
-                    p2.Y -= 2;
+					GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, normalColor, 1f);
+                    vectorStart.Y -= 1;
+                    vectorEnd.Y -= 1;
+					GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, Graphics.Color.Black, 1f);
+                    vectorStart.Y -= 2;
+                    vectorEnd.Y -= 2;
                 }
             }
         }
@@ -1307,20 +1307,20 @@ namespace Dratalin.HMI
 
             // draw alarms (straight lines)
             Graphics.Color barColor = m_barColor;
-            Graphics.Color low_Color = m_scale.LowAlarmColor;
-            Graphics.Color high_Color = m_scale.HighAlarmColor;
+            Graphics.Color lowColor = m_scale.LowAlarmColor;
+            Graphics.Color highColor = m_scale.HighAlarmColor;
 
             // manage drawing parameters
             // no alarms
-            RectF rr;
+            RectF drawingRect;
             // With both alarms disabled, one fill from the bar bottom up to the value is all that
             // is drawn. The alarm lines are skipped because of the return.
             if (!m_scale.LowAlarmEnable &&
                     !m_scale.HighAlarmEnable)
             {
 
-                rr = new RectF(xCoord, valuePosition, maxXCoord, bottomCoord);
-                GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                drawingRect = new RectF(xCoord, valuePosition, maxXCoord, bottomCoord);
+                GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                 return;
             }
 
@@ -1332,8 +1332,8 @@ namespace Dratalin.HMI
                 // above it.
                 if (value >= m_scale.LowAlarmValue)
                 {    // low alarm and value > low alarm
-                rr = new RectF(xCoord, lowAlarmPosition, maxXCoord, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, low_Color, m_lowAlarmGradientColor, m_lowAlarmGradient);
+                drawingRect = new RectF(xCoord, lowAlarmPosition, maxXCoord, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, lowColor, m_lowAlarmGradientColor, m_lowAlarmGradient);
                     if (value > m_scale.HighAlarmValue)
                     { // low, high and value gt high
 
@@ -1342,30 +1342,30 @@ namespace Dratalin.HMI
 
                             // draw the point between low and high
                             // use gradient
-                            rr = new RectF(xCoord, highAlarmPosition, maxXCoord, lowAlarmPosition);
-                            GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                            drawingRect = new RectF(xCoord, highAlarmPosition, maxXCoord, lowAlarmPosition);
+                            GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
 
                             // draw the high segment
                             // use gradient..
-                            rr = new RectF(xCoord, valuePosition, maxXCoord, highAlarmPosition);
-                            GraphicsHelper.GradientFillRectangle(Canvas, rr, high_Color, m_highAlarmGradientColor, m_highAlarmGradient);
+                            drawingRect = new RectF(xCoord, valuePosition, maxXCoord, highAlarmPosition);
+                            GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, highColor, m_highAlarmGradientColor, m_highAlarmGradient);
                         }
                         else
                         { // low and value but no high case
-                        rr = new RectF(xCoord, valuePosition, maxXCoord, lowAlarmPosition);
-                            GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                        drawingRect = new RectF(xCoord, valuePosition, maxXCoord, lowAlarmPosition);
+                            GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                         }
                     }
                     else
                     { // low, value lt high
-                    rr = new RectF(xCoord, valuePosition, maxXCoord, lowAlarmPosition);
-                        GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                    drawingRect = new RectF(xCoord, valuePosition, maxXCoord, lowAlarmPosition);
+                        GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                     }
                 }
                 else
                 { // no high, low, value lt low
-                    rr = new RectF(xCoord, valuePosition, maxXCoord, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, low_Color, m_lowAlarmGradientColor, m_lowAlarmGradient);
+                    drawingRect = new RectF(xCoord, valuePosition, maxXCoord, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, lowColor, m_lowAlarmGradientColor, m_lowAlarmGradient);
                 }
             }
             else
@@ -1376,18 +1376,18 @@ namespace Dratalin.HMI
             if (value > m_scale.HighAlarmValue)
                 {
                     // draw the point
-                    rr = new RectF(xCoord, highAlarmPosition, maxXCoord, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                    drawingRect = new RectF(xCoord, highAlarmPosition, maxXCoord, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
 
                     // draw the high segment
-                    rr = new RectF(xCoord, valuePosition, maxXCoord, highAlarmPosition);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, high_Color, m_highAlarmGradientColor, m_highAlarmGradient);
+                    drawingRect = new RectF(xCoord, valuePosition, maxXCoord, highAlarmPosition);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, highColor, m_highAlarmGradientColor, m_highAlarmGradient);
                 }
                 else
                 {	// no low, no high but high
                     // draw the point
-                    rr = new RectF(xCoord, valuePosition, maxXCoord, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                    drawingRect = new RectF(xCoord, valuePosition, maxXCoord, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                 }
             }
 
@@ -1397,11 +1397,11 @@ namespace Dratalin.HMI
             // the case where both are triggered is treated as the low alarm case !! (alarm must be set accordingly)
             if (m_scale.LowAlarmEnable && lowAlarmPosition < bottomCoord)
             {
-                GraphicsHelper.DrawLine(Canvas, xCoord, lowAlarmPosition, barRectF.Right - 2, lowAlarmPosition, low_Color, 1);
+                GraphicsHelper.DrawLine(Canvas, xCoord, lowAlarmPosition, barRectF.Right - 2, lowAlarmPosition, lowColor, 1);
             }
             if (m_scale.HighAlarmEnable && highAlarmPosition > barRectF.Top)
             {
-                GraphicsHelper.DrawLine(Canvas, xCoord, highAlarmPosition, barRectF.Right - 2, highAlarmPosition, high_Color, 1);
+                GraphicsHelper.DrawLine(Canvas, xCoord, highAlarmPosition, barRectF.Right - 2, highAlarmPosition, highColor, 1);
             }
         }
 
@@ -1417,20 +1417,20 @@ namespace Dratalin.HMI
 
             // make room for major tick labels: the string 
             // width must be adapted to the max length of the labels plust room for majortick
-            float tickHeight;
+            float scaleHeight;
             // The scale band sits above the bar. Its height is 1.5 label heights when labels are
             // shown and half a label height when they are hidden, so a 12 px label gives 18 px or
             // 6 px.
             Rect labelRect = m_scale.GetMaxLabelRect(Canvas);
             if (m_scale.LabelsVisible)
             {
-                tickHeight = 1.5f * labelRect.Height(); // major labels are up, added 50% for safety
+                scaleHeight = 1.5f * labelRect.Height(); // major labels are up, added 50% for safety
             }
             else
             {
-                tickHeight = 0.5f * labelRect.Height();
+                scaleHeight = 0.5f * labelRect.Height();
             }
-            m_scaleRectF.Bottom = m_scaleRectF.Top + tickHeight; 
+            m_scaleRectF.Bottom = m_scaleRectF.Top + scaleHeight; 
             m_scaleRectF = GraphicsHelper.InflateRect(m_scaleRectF, -7, 0);
             
             // barRectF, the rect in which the bar will be drawn
@@ -1482,55 +1482,55 @@ namespace Dratalin.HMI
         {
             barRectF = GraphicsHelper.InflateRect(barRectF, -2, 0);
             m_barPosition = CalculateBarPosition(value);
-            float lowx = CalculateBarPosition((double)m_scale.LowAlarmValue).X;
-            float highx = CalculateBarPosition((double)m_scale.HighAlarmValue).X;
+            float xLowAlarm = CalculateBarPosition((double)m_scale.LowAlarmValue).X;
+            float xHighAlarm = CalculateBarPosition((double)m_scale.HighAlarmValue).X;
 
-            PointF p1 = new PointF(barRectF.Left, barRectF.Top + 2);
-            PointF p2 = new PointF(p1.X, barRectF.Bottom - 2);
+            PointF vectorStart = new PointF(barRectF.Left, barRectF.Top + 2);
+            PointF vectorEnd = new PointF(vectorStart.X, barRectF.Bottom - 2);
 
             // draw alarms (straight lines)
             // m_scale.LowAlarmValue and m_scale.HighAlarmValue are both in the interval [min max]
             // just check if the bar is under/over the alarm level
             // the case where both are triggered is treated as the low alarm case !! (alarm must be set accordingly)
-            if (m_scale.LowAlarmEnable && lowx > p1.X)
+            if (m_scale.LowAlarmEnable && xLowAlarm > vectorStart.X)
             {
-                GraphicsHelper.DrawLine(Canvas, lowx, p1.Y, lowx, p2.Y, lowColor, 1f);
+                GraphicsHelper.DrawLine(Canvas, xLowAlarm, vectorStart.Y, xLowAlarm, vectorEnd.Y, lowColor, 1f);
             }
-            if (m_scale.HighAlarmEnable && highx < barRectF.Right)
+            if (m_scale.HighAlarmEnable && xHighAlarm < barRectF.Right)
             {
-                GraphicsHelper.DrawLine(Canvas, highx, p1.Y, highx, p2.Y, highColor, 1f);
+                GraphicsHelper.DrawLine(Canvas, xHighAlarm, vectorStart.Y, xHighAlarm, vectorEnd.Y, highColor, 1f);
             }
 
            // draw the bar
             // the bargradient will contain n segments of alarmcolor
-            while (p1.X <= m_barPosition.X)
+            while (vectorStart.X <= m_barPosition.X)
             {
-                if (m_scale.LowAlarmEnable && p1.X <= lowx)
+                if (m_scale.LowAlarmEnable && vectorStart.X <= xLowAlarm)
                 {
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, lowColor, 1f);
-                    p1.X += 1;
-                    p2.X += 1;
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, Graphics.Color.Black, 1f);
-                    p1.X += 2;
-                    p2.X += 2;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, lowColor, 1f);
+                    vectorStart.X += 1;
+                    vectorEnd.X += 1;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, Graphics.Color.Black, 1f);
+                    vectorStart.X += 2;
+                    vectorEnd.X += 2;
                 }
-                else if (m_scale.HighAlarmEnable && p1.X >= highx)
+                else if (m_scale.HighAlarmEnable && vectorStart.X >= xHighAlarm)
                 {
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, highColor, 1f);
-                    p1.X += 1;
-                    p2.X += 1;
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, Graphics.Color.Black, 1f);
-                    p1.X += 2;
-                    p2.X += 2;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, highColor, 1f);
+                    vectorStart.X += 1;
+                    vectorEnd.X += 1;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, Graphics.Color.Black, 1f);
+                    vectorStart.X += 2;
+                    vectorEnd.X += 2;
                 }
                 else
                 {
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, normalColor, 1f);
-                    p1.X += 1;
-                    p2.X += 1;
-                    GraphicsHelper.DrawLine(Canvas, p1.X, p1.Y, p2.X, p2.Y, Graphics.Color.Black, 1f);
-                    p1.X += 2;
-                    p2.X += 2;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, normalColor, 1f);
+                    vectorStart.X += 1;
+                    vectorEnd.X += 1;
+                    GraphicsHelper.DrawLine(Canvas, vectorStart.X, vectorStart.Y, vectorEnd.X, vectorEnd.Y, Graphics.Color.Black, 1f);
+                    vectorStart.X += 2;
+                    vectorEnd.X += 2;
                 }
             }
         }
@@ -1552,16 +1552,16 @@ namespace Dratalin.HMI
 
             // draw alarms (straight lines)
             Graphics.Color barColor = m_barColor;
-            Graphics.Color low_Color = m_scale.LowAlarmColor;
-            Graphics.Color high_Color = m_scale.HighAlarmColor;
+            Graphics.Color lowColor = m_scale.LowAlarmColor;
+            Graphics.Color highColor = m_scale.HighAlarmColor;
 
-            RectF rr;
+            RectF drawingRect;
             // manage drawing parameters
             // no alarms
             if (!m_scale.LowAlarmEnable && !m_scale.HighAlarmEnable)
             {
-                rr = new RectF(xCoord, yCoord, valuePosition, bottomCoord);
-                GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                drawingRect = new RectF(xCoord, yCoord, valuePosition, bottomCoord);
+                GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                 return;
             }
 
@@ -1570,34 +1570,34 @@ namespace Dratalin.HMI
             {
                 if (value >= m_scale.LowAlarmValue)
                 {    // low alarm and value > low alarm
-                    rr = new RectF(xCoord, yCoord, lowAlarmPosition, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, low_Color, m_lowAlarmGradientColor, m_lowAlarmGradient);
+                    drawingRect = new RectF(xCoord, yCoord, lowAlarmPosition, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, lowColor, m_lowAlarmGradientColor, m_lowAlarmGradient);
                     if (value > m_scale.HighAlarmValue)
                     { // low, high and value gt high
                         if (m_scale.HighAlarmEnable)
                         { // all defined case
                             // draw the point
-                            rr = new RectF(lowAlarmPosition, yCoord, highAlarmPosition, bottomCoord);
-                            GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
-                            rr = new RectF(highAlarmPosition, yCoord, valuePosition, bottomCoord);
-                            GraphicsHelper.GradientFillRectangle(Canvas, rr, high_Color, m_highAlarmGradientColor, m_highAlarmGradient);
+                            drawingRect = new RectF(lowAlarmPosition, yCoord, highAlarmPosition, bottomCoord);
+                            GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
+                            drawingRect = new RectF(highAlarmPosition, yCoord, valuePosition, bottomCoord);
+                            GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, highColor, m_highAlarmGradientColor, m_highAlarmGradient);
                         }
                         else
                         { // low and value but no high case
-                            rr = new RectF(lowAlarmPosition, yCoord, valuePosition, bottomCoord);
-                            GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                            drawingRect = new RectF(lowAlarmPosition, yCoord, valuePosition, bottomCoord);
+                            GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                         }
                     }
                     else
                     { // low, value lt high
-                        rr = new RectF(lowAlarmPosition, yCoord, valuePosition, bottomCoord);
-                        GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                        drawingRect = new RectF(lowAlarmPosition, yCoord, valuePosition, bottomCoord);
+                        GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                     }
                 }
                 else
                 { // no high, low, value lt low
-                    rr = new RectF(xCoord, yCoord, valuePosition, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, low_Color, m_lowAlarmGradientColor, m_lowAlarmGradient);
+                    drawingRect = new RectF(xCoord, yCoord, valuePosition, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, lowColor, m_lowAlarmGradientColor, m_lowAlarmGradient);
                 }
             }
             else
@@ -1605,17 +1605,17 @@ namespace Dratalin.HMI
                 if (value > m_scale.HighAlarmValue)
                 {
                     // draw the point
-                    rr = new RectF(xCoord, yCoord, highAlarmPosition, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                    drawingRect = new RectF(xCoord, yCoord, highAlarmPosition, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                     // draw the high segment		
-                    rr = new RectF(highAlarmPosition, yCoord, valuePosition, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, high_Color, m_highAlarmGradientColor, m_highAlarmGradient);
+                    drawingRect = new RectF(highAlarmPosition, yCoord, valuePosition, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, highColor, m_highAlarmGradientColor, m_highAlarmGradient);
                 }
                 else
                 {	// no low, no high but high
                     // draw the point
-                    rr = new RectF(xCoord, yCoord, valuePosition, bottomCoord);
-                    GraphicsHelper.GradientFillRectangle(Canvas, rr, barColor, m_barGradientColor, m_barGradient);
+                    drawingRect = new RectF(xCoord, yCoord, valuePosition, bottomCoord);
+                    GraphicsHelper.GradientFillRectangle(Canvas, drawingRect, barColor, m_barGradientColor, m_barGradient);
                 }
             }
 
@@ -1625,11 +1625,11 @@ namespace Dratalin.HMI
             // the case where both are triggered is treated as the low alarm case !! (alarm must be set accordingly)
             if (m_scale.LowAlarmEnable && lowAlarmPosition > xCoord)
             {
-                GraphicsHelper.DrawLine(Canvas, lowAlarmPosition, yCoord, lowAlarmPosition, barRectF.Bottom - 2, low_Color, 1f);
+                GraphicsHelper.DrawLine(Canvas, lowAlarmPosition, yCoord, lowAlarmPosition, barRectF.Bottom - 2, lowColor, 1f);
             }
             if (m_scale.HighAlarmEnable && highAlarmPosition < barRectF.Right)
             {
-                GraphicsHelper.DrawLine(Canvas, highAlarmPosition, yCoord, highAlarmPosition, barRectF.Bottom - 2, high_Color, 1f);
+                GraphicsHelper.DrawLine(Canvas, highAlarmPosition, yCoord, highAlarmPosition, barRectF.Bottom - 2, highColor, 1f);
             }
         }
 
