@@ -363,7 +363,7 @@ namespace Dratalin.HMI
 
 		public object Value
 		{
-			get{return (double)m_value;}
+			get{return m_value;}
 			set
 			{
 				// A null value is ignored completely and causes no redraw. Any other value leads
@@ -1231,8 +1231,8 @@ namespace Dratalin.HMI
         {
             barRectF = GraphicsHelper.InflateRect(barRectF, 0, -2);
             m_barPosition = CalculateBarPosition(value);
-            float yLowAlarm = CalculateBarPosition((double)m_scale.LowAlarmValue).Y;
-            float yHighAlarm = CalculateBarPosition((double)m_scale.HighAlarmValue).Y;
+            float yLowAlarm = CalculateBarPosition(m_scale.LowAlarmValue).Y;
+            float yHighAlarm = CalculateBarPosition(m_scale.HighAlarmValue).Y;
 
             PointF vectorStart = new PointF(barRectF.Left + 2, barRectF.Bottom - 1);
             PointF vectorEnd = new PointF(barRectF.Right - 2, barRectF.Bottom - 1);
@@ -1298,8 +1298,8 @@ namespace Dratalin.HMI
             m_barPosition = CalculateBarPosition(value);
             float valuePosition = m_barPosition.Y;
 
-            float lowAlarmPosition = CalculateBarPosition((double)m_scale.LowAlarmValue).Y;
-            float highAlarmPosition = CalculateBarPosition((double)m_scale.HighAlarmValue).Y;
+            float lowAlarmPosition = CalculateBarPosition(m_scale.LowAlarmValue).Y;
+            float highAlarmPosition = CalculateBarPosition(m_scale.HighAlarmValue).Y;
 
             float xCoord = barRectF.Left + 1;
             float maxXCoord = barRectF.Right - 1;
@@ -1482,8 +1482,8 @@ namespace Dratalin.HMI
         {
             barRectF = GraphicsHelper.InflateRect(barRectF, -2, 0);
             m_barPosition = CalculateBarPosition(value);
-            float xLowAlarm = CalculateBarPosition((double)m_scale.LowAlarmValue).X;
-            float xHighAlarm = CalculateBarPosition((double)m_scale.HighAlarmValue).X;
+            float xLowAlarm = CalculateBarPosition(m_scale.LowAlarmValue).X;
+            float xHighAlarm = CalculateBarPosition(m_scale.HighAlarmValue).X;
 
             PointF vectorStart = new PointF(barRectF.Left, barRectF.Top + 2);
             PointF vectorEnd = new PointF(vectorStart.X, barRectF.Bottom - 2);
@@ -1544,8 +1544,8 @@ namespace Dratalin.HMI
             m_barPosition = CalculateBarPosition(value);
             float valuePosition = m_barPosition.X;
 
-            float lowAlarmPosition = CalculateBarPosition((double)m_scale.LowAlarmValue).X;
-            float highAlarmPosition = CalculateBarPosition((double)m_scale.HighAlarmValue).X;
+            float lowAlarmPosition = CalculateBarPosition(m_scale.LowAlarmValue).X;
+            float highAlarmPosition = CalculateBarPosition(m_scale.HighAlarmValue).X;
             float xCoord = barRectF.Left;
             float yCoord = barRectF.Top + 1;
             float bottomCoord = barRectF.Bottom - 1;
