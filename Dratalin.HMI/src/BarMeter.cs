@@ -350,8 +350,7 @@ namespace Dratalin.HMI
             catch
             {
                 // an exception may occur if the control is drawn very small zise
-                RectF gaugeRectF = m_DrawingRectangle;
-                GraphicsHelper.FillRectangle(canvas, gaugeRectF, BackColor);
+                GraphicsHelper.FillRectangle(canvas, m_DrawingRectangle, BackColor);
             }
 
             // Set back to true so that any Draw not started by the Value setter, including one
