@@ -336,7 +336,7 @@ namespace Dratalin.HMI
                     if (rank == 1)
                     {
                         int length = values.Length;
-                        double accumlation = 0;
+                        double sum = 0;
 
                         for (int i = 0; i < length; i++)
                         {
@@ -344,7 +344,7 @@ namespace Dratalin.HMI
                             {
                                 // On the first element that cannot be converted, the average is
                                 // taken over the elements before it.
-                                accumlation += (double)Convert.ChangeType(values.GetValue(i), TypeCode.Double);
+                                sum += (double)Convert.ChangeType(values.GetValue(i), TypeCode.Double);
                             }
                             catch
                             {
@@ -356,7 +356,7 @@ namespace Dratalin.HMI
                         // Array averages are clamped to MinValue and MaxValue like single values.
                         // With no element to average, the value is unchanged.
                         if (length > 0)
-                            this.m_value = Math.Min(Math.Max(accumlation / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+                            this.m_value = Math.Min(Math.Max(sum / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
                     }
                 }
                 else
@@ -1053,19 +1053,19 @@ namespace Dratalin.HMI
 
 
             m_scaleRectF = new RectF(drawingRectF);
-            float labelOffset;
+            float scaleWidth;
             Rect textRect = m_scale.GetMaxLabelRect(Canvas);
 
             // Leaves room for the widest tick label plus 10%. With labels hidden, only a 2-pixel
             // margin is kept.
             if (m_scale.LabelsVisible)
-                labelOffset = 1.1f * textRect.Width();
+                scaleWidth = 1.1f * textRect.Width();
             else
-                labelOffset = 2;
+                scaleWidth = 2;
 
             // Calculate the actual client oriented rectangle in which we draw
             // Adjust the rect to allow for the size of the largest label
-            m_scaleRectF.Right = m_scaleRectF.Left + labelOffset + (.5f * textRect.Height()); // label width + tick width
+            m_scaleRectF.Right = m_scaleRectF.Left + scaleWidth + (.5f * textRect.Height()); // label width + tick width
             m_scaleRectF = GraphicsHelper.InflateRect(m_scaleRectF, 0, -14);
 
             float barWidth = m_barWidth > 0 ? 2 * m_barWidth : drawingRectF.Width() - m_scaleRectF.Width() - 4;
