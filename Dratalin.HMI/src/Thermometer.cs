@@ -250,19 +250,19 @@ namespace Dratalin.HMI
                 }
 
 
-                RectF newRect = m_DrawingRectF;
+                RectF clientRectF = m_DrawingRectF;
 
                 if (m_Border.Style != BorderStyle.None && m_repaint)
-                    newRect = m_Border.Draw(canvas, m_DrawingRectF);
+                    clientRectF = m_Border.Draw(canvas, m_DrawingRectF);
 
                 // Keeps an 8-pixel margin inside the border, or inside the view edge when there is
                 // no border.
-                newRect = GraphicsHelper.InflateRect(newRect, -8, -8);
+                clientRectF = GraphicsHelper.InflateRect(clientRectF, -8, -8);
 
 
                 if (m_repaint && m_caption.Visible)
                 {
-                    m_caption.Rectangle = this.CalculateCaptionRectF(canvas, newRect);
+                    m_caption.Rectangle = this.CalculateCaptionRectF(canvas, clientRectF);
 
                     // This is already inside an m_repaint test, so it always draws.
                     if (m_repaint)
@@ -271,9 +271,9 @@ namespace Dratalin.HMI
                     float captionHeight = m_caption.Rectangle.Height();
 
                     if (m_caption.Placement == CaptionPlacement.Top)
-                        newRect.Top = (newRect.Top + captionHeight);
+                        clientRectF.Top = (clientRectF.Top + captionHeight);
                     else
-                        newRect.Bottom = (newRect.Bottom - (captionHeight + 4));
+                        clientRectF.Bottom = (clientRectF.Bottom - (captionHeight + 4));
                 }
 
 
@@ -284,16 +284,16 @@ namespace Dratalin.HMI
                 {
                     if (m_displayValue.Visible)
                     {
-                        m_displayValue.Rectangle = this.CalculateValueRectF(canvas, newRect, m_caption.Rectangle, displayValue);
-                        newRect.Bottom = (newRect.Bottom - m_displayValue.Rectangle.Height());
+                        m_displayValue.Rectangle = this.CalculateValueRectF(canvas, clientRectF, m_caption.Rectangle, displayValue);
+                        clientRectF.Bottom = (clientRectF.Bottom - m_displayValue.Rectangle.Height());
                         // The readout text moves 2 pixels down after the bar area has been reduced
                         // by its full height.
                         m_displayValue.Rectangle.Offset(0, 2);
                     }
 
-                    newRect = GraphicsHelper.InflateRect(newRect, -6, -12);
+                    clientRectF = GraphicsHelper.InflateRect(clientRectF, -6, -12);
 
-                    m_drawRectF = newRect;
+                    m_drawRectF = clientRectF;
                 }
 
             
@@ -336,7 +336,7 @@ namespace Dratalin.HMI
                     if (rank == 1)
                     {
                         int length = values.Length;
-                        double accumlation = 0;
+                        double sum = 0;
 
                         for (int i = 0; i < length; i++)
                         {
@@ -344,7 +344,7 @@ namespace Dratalin.HMI
                             {
                                 // On the first element that cannot be converted, the average is
                                 // taken over the elements before it.
-                                accumlation += (double)Convert.ChangeType(values.GetValue(i), TypeCode.Double);
+                                sum += (double)Convert.ChangeType(values.GetValue(i), TypeCode.Double);
                             }
                             catch
                             {
@@ -356,7 +356,7 @@ namespace Dratalin.HMI
                         // Array averages are clamped to MinValue and MaxValue like single values.
                         // With no element to average, the value is unchanged.
                         if (length > 0)
-                            this.m_value = Math.Min(Math.Max(accumlation / (double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+                            this.m_value = Math.Min(Math.Max(sum / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
                     }
                 }
                 else
@@ -1012,19 +1012,19 @@ namespace Dratalin.HMI
 
             int captionHeight = captionRect.Height() + 4;
 
-            RectF newRect = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
+            RectF captionRectF = new RectF(clientRectF.Left, clientRectF.Top, clientRectF.Left + clientRectF.Width(), clientRectF.Top + captionHeight);
 
             if (m_caption.Placement == CaptionPlacement.Top)
             {
-                newRect.Offset(0, 1);
+                captionRectF.Offset(0, 1);
             }
             else
             {
-                newRect.OffsetTo(newRect.Left, clientRectF.Bottom - captionHeight);
-                newRect.Offset(0, -1);
+                captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - captionHeight);
+                captionRectF.Offset(0, -1);
             }
 
-            return newRect;
+            return captionRectF;
         }
 
 
@@ -1053,22 +1053,22 @@ namespace Dratalin.HMI
 
 
             m_scaleRectF = new RectF(drawingRectF);
-            float labelOffset;
+            float scaleWidth;
             Rect textRect = m_scale.GetMaxLabelRect(Canvas);
 
             // Leaves room for the widest tick label plus 10%. With labels hidden, only a 2-pixel
             // margin is kept.
             if (m_scale.LabelsVisible)
-                labelOffset = 1.1f * textRect.Width();
+                scaleWidth = 1.1f * textRect.Width();
             else
-                labelOffset = 2;
+                scaleWidth = 2;
 
             // Calculate the actual client oriented rectangle in which we draw
             // Adjust the rect to allow for the size of the largest label
-            m_scaleRectF.Right = m_scaleRectF.Left + labelOffset + (.5f * textRect.Height()); // label width + tick width
+            m_scaleRectF.Right = m_scaleRectF.Left + scaleWidth + (.5f * textRect.Height()); // label width + tick width
             m_scaleRectF = GraphicsHelper.InflateRect(m_scaleRectF, 0, -14);
 
-            float barWidth = m_barWidth > 0 ? 2 * m_barWidth : (float)(drawingRectF.Width() - m_scaleRectF.Width() - 4);
+            float barWidth = m_barWidth > 0 ? 2 * m_barWidth : drawingRectF.Width() - m_scaleRectF.Width() - 4;
 
             // Shifts the scale right so the bulb ends at the right edge (by a quarter of the bar
             // width when that fills the space) and lifts its bottom by three quarters of the bar
@@ -1086,8 +1086,8 @@ namespace Dratalin.HMI
             // Draw the bar...
             m_barRectF = new RectF(drawingRectF);
 
-            m_barRectF.Left = (float)m_scaleRectF.Right + 2;
-            m_barRectF.Right = (float)(m_barRectF.Left + barWidth);
+            m_barRectF.Left = m_scaleRectF.Right + 2;
+            m_barRectF.Right = m_barRectF.Left + barWidth;
             m_barRectF = GraphicsHelper.InflateRect(m_barRectF, 0, -10);
             m_barRectF.Bottom = (m_barRectF.Bottom - (3 * barWidth / 4));
             // InflateRect takes a quarter of barWidth off each side, so the column is half as
@@ -1308,16 +1308,16 @@ namespace Dratalin.HMI
         /// </summary>
         protected RectF CalculateValueRectF(Canvas Canvas, RectF clientRectF, RectF captionRectF, String value)
         {
-            Rect labelRect = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
+            Rect textRect = GraphicsHelper.GetStringRect(Canvas, value, m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
 
-            int labelHeight = labelRect.Height() + 4;
+            int valueHeight = textRect.Height() + 4;
 
-            RectF newRect = new RectF(clientRectF.Left, clientRectF.Bottom - labelHeight, clientRectF.Right, clientRectF.Bottom);
+            RectF valueRectF = new RectF(clientRectF.Left, clientRectF.Bottom - valueHeight, clientRectF.Right, clientRectF.Bottom);
 
             if (m_caption.Visible && !captionRectF.IsEmpty && m_caption.Placement == CaptionPlacement.Bottom)
-                newRect.Top = captionRectF.Top - labelHeight - 4;
+                valueRectF.Top = captionRectF.Top - valueHeight - 4;
 
-            return newRect;
+            return valueRectF;
         }
 
 
@@ -1340,11 +1340,11 @@ namespace Dratalin.HMI
             else
                 percent = 0;
 
-            double y = (double)m_scaleRectF.Bottom - percent * (double)(m_scaleRectF.Bottom - m_scaleRectF.Top);
+            double y = m_scaleRectF.Bottom - percent * (m_scaleRectF.Bottom - m_scaleRectF.Top);
 
             // X is the centre of the last computed bar rectangle. DrawVerticalBar must set
             // m_barRectF and m_scaleRectF before this is called.
-            PointF barPosition = new PointF((float)((m_barRectF.Left + m_barRectF.Right) / 2), (float)y);
+            PointF barPosition = new PointF((m_barRectF.Left + m_barRectF.Right) / 2, (float)y);
 
             return barPosition;
         }
