@@ -1157,13 +1157,13 @@ namespace Dratalin.GI
             // Axis units per pixel. Example: a span of 100 from 0 over 500 px gives 0.2 units per
             // px, so a focus 150 px right of the plot's left edge gives the value 30. An inverted
             // axis measures from the other edge.
-            double num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / m_plotRectangle.Width();
-            this.m_xOrigin = this.m_xAxis.MinValue + num * (this.m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
-            double num2 = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / m_plotRectangle.Height();
+            double xUnitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / m_plotRectangle.Width();
+            this.m_xOrigin = this.m_xAxis.MinValue + xUnitsPerPixel * (this.m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
+            double yUnitsPerPixel = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / m_plotRectangle.Height();
             // Screen Y grows downward, so the value is measured up from the plot bottom.
-            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + num2 * (this.m_yLeftAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
-            num2 = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / (double)this.m_plotRectangle.Height();
-            this.m_yRightOrigin = this.m_yRightAxis.MinValue + num2 * (this.m_yRightAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
+            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + yUnitsPerPixel * (this.m_yLeftAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
+            yUnitsPerPixel = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
+            this.m_yRightOrigin = this.m_yRightAxis.MinValue + yUnitsPerPixel * (this.m_yRightAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
             // The autoscale flags are saved only on the first zoom and then turned off, so the next
             // draw keeps the zoom. Later pinches stack on top of that saved state.
             if (this.m_ZoomStack == null)
@@ -1176,7 +1176,7 @@ namespace Dratalin.GI
                this.YLeftAxisAutoScale = false;
                this.YRightAxisAutoScale = false;
             }
-            double[] value = new double[]
+            double[] limits = new double[]
             {
                this.m_xAxis.MinValue,
                this.m_xAxis.MaxValue,
@@ -1186,7 +1186,7 @@ namespace Dratalin.GI
                this.m_yRightAxis.MaxValue
             };
             // One entry per pinch. ZoomOut pops one entry and ZoomNormal pops all of them.
-            this.m_ZoomStack.Push(value);
+            this.m_ZoomStack.Push(limits);
             // Without this flag, OnScale ignores the gesture. It stays false when zoom is
             // disallowed.
             this.m_bInZoom = true;
@@ -1586,62 +1586,62 @@ namespace Dratalin.GI
          {
             return;
          }
-         float num = NewPoint.X - PreviousPoint.X;
-         float num2 = NewPoint.Y - PreviousPoint.Y;
-         double num3 = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
-         double num4 = num3 * num;
-         double num5 = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / this.m_plotRectangle.Height();
-         double num6 = num5 * num2;
+         float deltaX = NewPoint.X - PreviousPoint.X;
+         float deltaY = NewPoint.Y - PreviousPoint.Y;
+         double xUnitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
+         double xShift = xUnitsPerPixel * deltaX;
+         double yUnitsPerPixel = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / this.m_plotRectangle.Height();
+         double yShift = yUnitsPerPixel * deltaY;
          if (this.m_xAxis.AxisType != AxisType.Inverted)
          {
             // Dragging right shows earlier X, so the window moves down. On an inverted X axis the
             // sign flips.
-            this.m_xAxis.SetMax(this.m_xAxis.MaxValue - num4);
-            this.m_xAxis.SetMin(this.m_xAxis.MinValue - num4);
+            this.m_xAxis.SetMax(this.m_xAxis.MaxValue - xShift);
+            this.m_xAxis.SetMin(this.m_xAxis.MinValue - xShift);
          }
          else
          {
-            this.m_xAxis.SetMin(this.m_xAxis.MinValue + num4);
-            this.m_xAxis.SetMax(this.m_xAxis.MaxValue + num4);
+            this.m_xAxis.SetMin(this.m_xAxis.MinValue + xShift);
+            this.m_xAxis.SetMax(this.m_xAxis.MaxValue + xShift);
          }
          if (this.m_yLeftAxis.AxisType != AxisType.Inverted)
          {
             // Screen Y grows downward, so dragging down raises both Y limits and shows higher
             // values.
-            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + num6);
-            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + num6);
+            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + yShift);
+            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + yShift);
          }
          else
          {
-            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - num6);
-            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - num6);
+            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - yShift);
+            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - yShift);
          }
          // A scroll event is raised only for an axis that actually moved, so a purely horizontal
          // drag does not report a Y scroll.
-         if (num != 0f)
+         if (deltaX != 0f)
          {
             this.RaiseScrollEvent(this.xAxisScrollChanged, this.m_xAxis);
          }
-         if (num2 != 0f)
+         if (deltaY != 0f)
          {
             this.RaiseScrollEvent(this.yLeftAxisScrollChanged, this.m_yLeftAxis);
          }
          // The right axis uses its own units per pixel. It is panned only while it is shown.
          if (this.m_yRightAxis.Visible)
          {
-            num5 = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
-            num6 = num5 * num2;
+            yUnitsPerPixel = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
+            yShift = yUnitsPerPixel * deltaY;
             if (this.m_yRightAxis.AxisType != AxisType.Inverted)
             {
-               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + num6);
-               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + num6);
+               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + yShift);
+               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + yShift);
             }
             else
             {
-               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - num6);
-               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - num6);
+               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - yShift);
+               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - yShift);
             }
-            if (num2 != 0f)
+            if (deltaY != 0f)
             {
                this.RaiseScrollEvent(this.yRightAxisScrollChanged, this.m_yRightAxis);
             }
@@ -1654,46 +1654,46 @@ namespace Dratalin.GI
       private void ScrollFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY)
       {
          // The larger finger movement decides the direction. A tie counts as vertical.
-         bool flag = System.Math.Abs(e1.GetX() - e2.GetX()) > System.Math.Abs(e1.GetY() - e2.GetY());
-         if (flag)
+         bool horizontal = System.Math.Abs(e1.GetX() - e2.GetX()) > System.Math.Abs(e1.GetY() - e2.GetY());
+         if (horizontal)
          {
-            double num = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
+            double xSpan = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
             if (e1.GetX() < e2.GetX())
             {
-               this.m_xAxis.SetMax(this.m_xAxis.MaxValue - num);
-               this.m_xAxis.SetMin(this.m_xAxis.MinValue - num);
+               this.m_xAxis.SetMax(this.m_xAxis.MaxValue - xSpan);
+               this.m_xAxis.SetMin(this.m_xAxis.MinValue - xSpan);
             }
             else
             {
-               this.m_xAxis.SetMin(this.m_xAxis.MinValue + num);
-               this.m_xAxis.SetMax(this.m_xAxis.MaxValue + num);
+               this.m_xAxis.SetMin(this.m_xAxis.MinValue + xSpan);
+               this.m_xAxis.SetMax(this.m_xAxis.MaxValue + xSpan);
             }
          }
          else
          {
-            double num2 = this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue;
+            double ySpan = this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue;
             if (e1.GetY() < e2.GetY())
             {
-               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + num2);
-               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + num2);
+               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + ySpan);
+               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + ySpan);
             }
             else
             {
-               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - num2);
-               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - num2);
+               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - ySpan);
+               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - ySpan);
             }
             if (this.m_yRightAxis.Visible)
             {
-               num2 = this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue;
+               ySpan = this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue;
                if (e1.GetY() < e2.GetY())
                {
-                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + num2);
-                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + num2);
+                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + ySpan);
+                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + ySpan);
                }
                else
                {
-                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - num2);
-                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - num2);
+                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - ySpan);
+                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - ySpan);
                }
             }
          }
@@ -1707,18 +1707,18 @@ namespace Dratalin.GI
       private void ZoomScale(ScaleGestureDetector detector)
       {
          float scale = detector.ScaleFactor;
-         double span = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)scale;
-         double yLeftSpan = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / (double)scale;
-         double yRightSpan = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / (double)scale;
+         double xSpan = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / scale;
+         double yLeftSpan = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / scale;
+         double yRightSpan = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / scale;
          if (this.m_xAxis.AxisType != AxisType.Inverted)
          {
-            this.m_xAxis.SetMax(m_xOrigin + (span / 2));
-            this.m_xAxis.SetMin(m_xOrigin - (span / 2));
+            this.m_xAxis.SetMax(m_xOrigin + (xSpan / 2));
+            this.m_xAxis.SetMin(m_xOrigin - (xSpan / 2));
          }
          else
          {
-            this.m_xAxis.SetMax(this.m_xOrigin + (span / 2));
-            this.m_xAxis.SetMin(this.m_xOrigin - (span / 2));
+            this.m_xAxis.SetMax(this.m_xOrigin + (xSpan / 2));
+            this.m_xAxis.SetMin(this.m_xOrigin - (xSpan / 2));
          }
          if (this.m_yLeftAxis.AxisType != AxisType.Inverted)
          {
