@@ -1333,13 +1333,13 @@ namespace Dratalin.GI
             this.SuspendLayout();
             try
             {
-               double[] array = (double[])this.m_ZoomStack.Pop();
-               this.m_xAxis.SetMin(array[0]);
-               this.m_xAxis.SetMax(array[1]);
-               this.m_yLeftAxis.SetMin(array[2]);
-               this.m_yLeftAxis.SetMax(array[3]);
-               this.m_yRightAxis.SetMin(array[4]);
-               this.m_yRightAxis.SetMax(array[5]);
+               double[] limits = (double[])this.m_ZoomStack.Pop();
+               this.m_xAxis.SetMin(limits[0]);
+               this.m_xAxis.SetMax(limits[1]);
+               this.m_yLeftAxis.SetMin(limits[2]);
+               this.m_yLeftAxis.SetMax(limits[3]);
+               this.m_yRightAxis.SetMin(limits[4]);
+               this.m_yRightAxis.SetMax(limits[5]);
                // When the last entry is popped, the autoscale flags go back to their state before
                // the first zoom and the view counts as unzoomed.
                if (this.m_ZoomStack.Count == 0)
@@ -1365,7 +1365,7 @@ namespace Dratalin.GI
                   {
                      // Each marker keeps its pixel position, so its reported values change with
                      // the restored limits.
-                     this.CalculateCursorValues((float)this.m_Markers[i].XPosition);
+                     this.CalculateCursorValues(this.m_Markers[i].XPosition);
                      this.m_Markers[i].RaiseMarkerChanged(this.m_CursorValues);
                   }
                }
@@ -1382,19 +1382,19 @@ namespace Dratalin.GI
             this.SuspendLayout();
             try
             {
-               double[] array = null;
+               double[] limits = null;
                // Only the last entry popped is kept, which is the oldest and so the unzoomed
                // state.
                while (this.m_ZoomStack.Count > 0)
                {
-                  array = (double[])this.m_ZoomStack.Pop();
+                  limits = (double[])this.m_ZoomStack.Pop();
                }
-               this.m_xAxis.SetMin(array[0]);
-               this.m_xAxis.SetMax(array[1]);
-               this.m_yLeftAxis.SetMin(array[2]);
-               this.m_yLeftAxis.SetMax(array[3]);
-               this.m_yRightAxis.SetMin(array[4]);
-               this.m_yRightAxis.SetMax(array[5]);
+               this.m_xAxis.SetMin(limits[0]);
+               this.m_xAxis.SetMax(limits[1]);
+               this.m_yLeftAxis.SetMin(limits[2]);
+               this.m_yLeftAxis.SetMax(limits[3]);
+               this.m_yRightAxis.SetMin(limits[4]);
+               this.m_yRightAxis.SetMax(limits[5]);
                this.XAxisAutoScale = this.m_xAutoScaled;
                this.YLeftAxisAutoScale = this.m_yLeftAutoScaled;
                this.YRightAxisAutoScale = this.m_yRightAutoScaled;
@@ -1411,7 +1411,7 @@ namespace Dratalin.GI
                {
                   if (this.m_Markers[i] != null && this.m_Markers[i].Visible)
                   {
-                     CalculateCursorValues((float)this.m_Markers[i].XPosition);
+                     CalculateCursorValues(this.m_Markers[i].XPosition);
                      this.m_Markers[i].RaiseMarkerChanged(this.m_CursorValues);
                   }
                }
@@ -1518,22 +1518,22 @@ namespace Dratalin.GI
             GraphicsHelper.GradientFillRectangle(canvas, this.m_DrawingRectangle, this.BackColor, this.m_BackgroundGradientColor, this.m_BackgroundGradient);
             // Autoscaling runs before the axes are measured, so labels reflect the new limits.
             this.ApplyAutoScaling();
-            Android.Graphics.RectF value = this.m_Border.Draw(canvas, this.m_DrawingRectangle);
+            Android.Graphics.RectF insideBorder = this.m_Border.Draw(canvas, this.m_DrawingRectangle);
             if (this.m_backgroundBitmap != null)
             {
-               GraphicsHelper.DrawBitmap(canvas, this.m_backgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_backgroundBitmap.Width, this.m_backgroundBitmap.Height), value);
+               GraphicsHelper.DrawBitmap(canvas, this.m_backgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_backgroundBitmap.Width, this.m_backgroundBitmap.Height), insideBorder);
             }
-            this.m_plotRectangle = value;
+            this.m_plotRectangle = insideBorder;
             // Leaves an 8 px margin inside the border on every side.
             this.m_plotRectangle = GraphicsHelper.InflateRect(this.m_plotRectangle, -8f, -8f);
             float top = this.m_plotRectangle.Top;
-            float num = this.m_plotRectangle.Height();
+            float heightBeforeTitle = this.m_plotRectangle.Height();
             this.m_plotRectangle = this.m_Title.Draw(canvas, this.m_plotRectangle);
             if (this.m_Title.Visible && this.m_Title.Text != string.Empty)
             {
                // The title area is the height the title took, measured as the plot height before
                // minus the height after.
-               this.m_titleRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, top, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), top + (num - this.m_plotRectangle.Height()));
+               this.m_titleRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, top, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), top + (heightBeforeTitle - this.m_plotRectangle.Height()));
             }
             else
             {
@@ -1847,18 +1847,18 @@ namespace Dratalin.GI
          {
             return 0.0;
          }
-         double num = System.Math.Floor(System.Math.Log10(range));
-         double num2 = System.Math.Pow(10.0, num);
-         double num3 = System.Math.Floor(range / num2);
-         if (range / num2 - num3 > 0.5)
+         double exponent = System.Math.Floor(System.Math.Log10(range));
+         double magnitude = System.Math.Pow(10.0, exponent);
+         double leadingDigit = System.Math.Floor(range / magnitude);
+         if (range / magnitude - leadingDigit > 0.5)
          {
-            num3 += 1.0;
+            leadingDigit += 1.0;
          }
          else
          {
-            num3 += 0.5;
+            leadingDigit += 0.5;
          }
-         return num3 * num2;
+         return leadingDigit * magnitude;
       }
       /// <summary>
       /// Fits X exactly to the data range, with no rounding. Only finite X is expected here, since
@@ -1868,36 +1868,36 @@ namespace Dratalin.GI
       {
          if (this.m_xAutoScale && this.m_xVals != null)
          {
-            double num = System.Double.MaxValue;
-            double num2 = System.Double.MinValue;
+            double min = System.Double.MaxValue;
+            double max = System.Double.MinValue;
             for (int i = 0; i < this.m_xVals.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                {
-                  num = System.Math.Min(this.m_xVals[i, j], num);
-                  num2 = System.Math.Max(this.m_xVals[i, j], num2);
+                  min = System.Math.Min(this.m_xVals[i, j], min);
+                  max = System.Math.Max(this.m_xVals[i, j], max);
                }
             }
-            if (num != num2)
+            if (min != max)
             {
                // The order of the two calls depends on whether the new max is above the current
                // min. The limits are then never crossed between the two calls.
-               if (num2 > this.m_xAxis.MinValue)
+               if (max > this.m_xAxis.MinValue)
                {
-                  this.m_xAxis.SetMax(num2);
-                  this.m_xAxis.SetMin(num);
+                  this.m_xAxis.SetMax(max);
+                  this.m_xAxis.SetMin(min);
                }
                else
                {
-                  this.m_xAxis.SetMin(num);
-                  this.m_xAxis.SetMax(num2);
+                  this.m_xAxis.SetMin(min);
+                  this.m_xAxis.SetMax(max);
                }
             }
             else
             {
                // All X values are equal. At 0 the axis becomes -1 to 1, otherwise it spreads 10%
                // of the value each way. Example: 50 becomes 45 to 55.
-               if (num2 == 0.0)
+               if (max == 0.0)
                {
                   if (1.0 > this.m_xAxis.MinValue)
                   {
@@ -1914,15 +1914,15 @@ namespace Dratalin.GI
                }
                else
                {
-                  if (num2 + 0.1 * num2 > this.m_xAxis.MinValue)
+                  if (max + 0.1 * max > this.m_xAxis.MinValue)
                   {
-                     this.m_xAxis.SetMax(num2 + 0.1 * num2);
-                     this.m_xAxis.SetMin(num - 0.1 * num);
+                     this.m_xAxis.SetMax(max + 0.1 * max);
+                     this.m_xAxis.SetMin(min - 0.1 * min);
                   }
                   else
                   {
-                     this.m_xAxis.SetMin(num - 0.1 * num);
-                     this.m_xAxis.SetMax(num2 + 0.1 * num2);
+                     this.m_xAxis.SetMin(min - 0.1 * min);
+                     this.m_xAxis.SetMax(max + 0.1 * max);
                   }
                }
             }
@@ -1940,20 +1940,20 @@ namespace Dratalin.GI
       protected virtual void DrawYAxis(Canvas Canvas)
       {
          // Label 0 is read without a count check, so the left axis needs at least one label here.
-         int num = this.GetLabelSize(Canvas, this.m_yLeftAxis.Labels[0].ToString(), this.m_yLeftAxis.LabelTypeface, this.m_yLeftAxis.LabelFontSize, this.m_yLeftAxis.LabelColor).Height();
-         int axisSize = this.m_xAxis.GetAxisSize(Canvas);
-         this.m_plotRectangle.Top += (float)(num / 2);
-         this.m_plotRectangle.Bottom -= (float)(num / 2 + axisSize);
-         float axisSize2 = this.m_yLeftAxis.GetAxisSize(Canvas);
-         float num2 = this.m_plotRectangle.Height();
+         int labelHeight = this.GetLabelSize(Canvas, this.m_yLeftAxis.Labels[0].ToString(), this.m_yLeftAxis.LabelTypeface, this.m_yLeftAxis.LabelFontSize, this.m_yLeftAxis.LabelColor).Height();
+         int xAxisHeight = this.m_xAxis.GetAxisSize(Canvas);
+         this.m_plotRectangle.Top += labelHeight / 2;
+         this.m_plotRectangle.Bottom -= labelHeight / 2 + xAxisHeight;
+         float yAxisWidth = this.m_yLeftAxis.GetAxisSize(Canvas);
+         float plotHeight = this.m_plotRectangle.Height();
          // The axis rectangle matches the plot height after trimming, so tick pixels line up with
          // the plot.
-         Android.Graphics.RectF rc = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_plotRectangle.Top, this.m_plotRectangle.Left + axisSize2, this.m_plotRectangle.Top + num2);
+         Android.Graphics.RectF rc = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_plotRectangle.Top, this.m_plotRectangle.Left + yAxisWidth, this.m_plotRectangle.Top + plotHeight);
          this.m_yLeftAxis.Draw(Canvas, rc);
-         this.m_plotRectangle.Left += axisSize2;
+         this.m_plotRectangle.Left += yAxisWidth;
          this.m_yLeftAxisRectangle = rc;
-         axisSize2 = this.m_yRightAxis.GetAxisSize(Canvas);
-         rc = new Android.Graphics.RectF(this.m_plotRectangle.Right - axisSize2, this.m_plotRectangle.Top, this.m_plotRectangle.Right, this.m_plotRectangle.Top + num2);
+         yAxisWidth = this.m_yRightAxis.GetAxisSize(Canvas);
+         rc = new Android.Graphics.RectF(this.m_plotRectangle.Right - yAxisWidth, this.m_plotRectangle.Top, this.m_plotRectangle.Right, this.m_plotRectangle.Top + plotHeight);
          this.m_yRightAxis.Draw(Canvas, rc);
          this.m_yRightAxisRectangle = rc;
          // The right axis width is removed even when the axis is hidden. Its reported size decides
@@ -1965,19 +1965,19 @@ namespace Dratalin.GI
       /// </summary>
       protected virtual void DrawXAxis(Canvas Canvas)
       {
-         int axisSize = this.m_xAxis.GetAxisSize(Canvas);
-         Android.Graphics.RectF rectF = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_yLeftAxisRectangle.Bottom + 2f, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), this.m_yLeftAxisRectangle.Bottom + 2f + (float)axisSize);
+         int xAxisHeight = this.m_xAxis.GetAxisSize(Canvas);
+         Android.Graphics.RectF axisRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_yLeftAxisRectangle.Bottom + 2f, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), this.m_yLeftAxisRectangle.Bottom + 2f + xAxisHeight);
          // With custom labels, the axis is told which data index lies at its left edge. Example:
          // min 20, first X 0, span 100 with 4 major ticks gives a step of 20, so the tick index is
          // 1.
          if (this.m_xAxis.LabelFormat == LabelFormat.Custom)
          {
-            double num = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
-            double num2 = num / (double)(this.m_xAxis.MajorTickCount + 1);
+            double span = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
+            double tickStep = span / (this.m_xAxis.MajorTickCount + 1);
             int tickIndex;
             if (this.m_xVals != null)
             {
-               tickIndex = (int)((this.m_xAxis.MinValue - this.m_xVals[0, 0]) / num2);
+               tickIndex = (int)((this.m_xAxis.MinValue - this.m_xVals[0, 0]) / tickStep);
             }
             else
             {
@@ -1985,8 +1985,8 @@ namespace Dratalin.GI
             }
             this.m_xAxis.TickIndex = tickIndex;
          }
-         this.m_xAxis.Draw(Canvas, rectF);
-         this.m_xAxisRectangle = rectF;
+         this.m_xAxis.Draw(Canvas, axisRectangle);
+         this.m_xAxisRectangle = axisRectangle;
       }
       /// <summary>
       /// Draws minor grids before major grids, so major lines are drawn on top. Each line uses tick
@@ -1999,56 +1999,50 @@ namespace Dratalin.GI
          {
             if (this.m_yLeftAxis.Visible && this.m_yLeftAxis.MinorTickYValues != null)
             {
-               foreach (object obj in this.m_yLeftAxis.MinorTickYValues)
+               foreach (float y in this.m_yLeftAxis.MinorTickYValues)
                {
                   // The tick lists hold boxed floats in pixels. Unboxing them as any other type
                   // throws.
-                  float num = (float)obj;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num, this.m_plotRectangle.Right, num, this.m_minorGrid.Color, (float)this.m_minorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_minorGrid.Color, this.m_minorGrid.LineThickness);
                }
             }
             if (this.m_yRightAxis.Visible && this.m_yRightAxis.MinorTickYValues != null)
             {
-               foreach (object obj in this.m_yRightAxis.MinorTickYValues)
+               foreach (float y in this.m_yRightAxis.MinorTickYValues)
                {
-                  float num = (float)obj;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num, this.m_plotRectangle.Right, num, this.m_minorGrid.Color, (float)this.m_minorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_minorGrid.Color, this.m_minorGrid.LineThickness);
                }
             }
          }
          if (this.m_minorGrid.VerticalVisible && this.m_xAxis.MinorTickXValues != null)
          {
-            foreach (object obj2 in this.m_xAxis.MinorTickXValues)
+            foreach (float x in this.m_xAxis.MinorTickXValues)
             {
-               float num2 = (float)obj2;
-               GraphicsHelper.DrawLine(Canvas, num2, this.m_plotRectangle.Top, num2, this.m_plotRectangle.Bottom, this.m_minorGrid.Color, (float)this.m_minorGrid.LineThickness);
+               GraphicsHelper.DrawLine(Canvas, x, this.m_plotRectangle.Top, x, this.m_plotRectangle.Bottom, this.m_minorGrid.Color, this.m_minorGrid.LineThickness);
             }
          }
          if (this.m_majorGrid.HorizontalVisible)
          {
             if (this.m_yLeftAxis.Visible && this.m_yLeftAxis.MajorTickYValues != null)
             {
-               foreach (object obj3 in this.m_yLeftAxis.MajorTickYValues)
+               foreach (float y in this.m_yLeftAxis.MajorTickYValues)
                {
-                  float num3 = (float)obj3;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num3, this.m_plotRectangle.Right, num3, this.m_majorGrid.Color, (float)this.m_majorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_majorGrid.Color, this.m_majorGrid.LineThickness);
                }
             }
             if (this.m_yRightAxis.Visible && this.m_yRightAxis.MajorTickYValues != null)
             {
-               foreach (object obj3 in this.m_yRightAxis.MajorTickYValues)
+               foreach (float y in this.m_yRightAxis.MajorTickYValues)
                {
-                  float num3 = (float)obj3;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num3, this.m_plotRectangle.Right, num3, this.m_majorGrid.Color, (float)this.m_majorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_majorGrid.Color, this.m_majorGrid.LineThickness);
                }
             }
          }
          if (this.m_majorGrid.VerticalVisible && this.m_xAxis.MajorTickXValues != null)
          {
-            foreach (object obj4 in this.m_xAxis.MajorTickXValues)
+            foreach (float x in this.m_xAxis.MajorTickXValues)
             {
-               float num4 = (float)obj4;
-               GraphicsHelper.DrawLine(Canvas, num4, this.m_plotRectangle.Top, num4, this.m_plotRectangle.Bottom, this.m_majorGrid.Color, (float)this.m_majorGrid.LineThickness);
+               GraphicsHelper.DrawLine(Canvas, x, this.m_plotRectangle.Top, x, this.m_plotRectangle.Bottom, this.m_majorGrid.Color, this.m_majorGrid.LineThickness);
             }
          }
       }
@@ -2081,15 +2075,15 @@ namespace Dratalin.GI
       /// </summary>
       protected Android.Graphics.Color[] GetSeriesColors()
       {
-         Android.Graphics.Color[] array = new Android.Graphics.Color[this.m_maxPlots];
+         Android.Graphics.Color[] colors = new Android.Graphics.Color[this.m_maxPlots];
          if (this.m_Plots != null)
          {
             for (int i = 0; i < this.m_maxPlots; i++)
             {
-               array[i] = this.m_Plots[i].Color;
+               colors[i] = this.m_Plots[i].Color;
             }
          }
-         return array;
+         return colors;
       }
       /// <summary>
       /// Fills the plot background, clips to the plot, draws grids, fires BeforePlotDraw, then
@@ -2118,19 +2112,19 @@ namespace Dratalin.GI
          {
             // Pixels per X unit. Example: 400 px over a span of 200 gives 2 px per unit. Index 0
             // of the Y factors is the left axis and index 1 the right axis.
-            float num = (float)(plotRectangle.Right - plotRectangle.Left) / (float)(this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
-            float[] array = new float[]
+            float xScaleFactor = (plotRectangle.Right - plotRectangle.Left) / (float)(this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
+            float[] yScaleFactors = new float[]
             {
-               (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue),
-               (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue)
+               (plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue),
+               (plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue)
             };
             // The fast path handles only all-linear, non-inverted axes. Any log or inverted axis
             // uses the Custom routines, which map each point per axis type.
             if (this.m_xAxis.AxisType == AxisType.Normal && this.m_yLeftAxis.AxisType == AxisType.Normal && this.m_yRightAxis.AxisType == AxisType.Normal)
             {
-               this.DrawAreaPlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
-               this.DrawBarPlots(Canvas, plotRectangle, num, array);
-               this.DrawLinePlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
+               this.DrawAreaPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
+               this.DrawBarPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors);
+               this.DrawLinePlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
             }
             else
             {
@@ -2139,19 +2133,19 @@ namespace Dratalin.GI
                // non-finite.
                if (this.m_xAxis.AxisType == AxisType.Log)
                {
-                  num = (float)(plotRectangle.Right - plotRectangle.Left) / (float)(System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue));
+                  xScaleFactor = (plotRectangle.Right - plotRectangle.Left) / (float)(System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue));
                }
                if (this.m_yLeftAxis.AxisType == AxisType.Log)
                {
-                  array[0] = (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yLeftAxis.MaxValue) - System.Math.Log10(this.m_yLeftAxis.MinValue));
+                  yScaleFactors[0] = (plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yLeftAxis.MaxValue) - System.Math.Log10(this.m_yLeftAxis.MinValue));
                }
                if (this.m_yRightAxis.AxisType == AxisType.Log)
                {
-                  array[1] = (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yRightAxis.MaxValue) - System.Math.Log10(this.m_yRightAxis.MinValue));
+                  yScaleFactors[1] = (plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yRightAxis.MaxValue) - System.Math.Log10(this.m_yRightAxis.MinValue));
                }
-               this.DrawCustomAreaPlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
-               this.DrawCustomBarPlots(Canvas, plotRectangle, num, array);
-               this.DrawCustomLinePlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
+               this.DrawCustomAreaPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
+               this.DrawCustomBarPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors);
+               this.DrawCustomLinePlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
             }
          }
          Canvas.Restore();
