@@ -1589,32 +1589,32 @@ namespace Dratalin.GI
          float deltaX = NewPoint.X - PreviousPoint.X;
          float deltaY = NewPoint.Y - PreviousPoint.Y;
          double xUnitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
-         double xShift = xUnitsPerPixel * deltaX;
+         double xAxisShift = xUnitsPerPixel * deltaX;
          double yUnitsPerPixel = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / this.m_plotRectangle.Height();
-         double yShift = yUnitsPerPixel * deltaY;
+         double yAxisShift = yUnitsPerPixel * deltaY;
          if (this.m_xAxis.AxisType != AxisType.Inverted)
          {
             // Dragging right shows earlier X, so the window moves down. On an inverted X axis the
             // sign flips.
-            this.m_xAxis.SetMax(this.m_xAxis.MaxValue - xShift);
-            this.m_xAxis.SetMin(this.m_xAxis.MinValue - xShift);
+            this.m_xAxis.SetMax(this.m_xAxis.MaxValue - xAxisShift);
+            this.m_xAxis.SetMin(this.m_xAxis.MinValue - xAxisShift);
          }
          else
          {
-            this.m_xAxis.SetMin(this.m_xAxis.MinValue + xShift);
-            this.m_xAxis.SetMax(this.m_xAxis.MaxValue + xShift);
+            this.m_xAxis.SetMin(this.m_xAxis.MinValue + xAxisShift);
+            this.m_xAxis.SetMax(this.m_xAxis.MaxValue + xAxisShift);
          }
          if (this.m_yLeftAxis.AxisType != AxisType.Inverted)
          {
             // Screen Y grows downward, so dragging down raises both Y limits and shows higher
             // values.
-            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + yShift);
-            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + yShift);
+            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + yAxisShift);
+            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + yAxisShift);
          }
          else
          {
-            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - yShift);
-            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - yShift);
+            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - yAxisShift);
+            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - yAxisShift);
          }
          // A scroll event is raised only for an axis that actually moved, so a purely horizontal
          // drag does not report a Y scroll.
@@ -1630,16 +1630,16 @@ namespace Dratalin.GI
          if (this.m_yRightAxis.Visible)
          {
             yUnitsPerPixel = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
-            yShift = yUnitsPerPixel * deltaY;
+            yAxisShift = yUnitsPerPixel * deltaY;
             if (this.m_yRightAxis.AxisType != AxisType.Inverted)
             {
-               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + yShift);
-               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + yShift);
+               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + yAxisShift);
+               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + yAxisShift);
             }
             else
             {
-               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - yShift);
-               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - yShift);
+               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - yAxisShift);
+               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - yAxisShift);
             }
             if (deltaY != 0f)
             {
@@ -1848,9 +1848,9 @@ namespace Dratalin.GI
             return 0.0;
          }
          double exponent = System.Math.Floor(System.Math.Log10(range));
-         double magnitude = System.Math.Pow(10.0, exponent);
-         double leadingDigit = System.Math.Floor(range / magnitude);
-         if (range / magnitude - leadingDigit > 0.5)
+         double power = System.Math.Pow(10.0, exponent);
+         double leadingDigit = System.Math.Floor(range / power);
+         if (range / power - leadingDigit > 0.5)
          {
             leadingDigit += 1.0;
          }
@@ -1858,7 +1858,7 @@ namespace Dratalin.GI
          {
             leadingDigit += 0.5;
          }
-         return leadingDigit * magnitude;
+         return leadingDigit * power;
       }
       /// <summary>
       /// Fits X exactly to the data range, with no rounding. Only finite X is expected here, since
@@ -2156,40 +2156,40 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawLinePlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num2;
-         double a;
+         double firstX;
+         double firstY;
          // Only points present in both X and Y are drawn.
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
-         if (num > 0)
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         if (pointCount > 0)
          {
-            double num3 = 0.0;
+            double centerOffset = 0.0;
             // Centring shifts every point half of the widest X step to the right, so points sit
             // mid-slot under centred labels. Example: X 0 to 10 over 11 points is a step of 1,
             // which at 40 px per unit is a 20 px shift.
             if (center)
             {
-               double num4 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num4 = System.Math.Max(num4, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num4 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num3 = (double)xScaleFactor * num4 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            int num6 = 0;
-            int num7 = 0;
+            int symbolHalfWidth = 0;
+            int symbolHalfHeight = 0;
             Android.Graphics.Bitmap bitmap = null;
-            double[] array = new double[]
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
-            bool flag = true;
+            bool connected = true;
             // Row of m_xVals for the current series. It goes up once per series but stops at the
             // last row, so a single shared row serves every series.
-            int num11 = 0;
+            int xRow = 0;
             using (Paint paint = new Paint())
             {
                paint.AntiAlias = true;
@@ -2199,7 +2199,7 @@ namespace Dratalin.GI
                   {
                      // Each series starts connected. NaN clears the flag, so the next valid point
                      // starts a new sub-path instead of drawing across the gap.
-                     flag = true;
+                     connected = true;
                      if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType != PlotType.Bar && this.m_Plots[i].PlotType != PlotType.Area)
                      {
                         if (this.m_Plots[i].PlotType != PlotType.Line)
@@ -2210,25 +2210,25 @@ namespace Dratalin.GI
                            bitmap = this.m_Plots[i].SymbolBitmap;
                            if (bitmap != null)
                            {
-                              num6 = bitmap.Width / 2;
-                              num7 = bitmap.Height / 2;
+                              symbolHalfWidth = bitmap.Width / 2;
+                              symbolHalfHeight = bitmap.Height / 2;
                            }
                         }
-                        num2 = (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num11, 0] - this.m_xAxis.MinValue);
-                        float num12 = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                        firstX = plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
+                        float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
                         // Screen Y grows downward, so values are measured up from the bottom
                         // relative to the minimum of that series' axis.
-                        a = (double)plotRectangle.Bottom - (double)num12 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                        firstY = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                         if (System.Double.IsNaN(this.m_yValues[i, 0]))
                         {
-                           flag = false;
+                           connected = false;
                         }
-                        double x = num2 + (double)num3;
-                        double y = a;
-                        Android.Graphics.PointF pointF2 = new Android.Graphics.PointF((float)((double)x - (double)num6), (float)((double)y - (double)num7));
+                        double x = firstX + centerOffset;
+                        double y = firstY;
+                        Android.Graphics.PointF firstSymbolPosition = new Android.Graphics.PointF((float)(x - symbolHalfWidth), (float)(y - symbolHalfHeight));
                         if (this.m_Plots[i].PlotType != PlotType.Line)
                         {
-                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, pointF2.X, pointF2.Y);
+                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, firstSymbolPosition.X, firstSymbolPosition.Y);
                         }
                         // Without alarms, the whole series is one path with a single stroke.
                         if (!this.m_Plots[i].LowAlarmEnable && !this.m_Plots[i].HighAlarmEnable)
@@ -2237,21 +2237,21 @@ namespace Dratalin.GI
                            Android.Graphics.Color color = this.m_Plots[i].Color;
                            path.Reset();
                            path.MoveTo((float)x, (float)y);
-                           for (int j = 1; j < num; j++)
+                           for (int j = 1; j < pointCount; j++)
                            {
-                              x = (double)num3 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num11, j] - this.m_xAxis.MinValue);
+                              x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                               if (System.Double.IsNaN(this.m_yValues[i, j]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 y = (double)plotRectangle.Bottom - (double)num12 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
-                                 if (flag)
+                                 y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)((double)x - (double)num6), (float)((double)y - (double)num7));
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)(x - symbolHalfWidth), (float)(y - symbolHalfHeight));
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
@@ -2265,83 +2265,83 @@ namespace Dratalin.GI
                                     path.MoveTo((float)x, (float)y);
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)((double)x - (double)num6), (float)((double)y - (double)num7));
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)(x - symbolHalfWidth), (float)(y - symbolHalfHeight));
                                     }
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                            paint.SetStyle(Paint.Style.Stroke);
                            paint.Color = color;
-                           paint.StrokeWidth = (float)lineWidth;
+                           paint.StrokeWidth = lineWidth;
                            Canvas.DrawPath(path, paint);
                         }
                         else
                         {
-                           float num13;
+                           float lowAlarmY;
                            if (this.m_Plots[i].LowAlarmEnable)
                            {
                               // Pixel Y of the low alarm value. When disabled, it sits just below
                               // the plot, so no visible point counts as low.
-                              num13 = plotRectangle.Bottom - (float)((double)num12 * (this.m_Plots[i].LowAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                              lowAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].LowAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                            }
                            else
                            {
-                              num13 = plotRectangle.Bottom + 1f;
+                              lowAlarmY = plotRectangle.Bottom + 1f;
                            }
-                           float num14;
+                           float highAlarmY;
                            if (this.m_Plots[i].HighAlarmEnable)
                            {
-                              num14 = plotRectangle.Bottom - (float)((double)num12 * (this.m_Plots[i].HighAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                              highAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].HighAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                            }
                            else
                            {
                               // A disabled high alarm sits just above the plot, so no visible
                               // point counts as high.
-                              num14 = plotRectangle.Top - 1f;
+                              highAlarmY = plotRectangle.Top - 1f;
                            }
-                           Android.Graphics.Color color3 = this.m_Plots[i].Color;
+                           Android.Graphics.Color plotColor = this.m_Plots[i].Color;
                            Android.Graphics.Color lowAlarmColor = this.m_Plots[i].LowAlarmColor;
-                           Android.Graphics.Color color4 = this.m_Plots[i].HighAlarmColor;
-                           int lineWidth2 = this.m_Plots[i].LineWidth;
-                           for (int k = 1; k < num; k++)
+                           Android.Graphics.Color highAlarmColor = this.m_Plots[i].HighAlarmColor;
+                           int lineWidth = this.m_Plots[i].LineWidth;
+                           for (int k = 1; k < pointCount; k++)
                            {
                               // The previous point is captured before x and y are advanced, so
                               // each pass draws one segment.
-                              Android.Graphics.PointF point = new Android.Graphics.PointF((float)x, (float)y);
-                              x = (double)num3 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num11, k] - this.m_xAxis.MinValue);
+                              Android.Graphics.PointF previousPoint = new Android.Graphics.PointF((float)x, (float)y);
+                              x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, k] - this.m_xAxis.MinValue);
                               if (System.Double.IsNaN(this.m_yValues[i, k]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 y = (double)plotRectangle.Bottom - (double)num12 * (this.m_yValues[i, k] - array[this.m_Plots[i].YAxisIndex]);
-                                 Android.Graphics.PointF pointF3 = new Android.Graphics.PointF((float)x, (float)y);
-                                 if (flag)
+                                 y = plotRectangle.Bottom - yScale * (this.m_yValues[i, k] - axisMinimums[this.m_Plots[i].YAxisIndex]);
+                                 Android.Graphics.PointF currentPoint = new Android.Graphics.PointF((float)x, (float)y);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF4 = new Android.Graphics.PointF(pointF3.X - (float)num6, pointF3.Y - (float)num7);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF4.X, pointF4.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
-                                       this.DrawAlarmLine(Canvas, color3, lowAlarmColor, color4, lineWidth2, point, pointF3, num13, num14, AxisType.Normal);
+                                       this.DrawAlarmLine(Canvas, plotColor, lowAlarmColor, highAlarmColor, lineWidth, previousPoint, currentPoint, lowAlarmY, highAlarmY, AxisType.Normal);
                                     }
                                  }
                                  else if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                  {
-                                    Android.Graphics.PointF pointF5 = new Android.Graphics.PointF(pointF3.X - (float)num6, pointF3.Y - (float)num7);
-                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF5.X, pointF5.Y);
+                                    Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                         }
                      }
                      // The next series uses the next X row, stopping at the last row.
-                     num11 = System.Math.Min(num11 + 1, this.m_xVals.GetLength(0) - 1);
+                     xRow = System.Math.Min(xRow + 1, this.m_xVals.GetLength(0) - 1);
                   }
                }
             }
@@ -2354,40 +2354,40 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawCustomLinePlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num4 = (double)plotRectangle.Left;
-         double num5 = (double)plotRectangle.Bottom;
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         double firstX = plotRectangle.Left;
+         double firstY = plotRectangle.Bottom;
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
 
-         if (num > 0)
+         if (pointCount > 0)
          {
-            double num2 = 0.0;
+            double centerOffset = 0.0;
             if (center)
             {
-               double num3 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num3 = System.Math.Max(num3, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num3 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num2 = (double)xScaleFactor * num3 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            int num7 = 0;
-            int num8 = 0;
+            int symbolHalfWidth = 0;
+            int symbolHalfHeight = 0;
             Android.Graphics.Bitmap bitmap = null;
-            bool flag = true;
-            double[] array = new double[]
+            bool connected = true;
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
-            AxisType[] array2 = new AxisType[]
+            AxisType[] axisTypes = new AxisType[]
             {
                this.m_yLeftAxis.AxisType,
                this.m_yRightAxis.AxisType
             };
-            int num12 = 0;
+            int xRow = 0;
             using (Paint paint = new Paint())
             {
                paint.AntiAlias = true;
@@ -2395,7 +2395,7 @@ namespace Dratalin.GI
                {
                   for (int i = 0; i < this.m_plotCount; i++)
                   {
-                     flag = true;
+                     connected = true;
                      if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType != PlotType.Bar && this.m_Plots[i].PlotType != PlotType.Area)
                      {
                         if (this.m_Plots[i].PlotType != PlotType.Line)
@@ -2404,54 +2404,54 @@ namespace Dratalin.GI
                            bitmap = this.m_Plots[i].SymbolBitmap;
                            if (bitmap != null)
                            {
-                              num7 = bitmap.Width / 2;
-                              num8 = bitmap.Height / 2;
+                              symbolHalfWidth = bitmap.Width / 2;
+                              symbolHalfHeight = bitmap.Height / 2;
                            }
                         }
                         switch (this.m_xAxis.AxisType)
                         {
                            case AxisType.Normal:
-                              num4 = (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num12, 0] - this.m_xAxis.MinValue);
+                              firstX = plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                               break;
                            case AxisType.Inverted:
-                              num4 = (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num12, 0] - this.m_xAxis.MinValue);
+                              firstX = plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                               break;
                            case AxisType.Log:
                               // A value of zero or below cannot be shown on a log axis. The first
                               // point then keeps the plot edge set above.
-                              if (this.m_xVals[num12, 0] > 0.0)
+                              if (this.m_xVals[xRow, 0] > 0.0)
                               {
-                                 num4 = (double)plotRectangle.Left + (double)(float)((double)xScaleFactor * (System.Math.Log10(this.m_xVals[num12, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
+                                 firstX = plotRectangle.Left + (double)(float)(xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
                               }
                               break;
                         }
-                        float num13 = yScaleFactor[this.m_Plots[i].YAxisIndex];
-                        switch (array2[this.m_Plots[i].YAxisIndex])
+                        float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                        switch (axisTypes[this.m_Plots[i].YAxisIndex])
                         {
                            case AxisType.Normal:
-                              num5 = (double)plotRectangle.Bottom - (double)num13 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                              firstY = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Inverted:
-                              num5 = (double)plotRectangle.Top + (double)num13 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                              firstY = plotRectangle.Top + yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Log:
                               if (this.m_yValues[i, 0] > 0.0)
                               {
-                                 num5 = (double)plotRectangle.Bottom - (double)num13 * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                 firstY = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                               }
                               break;
                         }
                         if (System.Double.IsNaN(this.m_yValues[i, 0]))
                         {
-                           flag = false;
+                           connected = false;
                         }
-                        double x = num4 + (double)num2;
-                        double y = num5;
-                        Android.Graphics.PointF pointF = new Android.Graphics.PointF((float)x, (float)y);
+                        double x = firstX + centerOffset;
+                        double y = firstY;
+                        Android.Graphics.PointF firstPoint = new Android.Graphics.PointF((float)x, (float)y);
                         if (this.m_Plots[i].PlotType != PlotType.Line)
                         {
-                           Android.Graphics.PointF pointF2 = new Android.Graphics.PointF((float)((double)pointF.X - (double)num7), (float)((double)pointF.Y - (double)num8));
-                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, (float)pointF2.X, (float)pointF2.Y);
+                           Android.Graphics.PointF firstSymbolPosition = new Android.Graphics.PointF((float)((double)firstPoint.X - symbolHalfWidth), (float)((double)firstPoint.Y - symbolHalfHeight));
+                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, firstSymbolPosition.X, firstSymbolPosition.Y);
                         }
                         if (!this.m_Plots[i].LowAlarmEnable && !this.m_Plots[i].HighAlarmEnable)
                         {
@@ -2459,63 +2459,63 @@ namespace Dratalin.GI
                            int lineWidth = this.m_Plots[i].LineWidth;
                            path.Reset();
                            path.MoveTo((float)x, (float)y);
-                           for (int j = 1; j < num; j++)
+                           for (int j = 1; j < pointCount; j++)
                            {
                               switch (this.m_xAxis.AxisType)
                               {
                                  case AxisType.Normal:
-                                    x = (double)num2 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num12, j] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Inverted:
-                                    x = (double)num2 + (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num12, j] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Log:
                                     // Values of zero or below on a log X axis are pinned to the
                                     // left edge.
-                                    if (this.m_xVals[num12, j] > 0.0)
+                                    if (this.m_xVals[xRow, j] > 0.0)
                                     {
-                                       x = (double)plotRectangle.Left + (double)xScaleFactor * (System.Math.Log10(this.m_xVals[num12, j]) - System.Math.Log10(this.m_xAxis.MinValue));
+                                       x = plotRectangle.Left + xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, j]) - System.Math.Log10(this.m_xAxis.MinValue));
                                     }
                                     else
                                     {
-                                       x = (double)plotRectangle.Left;
+                                       x = plotRectangle.Left;
                                     }
                                     break;
                               }
                               if (System.Double.IsNaN(this.m_yValues[i, j]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 switch (array2[this.m_Plots[i].YAxisIndex])
+                                 switch (axisTypes[this.m_Plots[i].YAxisIndex])
                                  {
                                     case AxisType.Normal:
-                                       y = (double)plotRectangle.Bottom - (double)num13 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Inverted:
-                                       y = (double)plotRectangle.Top + (double)num13 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Top + yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Log:
                                        if (this.m_yValues[i, j] > 0.0)
                                        {
-                                          y = (double)plotRectangle.Bottom - (double)num13 * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                          y = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                                        }
                                        else
                                        {
                                           // Values of zero or below on a log Y axis are pinned to
                                           // the bottom edge.
-                                          y = (double)plotRectangle.Bottom;
+                                          y = plotRectangle.Bottom;
                                        }
                                        break;
                                  }
-                                 Android.Graphics.PointF pointF3 = new Android.Graphics.PointF((float)x, (float)y);
-                                 if (flag)
+                                 Android.Graphics.PointF currentPoint = new Android.Graphics.PointF((float)x, (float)y);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF4 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF4.X, pointF4.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
@@ -2527,139 +2527,139 @@ namespace Dratalin.GI
                                     path.MoveTo((float)x, (float)y);
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF5 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF5.X, pointF5.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                            paint.SetStyle(Paint.Style.Stroke);
                            paint.Color = color;
-                           paint.StrokeWidth = (float)lineWidth;
+                           paint.StrokeWidth = lineWidth;
                            Canvas.DrawPath(path, paint);
                         }
                         else
                         {
                            // Initialize to bottom
-                           float num16 = plotRectangle.Bottom + 1f;
+                           float lowAlarmY = plotRectangle.Bottom + 1f;
                            if (this.m_Plots[i].LowAlarmEnable)
                            {
-                              switch (array2[this.m_Plots[i].YAxisIndex])
+                              switch (axisTypes[this.m_Plots[i].YAxisIndex])
                               {
                                  case AxisType.Normal:
-                                    num16 = plotRectangle.Bottom - (float)((double)num13 * (this.m_Plots[i].LowAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    lowAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].LowAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Inverted:
-                                    num16 = plotRectangle.Top + (float)((double)num13 * (this.m_Plots[i].LowAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    lowAlarmY = plotRectangle.Top + (float)(yScale * (this.m_Plots[i].LowAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Log:
                                     if (this.m_Plots[i].LowAlarmValue > 0.0)
                                     {
-                                       num16 = plotRectangle.Bottom - (float)((double)num13 * (System.Math.Log10(this.m_Plots[i].LowAlarmValue) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex])));
+                                       lowAlarmY = plotRectangle.Bottom - (float)(yScale * (System.Math.Log10(this.m_Plots[i].LowAlarmValue) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex])));
                                     }
                                     break;
                               }
                            }
-                           float num17 = plotRectangle.Top - 1f;
+                           float highAlarmY = plotRectangle.Top - 1f;
                            if (this.m_Plots[i].HighAlarmEnable)
                            {
-                              switch (array2[this.m_Plots[i].YAxisIndex])
+                              switch (axisTypes[this.m_Plots[i].YAxisIndex])
                               {
                                  case AxisType.Normal:
-                                    num17 = plotRectangle.Bottom - (float)((double)num13 * (this.m_Plots[i].HighAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    highAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].HighAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Inverted:
-                                    num17 = plotRectangle.Top + (float)((double)num13 * (this.m_Plots[i].HighAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    highAlarmY = plotRectangle.Top + (float)(yScale * (this.m_Plots[i].HighAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Log:
                                     if (this.m_Plots[i].HighAlarmValue > 0.0)
                                     {
-                                       num17 = plotRectangle.Bottom - (float)((double)num13 * (System.Math.Log10(this.m_Plots[i].HighAlarmValue) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex])));
+                                       highAlarmY = plotRectangle.Bottom - (float)(yScale * (System.Math.Log10(this.m_Plots[i].HighAlarmValue) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex])));
                                     }
                                     break;
                               }
                            }
-                           Android.Graphics.Color color4 = this.m_Plots[i].Color;
+                           Android.Graphics.Color plotColor = this.m_Plots[i].Color;
                            Android.Graphics.Color lowAlarmColor = this.m_Plots[i].LowAlarmColor;
-                           Android.Graphics.Color color5 = this.m_Plots[i].HighAlarmColor;
-                           int lineWidth2 = this.m_Plots[i].LineWidth;
-                           for (int k = 1; k < num; k++)
+                           Android.Graphics.Color highAlarmColor = this.m_Plots[i].HighAlarmColor;
+                           int lineWidth = this.m_Plots[i].LineWidth;
+                           for (int k = 1; k < pointCount; k++)
                            {
-                              Android.Graphics.PointF point = new Android.Graphics.PointF((float)x, (float)y);
+                              Android.Graphics.PointF previousPoint = new Android.Graphics.PointF((float)x, (float)y);
                               switch (this.m_xAxis.AxisType)
                               {
                                  case AxisType.Normal:
-                                    x = (double)num2 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num12, k] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, k] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Inverted:
-                                    x = (double)num2 + (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num12, k] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, k] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Log:
-                                    if (this.m_xVals[num12, k] > 0.0)
+                                    if (this.m_xVals[xRow, k] > 0.0)
                                     {
-                                       x = (double)plotRectangle.Left + (double)xScaleFactor * (System.Math.Log10(this.m_xVals[num12, k]) - System.Math.Log10(this.m_xAxis.MinValue));
+                                       x = plotRectangle.Left + xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, k]) - System.Math.Log10(this.m_xAxis.MinValue));
                                     }
                                     else
                                     {
-                                       x = (double)plotRectangle.Left;
+                                       x = plotRectangle.Left;
                                     }
                                     break;
                               }
                               if (System.Double.IsNaN(this.m_yValues[i, k]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 switch (array2[this.m_Plots[i].YAxisIndex])
+                                 switch (axisTypes[this.m_Plots[i].YAxisIndex])
                                  {
                                     case AxisType.Normal:
-                                       y = (double)plotRectangle.Bottom - (double)num13 * (this.m_yValues[i, k] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Bottom - yScale * (this.m_yValues[i, k] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Inverted:
-                                       y = (double)plotRectangle.Top + (double)num13 * (this.m_yValues[i, k] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Top + yScale * (this.m_yValues[i, k] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Log:
                                        if (this.m_yValues[i, k] > 0.0)
                                        {
-                                          y = (double)plotRectangle.Bottom - (double)num13 * (System.Math.Log10(this.m_yValues[i, k]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                          y = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, k]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                                        }
                                        else
                                        {
-                                          y = (double)plotRectangle.Bottom;
+                                          y = plotRectangle.Bottom;
                                        }
                                        break;
                                  }
-                                 Android.Graphics.PointF pointF3 = new Android.Graphics.PointF((float)x, (float)y);
-                                 if (flag)
+                                 Android.Graphics.PointF currentPoint = new Android.Graphics.PointF((float)x, (float)y);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF6 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)pointF6.X, (float)pointF6.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
                                        // The axis type is passed along because on an inverted axis
                                        // a low alarm lies above the high one on screen, which
                                        // flips every comparison.
-                                       this.DrawAlarmLine(Canvas, color4, lowAlarmColor, color5, lineWidth2, point, pointF3, num16, num17, array2[this.m_Plots[i].YAxisIndex]);
+                                       this.DrawAlarmLine(Canvas, plotColor, lowAlarmColor, highAlarmColor, lineWidth, previousPoint, currentPoint, lowAlarmY, highAlarmY, axisTypes[this.m_Plots[i].YAxisIndex]);
                                     }
                                  }
                                  else if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                  {
-                                    Android.Graphics.PointF pointF7 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)pointF7.X, (float)pointF7.Y);
+                                    Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                         }
                      }
                      // The same rule as the fast path: one X row per series, clamped to the last
                      // row.
-                     num12 = System.Math.Min(num12 + 1, this.m_xVals.GetLength(0) - 1);
+                     xRow = System.Math.Min(xRow + 1, this.m_xVals.GetLength(0) - 1);
                   }
                }
             }
