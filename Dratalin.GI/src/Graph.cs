@@ -2671,64 +2671,62 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawAreaPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num2;
+         double firstX;
          double y;
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
-         if (num > 0)
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         if (pointCount > 0)
          {
-            double num3 = 0.0;
+            double centerOffset = 0.0;
             if (center)
             {
-               double num4 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num4 = System.Math.Max(num4, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num4 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num3 = (double)xScaleFactor * num4 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            double[] array = new double[]
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
             // Polygon layout: bottom-right corner, bottom-left corner, then one vertex per point.
             // Example: 5 points give 7 vertices.
-            Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
-            graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
-            graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
+            Android.Graphics.Point[] vertices = new Android.Graphics.Point[this.m_numberOfPoints + 2];
+            vertices[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+            vertices[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
                // Series i uses X row i, or the last row when there are fewer rows.
-               int num6 = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
+               int xRow = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
                {
-                  num2 = (double)plotRectangle.Left + 1.0 + (double)xScaleFactor * (this.m_xVals[num6, 0] - this.m_xAxis.MinValue);
-                  float num7 = yScaleFactor[this.m_Plots[i].YAxisIndex];
-                  y = (double)plotRectangle.Bottom - (double)num7 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                  firstX = plotRectangle.Left + 1.0 + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
+                  float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                  y = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                   Android.Graphics.Color color = this.m_Plots[i].Color;
-                  double x = num2 + num3;
-                  double y2 = y;
-                  graphicsPath[2] = new Android.Graphics.Point((int)x, (int)y2);
-                  for (int j = 1; j < num; j++)
+                  double x = firstX + centerOffset;
+                  vertices[2] = new Android.Graphics.Point((int)x, (int)y);
+                  for (int j = 1; j < pointCount; j++)
                   {
-                     x = (double)num3 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num6, j] - this.m_xAxis.MinValue);
+                     x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                      if (System.Double.IsNaN(this.m_yValues[i, j]))
                      {
                         // A NaN point repeats the previous vertex, so the outline bridges the gap
                         // instead of dropping to the bottom.
-                        graphicsPath[j + 2] = graphicsPath[j + 1];
+                        vertices[j + 2] = vertices[j + 1];
                      }
                      else
                      {
-                        y = (double)plotRectangle.Bottom - (double)num7 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
-                        y2 = y;
-                        graphicsPath[j + 2] = new Android.Graphics.Point((int)x, (int)y2);
+                        y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
+                        vertices[j + 2] = new Android.Graphics.Point((int)x, (int)y);
                      }
                   }
-                  GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
+                  GraphicsHelper.FillPolygon(Canvas, vertices, color, true);
                }
             }
          }
@@ -2739,137 +2737,137 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawCustomAreaPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num4 = (double)plotRectangle.Left;
-         double num5 = (double)plotRectangle.Bottom;
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
-         if (num > 0)
+         double firstX = plotRectangle.Left;
+         double firstY = plotRectangle.Bottom;
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         if (pointCount > 0)
          {
-            double num2 = 0.0;
+            double centerOffset = 0.0;
             if (center)
             {
-               double num3 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num3 = System.Math.Max(num3, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num3 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num2 = (double)xScaleFactor * num3 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            double[] array = new double[]
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
-            AxisType[] array2 = new AxisType[]
+            AxisType[] axisTypes = new AxisType[]
             {
                this.m_yLeftAxis.AxisType,
                this.m_yRightAxis.AxisType
             };
             // The vertex buffer is shared by all series. Vertices beyond the points drawn keep
             // values from an earlier series or stay at (0,0).
-            Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
-            graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
-            graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
+            Android.Graphics.Point[] vertices = new Android.Graphics.Point[this.m_numberOfPoints + 2];
+            vertices[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+            vertices[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
             // On an inverted X axis the points run from right to left, so the two corners swap
             // and the outline does not cross itself.
             if (this.m_xAxis.AxisType == AxisType.Inverted)
             {
-               graphicsPath[0] = graphicsPath[1];
-               graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+               vertices[0] = vertices[1];
+               vertices[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             }
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
                // Series i uses X row i, or the last row when there are fewer rows.
-               int num7 = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
+               int xRow = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
                {
                   switch (this.m_xAxis.AxisType)
                   {
                      case AxisType.Normal:
-                        num4 = (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num7, 0] - this.m_xAxis.MinValue);
+                        firstX = plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                         break;
                      case AxisType.Inverted:
-                        num4 = (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num7, 0] - this.m_xAxis.MinValue);
+                        firstX = plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                         break;
                      case AxisType.Log:
-                        if (this.m_xVals[num7, 0] > 0.0)
+                        if (this.m_xVals[xRow, 0] > 0.0)
                         {
-                           num4 = (double)plotRectangle.Left + (double)(float)((double)xScaleFactor * (System.Math.Log10(this.m_xVals[num7, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
+                           firstX = plotRectangle.Left + (double)(float)(xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
                         }
                         break;
                   }
-                  float num8 = yScaleFactor[this.m_Plots[i].YAxisIndex];
-                  switch (array2[this.m_Plots[i].YAxisIndex])
+                  float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                  switch (axisTypes[this.m_Plots[i].YAxisIndex])
                   {
                      case AxisType.Normal:
-                        num5 = (double)plotRectangle.Bottom - (double)num8 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                        firstY = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                         break;
                      case AxisType.Inverted:
-                        num5 = (double)plotRectangle.Top + (double)num8 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                        firstY = plotRectangle.Top + yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                         break;
                      case AxisType.Log:
                         if (this.m_yValues[i, 0] > 0.0)
                         {
-                           num5 = (double)plotRectangle.Bottom - (double)num8 * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                           firstY = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                         }
                         break;
                   }
                   Android.Graphics.Color color = this.m_Plots[i].Color;
-                  double x = num4 + num2;
-                  double y = num5;
-                  graphicsPath[2] = new Android.Graphics.Point((int)x, (int)y);
-                  for (int j = 1; j < num; j++)
+                  double x = firstX + centerOffset;
+                  double y = firstY;
+                  vertices[2] = new Android.Graphics.Point((int)x, (int)y);
+                  for (int j = 1; j < pointCount; j++)
                   {
                      switch (this.m_xAxis.AxisType)
                      {
                         case AxisType.Normal:
-                           x = (double)num2 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num7, j] - this.m_xAxis.MinValue);
+                           x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                            break;
                         case AxisType.Inverted:
-                           x = (double)num2 + (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num7, j] - this.m_xAxis.MinValue);
+                           x = centerOffset + plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                            break;
                         case AxisType.Log:
-                           if (this.m_xVals[num7, j] > 0.0)
+                           if (this.m_xVals[xRow, j] > 0.0)
                            {
-                              x = (double)plotRectangle.Left + (double)xScaleFactor * (System.Math.Log10(this.m_xVals[num7, j]) - System.Math.Log10(this.m_xAxis.MinValue));
+                              x = plotRectangle.Left + xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, j]) - System.Math.Log10(this.m_xAxis.MinValue));
                            }
                            else
                            {
-                              x = (double)plotRectangle.Left;
+                              x = plotRectangle.Left;
                            }
                            break;
                      }
                      if (System.Double.IsNaN(this.m_yValues[i, j]))
                      {
-                        graphicsPath[j + 2] = graphicsPath[j + 1];
+                        vertices[j + 2] = vertices[j + 1];
                      }
                      else
                      {
-                        switch (array2[this.m_Plots[i].YAxisIndex])
+                        switch (axisTypes[this.m_Plots[i].YAxisIndex])
                         {
                            case AxisType.Normal:
-                              y = (double)plotRectangle.Bottom - (double)num8 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                              y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Inverted:
-                              y = (double)plotRectangle.Top + (double)num8 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                              y = plotRectangle.Top + yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Log:
                               if (this.m_yValues[i, j] > 0.0)
                               {
-                                 y = (double)plotRectangle.Bottom - (double)num8 * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                 y = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                               }
                               else
                               {
-                                 y = (double)plotRectangle.Bottom;
+                                 y = plotRectangle.Bottom;
                               }
                               break;
                         }
-                        graphicsPath[j + 2] = new Android.Graphics.Point((int)x, (int)y);
+                        vertices[j + 2] = new Android.Graphics.Point((int)x, (int)y);
                      }
                   }
-                  GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
+                  GraphicsHelper.FillPolygon(Canvas, vertices, color, true);
                }
             }
          }
@@ -2880,121 +2878,121 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawBarPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor)
       {
-         int num = 0;
+         int visibleBarPlots = 0;
          for (int i = 0; i < this.m_plotCount; i++)
          {
             if (this.m_Plots[i].PlotType == PlotType.Bar && this.m_Plots[i].Visible)
             {
-               num++;
+               visibleBarPlots++;
             }
          }
          // The default slot count is the number of major ticks plus one. It is replaced below when
          // X has a usable step.
-         int num2 = this.m_xAxis.MajorTickCount + 1;
-         double x = this.m_xVals[0, 0];
-         double x2 = this.m_xVals[0, m_numberOfPoints - 1];
-         int num3 = 0;
-         double num4 = x2 - x;
+         int slotCount = this.m_xAxis.MajorTickCount + 1;
+         double firstXValue = this.m_xVals[0, 0];
+         double lastXValue = this.m_xVals[0, m_numberOfPoints - 1];
+         int firstIndex = 0;
+         double xStep = lastXValue - firstXValue;
          if (this.m_numberOfPoints > 1)
          {
             // Assumes evenly spaced X in row 0. Example: X 0 to 9 over 10 points is a step of 1,
             // so a window from 2 to 7 gives 5 slots, starting at index 2.
-            num4 = (x2 - x) / (double)(this.m_numberOfPoints - 1);
-            if (num4 > 0.0)
+            xStep = (lastXValue - firstXValue) / (this.m_numberOfPoints - 1);
+            if (xStep > 0.0)
             {
-               num2 = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / num4);
+               slotCount = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / xStep);
                if (this.m_xAxis.CenterLabels)
                {
                   // Centred labels need one more slot, so the last point gets a full slot.
-                  num2++;
+                  slotCount++;
                }
-               num3 = (int)((this.m_xAxis.MinValue - x) / num4);
+               firstIndex = (int)((this.m_xAxis.MinValue - firstXValue) / xStep);
             }
          }
-         if (num2 > 0)
+         if (slotCount > 0)
          {
-            int num5 = 0;
-            Android.Graphics.Color[] array = new Android.Graphics.Color[this.m_plotCount];
+            int barsPerSlot = 0;
+            Android.Graphics.Color[] colors = new Android.Graphics.Color[this.m_plotCount];
             for (int j = 0; j < this.m_plotCount; j++)
             {
-               array[j] = this.m_Plots[j].Color;
+               colors[j] = this.m_Plots[j].Color;
                if (this.m_Plots[j].PlotType == PlotType.Bar && this.m_Plots[j].Visible)
                {
-                  num5++;
+                  barsPerSlot++;
                }
             }
-            if (num5 > 0)
+            if (barsPerSlot > 0)
             {
                // The slot width is the plot width over slots times bar series. Example: 600 px, 10
                // slots and 2 bar series give 30 px per bar, drawn 27 px wide so bars have a 3 px
                // gap.
-               double num6 = (double)(plotRectangle.Right - plotRectangle.Left) / (double)(num2 * num5);
-               float num7 = (float)System.Math.Ceiling(num6) - 3f;
-               double num8 = (double)plotRectangle.Left;
+               double barSpacing = (double)(plotRectangle.Right - plotRectangle.Left) / (slotCount * barsPerSlot);
+               float barWidth = (float)System.Math.Ceiling(barSpacing) - 3f;
+               double barPosition = plotRectangle.Left;
                // Baseline pixel for the value zero on each axis. Example: bottom at 500, 2 px per
                // unit and axis minimum -10 give a baseline at 480.
-               float[] array2 = new float[]
+               float[] baselines = new float[]
             {
-               (float)((double)plotRectangle.Bottom + (double)yScaleFactor[0] * this.m_yLeftAxis.MinValue),
-               (float)((double)plotRectangle.Bottom + (double)yScaleFactor[1] * this.m_yRightAxis.MinValue)
+               (float)(plotRectangle.Bottom + yScaleFactor[0] * this.m_yLeftAxis.MinValue),
+               (float)(plotRectangle.Bottom + yScaleFactor[1] * this.m_yRightAxis.MinValue)
             };
                int k = 0;
-               while (k < num2)
+               while (k < slotCount)
                {
                   // Slots before the first data point are skipped. The running X position still
                   // moves by one slot's worth of bars for each skipped slot.
-                  if (k + num3 >= 0)
+                  if (k + firstIndex >= 0)
                   {
                      // Stops once the data runs out, so the remaining slots stay empty.
-                     if (k + num3 >= this.m_numberOfPoints)
+                     if (k + firstIndex >= this.m_numberOfPoints)
                      {
                         break;
                      }
-                     int num9 = 0;
+                     int barInSlot = 0;
                      for (int l = 0; l < this.m_plotCount; l++)
                      {
                         if (this.m_Plots[l].PlotType == PlotType.Bar && this.m_Plots[l].Visible)
                         {
-                           float x3 = (float)System.Math.Ceiling(num8);
-                           num8 += num6;
-                           float num10;
-                           if (System.Double.IsNaN(this.m_yValues[l, k + num3]))
+                           float barLeft = (float)System.Math.Ceiling(barPosition);
+                           barPosition += barSpacing;
+                           float barHeight;
+                           if (System.Double.IsNaN(this.m_yValues[l, k + firstIndex]))
                            {
                               // A NaN bar gets zero height and is then drawn as a 1 px line, so
                               // its slot stays visible.
-                              num10 = 0f;
+                              barHeight = 0f;
                            }
                            else
                            {
-                              num10 = (float)((double)yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + num3]);
+                              barHeight = (float)(yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + firstIndex]);
                            }
-                           float num12 = array2[this.m_Plots[l].YAxisIndex] - num10;
+                           float barTop = baselines[this.m_Plots[l].YAxisIndex] - barHeight;
                            // A bar whose top would come within 2 px of the plot bottom is lifted 2
                            // px, so it clears the border line.
-                           if ((float)plotRectangle.Bottom - num12 <= 2f)
+                           if (plotRectangle.Bottom - barTop <= 2f)
                            {
-                              num12 -= 2f;
+                              barTop -= 2f;
                            }
-                           if (num10 == 0f)
+                           if (barHeight == 0f)
                            {
-                              num10 = 1f;
+                              barHeight = 1f;
                            }
                            // Negative values give a negative height. The height is flipped and the
                            // top moved up by it, so the bar hangs below the baseline.
-                           if (num10 < 0f)
+                           if (barHeight < 0f)
                            {
-                              num10 = -num10;
-                              num12 -= num10;
+                              barHeight = -barHeight;
+                              barTop -= barHeight;
                            }
-                           GraphicsHelper.FillRectangle(Canvas, x3, num12, num7, num10, array[l]);
-                           GraphicsHelper.DrawRectangle(Canvas, x3, num12, num7, num10, Android.Graphics.Color.Black, 1f);
-                           num9++;
+                           GraphicsHelper.FillRectangle(Canvas, barLeft, barTop, barWidth, barHeight, colors[l]);
+                           GraphicsHelper.DrawRectangle(Canvas, barLeft, barTop, barWidth, barHeight, Android.Graphics.Color.Black, 1f);
+                           barInSlot++;
                         }
                      }
                      k++;
                      continue;
                   }
-                  num8 += (double)num * num6;
+                  barPosition += visibleBarPlots * barSpacing;
                   k++;
                }
             }
@@ -3006,159 +3004,159 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawCustomBarPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor)
       {
-         int num = 0;
+         int visibleBarPlots = 0;
          for (int i = 0; i < this.m_plotCount; i++)
          {
             if (this.m_Plots[i].PlotType == PlotType.Bar && this.m_Plots[i].Visible)
             {
-               num++;
+               visibleBarPlots++;
             }
          }
-         int num2 = this.m_xAxis.MajorTickCount + 1;
-         double x = (double)this.m_xVals[0, 0];
-         double x2 = (double)this.m_xVals[0, m_numberOfPoints - 1];
-         int num3 = 0;
-         double num4 = x2 - x;
+         int slotCount = this.m_xAxis.MajorTickCount + 1;
+         double firstXValue = this.m_xVals[0, 0];
+         double lastXValue = this.m_xVals[0, m_numberOfPoints - 1];
+         int firstIndex = 0;
+         double xStep = lastXValue - firstXValue;
          if (this.m_numberOfPoints > 1)
          {
-            num4 = (x2 - x) / (double)(this.m_numberOfPoints - 1);
-            if (num4 > 0.0)
+            xStep = (lastXValue - firstXValue) / (this.m_numberOfPoints - 1);
+            if (xStep > 0.0)
             {
-               num2 = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / num4);
+               slotCount = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / xStep);
                if (this.m_xAxis.CenterLabels)
                {
-                  num2++;
+                  slotCount++;
                }
-               num3 = (int)((this.m_xAxis.MinValue - x) / num4);
+               firstIndex = (int)((this.m_xAxis.MinValue - firstXValue) / xStep);
             }
          }
-         if (num2 > 0)
+         if (slotCount > 0)
          {
-            int num5 = 0;
-            Android.Graphics.Color[] array = new Android.Graphics.Color[this.m_plotCount];
+            int barsPerSlot = 0;
+            Android.Graphics.Color[] colors = new Android.Graphics.Color[this.m_plotCount];
             for (int j = 0; j < this.m_plotCount; j++)
             {
-               array[j] = this.m_Plots[j].Color;
+               colors[j] = this.m_Plots[j].Color;
                if (this.m_Plots[j].PlotType == PlotType.Bar && this.m_Plots[j].Visible)
                {
-                  num5++;
+                  barsPerSlot++;
                }
             }
-            if (num5 > 0)
+            if (barsPerSlot > 0)
             {
-               double num6 = (double)(plotRectangle.Right - plotRectangle.Left) / (double)(num2 * num5);
-               float num7 = (float)System.Math.Ceiling(num6) - 3f;
-               double num8 = (double)plotRectangle.Left;
-               float[] array2 = new float[]
+               double barSpacing = (double)(plotRectangle.Right - plotRectangle.Left) / (slotCount * barsPerSlot);
+               float barWidth = (float)System.Math.Ceiling(barSpacing) - 3f;
+               double barPosition = plotRectangle.Left;
+               float[] baselines = new float[]
             {
-               (float)plotRectangle.Bottom,
-               (float)plotRectangle.Bottom
+               plotRectangle.Bottom,
+               plotRectangle.Bottom
             };
                // Tracks the top of the previous bar. The log branch measures the new height from
                // it.
-               float num9 = (float)array2[0];
+               float barTop = baselines[0];
                switch (this.m_yLeftAxis.AxisType)
                {
                   case AxisType.Normal:
-                     array2[0] = (float)((double)plotRectangle.Bottom + (double)yScaleFactor[0] * this.m_yLeftAxis.MinValue);
-                     array2[1] = (float)((double)plotRectangle.Bottom + (double)yScaleFactor[1] * this.m_yRightAxis.MinValue);
+                     baselines[0] = (float)(plotRectangle.Bottom + yScaleFactor[0] * this.m_yLeftAxis.MinValue);
+                     baselines[1] = (float)(plotRectangle.Bottom + yScaleFactor[1] * this.m_yRightAxis.MinValue);
                      break;
                   case AxisType.Inverted:
-                     array2[0] = (float)((double)plotRectangle.Top - (double)yScaleFactor[0] * this.m_yLeftAxis.MinValue);
-                     array2[1] = (float)((double)plotRectangle.Top - (double)yScaleFactor[1] * this.m_yRightAxis.MinValue);
+                     baselines[0] = (float)(plotRectangle.Top - yScaleFactor[0] * this.m_yLeftAxis.MinValue);
+                     baselines[1] = (float)(plotRectangle.Top - yScaleFactor[1] * this.m_yRightAxis.MinValue);
                      break;
                   // On a log axis the baseline is the axis minimum in decades. A minimum of zero
                   // or below leaves the baseline at the plot bottom.
                   case AxisType.Log:
                      if (this.m_yLeftAxis.MinValue > 0.0)
                      {
-                        array2[0] = (float)((double)plotRectangle.Bottom - (double)yScaleFactor[0] * System.Math.Log10(this.m_yLeftAxis.MinValue));
+                        baselines[0] = (float)(plotRectangle.Bottom - yScaleFactor[0] * System.Math.Log10(this.m_yLeftAxis.MinValue));
                      }
                      if (this.m_yRightAxis.MinValue > 0.0)
                      {
-                        array2[1] = (float)((double)plotRectangle.Bottom - (double)yScaleFactor[1] * System.Math.Log10(this.m_yRightAxis.MinValue));
+                        baselines[1] = (float)(plotRectangle.Bottom - yScaleFactor[1] * System.Math.Log10(this.m_yRightAxis.MinValue));
                      }
                      break;
                }
                // Starts at 1 and carries over from the previous bar. A NaN value sets it to 0,
                // which is then drawn as a 1 px bar.
-               float num10 = 1f;
-               for (int k = 0; k < num2; k++)
+               float barHeight = 1f;
+               for (int k = 0; k < slotCount; k++)
                {
-                  if (k + num3 >= 0)
+                  if (k + firstIndex >= 0)
                   {
-                     if (k + num3 >= this.m_numberOfPoints)
+                     if (k + firstIndex >= this.m_numberOfPoints)
                      {
                         break;
                      }
-                     int num11 = 0;
+                     int barInSlot = 0;
                      for (int l = 0; l < this.m_plotCount; l++)
                      {
                         if (this.m_Plots[l].PlotType == PlotType.Bar && this.m_Plots[l].Visible)
                         {
-                           float x3 = (float)System.Math.Ceiling(num8);
-                           num8 += num6;
-                           if (System.Double.IsNaN(this.m_yValues[l, k + num3]))
+                           float barLeft = (float)System.Math.Ceiling(barPosition);
+                           barPosition += barSpacing;
+                           if (System.Double.IsNaN(this.m_yValues[l, k + firstIndex]))
                            {
-                              num10 = 0f;
+                              barHeight = 0f;
                            }
                            else
                            {
                               switch (this.m_yLeftAxis.AxisType)
                               {
                                  case AxisType.Normal:
-                                    num10 = (float)((double)yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + num3]);
-                                    num9 = (float)array2[this.m_Plots[l].YAxisIndex] - num10;
+                                    barHeight = (float)(yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + firstIndex]);
+                                    barTop = baselines[this.m_Plots[l].YAxisIndex] - barHeight;
                                     break;
                                  case AxisType.Inverted:
-                                    num10 = (float)((double)yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + num3]);
-                                    num9 = (float)array2[this.m_Plots[l].YAxisIndex];
+                                    barHeight = (float)(yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + firstIndex]);
+                                    barTop = baselines[this.m_Plots[l].YAxisIndex];
                                     break;
                                  case AxisType.Log:
                                     {
-                                       double num12;
-                                       if (this.m_yValues[l, k + num3] > 0.0)
+                                       double valueY;
+                                       if (this.m_yValues[l, k + firstIndex] > 0.0)
                                        {
                                           if (this.m_Plots[l].YAxisIndex == 0)
                                           {
-                                             num12 = (double)plotRectangle.Bottom - (double)yScaleFactor[0] * (System.Math.Log10(this.m_yValues[l, k + num3]) - System.Math.Log10(this.m_yLeftAxis.MinValue));
+                                             valueY = plotRectangle.Bottom - yScaleFactor[0] * (System.Math.Log10(this.m_yValues[l, k + firstIndex]) - System.Math.Log10(this.m_yLeftAxis.MinValue));
                                           }
                                           else
                                           {
-                                             num12 = (double)plotRectangle.Bottom - (double)yScaleFactor[1] * (System.Math.Log10(this.m_yValues[l, k + num3]) - System.Math.Log10(this.m_yRightAxis.MinValue));
+                                             valueY = plotRectangle.Bottom - yScaleFactor[1] * (System.Math.Log10(this.m_yValues[l, k + firstIndex]) - System.Math.Log10(this.m_yRightAxis.MinValue));
                                           }
                                        }
                                        else
                                        {
-                                          num12 = (double)plotRectangle.Bottom;
+                                          valueY = plotRectangle.Bottom;
                                        }
-                                       num10 = num9 - (float)num12;
-                                       num9 = (float)array2[this.m_Plots[l].YAxisIndex] - num10;
+                                       barHeight = barTop - (float)valueY;
+                                       barTop = baselines[this.m_Plots[l].YAxisIndex] - barHeight;
                                        break;
                                     }
                               }
-                              if ((float)plotRectangle.Bottom - num9 <= 2f)
+                              if (plotRectangle.Bottom - barTop <= 2f)
                               {
-                                 num9 -= 2f;
+                                 barTop -= 2f;
                               }
                            }
-                           if (num10 == 0f)
+                           if (barHeight == 0f)
                            {
-                              num10 = 1f;
+                              barHeight = 1f;
                            }
-                           if (num10 < 0f)
+                           if (barHeight < 0f)
                            {
-                              num10 = -num10;
-                              num9 -= num10;
+                              barHeight = -barHeight;
+                              barTop -= barHeight;
                            }
-                           GraphicsHelper.FillRectangle(Canvas, x3, num9, num7, num10, array[l]);
-                           GraphicsHelper.DrawRectangle(Canvas, x3, num9, num7, num10, Color.Black, 1f);
-                           num11++;
+                           GraphicsHelper.FillRectangle(Canvas, barLeft, barTop, barWidth, barHeight, colors[l]);
+                           GraphicsHelper.DrawRectangle(Canvas, barLeft, barTop, barWidth, barHeight, Color.Black, 1f);
+                           barInSlot++;
                         }
                      }
                      continue;
                   }
-                  num8 += (double)num * num6;
+                  barPosition += visibleBarPlots * barSpacing;
                }
             }
          }
