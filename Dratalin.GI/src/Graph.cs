@@ -745,7 +745,7 @@ namespace Dratalin.GI
                   {
                      // Ticks are converted to double. Beyond about 2^53 ticks the low digits are
                      // rounded, and cursor values and exports turn ticks back into dates.
-                     this.m_xVals[0, i] = (double)this.m_xDateValues[i].Ticks;
+                     this.m_xVals[0, i] = this.m_xDateValues[i].Ticks;
                   }
                }
                else
@@ -799,7 +799,7 @@ namespace Dratalin.GI
                   {
                      for (int i = 0; i < this.m_xDateVals.GetLength(0); i++)
                      {
-                        this.m_xVals[i, j] = (double)this.m_xDateVals[i, j].Ticks;
+                        this.m_xVals[i, j] = this.m_xDateVals[i, j].Ticks;
                      }
                   }
                }
@@ -1452,7 +1452,7 @@ namespace Dratalin.GI
                {
                   if (canvas != null)
                   {
-                     canvas.DrawBitmap(m_Bitmap, (float)this.PaddingLeft, (float)this.PaddingTop, null);
+                     canvas.DrawBitmap(m_Bitmap, this.PaddingLeft, this.PaddingTop, null);
                   }
                }
             }
@@ -1492,7 +1492,7 @@ namespace Dratalin.GI
          base.OnLayout(changed, left, top, right, bottom);
          // Example: a view 400 px wide with 10 px padding on each side gives a 380 px wide drawing
          // rectangle starting at 0.
-         this.m_DrawingRectangle = new Android.Graphics.RectF(0f, 0f, (float)(base.Right - this.PaddingRight - base.Left - this.PaddingLeft), (float)(base.Bottom - this.PaddingBottom - base.Top - this.PaddingTop));
+         this.m_DrawingRectangle = new Android.Graphics.RectF(0f, 0f, base.Right - this.PaddingRight - base.Left - this.PaddingLeft, base.Bottom - this.PaddingBottom - base.Top - this.PaddingTop);
          // The old bitmap is freed; a zero-size area gets a 1x1 bitmap, as CreateBitmap fails for it.
          if (this.m_Bitmap != null)
             this.m_Bitmap.Recycle();
@@ -3178,27 +3178,27 @@ namespace Dratalin.GI
             }
             if (point1.Y > lowAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             // The segment crosses both limits on its way up, so it is drawn in three parts: low,
             // normal, high.
             if (point1.Y > lowAlarm && point2.Y < highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y > lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y <= lowAlarm && point2.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y >= highAlarm)
@@ -3208,27 +3208,27 @@ namespace Dratalin.GI
             }
             if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y < highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             // The segment crosses both limits on its way down, so the first part is high colour
             // and the last is low colour.
             if (point1.Y < highAlarm && point2.Y > lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y < highAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             if (point1.Y < highAlarm && point2.Y < highAlarm)
@@ -3248,25 +3248,25 @@ namespace Dratalin.GI
             }
             if (point1.Y < lowAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             if (point1.Y < lowAlarm && point2.Y > highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y < lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y >= lowAlarm && point2.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y <= highAlarm)
@@ -3276,25 +3276,25 @@ namespace Dratalin.GI
             }
             if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y > highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             if (point1.Y > highAlarm && point2.Y < lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y > highAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             if (point1.Y > highAlarm && point2.Y > highAlarm)
@@ -3311,8 +3311,8 @@ namespace Dratalin.GI
       /// </summary>
       protected float Interpolate(Android.Graphics.PointF point1, Android.Graphics.PointF point2, float y)
       {
-         float num = point1.X + (y - point1.Y) * (point2.X - point1.X) / (point2.Y - point1.Y);
-         return num;
+         float x = point1.X + (y - point1.Y) * (point2.X - point1.X) / (point2.Y - point1.Y);
+         return x;
       }
       /// <summary>
       /// Draws a marker line across the plot with a small circle at its foot. A position of -1
@@ -3328,9 +3328,9 @@ namespace Dratalin.GI
             this.m_Markers[marker - 1].Rect = new Android.Graphics.RectF(position - 25f, this.m_plotRectangle.Bottom - 25f, position + 25f, this.m_DrawingRectangle.Bottom + 25f);
          }
          GraphicsHelper.DrawLine(Canvas, position, plotRectangle.Top, position, plotRectangle.Bottom, color, 1f);
-         int num = 7;
+         int diameter = 7;
          // A 7 px circle centred horizontally on the line. Integer division makes the offset 3 px.
-         GraphicsHelper.DrawEllipse(Canvas, position - (float)(num / 2), plotRectangle.Bottom, (float)num, (float)num, color, 1f);
+         GraphicsHelper.DrawEllipse(Canvas, position - diameter / 2, plotRectangle.Bottom, diameter, diameter, color, 1f);
       }
       /// <summary>
       /// Builds one evenly spaced X row across the current axis limits, one value per Y point.
@@ -3344,10 +3344,10 @@ namespace Dratalin.GI
          }
          int length = m_yValues.GetLength(1);
          this.m_xVals = new double[1, length];
-         double num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)(length - 1);
+         double step = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (length - 1);
          for (int i = 0; i < length; i++)
          {
-            this.m_xVals[0, i] = (double)(this.m_xAxis.MinValue + num * (double)i);
+            this.m_xVals[0, i] = this.m_xAxis.MinValue + step * i;
          }
       }
       /// <summary>
@@ -3365,26 +3365,26 @@ namespace Dratalin.GI
          {
             // Index 0 holds X and each series i goes to index i + 1.
             this.m_CursorValues = new object[this.m_plotCount + 1];
-            double num = 1.0;
+            double unitsPerPixel = 1.0;
             if (this.m_xAxis.AxisType == AxisType.Inverted)
             {
-               num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)this.m_plotRectangle.Width();
+               unitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
                // On an inverted axis, the X value is measured from the right edge.
-               this.m_CursorValues[0] = this.m_xAxis.MinValue + (double)(this.m_plotRectangle.Right - pos) * num;
+               this.m_CursorValues[0] = this.m_xAxis.MinValue + (this.m_plotRectangle.Right - pos) * unitsPerPixel;
             }
             if (this.m_xAxis.AxisType == AxisType.Normal)
             {
-               num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)this.m_plotRectangle.Width();
-               this.m_CursorValues[0] = this.m_xAxis.MinValue + (double)(pos - this.m_plotRectangle.Left) * num;
+               unitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
+               this.m_CursorValues[0] = this.m_xAxis.MinValue + (pos - this.m_plotRectangle.Left) * unitsPerPixel;
             }
             if (this.m_xAxis.AxisType == AxisType.Log)
             {
                // On a log axis, the pixel fraction is scaled in decades and then raised back.
                // Example: halfway between 1 and 100 gives 10.
-               double num2 = (double)(pos - (float)this.m_plotRectangle.Left) / (double)this.m_plotRectangle.Width();
-               num2 *= System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue);
-               num2 = System.Math.Pow(10.0, num2) * this.m_xAxis.MinValue;
-               this.m_CursorValues[0] = num2;
+               double xValue = (double)(pos - this.m_plotRectangle.Left) / this.m_plotRectangle.Width();
+               xValue *= System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue);
+               xValue = System.Math.Pow(10.0, xValue) * this.m_xAxis.MinValue;
+               this.m_CursorValues[0] = xValue;
             }
             this.GetYValues(ref this.m_CursorValues);
             if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
@@ -3411,25 +3411,25 @@ namespace Dratalin.GI
       /// </summary>
       protected void GetYValues(ref object[] values)
       {
-         double num = (double)values[0];
-         int num2 = -1;
-         double num3 = System.Double.MaxValue;
-         double num4 = System.Double.MaxValue;
+         double cursorX = (double)values[0];
+         int foundIndex = -1;
+         double distance = System.Double.MaxValue;
+         double minDistance = System.Double.MaxValue;
          // One X row per series: each series is searched in its own row.
          if (this.m_xVals.GetLength(0) == this.m_plotCount)
          {
             for (int i = 0; i < this.m_plotCount; i++)
             {
-               num2 = -1;
-               num3 = System.Double.MaxValue;
-               num4 = System.Double.MaxValue;
+               foundIndex = -1;
+               distance = System.Double.MaxValue;
+               minDistance = System.Double.MaxValue;
                if (this.m_Plots[i].PlotType == PlotType.Bar)
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     if (num >= this.m_xVals[i, j])
+                     if (cursorX >= this.m_xVals[i, j])
                      {
-                        num2 = j;
+                        foundIndex = j;
                      }
                   }
                }
@@ -3437,21 +3437,21 @@ namespace Dratalin.GI
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     num3 = System.Math.Abs(num - this.m_xVals[i, j]);
-                     if (num3 < num4)
+                     distance = System.Math.Abs(cursorX - this.m_xVals[i, j]);
+                     if (distance < minDistance)
                      {
-                        num2 = j;
-                        num4 = num3;
+                        foundIndex = j;
+                        minDistance = distance;
                      }
                   }
                }
-               if (num2 != -1)
+               if (foundIndex != -1)
                {
                   // values[0] is always taken from row 0, even in per-series mode.
-                  values[0] = this.m_xVals[0, num2];
+                  values[0] = this.m_xVals[0, foundIndex];
                   try
                   {
-                     values[i + 1] = this.m_yValues[i, num2];
+                     values[i + 1] = this.m_yValues[i, foundIndex];
                   }
                   catch
                   {
@@ -3474,9 +3474,9 @@ namespace Dratalin.GI
          {
             for (int i = 0; i < this.m_xVals.GetLength(1); i++)
             {
-               if (num >= this.m_xVals[0, i])
+               if (cursorX >= this.m_xVals[0, i])
                {
-                  num2 = i;
+                  foundIndex = i;
                }
             }
          }
@@ -3484,22 +3484,22 @@ namespace Dratalin.GI
          {
             for (int i = 0; i < this.m_xVals.GetLength(1); i++)
             {
-               num3 = System.Math.Abs(num - this.m_xVals[0, i]);
-               if (num3 < num4)
+               distance = System.Math.Abs(cursorX - this.m_xVals[0, i]);
+               if (distance < minDistance)
                {
-                  num2 = i;
-                  num4 = num3;
+                  foundIndex = i;
+                  minDistance = distance;
                }
             }
          }
-         if (num2 != -1)
+         if (foundIndex != -1)
          {
-            values[0] = this.m_xVals[0, num2];
+            values[0] = this.m_xVals[0, foundIndex];
             for (int i = 0; i < this.m_yValues.GetLength(0); i++)
             {
                try
                {
-                  values[i + 1] = this.m_yValues[i, num2];
+                  values[i + 1] = this.m_yValues[i, foundIndex];
                }
                catch
                {
@@ -3549,30 +3549,30 @@ namespace Dratalin.GI
             }
             else
             {
-               double[,] array = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+               double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     array[i, j] = this.m_xVals[i, j];
+                     newXVals[i, j] = this.m_xVals[i, j];
                   }
                }
-               array[0, this.m_xVals.GetLength(1)] = xValue;
-               this.m_xVals = array;
+               newXVals[0, this.m_xVals.GetLength(1)] = xValue;
+               this.m_xVals = newXVals;
             }
          }
          else
          {
-            double[,] array2 = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+            double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
             for (int i = 0; i < this.m_xVals.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                {
-                  array2[i, j] = this.m_xVals[i, j];
+                  newXVals[i, j] = this.m_xVals[i, j];
                }
             }
-            array2[0, this.m_xVals.GetLength(1)] = xValue;
-            this.m_xVals = array2;
+            newXVals[0, this.m_xVals.GetLength(1)] = xValue;
+            this.m_xVals = newXVals;
          }
          if (this.m_yValues == null)
          {
@@ -3585,20 +3585,20 @@ namespace Dratalin.GI
          }
          else
          {
-            double[,] array3 = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
-            int num = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
+            double[,] newYVals = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
+            int usedYInputs = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
             for (int i = 0; i < this.m_yValues.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_yValues.GetLength(1); j++)
                {
-                  array3[i, j] = this.m_yValues[i, j];
+                  newYVals[i, j] = this.m_yValues[i, j];
                }
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < usedYInputs; i++)
             {
-               array3[i, this.m_yValues.GetLength(1)] = yValues[i];
+               newYVals[i, this.m_yValues.GetLength(1)] = yValues[i];
             }
-            this.m_yValues = array3;
+            this.m_yValues = newYVals;
          }
          // Series and point counts are refreshed here. The view does not redraw until Operate or
          // another draw is called.
@@ -3627,38 +3627,38 @@ namespace Dratalin.GI
             }
             else
             {
-               double[,] array = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
-               int num = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
+               double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+               int usedXInputs = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     array[i, j] = this.m_xVals[i, j];
+                     newXVals[i, j] = this.m_xVals[i, j];
                   }
                }
-               for (int i = 0; i < num; i++)
+               for (int i = 0; i < usedXInputs; i++)
                {
-                  array[i, this.m_xVals.GetLength(1)] = xValues[i];
+                  newXVals[i, this.m_xVals.GetLength(1)] = xValues[i];
                }
-               this.m_xVals = array;
+               this.m_xVals = newXVals;
             }
          }
          else
          {
-            double[,] array2 = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
-            int num2 = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
+            double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+            int usedXInputs = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
             for (int i = 0; i < this.m_xVals.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                {
-                  array2[i, j] = this.m_xVals[i, j];
+                  newXVals[i, j] = this.m_xVals[i, j];
                }
             }
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < usedXInputs; i++)
             {
-               array2[i, this.m_xVals.GetLength(1)] = xValues[i];
+               newXVals[i, this.m_xVals.GetLength(1)] = xValues[i];
             }
-            this.m_xVals = array2;
+            this.m_xVals = newXVals;
          }
          if (this.m_yValues == null)
          {
@@ -3670,20 +3670,20 @@ namespace Dratalin.GI
          }
          else
          {
-            double[,] array3 = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
-            int num3 = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
+            double[,] newYVals = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
+            int usedYInputs = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
             for (int i = 0; i < this.m_yValues.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_yValues.GetLength(1); j++)
                {
-                  array3[i, j] = this.m_yValues[i, j];
+                  newYVals[i, j] = this.m_yValues[i, j];
                }
             }
-            for (int i = 0; i < num3; i++)
+            for (int i = 0; i < usedYInputs; i++)
             {
-               array3[i, this.m_yValues.GetLength(1)] = yValues[i];
+               newYVals[i, this.m_yValues.GetLength(1)] = yValues[i];
             }
-            this.m_yValues = array3;
+            this.m_yValues = newYVals;
          }
          this.m_plotCount = System.Math.Min(this.m_yValues.GetLength(0), this.m_maxPlots);
          this.m_numberOfPoints = this.m_yValues.GetLength(1);
@@ -3693,17 +3693,17 @@ namespace Dratalin.GI
       /// </summary>
       public void AddPoint(System.DateTime xValue, double[] yValues)
       {
-         double xValue2 = (double)xValue.Ticks;
-         this.AddPoint(xValue2, yValues);
+         double ticks = xValue.Ticks;
+         this.AddPoint(ticks, yValues);
       }
       public void AddPoint(System.DateTime[] xValue, double[] yValues)
       {
-         double[] array = new double[xValue.Length];
-         for (int i = 0; i < array.Length; i++)
+         double[] ticks = new double[xValue.Length];
+         for (int i = 0; i < ticks.Length; i++)
          {
-            array[i] = (double)xValue[i].Ticks;
+            ticks[i] = xValue[i].Ticks;
          }
-         this.AddPoint(array, yValues);
+         this.AddPoint(ticks, yValues);
       }
       /// <summary>
       /// Suspends drawing, so several changes produce only one redraw at ResumeLayout.
@@ -3727,27 +3727,27 @@ namespace Dratalin.GI
          {
             using (StreamWriter streamWriter = new StreamWriter(file, append))
             {
-            System.DateTime now = System.DateTime.Now;
+            System.DateTime date = System.DateTime.Now;
             // Builds the format "{0:fN}". Example: precision 2 gives "{0:f2}", so 3.14159 is
             // written as 3.14.
-            string text = ((object)string.Format("0:f{0}", precision)).ToString();
-            string text2 = "{" + text + "}";
-            string str = "";
+            string numberFormat = ((object)string.Format("0:f{0}", precision)).ToString();
+            string formatItem = "{" + numberFormat + "}";
+            string line = "";
             // One X row per series: each series writes its own X and Y pair. Example: "x1; y1; x2;
             // y2".
             if (this.m_xVals.GetLength(0) == this.m_yValues.GetLength(0))
             {
                for (int i = 0; i < this.m_yValues.GetLength(1); i++)
                {
-                  str = "";
+                  line = "";
                   for (int j = 0; j < this.m_yValues.GetLength(0); j++)
                   {
                      if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
                      {
                         try
                         {
-                           now = new System.DateTime((long)this.m_xVals[j, i]);
-                           str = str + now.ToString(dateFormat) + delimiter + " ";
+                           date = new System.DateTime((long)this.m_xVals[j, i]);
+                           line = line + date.ToString(dateFormat) + delimiter + " ";
                         }
                         catch
                         {
@@ -3755,13 +3755,13 @@ namespace Dratalin.GI
                      }
                      else
                      {
-                        str = str + string.Format(text2, this.m_xVals[j, i]).ToString() + delimiter + " ";
+                        line = line + string.Format(formatItem, this.m_xVals[j, i]).ToString() + delimiter + " ";
                      }
-                     str = str + string.Format(text2, this.m_yValues[j, i]).ToString() + delimiter + " ";
+                     line = line + string.Format(formatItem, this.m_yValues[j, i]).ToString() + delimiter + " ";
                   }
                   // Removes the trailing delimiter and space left by the last value.
-                  str = str.Remove(str.Length - (delimiter.Length + 1), delimiter.Length + 1);
-                  streamWriter.WriteLine(str);
+                  line = line.Remove(line.Length - (delimiter.Length + 1), delimiter.Length + 1);
+                  streamWriter.WriteLine(line);
                }
             }
             else
@@ -3769,13 +3769,13 @@ namespace Dratalin.GI
                // Shared X: the line starts with X, followed by one value per series.
                for (int i = 0; i < this.m_yValues.GetLength(1); i++)
                {
-                  str = "";
+                  line = "";
                   if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
                   {
                      try
                      {
-                        now = new System.DateTime((long)this.m_xVals[0, i]);
-                        str = now.ToString(dateFormat) + delimiter + " ";
+                        date = new System.DateTime((long)this.m_xVals[0, i]);
+                        line = date.ToString(dateFormat) + delimiter + " ";
                      }
                      catch
                      {
@@ -3783,14 +3783,14 @@ namespace Dratalin.GI
                   }
                   else
                   {
-                     str = ((object)string.Format(text2, this.m_xVals[0, i])).ToString() + delimiter + " ";
+                     line = ((object)string.Format(formatItem, this.m_xVals[0, i])).ToString() + delimiter + " ";
                   }
                   for (int k = 0; k < this.m_yValues.GetLength(0); k++)
                   {
-                     str = str + ((object)string.Format(text2, this.m_yValues[k, i])).ToString() + delimiter + " ";
+                     line = line + ((object)string.Format(formatItem, this.m_yValues[k, i])).ToString() + delimiter + " ";
                   }
-                  str = str.Remove(str.Length - (delimiter.Length + 1), delimiter.Length + 1);
-                  streamWriter.WriteLine(str);
+                  line = line.Remove(line.Length - (delimiter.Length + 1), delimiter.Length + 1);
+                  streamWriter.WriteLine(line);
                }
             }
             streamWriter.Close();
@@ -3828,17 +3828,17 @@ namespace Dratalin.GI
          if (this.m_Markers != null && MarkerIndex < this.m_Markers.Length && this.m_Markers[MarkerIndex].Visible)
          {
             XValue = System.Math.Min(System.Math.Max(XValue, this.XAxis.MinValue), this.XAxis.MaxValue);
-            double num = (double)(this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
-            float num2 = this.m_plotRectangle.Left + (float)(num * (XValue - this.m_xAxis.MinValue));
+            double pixelsPerUnit = (this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
+            float position = this.m_plotRectangle.Left + (float)(pixelsPerUnit * (XValue - this.m_xAxis.MinValue));
             if (this.m_xAxis.AxisType == AxisType.Inverted)
             {
-               num2 = this.m_plotRectangle.Right - (float)(num * (XValue - this.m_xAxis.MinValue));
+               position = this.m_plotRectangle.Right - (float)(pixelsPerUnit * (XValue - this.m_xAxis.MinValue));
             }
             if (this.m_xAxis.AxisType == AxisType.Log)
             {
-               num2 = this.m_plotRectangle.Left + (float)((System.Math.Log10(XValue) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
+               position = this.m_plotRectangle.Left + (float)((System.Math.Log10(XValue) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
             }
-            this.m_Markers[MarkerIndex].XPosition = num2;
+            this.m_Markers[MarkerIndex].XPosition = position;
             // Uses the last drawn plot rectangle. Calling this before the first draw maps against
             // an empty rectangle.
             this.m_Markers[MarkerIndex].Rect = new Android.Graphics.RectF(this.m_Markers[MarkerIndex].XPosition - 25f, this.m_plotRectangle.Bottom - 25f, this.m_Markers[MarkerIndex].XPosition + 25f, this.m_DrawingRectangle.Bottom + 25f);
@@ -3852,7 +3852,7 @@ namespace Dratalin.GI
       /// </summary>
       public void SetMarkerPosition(int MarkerIndex, System.DateTime XValue)
       {
-         this.SetMarkerPosition(MarkerIndex, (double)XValue.Ticks);
+         this.SetMarkerPosition(MarkerIndex, XValue.Ticks);
       }
    }
 }
