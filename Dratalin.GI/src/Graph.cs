@@ -1948,14 +1948,14 @@ namespace Dratalin.GI
          float plotHeight = this.m_plotRectangle.Height();
          // The axis rectangle matches the plot height after trimming, so tick pixels line up with
          // the plot.
-         Android.Graphics.RectF rc = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_plotRectangle.Top, this.m_plotRectangle.Left + yAxisWidth, this.m_plotRectangle.Top + plotHeight);
-         this.m_yLeftAxis.Draw(Canvas, rc);
+         Android.Graphics.RectF axisRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_plotRectangle.Top, this.m_plotRectangle.Left + yAxisWidth, this.m_plotRectangle.Top + plotHeight);
+         this.m_yLeftAxis.Draw(Canvas, axisRectangle);
          this.m_plotRectangle.Left += yAxisWidth;
-         this.m_yLeftAxisRectangle = rc;
+         this.m_yLeftAxisRectangle = axisRectangle;
          yAxisWidth = this.m_yRightAxis.GetAxisSize(Canvas);
-         rc = new Android.Graphics.RectF(this.m_plotRectangle.Right - yAxisWidth, this.m_plotRectangle.Top, this.m_plotRectangle.Right, this.m_plotRectangle.Top + plotHeight);
-         this.m_yRightAxis.Draw(Canvas, rc);
-         this.m_yRightAxisRectangle = rc;
+         axisRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Right - yAxisWidth, this.m_plotRectangle.Top, this.m_plotRectangle.Right, this.m_plotRectangle.Top + plotHeight);
+         this.m_yRightAxis.Draw(Canvas, axisRectangle);
+         this.m_yRightAxisRectangle = axisRectangle;
          // The right axis width is removed even when the axis is hidden. Its reported size decides
          // how much room it takes.
          this.m_plotRectangle.Right -= this.m_yRightAxisRectangle.Width();
@@ -2093,13 +2093,12 @@ namespace Dratalin.GI
       protected void DrawPlots(Canvas Canvas)
       {
          Android.Graphics.RectF plotRectangle = this.m_plotRectangle;
-         Android.Graphics.RectF rect = this.m_plotRectangle;
-         GraphicsHelper.GradientFillRectangle(Canvas, rect, this.m_plotBackground, this.m_plotBackgroundGradientColor, this.m_plotBackgroundGradient);
+         GraphicsHelper.GradientFillRectangle(Canvas, plotRectangle, this.m_plotBackground, this.m_plotBackgroundGradientColor, this.m_plotBackgroundGradient);
          if (this.m_plotBackgroundBitmap != null)
          {
             GraphicsHelper.DrawBitmap(Canvas, this.m_plotBackgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_plotBackgroundBitmap.Width, this.m_plotBackgroundBitmap.Height), this.m_plotRectangle);
          }
-         GraphicsHelper.DrawRectangle(Canvas, rect, this.m_xAxis.TickLabelColor, 1f);
+         GraphicsHelper.DrawRectangle(Canvas, plotRectangle, this.m_xAxis.TickLabelColor, 1f);
          Canvas.Save();
          // The clip narrows to the plot rectangle; the Restore at the end puts back the clip
          // that was there before.
