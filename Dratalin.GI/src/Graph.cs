@@ -745,7 +745,7 @@ namespace Dratalin.GI
                   {
                      // Ticks are converted to double. Beyond about 2^53 ticks the low digits are
                      // rounded, and cursor values and exports turn ticks back into dates.
-                     this.m_xVals[0, i] = (double)this.m_xDateValues[i].Ticks;
+                     this.m_xVals[0, i] = this.m_xDateValues[i].Ticks;
                   }
                }
                else
@@ -799,7 +799,7 @@ namespace Dratalin.GI
                   {
                      for (int i = 0; i < this.m_xDateVals.GetLength(0); i++)
                      {
-                        this.m_xVals[i, j] = (double)this.m_xDateVals[i, j].Ticks;
+                        this.m_xVals[i, j] = this.m_xDateVals[i, j].Ticks;
                      }
                   }
                }
@@ -1157,13 +1157,13 @@ namespace Dratalin.GI
             // Axis units per pixel. Example: a span of 100 from 0 over 500 px gives 0.2 units per
             // px, so a focus 150 px right of the plot's left edge gives the value 30. An inverted
             // axis measures from the other edge.
-            double num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / m_plotRectangle.Width();
-            this.m_xOrigin = this.m_xAxis.MinValue + num * (this.m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
-            double num2 = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / m_plotRectangle.Height();
+            double xUnitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / m_plotRectangle.Width();
+            this.m_xOrigin = this.m_xAxis.MinValue + xUnitsPerPixel * (this.m_xAxis.AxisType != AxisType.Inverted ? m_xFocus - m_plotRectangle.Left : m_plotRectangle.Right - m_xFocus);
+            double yUnitsPerPixel = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / m_plotRectangle.Height();
             // Screen Y grows downward, so the value is measured up from the plot bottom.
-            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + num2 * (this.m_yLeftAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
-            num2 = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / (double)this.m_plotRectangle.Height();
-            this.m_yRightOrigin = this.m_yRightAxis.MinValue + num2 * (this.m_yRightAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
+            this.m_yLeftOrigin = this.m_yLeftAxis.MinValue + yUnitsPerPixel * (this.m_yLeftAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
+            yUnitsPerPixel = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
+            this.m_yRightOrigin = this.m_yRightAxis.MinValue + yUnitsPerPixel * (this.m_yRightAxis.AxisType != AxisType.Inverted ? this.m_plotRectangle.Bottom - this.m_yFocus : this.m_yFocus - this.m_plotRectangle.Top);
             // The autoscale flags are saved only on the first zoom and then turned off, so the next
             // draw keeps the zoom. Later pinches stack on top of that saved state.
             if (this.m_ZoomStack == null)
@@ -1176,7 +1176,7 @@ namespace Dratalin.GI
                this.YLeftAxisAutoScale = false;
                this.YRightAxisAutoScale = false;
             }
-            double[] value = new double[]
+            double[] limits = new double[]
             {
                this.m_xAxis.MinValue,
                this.m_xAxis.MaxValue,
@@ -1186,7 +1186,7 @@ namespace Dratalin.GI
                this.m_yRightAxis.MaxValue
             };
             // One entry per pinch. ZoomOut pops one entry and ZoomNormal pops all of them.
-            this.m_ZoomStack.Push(value);
+            this.m_ZoomStack.Push(limits);
             // Without this flag, OnScale ignores the gesture. It stays false when zoom is
             // disallowed.
             this.m_bInZoom = true;
@@ -1333,13 +1333,13 @@ namespace Dratalin.GI
             this.SuspendLayout();
             try
             {
-               double[] array = (double[])this.m_ZoomStack.Pop();
-               this.m_xAxis.SetMin(array[0]);
-               this.m_xAxis.SetMax(array[1]);
-               this.m_yLeftAxis.SetMin(array[2]);
-               this.m_yLeftAxis.SetMax(array[3]);
-               this.m_yRightAxis.SetMin(array[4]);
-               this.m_yRightAxis.SetMax(array[5]);
+               double[] limits = (double[])this.m_ZoomStack.Pop();
+               this.m_xAxis.SetMin(limits[0]);
+               this.m_xAxis.SetMax(limits[1]);
+               this.m_yLeftAxis.SetMin(limits[2]);
+               this.m_yLeftAxis.SetMax(limits[3]);
+               this.m_yRightAxis.SetMin(limits[4]);
+               this.m_yRightAxis.SetMax(limits[5]);
                // When the last entry is popped, the autoscale flags go back to their state before
                // the first zoom and the view counts as unzoomed.
                if (this.m_ZoomStack.Count == 0)
@@ -1365,7 +1365,7 @@ namespace Dratalin.GI
                   {
                      // Each marker keeps its pixel position, so its reported values change with
                      // the restored limits.
-                     this.CalculateCursorValues((float)this.m_Markers[i].XPosition);
+                     this.CalculateCursorValues(this.m_Markers[i].XPosition);
                      this.m_Markers[i].RaiseMarkerChanged(this.m_CursorValues);
                   }
                }
@@ -1382,19 +1382,19 @@ namespace Dratalin.GI
             this.SuspendLayout();
             try
             {
-               double[] array = null;
+               double[] limits = null;
                // Only the last entry popped is kept, which is the oldest and so the unzoomed
                // state.
                while (this.m_ZoomStack.Count > 0)
                {
-                  array = (double[])this.m_ZoomStack.Pop();
+                  limits = (double[])this.m_ZoomStack.Pop();
                }
-               this.m_xAxis.SetMin(array[0]);
-               this.m_xAxis.SetMax(array[1]);
-               this.m_yLeftAxis.SetMin(array[2]);
-               this.m_yLeftAxis.SetMax(array[3]);
-               this.m_yRightAxis.SetMin(array[4]);
-               this.m_yRightAxis.SetMax(array[5]);
+               this.m_xAxis.SetMin(limits[0]);
+               this.m_xAxis.SetMax(limits[1]);
+               this.m_yLeftAxis.SetMin(limits[2]);
+               this.m_yLeftAxis.SetMax(limits[3]);
+               this.m_yRightAxis.SetMin(limits[4]);
+               this.m_yRightAxis.SetMax(limits[5]);
                this.XAxisAutoScale = this.m_xAutoScaled;
                this.YLeftAxisAutoScale = this.m_yLeftAutoScaled;
                this.YRightAxisAutoScale = this.m_yRightAutoScaled;
@@ -1411,7 +1411,7 @@ namespace Dratalin.GI
                {
                   if (this.m_Markers[i] != null && this.m_Markers[i].Visible)
                   {
-                     CalculateCursorValues((float)this.m_Markers[i].XPosition);
+                     CalculateCursorValues(this.m_Markers[i].XPosition);
                      this.m_Markers[i].RaiseMarkerChanged(this.m_CursorValues);
                   }
                }
@@ -1452,7 +1452,7 @@ namespace Dratalin.GI
                {
                   if (canvas != null)
                   {
-                     canvas.DrawBitmap(m_Bitmap, (float)this.PaddingLeft, (float)this.PaddingTop, null);
+                     canvas.DrawBitmap(m_Bitmap, this.PaddingLeft, this.PaddingTop, null);
                   }
                }
             }
@@ -1492,7 +1492,7 @@ namespace Dratalin.GI
          base.OnLayout(changed, left, top, right, bottom);
          // Example: a view 400 px wide with 10 px padding on each side gives a 380 px wide drawing
          // rectangle starting at 0.
-         this.m_DrawingRectangle = new Android.Graphics.RectF(0f, 0f, (float)(base.Right - this.PaddingRight - base.Left - this.PaddingLeft), (float)(base.Bottom - this.PaddingBottom - base.Top - this.PaddingTop));
+         this.m_DrawingRectangle = new Android.Graphics.RectF(0f, 0f, base.Right - this.PaddingRight - base.Left - this.PaddingLeft, base.Bottom - this.PaddingBottom - base.Top - this.PaddingTop);
          // The old bitmap is freed; a zero-size area gets a 1x1 bitmap, as CreateBitmap fails for it.
          if (this.m_Bitmap != null)
             this.m_Bitmap.Recycle();
@@ -1518,22 +1518,22 @@ namespace Dratalin.GI
             GraphicsHelper.GradientFillRectangle(canvas, this.m_DrawingRectangle, this.BackColor, this.m_BackgroundGradientColor, this.m_BackgroundGradient);
             // Autoscaling runs before the axes are measured, so labels reflect the new limits.
             this.ApplyAutoScaling();
-            Android.Graphics.RectF value = this.m_Border.Draw(canvas, this.m_DrawingRectangle);
+            Android.Graphics.RectF insideBorder = this.m_Border.Draw(canvas, this.m_DrawingRectangle);
             if (this.m_backgroundBitmap != null)
             {
-               GraphicsHelper.DrawBitmap(canvas, this.m_backgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_backgroundBitmap.Width, this.m_backgroundBitmap.Height), value);
+               GraphicsHelper.DrawBitmap(canvas, this.m_backgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_backgroundBitmap.Width, this.m_backgroundBitmap.Height), insideBorder);
             }
-            this.m_plotRectangle = value;
+            this.m_plotRectangle = insideBorder;
             // Leaves an 8 px margin inside the border on every side.
             this.m_plotRectangle = GraphicsHelper.InflateRect(this.m_plotRectangle, -8f, -8f);
             float top = this.m_plotRectangle.Top;
-            float num = this.m_plotRectangle.Height();
+            float heightBeforeTitle = this.m_plotRectangle.Height();
             this.m_plotRectangle = this.m_Title.Draw(canvas, this.m_plotRectangle);
             if (this.m_Title.Visible && this.m_Title.Text != string.Empty)
             {
                // The title area is the height the title took, measured as the plot height before
                // minus the height after.
-               this.m_titleRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, top, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), top + (num - this.m_plotRectangle.Height()));
+               this.m_titleRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, top, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), top + (heightBeforeTitle - this.m_plotRectangle.Height()));
             }
             else
             {
@@ -1586,62 +1586,62 @@ namespace Dratalin.GI
          {
             return;
          }
-         float num = NewPoint.X - PreviousPoint.X;
-         float num2 = NewPoint.Y - PreviousPoint.Y;
-         double num3 = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
-         double num4 = num3 * num;
-         double num5 = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / this.m_plotRectangle.Height();
-         double num6 = num5 * num2;
+         float deltaX = NewPoint.X - PreviousPoint.X;
+         float deltaY = NewPoint.Y - PreviousPoint.Y;
+         double xUnitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
+         double xAxisShift = xUnitsPerPixel * deltaX;
+         double yUnitsPerPixel = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / this.m_plotRectangle.Height();
+         double yAxisShift = yUnitsPerPixel * deltaY;
          if (this.m_xAxis.AxisType != AxisType.Inverted)
          {
             // Dragging right shows earlier X, so the window moves down. On an inverted X axis the
             // sign flips.
-            this.m_xAxis.SetMax(this.m_xAxis.MaxValue - num4);
-            this.m_xAxis.SetMin(this.m_xAxis.MinValue - num4);
+            this.m_xAxis.SetMax(this.m_xAxis.MaxValue - xAxisShift);
+            this.m_xAxis.SetMin(this.m_xAxis.MinValue - xAxisShift);
          }
          else
          {
-            this.m_xAxis.SetMin(this.m_xAxis.MinValue + num4);
-            this.m_xAxis.SetMax(this.m_xAxis.MaxValue + num4);
+            this.m_xAxis.SetMin(this.m_xAxis.MinValue + xAxisShift);
+            this.m_xAxis.SetMax(this.m_xAxis.MaxValue + xAxisShift);
          }
          if (this.m_yLeftAxis.AxisType != AxisType.Inverted)
          {
             // Screen Y grows downward, so dragging down raises both Y limits and shows higher
             // values.
-            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + num6);
-            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + num6);
+            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + yAxisShift);
+            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + yAxisShift);
          }
          else
          {
-            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - num6);
-            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - num6);
+            this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - yAxisShift);
+            this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - yAxisShift);
          }
          // A scroll event is raised only for an axis that actually moved, so a purely horizontal
          // drag does not report a Y scroll.
-         if (num != 0f)
+         if (deltaX != 0f)
          {
             this.RaiseScrollEvent(this.xAxisScrollChanged, this.m_xAxis);
          }
-         if (num2 != 0f)
+         if (deltaY != 0f)
          {
             this.RaiseScrollEvent(this.yLeftAxisScrollChanged, this.m_yLeftAxis);
          }
          // The right axis uses its own units per pixel. It is panned only while it is shown.
          if (this.m_yRightAxis.Visible)
          {
-            num5 = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
-            num6 = num5 * num2;
+            yUnitsPerPixel = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / this.m_plotRectangle.Height();
+            yAxisShift = yUnitsPerPixel * deltaY;
             if (this.m_yRightAxis.AxisType != AxisType.Inverted)
             {
-               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + num6);
-               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + num6);
+               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + yAxisShift);
+               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + yAxisShift);
             }
             else
             {
-               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - num6);
-               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - num6);
+               this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - yAxisShift);
+               this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - yAxisShift);
             }
-            if (num2 != 0f)
+            if (deltaY != 0f)
             {
                this.RaiseScrollEvent(this.yRightAxisScrollChanged, this.m_yRightAxis);
             }
@@ -1654,46 +1654,46 @@ namespace Dratalin.GI
       private void ScrollFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY)
       {
          // The larger finger movement decides the direction. A tie counts as vertical.
-         bool flag = System.Math.Abs(e1.GetX() - e2.GetX()) > System.Math.Abs(e1.GetY() - e2.GetY());
-         if (flag)
+         bool horizontal = System.Math.Abs(e1.GetX() - e2.GetX()) > System.Math.Abs(e1.GetY() - e2.GetY());
+         if (horizontal)
          {
-            double num = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
+            double xSpan = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
             if (e1.GetX() < e2.GetX())
             {
-               this.m_xAxis.SetMax(this.m_xAxis.MaxValue - num);
-               this.m_xAxis.SetMin(this.m_xAxis.MinValue - num);
+               this.m_xAxis.SetMax(this.m_xAxis.MaxValue - xSpan);
+               this.m_xAxis.SetMin(this.m_xAxis.MinValue - xSpan);
             }
             else
             {
-               this.m_xAxis.SetMin(this.m_xAxis.MinValue + num);
-               this.m_xAxis.SetMax(this.m_xAxis.MaxValue + num);
+               this.m_xAxis.SetMin(this.m_xAxis.MinValue + xSpan);
+               this.m_xAxis.SetMax(this.m_xAxis.MaxValue + xSpan);
             }
          }
          else
          {
-            double num2 = this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue;
+            double ySpan = this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue;
             if (e1.GetY() < e2.GetY())
             {
-               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + num2);
-               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + num2);
+               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue + ySpan);
+               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue + ySpan);
             }
             else
             {
-               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - num2);
-               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - num2);
+               this.m_yLeftAxis.SetMin(this.m_yLeftAxis.MinValue - ySpan);
+               this.m_yLeftAxis.SetMax(this.m_yLeftAxis.MaxValue - ySpan);
             }
             if (this.m_yRightAxis.Visible)
             {
-               num2 = this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue;
+               ySpan = this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue;
                if (e1.GetY() < e2.GetY())
                {
-                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + num2);
-                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + num2);
+                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue + ySpan);
+                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue + ySpan);
                }
                else
                {
-                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - num2);
-                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - num2);
+                  this.m_yRightAxis.SetMin(this.m_yRightAxis.MinValue - ySpan);
+                  this.m_yRightAxis.SetMax(this.m_yRightAxis.MaxValue - ySpan);
                }
             }
          }
@@ -1707,18 +1707,18 @@ namespace Dratalin.GI
       private void ZoomScale(ScaleGestureDetector detector)
       {
          float scale = detector.ScaleFactor;
-         double span = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)scale;
-         double yLeftSpan = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / (double)scale;
-         double yRightSpan = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / (double)scale;
+         double xSpan = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / scale;
+         double yLeftSpan = (this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue) / scale;
+         double yRightSpan = (this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue) / scale;
          if (this.m_xAxis.AxisType != AxisType.Inverted)
          {
-            this.m_xAxis.SetMax(m_xOrigin + (span / 2));
-            this.m_xAxis.SetMin(m_xOrigin - (span / 2));
+            this.m_xAxis.SetMax(m_xOrigin + (xSpan / 2));
+            this.m_xAxis.SetMin(m_xOrigin - (xSpan / 2));
          }
          else
          {
-            this.m_xAxis.SetMax(this.m_xOrigin + (span / 2));
-            this.m_xAxis.SetMin(this.m_xOrigin - (span / 2));
+            this.m_xAxis.SetMax(this.m_xOrigin + (xSpan / 2));
+            this.m_xAxis.SetMin(this.m_xOrigin - (xSpan / 2));
          }
          if (this.m_yLeftAxis.AxisType != AxisType.Inverted)
          {
@@ -1847,18 +1847,18 @@ namespace Dratalin.GI
          {
             return 0.0;
          }
-         double num = System.Math.Floor(System.Math.Log10(range));
-         double num2 = System.Math.Pow(10.0, num);
-         double num3 = System.Math.Floor(range / num2);
-         if (range / num2 - num3 > 0.5)
+         double exponent = System.Math.Floor(System.Math.Log10(range));
+         double power = System.Math.Pow(10.0, exponent);
+         double leadingDigit = System.Math.Floor(range / power);
+         if (range / power - leadingDigit > 0.5)
          {
-            num3 += 1.0;
+            leadingDigit += 1.0;
          }
          else
          {
-            num3 += 0.5;
+            leadingDigit += 0.5;
          }
-         return num3 * num2;
+         return leadingDigit * power;
       }
       /// <summary>
       /// Fits X exactly to the data range, with no rounding. Only finite X is expected here, since
@@ -1868,36 +1868,36 @@ namespace Dratalin.GI
       {
          if (this.m_xAutoScale && this.m_xVals != null)
          {
-            double num = System.Double.MaxValue;
-            double num2 = System.Double.MinValue;
+            double min = System.Double.MaxValue;
+            double max = System.Double.MinValue;
             for (int i = 0; i < this.m_xVals.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                {
-                  num = System.Math.Min(this.m_xVals[i, j], num);
-                  num2 = System.Math.Max(this.m_xVals[i, j], num2);
+                  min = System.Math.Min(this.m_xVals[i, j], min);
+                  max = System.Math.Max(this.m_xVals[i, j], max);
                }
             }
-            if (num != num2)
+            if (min != max)
             {
                // The order of the two calls depends on whether the new max is above the current
                // min. The limits are then never crossed between the two calls.
-               if (num2 > this.m_xAxis.MinValue)
+               if (max > this.m_xAxis.MinValue)
                {
-                  this.m_xAxis.SetMax(num2);
-                  this.m_xAxis.SetMin(num);
+                  this.m_xAxis.SetMax(max);
+                  this.m_xAxis.SetMin(min);
                }
                else
                {
-                  this.m_xAxis.SetMin(num);
-                  this.m_xAxis.SetMax(num2);
+                  this.m_xAxis.SetMin(min);
+                  this.m_xAxis.SetMax(max);
                }
             }
             else
             {
                // All X values are equal. At 0 the axis becomes -1 to 1, otherwise it spreads 10%
                // of the value each way. Example: 50 becomes 45 to 55.
-               if (num2 == 0.0)
+               if (max == 0.0)
                {
                   if (1.0 > this.m_xAxis.MinValue)
                   {
@@ -1914,15 +1914,15 @@ namespace Dratalin.GI
                }
                else
                {
-                  if (num2 + 0.1 * num2 > this.m_xAxis.MinValue)
+                  if (max + 0.1 * max > this.m_xAxis.MinValue)
                   {
-                     this.m_xAxis.SetMax(num2 + 0.1 * num2);
-                     this.m_xAxis.SetMin(num - 0.1 * num);
+                     this.m_xAxis.SetMax(max + 0.1 * max);
+                     this.m_xAxis.SetMin(min - 0.1 * min);
                   }
                   else
                   {
-                     this.m_xAxis.SetMin(num - 0.1 * num);
-                     this.m_xAxis.SetMax(num2 + 0.1 * num2);
+                     this.m_xAxis.SetMin(min - 0.1 * min);
+                     this.m_xAxis.SetMax(max + 0.1 * max);
                   }
                }
             }
@@ -1940,22 +1940,22 @@ namespace Dratalin.GI
       protected virtual void DrawYAxis(Canvas Canvas)
       {
          // Label 0 is read without a count check, so the left axis needs at least one label here.
-         int num = this.GetLabelSize(Canvas, this.m_yLeftAxis.Labels[0].ToString(), this.m_yLeftAxis.LabelTypeface, this.m_yLeftAxis.LabelFontSize, this.m_yLeftAxis.LabelColor).Height();
-         int axisSize = this.m_xAxis.GetAxisSize(Canvas);
-         this.m_plotRectangle.Top += (float)(num / 2);
-         this.m_plotRectangle.Bottom -= (float)(num / 2 + axisSize);
-         float axisSize2 = this.m_yLeftAxis.GetAxisSize(Canvas);
-         float num2 = this.m_plotRectangle.Height();
+         int labelHeight = this.GetLabelSize(Canvas, this.m_yLeftAxis.Labels[0].ToString(), this.m_yLeftAxis.LabelTypeface, this.m_yLeftAxis.LabelFontSize, this.m_yLeftAxis.LabelColor).Height();
+         int xAxisHeight = this.m_xAxis.GetAxisSize(Canvas);
+         this.m_plotRectangle.Top += labelHeight / 2;
+         this.m_plotRectangle.Bottom -= labelHeight / 2 + xAxisHeight;
+         float yAxisWidth = this.m_yLeftAxis.GetAxisSize(Canvas);
+         float plotHeight = this.m_plotRectangle.Height();
          // The axis rectangle matches the plot height after trimming, so tick pixels line up with
          // the plot.
-         Android.Graphics.RectF rc = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_plotRectangle.Top, this.m_plotRectangle.Left + axisSize2, this.m_plotRectangle.Top + num2);
-         this.m_yLeftAxis.Draw(Canvas, rc);
-         this.m_plotRectangle.Left += axisSize2;
-         this.m_yLeftAxisRectangle = rc;
-         axisSize2 = this.m_yRightAxis.GetAxisSize(Canvas);
-         rc = new Android.Graphics.RectF(this.m_plotRectangle.Right - axisSize2, this.m_plotRectangle.Top, this.m_plotRectangle.Right, this.m_plotRectangle.Top + num2);
-         this.m_yRightAxis.Draw(Canvas, rc);
-         this.m_yRightAxisRectangle = rc;
+         Android.Graphics.RectF axisRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_plotRectangle.Top, this.m_plotRectangle.Left + yAxisWidth, this.m_plotRectangle.Top + plotHeight);
+         this.m_yLeftAxis.Draw(Canvas, axisRectangle);
+         this.m_plotRectangle.Left += yAxisWidth;
+         this.m_yLeftAxisRectangle = axisRectangle;
+         yAxisWidth = this.m_yRightAxis.GetAxisSize(Canvas);
+         axisRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Right - yAxisWidth, this.m_plotRectangle.Top, this.m_plotRectangle.Right, this.m_plotRectangle.Top + plotHeight);
+         this.m_yRightAxis.Draw(Canvas, axisRectangle);
+         this.m_yRightAxisRectangle = axisRectangle;
          // The right axis width is removed even when the axis is hidden. Its reported size decides
          // how much room it takes.
          this.m_plotRectangle.Right -= this.m_yRightAxisRectangle.Width();
@@ -1965,19 +1965,19 @@ namespace Dratalin.GI
       /// </summary>
       protected virtual void DrawXAxis(Canvas Canvas)
       {
-         int axisSize = this.m_xAxis.GetAxisSize(Canvas);
-         Android.Graphics.RectF rectF = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_yLeftAxisRectangle.Bottom + 2f, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), this.m_yLeftAxisRectangle.Bottom + 2f + (float)axisSize);
+         int xAxisHeight = this.m_xAxis.GetAxisSize(Canvas);
+         Android.Graphics.RectF axisRectangle = new Android.Graphics.RectF(this.m_plotRectangle.Left, this.m_yLeftAxisRectangle.Bottom + 2f, this.m_plotRectangle.Left + this.m_plotRectangle.Width(), this.m_yLeftAxisRectangle.Bottom + 2f + xAxisHeight);
          // With custom labels, the axis is told which data index lies at its left edge. Example:
          // min 20, first X 0, span 100 with 4 major ticks gives a step of 20, so the tick index is
          // 1.
          if (this.m_xAxis.LabelFormat == LabelFormat.Custom)
          {
-            double num = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
-            double num2 = num / (double)(this.m_xAxis.MajorTickCount + 1);
+            double span = this.m_xAxis.MaxValue - this.m_xAxis.MinValue;
+            double tickStep = span / (this.m_xAxis.MajorTickCount + 1);
             int tickIndex;
             if (this.m_xVals != null)
             {
-               tickIndex = (int)((this.m_xAxis.MinValue - this.m_xVals[0, 0]) / num2);
+               tickIndex = (int)((this.m_xAxis.MinValue - this.m_xVals[0, 0]) / tickStep);
             }
             else
             {
@@ -1985,8 +1985,8 @@ namespace Dratalin.GI
             }
             this.m_xAxis.TickIndex = tickIndex;
          }
-         this.m_xAxis.Draw(Canvas, rectF);
-         this.m_xAxisRectangle = rectF;
+         this.m_xAxis.Draw(Canvas, axisRectangle);
+         this.m_xAxisRectangle = axisRectangle;
       }
       /// <summary>
       /// Draws minor grids before major grids, so major lines are drawn on top. Each line uses tick
@@ -1999,56 +1999,50 @@ namespace Dratalin.GI
          {
             if (this.m_yLeftAxis.Visible && this.m_yLeftAxis.MinorTickYValues != null)
             {
-               foreach (object obj in this.m_yLeftAxis.MinorTickYValues)
+               foreach (float y in this.m_yLeftAxis.MinorTickYValues)
                {
                   // The tick lists hold boxed floats in pixels. Unboxing them as any other type
                   // throws.
-                  float num = (float)obj;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num, this.m_plotRectangle.Right, num, this.m_minorGrid.Color, (float)this.m_minorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_minorGrid.Color, this.m_minorGrid.LineThickness);
                }
             }
             if (this.m_yRightAxis.Visible && this.m_yRightAxis.MinorTickYValues != null)
             {
-               foreach (object obj in this.m_yRightAxis.MinorTickYValues)
+               foreach (float y in this.m_yRightAxis.MinorTickYValues)
                {
-                  float num = (float)obj;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num, this.m_plotRectangle.Right, num, this.m_minorGrid.Color, (float)this.m_minorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_minorGrid.Color, this.m_minorGrid.LineThickness);
                }
             }
          }
          if (this.m_minorGrid.VerticalVisible && this.m_xAxis.MinorTickXValues != null)
          {
-            foreach (object obj2 in this.m_xAxis.MinorTickXValues)
+            foreach (float x in this.m_xAxis.MinorTickXValues)
             {
-               float num2 = (float)obj2;
-               GraphicsHelper.DrawLine(Canvas, num2, this.m_plotRectangle.Top, num2, this.m_plotRectangle.Bottom, this.m_minorGrid.Color, (float)this.m_minorGrid.LineThickness);
+               GraphicsHelper.DrawLine(Canvas, x, this.m_plotRectangle.Top, x, this.m_plotRectangle.Bottom, this.m_minorGrid.Color, this.m_minorGrid.LineThickness);
             }
          }
          if (this.m_majorGrid.HorizontalVisible)
          {
             if (this.m_yLeftAxis.Visible && this.m_yLeftAxis.MajorTickYValues != null)
             {
-               foreach (object obj3 in this.m_yLeftAxis.MajorTickYValues)
+               foreach (float y in this.m_yLeftAxis.MajorTickYValues)
                {
-                  float num3 = (float)obj3;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num3, this.m_plotRectangle.Right, num3, this.m_majorGrid.Color, (float)this.m_majorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_majorGrid.Color, this.m_majorGrid.LineThickness);
                }
             }
             if (this.m_yRightAxis.Visible && this.m_yRightAxis.MajorTickYValues != null)
             {
-               foreach (object obj3 in this.m_yRightAxis.MajorTickYValues)
+               foreach (float y in this.m_yRightAxis.MajorTickYValues)
                {
-                  float num3 = (float)obj3;
-                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, num3, this.m_plotRectangle.Right, num3, this.m_majorGrid.Color, (float)this.m_majorGrid.LineThickness);
+                  GraphicsHelper.DrawLine(Canvas, this.m_plotRectangle.Left, y, this.m_plotRectangle.Right, y, this.m_majorGrid.Color, this.m_majorGrid.LineThickness);
                }
             }
          }
          if (this.m_majorGrid.VerticalVisible && this.m_xAxis.MajorTickXValues != null)
          {
-            foreach (object obj4 in this.m_xAxis.MajorTickXValues)
+            foreach (float x in this.m_xAxis.MajorTickXValues)
             {
-               float num4 = (float)obj4;
-               GraphicsHelper.DrawLine(Canvas, num4, this.m_plotRectangle.Top, num4, this.m_plotRectangle.Bottom, this.m_majorGrid.Color, (float)this.m_majorGrid.LineThickness);
+               GraphicsHelper.DrawLine(Canvas, x, this.m_plotRectangle.Top, x, this.m_plotRectangle.Bottom, this.m_majorGrid.Color, this.m_majorGrid.LineThickness);
             }
          }
       }
@@ -2081,15 +2075,15 @@ namespace Dratalin.GI
       /// </summary>
       protected Android.Graphics.Color[] GetSeriesColors()
       {
-         Android.Graphics.Color[] array = new Android.Graphics.Color[this.m_maxPlots];
+         Android.Graphics.Color[] colors = new Android.Graphics.Color[this.m_maxPlots];
          if (this.m_Plots != null)
          {
             for (int i = 0; i < this.m_maxPlots; i++)
             {
-               array[i] = this.m_Plots[i].Color;
+               colors[i] = this.m_Plots[i].Color;
             }
          }
-         return array;
+         return colors;
       }
       /// <summary>
       /// Fills the plot background, clips to the plot, draws grids, fires BeforePlotDraw, then
@@ -2099,13 +2093,12 @@ namespace Dratalin.GI
       protected void DrawPlots(Canvas Canvas)
       {
          Android.Graphics.RectF plotRectangle = this.m_plotRectangle;
-         Android.Graphics.RectF rect = this.m_plotRectangle;
-         GraphicsHelper.GradientFillRectangle(Canvas, rect, this.m_plotBackground, this.m_plotBackgroundGradientColor, this.m_plotBackgroundGradient);
+         GraphicsHelper.GradientFillRectangle(Canvas, plotRectangle, this.m_plotBackground, this.m_plotBackgroundGradientColor, this.m_plotBackgroundGradient);
          if (this.m_plotBackgroundBitmap != null)
          {
             GraphicsHelper.DrawBitmap(Canvas, this.m_plotBackgroundBitmap, new Android.Graphics.Rect(0, 0, this.m_plotBackgroundBitmap.Width, this.m_plotBackgroundBitmap.Height), this.m_plotRectangle);
          }
-         GraphicsHelper.DrawRectangle(Canvas, rect, this.m_xAxis.TickLabelColor, 1f);
+         GraphicsHelper.DrawRectangle(Canvas, plotRectangle, this.m_xAxis.TickLabelColor, 1f);
          Canvas.Save();
          // The clip narrows to the plot rectangle; the Restore at the end puts back the clip
          // that was there before.
@@ -2118,19 +2111,19 @@ namespace Dratalin.GI
          {
             // Pixels per X unit. Example: 400 px over a span of 200 gives 2 px per unit. Index 0
             // of the Y factors is the left axis and index 1 the right axis.
-            float num = (float)(plotRectangle.Right - plotRectangle.Left) / (float)(this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
-            float[] array = new float[]
+            float xScaleFactor = (plotRectangle.Right - plotRectangle.Left) / (float)(this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
+            float[] yScaleFactors = new float[]
             {
-               (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue),
-               (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue)
+               (plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yLeftAxis.MaxValue - this.m_yLeftAxis.MinValue),
+               (plotRectangle.Bottom - plotRectangle.Top) / (float)(this.m_yRightAxis.MaxValue - this.m_yRightAxis.MinValue)
             };
             // The fast path handles only all-linear, non-inverted axes. Any log or inverted axis
             // uses the Custom routines, which map each point per axis type.
             if (this.m_xAxis.AxisType == AxisType.Normal && this.m_yLeftAxis.AxisType == AxisType.Normal && this.m_yRightAxis.AxisType == AxisType.Normal)
             {
-               this.DrawAreaPlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
-               this.DrawBarPlots(Canvas, plotRectangle, num, array);
-               this.DrawLinePlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
+               this.DrawAreaPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
+               this.DrawBarPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors);
+               this.DrawLinePlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
             }
             else
             {
@@ -2139,19 +2132,19 @@ namespace Dratalin.GI
                // non-finite.
                if (this.m_xAxis.AxisType == AxisType.Log)
                {
-                  num = (float)(plotRectangle.Right - plotRectangle.Left) / (float)(System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue));
+                  xScaleFactor = (plotRectangle.Right - plotRectangle.Left) / (float)(System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue));
                }
                if (this.m_yLeftAxis.AxisType == AxisType.Log)
                {
-                  array[0] = (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yLeftAxis.MaxValue) - System.Math.Log10(this.m_yLeftAxis.MinValue));
+                  yScaleFactors[0] = (plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yLeftAxis.MaxValue) - System.Math.Log10(this.m_yLeftAxis.MinValue));
                }
                if (this.m_yRightAxis.AxisType == AxisType.Log)
                {
-                  array[1] = (float)(plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yRightAxis.MaxValue) - System.Math.Log10(this.m_yRightAxis.MinValue));
+                  yScaleFactors[1] = (plotRectangle.Bottom - plotRectangle.Top) / (float)(System.Math.Log10(this.m_yRightAxis.MaxValue) - System.Math.Log10(this.m_yRightAxis.MinValue));
                }
-               this.DrawCustomAreaPlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
-               this.DrawCustomBarPlots(Canvas, plotRectangle, num, array);
-               this.DrawCustomLinePlots(Canvas, plotRectangle, num, array, this.m_xAxis.CenterLabels);
+               this.DrawCustomAreaPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
+               this.DrawCustomBarPlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors);
+               this.DrawCustomLinePlots(Canvas, plotRectangle, xScaleFactor, yScaleFactors, this.m_xAxis.CenterLabels);
             }
          }
          Canvas.Restore();
@@ -2162,40 +2155,40 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawLinePlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num2;
-         double a;
+         double firstX;
+         double firstY;
          // Only points present in both X and Y are drawn.
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
-         if (num > 0)
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         if (pointCount > 0)
          {
-            double num3 = 0.0;
+            double centerOffset = 0.0;
             // Centring shifts every point half of the widest X step to the right, so points sit
             // mid-slot under centred labels. Example: X 0 to 10 over 11 points is a step of 1,
             // which at 40 px per unit is a 20 px shift.
             if (center)
             {
-               double num4 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num4 = System.Math.Max(num4, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num4 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num3 = (double)xScaleFactor * num4 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            int num6 = 0;
-            int num7 = 0;
+            int symbolHalfWidth = 0;
+            int symbolHalfHeight = 0;
             Android.Graphics.Bitmap bitmap = null;
-            double[] array = new double[]
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
-            bool flag = true;
+            bool connected = true;
             // Row of m_xVals for the current series. It goes up once per series but stops at the
             // last row, so a single shared row serves every series.
-            int num11 = 0;
+            int xRow = 0;
             using (Paint paint = new Paint())
             {
                paint.AntiAlias = true;
@@ -2205,7 +2198,7 @@ namespace Dratalin.GI
                   {
                      // Each series starts connected. NaN clears the flag, so the next valid point
                      // starts a new sub-path instead of drawing across the gap.
-                     flag = true;
+                     connected = true;
                      if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType != PlotType.Bar && this.m_Plots[i].PlotType != PlotType.Area)
                      {
                         if (this.m_Plots[i].PlotType != PlotType.Line)
@@ -2216,25 +2209,25 @@ namespace Dratalin.GI
                            bitmap = this.m_Plots[i].SymbolBitmap;
                            if (bitmap != null)
                            {
-                              num6 = bitmap.Width / 2;
-                              num7 = bitmap.Height / 2;
+                              symbolHalfWidth = bitmap.Width / 2;
+                              symbolHalfHeight = bitmap.Height / 2;
                            }
                         }
-                        num2 = (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num11, 0] - this.m_xAxis.MinValue);
-                        float num12 = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                        firstX = plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
+                        float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
                         // Screen Y grows downward, so values are measured up from the bottom
                         // relative to the minimum of that series' axis.
-                        a = (double)plotRectangle.Bottom - (double)num12 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                        firstY = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                         if (System.Double.IsNaN(this.m_yValues[i, 0]))
                         {
-                           flag = false;
+                           connected = false;
                         }
-                        double x = num2 + (double)num3;
-                        double y = a;
-                        Android.Graphics.PointF pointF2 = new Android.Graphics.PointF((float)((double)x - (double)num6), (float)((double)y - (double)num7));
+                        double x = firstX + centerOffset;
+                        double y = firstY;
+                        Android.Graphics.PointF firstSymbolPosition = new Android.Graphics.PointF((float)(x - symbolHalfWidth), (float)(y - symbolHalfHeight));
                         if (this.m_Plots[i].PlotType != PlotType.Line)
                         {
-                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, pointF2.X, pointF2.Y);
+                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, firstSymbolPosition.X, firstSymbolPosition.Y);
                         }
                         // Without alarms, the whole series is one path with a single stroke.
                         if (!this.m_Plots[i].LowAlarmEnable && !this.m_Plots[i].HighAlarmEnable)
@@ -2243,21 +2236,21 @@ namespace Dratalin.GI
                            Android.Graphics.Color color = this.m_Plots[i].Color;
                            path.Reset();
                            path.MoveTo((float)x, (float)y);
-                           for (int j = 1; j < num; j++)
+                           for (int j = 1; j < pointCount; j++)
                            {
-                              x = (double)num3 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num11, j] - this.m_xAxis.MinValue);
+                              x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                               if (System.Double.IsNaN(this.m_yValues[i, j]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 y = (double)plotRectangle.Bottom - (double)num12 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
-                                 if (flag)
+                                 y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)((double)x - (double)num6), (float)((double)y - (double)num7));
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)(x - symbolHalfWidth), (float)(y - symbolHalfHeight));
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
@@ -2271,83 +2264,83 @@ namespace Dratalin.GI
                                     path.MoveTo((float)x, (float)y);
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)((double)x - (double)num6), (float)((double)y - (double)num7));
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)(x - symbolHalfWidth), (float)(y - symbolHalfHeight));
                                     }
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                            paint.SetStyle(Paint.Style.Stroke);
                            paint.Color = color;
-                           paint.StrokeWidth = (float)lineWidth;
+                           paint.StrokeWidth = lineWidth;
                            Canvas.DrawPath(path, paint);
                         }
                         else
                         {
-                           float num13;
+                           float lowAlarmY;
                            if (this.m_Plots[i].LowAlarmEnable)
                            {
                               // Pixel Y of the low alarm value. When disabled, it sits just below
                               // the plot, so no visible point counts as low.
-                              num13 = plotRectangle.Bottom - (float)((double)num12 * (this.m_Plots[i].LowAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                              lowAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].LowAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                            }
                            else
                            {
-                              num13 = plotRectangle.Bottom + 1f;
+                              lowAlarmY = plotRectangle.Bottom + 1f;
                            }
-                           float num14;
+                           float highAlarmY;
                            if (this.m_Plots[i].HighAlarmEnable)
                            {
-                              num14 = plotRectangle.Bottom - (float)((double)num12 * (this.m_Plots[i].HighAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                              highAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].HighAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                            }
                            else
                            {
                               // A disabled high alarm sits just above the plot, so no visible
                               // point counts as high.
-                              num14 = plotRectangle.Top - 1f;
+                              highAlarmY = plotRectangle.Top - 1f;
                            }
-                           Android.Graphics.Color color3 = this.m_Plots[i].Color;
+                           Android.Graphics.Color plotColor = this.m_Plots[i].Color;
                            Android.Graphics.Color lowAlarmColor = this.m_Plots[i].LowAlarmColor;
-                           Android.Graphics.Color color4 = this.m_Plots[i].HighAlarmColor;
-                           int lineWidth2 = this.m_Plots[i].LineWidth;
-                           for (int k = 1; k < num; k++)
+                           Android.Graphics.Color highAlarmColor = this.m_Plots[i].HighAlarmColor;
+                           int lineWidth = this.m_Plots[i].LineWidth;
+                           for (int k = 1; k < pointCount; k++)
                            {
                               // The previous point is captured before x and y are advanced, so
                               // each pass draws one segment.
-                              Android.Graphics.PointF point = new Android.Graphics.PointF((float)x, (float)y);
-                              x = (double)num3 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num11, k] - this.m_xAxis.MinValue);
+                              Android.Graphics.PointF previousPoint = new Android.Graphics.PointF((float)x, (float)y);
+                              x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, k] - this.m_xAxis.MinValue);
                               if (System.Double.IsNaN(this.m_yValues[i, k]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 y = (double)plotRectangle.Bottom - (double)num12 * (this.m_yValues[i, k] - array[this.m_Plots[i].YAxisIndex]);
-                                 Android.Graphics.PointF pointF3 = new Android.Graphics.PointF((float)x, (float)y);
-                                 if (flag)
+                                 y = plotRectangle.Bottom - yScale * (this.m_yValues[i, k] - axisMinimums[this.m_Plots[i].YAxisIndex]);
+                                 Android.Graphics.PointF currentPoint = new Android.Graphics.PointF((float)x, (float)y);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF4 = new Android.Graphics.PointF(pointF3.X - (float)num6, pointF3.Y - (float)num7);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF4.X, pointF4.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
-                                       this.DrawAlarmLine(Canvas, color3, lowAlarmColor, color4, lineWidth2, point, pointF3, num13, num14, AxisType.Normal);
+                                       this.DrawAlarmLine(Canvas, plotColor, lowAlarmColor, highAlarmColor, lineWidth, previousPoint, currentPoint, lowAlarmY, highAlarmY, AxisType.Normal);
                                     }
                                  }
                                  else if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                  {
-                                    Android.Graphics.PointF pointF5 = new Android.Graphics.PointF(pointF3.X - (float)num6, pointF3.Y - (float)num7);
-                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF5.X, pointF5.Y);
+                                    Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                         }
                      }
                      // The next series uses the next X row, stopping at the last row.
-                     num11 = System.Math.Min(num11 + 1, this.m_xVals.GetLength(0) - 1);
+                     xRow = System.Math.Min(xRow + 1, this.m_xVals.GetLength(0) - 1);
                   }
                }
             }
@@ -2360,40 +2353,40 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawCustomLinePlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num4 = (double)plotRectangle.Left;
-         double num5 = (double)plotRectangle.Bottom;
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         double firstX = plotRectangle.Left;
+         double firstY = plotRectangle.Bottom;
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
 
-         if (num > 0)
+         if (pointCount > 0)
          {
-            double num2 = 0.0;
+            double centerOffset = 0.0;
             if (center)
             {
-               double num3 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num3 = System.Math.Max(num3, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num3 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num2 = (double)xScaleFactor * num3 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            int num7 = 0;
-            int num8 = 0;
+            int symbolHalfWidth = 0;
+            int symbolHalfHeight = 0;
             Android.Graphics.Bitmap bitmap = null;
-            bool flag = true;
-            double[] array = new double[]
+            bool connected = true;
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
-            AxisType[] array2 = new AxisType[]
+            AxisType[] axisTypes = new AxisType[]
             {
                this.m_yLeftAxis.AxisType,
                this.m_yRightAxis.AxisType
             };
-            int num12 = 0;
+            int xRow = 0;
             using (Paint paint = new Paint())
             {
                paint.AntiAlias = true;
@@ -2401,7 +2394,7 @@ namespace Dratalin.GI
                {
                   for (int i = 0; i < this.m_plotCount; i++)
                   {
-                     flag = true;
+                     connected = true;
                      if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType != PlotType.Bar && this.m_Plots[i].PlotType != PlotType.Area)
                      {
                         if (this.m_Plots[i].PlotType != PlotType.Line)
@@ -2410,54 +2403,54 @@ namespace Dratalin.GI
                            bitmap = this.m_Plots[i].SymbolBitmap;
                            if (bitmap != null)
                            {
-                              num7 = bitmap.Width / 2;
-                              num8 = bitmap.Height / 2;
+                              symbolHalfWidth = bitmap.Width / 2;
+                              symbolHalfHeight = bitmap.Height / 2;
                            }
                         }
                         switch (this.m_xAxis.AxisType)
                         {
                            case AxisType.Normal:
-                              num4 = (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num12, 0] - this.m_xAxis.MinValue);
+                              firstX = plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                               break;
                            case AxisType.Inverted:
-                              num4 = (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num12, 0] - this.m_xAxis.MinValue);
+                              firstX = plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                               break;
                            case AxisType.Log:
                               // A value of zero or below cannot be shown on a log axis. The first
                               // point then keeps the plot edge set above.
-                              if (this.m_xVals[num12, 0] > 0.0)
+                              if (this.m_xVals[xRow, 0] > 0.0)
                               {
-                                 num4 = (double)plotRectangle.Left + (double)(float)((double)xScaleFactor * (System.Math.Log10(this.m_xVals[num12, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
+                                 firstX = plotRectangle.Left + (double)(float)(xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
                               }
                               break;
                         }
-                        float num13 = yScaleFactor[this.m_Plots[i].YAxisIndex];
-                        switch (array2[this.m_Plots[i].YAxisIndex])
+                        float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                        switch (axisTypes[this.m_Plots[i].YAxisIndex])
                         {
                            case AxisType.Normal:
-                              num5 = (double)plotRectangle.Bottom - (double)num13 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                              firstY = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Inverted:
-                              num5 = (double)plotRectangle.Top + (double)num13 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                              firstY = plotRectangle.Top + yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Log:
                               if (this.m_yValues[i, 0] > 0.0)
                               {
-                                 num5 = (double)plotRectangle.Bottom - (double)num13 * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                 firstY = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                               }
                               break;
                         }
                         if (System.Double.IsNaN(this.m_yValues[i, 0]))
                         {
-                           flag = false;
+                           connected = false;
                         }
-                        double x = num4 + (double)num2;
-                        double y = num5;
-                        Android.Graphics.PointF pointF = new Android.Graphics.PointF((float)x, (float)y);
+                        double x = firstX + centerOffset;
+                        double y = firstY;
+                        Android.Graphics.PointF firstPoint = new Android.Graphics.PointF((float)x, (float)y);
                         if (this.m_Plots[i].PlotType != PlotType.Line)
                         {
-                           Android.Graphics.PointF pointF2 = new Android.Graphics.PointF((float)((double)pointF.X - (double)num7), (float)((double)pointF.Y - (double)num8));
-                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, (float)pointF2.X, (float)pointF2.Y);
+                           Android.Graphics.PointF firstSymbolPosition = new Android.Graphics.PointF((float)((double)firstPoint.X - symbolHalfWidth), (float)((double)firstPoint.Y - symbolHalfHeight));
+                           GraphicsHelper.DrawBitmap(Canvas, this.m_Plots[i].SymbolBitmap, firstSymbolPosition.X, firstSymbolPosition.Y);
                         }
                         if (!this.m_Plots[i].LowAlarmEnable && !this.m_Plots[i].HighAlarmEnable)
                         {
@@ -2465,63 +2458,63 @@ namespace Dratalin.GI
                            int lineWidth = this.m_Plots[i].LineWidth;
                            path.Reset();
                            path.MoveTo((float)x, (float)y);
-                           for (int j = 1; j < num; j++)
+                           for (int j = 1; j < pointCount; j++)
                            {
                               switch (this.m_xAxis.AxisType)
                               {
                                  case AxisType.Normal:
-                                    x = (double)num2 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num12, j] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Inverted:
-                                    x = (double)num2 + (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num12, j] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Log:
                                     // Values of zero or below on a log X axis are pinned to the
                                     // left edge.
-                                    if (this.m_xVals[num12, j] > 0.0)
+                                    if (this.m_xVals[xRow, j] > 0.0)
                                     {
-                                       x = (double)plotRectangle.Left + (double)xScaleFactor * (System.Math.Log10(this.m_xVals[num12, j]) - System.Math.Log10(this.m_xAxis.MinValue));
+                                       x = plotRectangle.Left + xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, j]) - System.Math.Log10(this.m_xAxis.MinValue));
                                     }
                                     else
                                     {
-                                       x = (double)plotRectangle.Left;
+                                       x = plotRectangle.Left;
                                     }
                                     break;
                               }
                               if (System.Double.IsNaN(this.m_yValues[i, j]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 switch (array2[this.m_Plots[i].YAxisIndex])
+                                 switch (axisTypes[this.m_Plots[i].YAxisIndex])
                                  {
                                     case AxisType.Normal:
-                                       y = (double)plotRectangle.Bottom - (double)num13 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Inverted:
-                                       y = (double)plotRectangle.Top + (double)num13 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Top + yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Log:
                                        if (this.m_yValues[i, j] > 0.0)
                                        {
-                                          y = (double)plotRectangle.Bottom - (double)num13 * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                          y = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                                        }
                                        else
                                        {
                                           // Values of zero or below on a log Y axis are pinned to
                                           // the bottom edge.
-                                          y = (double)plotRectangle.Bottom;
+                                          y = plotRectangle.Bottom;
                                        }
                                        break;
                                  }
-                                 Android.Graphics.PointF pointF3 = new Android.Graphics.PointF((float)x, (float)y);
-                                 if (flag)
+                                 Android.Graphics.PointF currentPoint = new Android.Graphics.PointF((float)x, (float)y);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF4 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF4.X, pointF4.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
@@ -2533,139 +2526,139 @@ namespace Dratalin.GI
                                     path.MoveTo((float)x, (float)y);
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF5 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, pointF5.X, pointF5.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                            paint.SetStyle(Paint.Style.Stroke);
                            paint.Color = color;
-                           paint.StrokeWidth = (float)lineWidth;
+                           paint.StrokeWidth = lineWidth;
                            Canvas.DrawPath(path, paint);
                         }
                         else
                         {
                            // Initialize to bottom
-                           float num16 = plotRectangle.Bottom + 1f;
+                           float lowAlarmY = plotRectangle.Bottom + 1f;
                            if (this.m_Plots[i].LowAlarmEnable)
                            {
-                              switch (array2[this.m_Plots[i].YAxisIndex])
+                              switch (axisTypes[this.m_Plots[i].YAxisIndex])
                               {
                                  case AxisType.Normal:
-                                    num16 = plotRectangle.Bottom - (float)((double)num13 * (this.m_Plots[i].LowAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    lowAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].LowAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Inverted:
-                                    num16 = plotRectangle.Top + (float)((double)num13 * (this.m_Plots[i].LowAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    lowAlarmY = plotRectangle.Top + (float)(yScale * (this.m_Plots[i].LowAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Log:
                                     if (this.m_Plots[i].LowAlarmValue > 0.0)
                                     {
-                                       num16 = plotRectangle.Bottom - (float)((double)num13 * (System.Math.Log10(this.m_Plots[i].LowAlarmValue) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex])));
+                                       lowAlarmY = plotRectangle.Bottom - (float)(yScale * (System.Math.Log10(this.m_Plots[i].LowAlarmValue) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex])));
                                     }
                                     break;
                               }
                            }
-                           float num17 = plotRectangle.Top - 1f;
+                           float highAlarmY = plotRectangle.Top - 1f;
                            if (this.m_Plots[i].HighAlarmEnable)
                            {
-                              switch (array2[this.m_Plots[i].YAxisIndex])
+                              switch (axisTypes[this.m_Plots[i].YAxisIndex])
                               {
                                  case AxisType.Normal:
-                                    num17 = plotRectangle.Bottom - (float)((double)num13 * (this.m_Plots[i].HighAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    highAlarmY = plotRectangle.Bottom - (float)(yScale * (this.m_Plots[i].HighAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Inverted:
-                                    num17 = plotRectangle.Top + (float)((double)num13 * (this.m_Plots[i].HighAlarmValue - array[this.m_Plots[i].YAxisIndex]));
+                                    highAlarmY = plotRectangle.Top + (float)(yScale * (this.m_Plots[i].HighAlarmValue - axisMinimums[this.m_Plots[i].YAxisIndex]));
                                     break;
                                  case AxisType.Log:
                                     if (this.m_Plots[i].HighAlarmValue > 0.0)
                                     {
-                                       num17 = plotRectangle.Bottom - (float)((double)num13 * (System.Math.Log10(this.m_Plots[i].HighAlarmValue) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex])));
+                                       highAlarmY = plotRectangle.Bottom - (float)(yScale * (System.Math.Log10(this.m_Plots[i].HighAlarmValue) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex])));
                                     }
                                     break;
                               }
                            }
-                           Android.Graphics.Color color4 = this.m_Plots[i].Color;
+                           Android.Graphics.Color plotColor = this.m_Plots[i].Color;
                            Android.Graphics.Color lowAlarmColor = this.m_Plots[i].LowAlarmColor;
-                           Android.Graphics.Color color5 = this.m_Plots[i].HighAlarmColor;
-                           int lineWidth2 = this.m_Plots[i].LineWidth;
-                           for (int k = 1; k < num; k++)
+                           Android.Graphics.Color highAlarmColor = this.m_Plots[i].HighAlarmColor;
+                           int lineWidth = this.m_Plots[i].LineWidth;
+                           for (int k = 1; k < pointCount; k++)
                            {
-                              Android.Graphics.PointF point = new Android.Graphics.PointF((float)x, (float)y);
+                              Android.Graphics.PointF previousPoint = new Android.Graphics.PointF((float)x, (float)y);
                               switch (this.m_xAxis.AxisType)
                               {
                                  case AxisType.Normal:
-                                    x = (double)num2 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num12, k] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, k] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Inverted:
-                                    x = (double)num2 + (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num12, k] - this.m_xAxis.MinValue);
+                                    x = centerOffset + plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, k] - this.m_xAxis.MinValue);
                                     break;
                                  case AxisType.Log:
-                                    if (this.m_xVals[num12, k] > 0.0)
+                                    if (this.m_xVals[xRow, k] > 0.0)
                                     {
-                                       x = (double)plotRectangle.Left + (double)xScaleFactor * (System.Math.Log10(this.m_xVals[num12, k]) - System.Math.Log10(this.m_xAxis.MinValue));
+                                       x = plotRectangle.Left + xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, k]) - System.Math.Log10(this.m_xAxis.MinValue));
                                     }
                                     else
                                     {
-                                       x = (double)plotRectangle.Left;
+                                       x = plotRectangle.Left;
                                     }
                                     break;
                               }
                               if (System.Double.IsNaN(this.m_yValues[i, k]))
                               {
-                                 flag = false;
+                                 connected = false;
                               }
                               else
                               {
-                                 switch (array2[this.m_Plots[i].YAxisIndex])
+                                 switch (axisTypes[this.m_Plots[i].YAxisIndex])
                                  {
                                     case AxisType.Normal:
-                                       y = (double)plotRectangle.Bottom - (double)num13 * (this.m_yValues[i, k] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Bottom - yScale * (this.m_yValues[i, k] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Inverted:
-                                       y = (double)plotRectangle.Top + (double)num13 * (this.m_yValues[i, k] - array[this.m_Plots[i].YAxisIndex]);
+                                       y = plotRectangle.Top + yScale * (this.m_yValues[i, k] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                                        break;
                                     case AxisType.Log:
                                        if (this.m_yValues[i, k] > 0.0)
                                        {
-                                          y = (double)plotRectangle.Bottom - (double)num13 * (System.Math.Log10(this.m_yValues[i, k]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                          y = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, k]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                                        }
                                        else
                                        {
-                                          y = (double)plotRectangle.Bottom;
+                                          y = plotRectangle.Bottom;
                                        }
                                        break;
                                  }
-                                 Android.Graphics.PointF pointF3 = new Android.Graphics.PointF((float)x, (float)y);
-                                 if (flag)
+                                 Android.Graphics.PointF currentPoint = new Android.Graphics.PointF((float)x, (float)y);
+                                 if (connected)
                                  {
                                     if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                     {
-                                       Android.Graphics.PointF pointF6 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)pointF6.X, (float)pointF6.Y);
+                                       Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                       GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                     }
                                     if (this.m_Plots[i].PlotType != PlotType.Symbols)
                                     {
                                        // The axis type is passed along because on an inverted axis
                                        // a low alarm lies above the high one on screen, which
                                        // flips every comparison.
-                                       this.DrawAlarmLine(Canvas, color4, lowAlarmColor, color5, lineWidth2, point, pointF3, num16, num17, array2[this.m_Plots[i].YAxisIndex]);
+                                       this.DrawAlarmLine(Canvas, plotColor, lowAlarmColor, highAlarmColor, lineWidth, previousPoint, currentPoint, lowAlarmY, highAlarmY, axisTypes[this.m_Plots[i].YAxisIndex]);
                                     }
                                  }
                                  else if (this.m_Plots[i].PlotType != PlotType.Line && bitmap != null)
                                  {
-                                    Android.Graphics.PointF pointF7 = new Android.Graphics.PointF(pointF3.X - (float)num7, pointF3.Y - (float)num8);
-                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, (float)pointF7.X, (float)pointF7.Y);
+                                    Android.Graphics.PointF symbolPosition = new Android.Graphics.PointF(currentPoint.X - symbolHalfWidth, currentPoint.Y - symbolHalfHeight);
+                                    GraphicsHelper.DrawBitmap(Canvas, bitmap, symbolPosition.X, symbolPosition.Y);
                                  }
-                                 flag = true;
+                                 connected = true;
                               }
                            }
                         }
                      }
                      // The same rule as the fast path: one X row per series, clamped to the last
                      // row.
-                     num12 = System.Math.Min(num12 + 1, this.m_xVals.GetLength(0) - 1);
+                     xRow = System.Math.Min(xRow + 1, this.m_xVals.GetLength(0) - 1);
                   }
                }
             }
@@ -2677,64 +2670,62 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawAreaPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num2;
+         double firstX;
          double y;
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
-         if (num > 0)
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         if (pointCount > 0)
          {
-            double num3 = 0.0;
+            double centerOffset = 0.0;
             if (center)
             {
-               double num4 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num4 = System.Math.Max(num4, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num4 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num3 = (double)xScaleFactor * num4 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            double[] array = new double[]
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
             // Polygon layout: bottom-right corner, bottom-left corner, then one vertex per point.
             // Example: 5 points give 7 vertices.
-            Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
-            graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
-            graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
+            Android.Graphics.Point[] vertices = new Android.Graphics.Point[this.m_numberOfPoints + 2];
+            vertices[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+            vertices[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
                // Series i uses X row i, or the last row when there are fewer rows.
-               int num6 = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
+               int xRow = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
                {
-                  num2 = (double)plotRectangle.Left + 1.0 + (double)xScaleFactor * (this.m_xVals[num6, 0] - this.m_xAxis.MinValue);
-                  float num7 = yScaleFactor[this.m_Plots[i].YAxisIndex];
-                  y = (double)plotRectangle.Bottom - (double)num7 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                  firstX = plotRectangle.Left + 1.0 + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
+                  float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                  y = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                   Android.Graphics.Color color = this.m_Plots[i].Color;
-                  double x = num2 + num3;
-                  double y2 = y;
-                  graphicsPath[2] = new Android.Graphics.Point((int)x, (int)y2);
-                  for (int j = 1; j < num; j++)
+                  double x = firstX + centerOffset;
+                  vertices[2] = new Android.Graphics.Point((int)x, (int)y);
+                  for (int j = 1; j < pointCount; j++)
                   {
-                     x = (double)num3 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num6, j] - this.m_xAxis.MinValue);
+                     x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                      if (System.Double.IsNaN(this.m_yValues[i, j]))
                      {
                         // A NaN point repeats the previous vertex, so the outline bridges the gap
                         // instead of dropping to the bottom.
-                        graphicsPath[j + 2] = graphicsPath[j + 1];
+                        vertices[j + 2] = vertices[j + 1];
                      }
                      else
                      {
-                        y = (double)plotRectangle.Bottom - (double)num7 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
-                        y2 = y;
-                        graphicsPath[j + 2] = new Android.Graphics.Point((int)x, (int)y2);
+                        y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
+                        vertices[j + 2] = new Android.Graphics.Point((int)x, (int)y);
                      }
                   }
-                  GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
+                  GraphicsHelper.FillPolygon(Canvas, vertices, color, true);
                }
             }
          }
@@ -2745,137 +2736,137 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawCustomAreaPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor, bool center)
       {
-         double num4 = (double)plotRectangle.Left;
-         double num5 = (double)plotRectangle.Bottom;
-         int num = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
-         if (num > 0)
+         double firstX = plotRectangle.Left;
+         double firstY = plotRectangle.Bottom;
+         int pointCount = System.Math.Min(this.m_xVals.GetLength(1), this.m_numberOfPoints);
+         if (pointCount > 0)
          {
-            double num2 = 0.0;
+            double centerOffset = 0.0;
             if (center)
             {
-               double num3 = 0.0;
+               double maxStep = 0.0;
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
-                  num3 = System.Math.Max(num3, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (double)(this.m_numberOfPoints - 1));
+                  maxStep = System.Math.Max(maxStep, (this.m_xVals[i, this.m_numberOfPoints - 1] - this.m_xVals[i, 0]) / (this.m_numberOfPoints - 1));
                }
-               if (num3 > 0.0)
+               if (maxStep > 0.0)
                {
-                  num2 = (double)xScaleFactor * num3 / 2.0;
+                  centerOffset = xScaleFactor * maxStep / 2.0;
                }
             }
-            double[] array = new double[]
+            double[] axisMinimums = new double[]
             {
                this.m_yLeftAxis.MinValue,
                this.m_yRightAxis.MinValue
             };
-            AxisType[] array2 = new AxisType[]
+            AxisType[] axisTypes = new AxisType[]
             {
                this.m_yLeftAxis.AxisType,
                this.m_yRightAxis.AxisType
             };
             // The vertex buffer is shared by all series. Vertices beyond the points drawn keep
             // values from an earlier series or stay at (0,0).
-            Android.Graphics.Point[] graphicsPath = new Android.Graphics.Point[this.m_numberOfPoints + 2];
-            graphicsPath[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
-            graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
+            Android.Graphics.Point[] vertices = new Android.Graphics.Point[this.m_numberOfPoints + 2];
+            vertices[0] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+            vertices[1] = new Android.Graphics.Point((int)plotRectangle.Left + 1, (int)plotRectangle.Bottom);
             // On an inverted X axis the points run from right to left, so the two corners swap
             // and the outline does not cross itself.
             if (this.m_xAxis.AxisType == AxisType.Inverted)
             {
-               graphicsPath[0] = graphicsPath[1];
-               graphicsPath[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
+               vertices[0] = vertices[1];
+               vertices[1] = new Android.Graphics.Point((int)plotRectangle.Right, (int)plotRectangle.Bottom);
             }
             for (int i = this.m_plotCount - 1; i >= 0; i--)
             {
                // Series i uses X row i, or the last row when there are fewer rows.
-               int num7 = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
+               int xRow = System.Math.Min(i, this.m_xVals.GetLength(0) - 1);
                if (this.m_Plots[i].Visible && this.m_Plots[i].PlotType == PlotType.Area)
                {
                   switch (this.m_xAxis.AxisType)
                   {
                      case AxisType.Normal:
-                        num4 = (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num7, 0] - this.m_xAxis.MinValue);
+                        firstX = plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                         break;
                      case AxisType.Inverted:
-                        num4 = (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num7, 0] - this.m_xAxis.MinValue);
+                        firstX = plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, 0] - this.m_xAxis.MinValue);
                         break;
                      case AxisType.Log:
-                        if (this.m_xVals[num7, 0] > 0.0)
+                        if (this.m_xVals[xRow, 0] > 0.0)
                         {
-                           num4 = (double)plotRectangle.Left + (double)(float)((double)xScaleFactor * (System.Math.Log10(this.m_xVals[num7, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
+                           firstX = plotRectangle.Left + (double)(float)(xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, 0]) - System.Math.Log10(this.m_xAxis.MinValue)));
                         }
                         break;
                   }
-                  float num8 = yScaleFactor[this.m_Plots[i].YAxisIndex];
-                  switch (array2[this.m_Plots[i].YAxisIndex])
+                  float yScale = yScaleFactor[this.m_Plots[i].YAxisIndex];
+                  switch (axisTypes[this.m_Plots[i].YAxisIndex])
                   {
                      case AxisType.Normal:
-                        num5 = (double)plotRectangle.Bottom - (double)num8 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                        firstY = plotRectangle.Bottom - yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                         break;
                      case AxisType.Inverted:
-                        num5 = (double)plotRectangle.Top + (double)num8 * (this.m_yValues[i, 0] - array[this.m_Plots[i].YAxisIndex]);
+                        firstY = plotRectangle.Top + yScale * (this.m_yValues[i, 0] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                         break;
                      case AxisType.Log:
                         if (this.m_yValues[i, 0] > 0.0)
                         {
-                           num5 = (double)plotRectangle.Bottom - (double)num8 * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                           firstY = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, 0]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                         }
                         break;
                   }
                   Android.Graphics.Color color = this.m_Plots[i].Color;
-                  double x = num4 + num2;
-                  double y = num5;
-                  graphicsPath[2] = new Android.Graphics.Point((int)x, (int)y);
-                  for (int j = 1; j < num; j++)
+                  double x = firstX + centerOffset;
+                  double y = firstY;
+                  vertices[2] = new Android.Graphics.Point((int)x, (int)y);
+                  for (int j = 1; j < pointCount; j++)
                   {
                      switch (this.m_xAxis.AxisType)
                      {
                         case AxisType.Normal:
-                           x = (double)num2 + (double)plotRectangle.Left + (double)xScaleFactor * (this.m_xVals[num7, j] - this.m_xAxis.MinValue);
+                           x = centerOffset + plotRectangle.Left + xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                            break;
                         case AxisType.Inverted:
-                           x = (double)num2 + (double)plotRectangle.Right - (double)xScaleFactor * (this.m_xVals[num7, j] - this.m_xAxis.MinValue);
+                           x = centerOffset + plotRectangle.Right - xScaleFactor * (this.m_xVals[xRow, j] - this.m_xAxis.MinValue);
                            break;
                         case AxisType.Log:
-                           if (this.m_xVals[num7, j] > 0.0)
+                           if (this.m_xVals[xRow, j] > 0.0)
                            {
-                              x = (double)plotRectangle.Left + (double)xScaleFactor * (System.Math.Log10(this.m_xVals[num7, j]) - System.Math.Log10(this.m_xAxis.MinValue));
+                              x = plotRectangle.Left + xScaleFactor * (System.Math.Log10(this.m_xVals[xRow, j]) - System.Math.Log10(this.m_xAxis.MinValue));
                            }
                            else
                            {
-                              x = (double)plotRectangle.Left;
+                              x = plotRectangle.Left;
                            }
                            break;
                      }
                      if (System.Double.IsNaN(this.m_yValues[i, j]))
                      {
-                        graphicsPath[j + 2] = graphicsPath[j + 1];
+                        vertices[j + 2] = vertices[j + 1];
                      }
                      else
                      {
-                        switch (array2[this.m_Plots[i].YAxisIndex])
+                        switch (axisTypes[this.m_Plots[i].YAxisIndex])
                         {
                            case AxisType.Normal:
-                              y = (double)plotRectangle.Bottom - (double)num8 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                              y = plotRectangle.Bottom - yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Inverted:
-                              y = (double)plotRectangle.Top + (double)num8 * (this.m_yValues[i, j] - array[this.m_Plots[i].YAxisIndex]);
+                              y = plotRectangle.Top + yScale * (this.m_yValues[i, j] - axisMinimums[this.m_Plots[i].YAxisIndex]);
                               break;
                            case AxisType.Log:
                               if (this.m_yValues[i, j] > 0.0)
                               {
-                                 y = (double)plotRectangle.Bottom - (double)num8 * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(array[this.m_Plots[i].YAxisIndex]));
+                                 y = plotRectangle.Bottom - yScale * (System.Math.Log10(this.m_yValues[i, j]) - System.Math.Log10(axisMinimums[this.m_Plots[i].YAxisIndex]));
                               }
                               else
                               {
-                                 y = (double)plotRectangle.Bottom;
+                                 y = plotRectangle.Bottom;
                               }
                               break;
                         }
-                        graphicsPath[j + 2] = new Android.Graphics.Point((int)x, (int)y);
+                        vertices[j + 2] = new Android.Graphics.Point((int)x, (int)y);
                      }
                   }
-                  GraphicsHelper.FillPolygon(Canvas, graphicsPath, color, true);
+                  GraphicsHelper.FillPolygon(Canvas, vertices, color, true);
                }
             }
          }
@@ -2886,121 +2877,121 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawBarPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor)
       {
-         int num = 0;
+         int visibleBarPlots = 0;
          for (int i = 0; i < this.m_plotCount; i++)
          {
             if (this.m_Plots[i].PlotType == PlotType.Bar && this.m_Plots[i].Visible)
             {
-               num++;
+               visibleBarPlots++;
             }
          }
          // The default slot count is the number of major ticks plus one. It is replaced below when
          // X has a usable step.
-         int num2 = this.m_xAxis.MajorTickCount + 1;
-         double x = this.m_xVals[0, 0];
-         double x2 = this.m_xVals[0, m_numberOfPoints - 1];
-         int num3 = 0;
-         double num4 = x2 - x;
+         int slotCount = this.m_xAxis.MajorTickCount + 1;
+         double firstXValue = this.m_xVals[0, 0];
+         double lastXValue = this.m_xVals[0, m_numberOfPoints - 1];
+         int firstIndex = 0;
+         double xStep = lastXValue - firstXValue;
          if (this.m_numberOfPoints > 1)
          {
             // Assumes evenly spaced X in row 0. Example: X 0 to 9 over 10 points is a step of 1,
             // so a window from 2 to 7 gives 5 slots, starting at index 2.
-            num4 = (x2 - x) / (double)(this.m_numberOfPoints - 1);
-            if (num4 > 0.0)
+            xStep = (lastXValue - firstXValue) / (this.m_numberOfPoints - 1);
+            if (xStep > 0.0)
             {
-               num2 = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / num4);
+               slotCount = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / xStep);
                if (this.m_xAxis.CenterLabels)
                {
                   // Centred labels need one more slot, so the last point gets a full slot.
-                  num2++;
+                  slotCount++;
                }
-               num3 = (int)((this.m_xAxis.MinValue - x) / num4);
+               firstIndex = (int)((this.m_xAxis.MinValue - firstXValue) / xStep);
             }
          }
-         if (num2 > 0)
+         if (slotCount > 0)
          {
-            int num5 = 0;
-            Android.Graphics.Color[] array = new Android.Graphics.Color[this.m_plotCount];
+            int barsPerSlot = 0;
+            Android.Graphics.Color[] colors = new Android.Graphics.Color[this.m_plotCount];
             for (int j = 0; j < this.m_plotCount; j++)
             {
-               array[j] = this.m_Plots[j].Color;
+               colors[j] = this.m_Plots[j].Color;
                if (this.m_Plots[j].PlotType == PlotType.Bar && this.m_Plots[j].Visible)
                {
-                  num5++;
+                  barsPerSlot++;
                }
             }
-            if (num5 > 0)
+            if (barsPerSlot > 0)
             {
                // The slot width is the plot width over slots times bar series. Example: 600 px, 10
                // slots and 2 bar series give 30 px per bar, drawn 27 px wide so bars have a 3 px
                // gap.
-               double num6 = (double)(plotRectangle.Right - plotRectangle.Left) / (double)(num2 * num5);
-               float num7 = (float)System.Math.Ceiling(num6) - 3f;
-               double num8 = (double)plotRectangle.Left;
+               double barSpacing = (double)(plotRectangle.Right - plotRectangle.Left) / (slotCount * barsPerSlot);
+               float barWidth = (float)System.Math.Ceiling(barSpacing) - 3f;
+               double barPosition = plotRectangle.Left;
                // Baseline pixel for the value zero on each axis. Example: bottom at 500, 2 px per
                // unit and axis minimum -10 give a baseline at 480.
-               float[] array2 = new float[]
+               float[] baselines = new float[]
             {
-               (float)((double)plotRectangle.Bottom + (double)yScaleFactor[0] * this.m_yLeftAxis.MinValue),
-               (float)((double)plotRectangle.Bottom + (double)yScaleFactor[1] * this.m_yRightAxis.MinValue)
+               (float)(plotRectangle.Bottom + yScaleFactor[0] * this.m_yLeftAxis.MinValue),
+               (float)(plotRectangle.Bottom + yScaleFactor[1] * this.m_yRightAxis.MinValue)
             };
                int k = 0;
-               while (k < num2)
+               while (k < slotCount)
                {
                   // Slots before the first data point are skipped. The running X position still
                   // moves by one slot's worth of bars for each skipped slot.
-                  if (k + num3 >= 0)
+                  if (k + firstIndex >= 0)
                   {
                      // Stops once the data runs out, so the remaining slots stay empty.
-                     if (k + num3 >= this.m_numberOfPoints)
+                     if (k + firstIndex >= this.m_numberOfPoints)
                      {
                         break;
                      }
-                     int num9 = 0;
+                     int barInSlot = 0;
                      for (int l = 0; l < this.m_plotCount; l++)
                      {
                         if (this.m_Plots[l].PlotType == PlotType.Bar && this.m_Plots[l].Visible)
                         {
-                           float x3 = (float)System.Math.Ceiling(num8);
-                           num8 += num6;
-                           float num10;
-                           if (System.Double.IsNaN(this.m_yValues[l, k + num3]))
+                           float barLeft = (float)System.Math.Ceiling(barPosition);
+                           barPosition += barSpacing;
+                           float barHeight;
+                           if (System.Double.IsNaN(this.m_yValues[l, k + firstIndex]))
                            {
                               // A NaN bar gets zero height and is then drawn as a 1 px line, so
                               // its slot stays visible.
-                              num10 = 0f;
+                              barHeight = 0f;
                            }
                            else
                            {
-                              num10 = (float)((double)yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + num3]);
+                              barHeight = (float)(yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + firstIndex]);
                            }
-                           float num12 = array2[this.m_Plots[l].YAxisIndex] - num10;
+                           float barTop = baselines[this.m_Plots[l].YAxisIndex] - barHeight;
                            // A bar whose top would come within 2 px of the plot bottom is lifted 2
                            // px, so it clears the border line.
-                           if ((float)plotRectangle.Bottom - num12 <= 2f)
+                           if (plotRectangle.Bottom - barTop <= 2f)
                            {
-                              num12 -= 2f;
+                              barTop -= 2f;
                            }
-                           if (num10 == 0f)
+                           if (barHeight == 0f)
                            {
-                              num10 = 1f;
+                              barHeight = 1f;
                            }
                            // Negative values give a negative height. The height is flipped and the
                            // top moved up by it, so the bar hangs below the baseline.
-                           if (num10 < 0f)
+                           if (barHeight < 0f)
                            {
-                              num10 = -num10;
-                              num12 -= num10;
+                              barHeight = -barHeight;
+                              barTop -= barHeight;
                            }
-                           GraphicsHelper.FillRectangle(Canvas, x3, num12, num7, num10, array[l]);
-                           GraphicsHelper.DrawRectangle(Canvas, x3, num12, num7, num10, Android.Graphics.Color.Black, 1f);
-                           num9++;
+                           GraphicsHelper.FillRectangle(Canvas, barLeft, barTop, barWidth, barHeight, colors[l]);
+                           GraphicsHelper.DrawRectangle(Canvas, barLeft, barTop, barWidth, barHeight, Android.Graphics.Color.Black, 1f);
+                           barInSlot++;
                         }
                      }
                      k++;
                      continue;
                   }
-                  num8 += (double)num * num6;
+                  barPosition += visibleBarPlots * barSpacing;
                   k++;
                }
             }
@@ -3012,159 +3003,159 @@ namespace Dratalin.GI
       /// </summary>
       protected void DrawCustomBarPlots(Canvas Canvas, Android.Graphics.RectF plotRectangle, float xScaleFactor, float[] yScaleFactor)
       {
-         int num = 0;
+         int visibleBarPlots = 0;
          for (int i = 0; i < this.m_plotCount; i++)
          {
             if (this.m_Plots[i].PlotType == PlotType.Bar && this.m_Plots[i].Visible)
             {
-               num++;
+               visibleBarPlots++;
             }
          }
-         int num2 = this.m_xAxis.MajorTickCount + 1;
-         double x = (double)this.m_xVals[0, 0];
-         double x2 = (double)this.m_xVals[0, m_numberOfPoints - 1];
-         int num3 = 0;
-         double num4 = x2 - x;
+         int slotCount = this.m_xAxis.MajorTickCount + 1;
+         double firstXValue = this.m_xVals[0, 0];
+         double lastXValue = this.m_xVals[0, m_numberOfPoints - 1];
+         int firstIndex = 0;
+         double xStep = lastXValue - firstXValue;
          if (this.m_numberOfPoints > 1)
          {
-            num4 = (x2 - x) / (double)(this.m_numberOfPoints - 1);
-            if (num4 > 0.0)
+            xStep = (lastXValue - firstXValue) / (this.m_numberOfPoints - 1);
+            if (xStep > 0.0)
             {
-               num2 = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / num4);
+               slotCount = (int)((this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / xStep);
                if (this.m_xAxis.CenterLabels)
                {
-                  num2++;
+                  slotCount++;
                }
-               num3 = (int)((this.m_xAxis.MinValue - x) / num4);
+               firstIndex = (int)((this.m_xAxis.MinValue - firstXValue) / xStep);
             }
          }
-         if (num2 > 0)
+         if (slotCount > 0)
          {
-            int num5 = 0;
-            Android.Graphics.Color[] array = new Android.Graphics.Color[this.m_plotCount];
+            int barsPerSlot = 0;
+            Android.Graphics.Color[] colors = new Android.Graphics.Color[this.m_plotCount];
             for (int j = 0; j < this.m_plotCount; j++)
             {
-               array[j] = this.m_Plots[j].Color;
+               colors[j] = this.m_Plots[j].Color;
                if (this.m_Plots[j].PlotType == PlotType.Bar && this.m_Plots[j].Visible)
                {
-                  num5++;
+                  barsPerSlot++;
                }
             }
-            if (num5 > 0)
+            if (barsPerSlot > 0)
             {
-               double num6 = (double)(plotRectangle.Right - plotRectangle.Left) / (double)(num2 * num5);
-               float num7 = (float)System.Math.Ceiling(num6) - 3f;
-               double num8 = (double)plotRectangle.Left;
-               float[] array2 = new float[]
+               double barSpacing = (double)(plotRectangle.Right - plotRectangle.Left) / (slotCount * barsPerSlot);
+               float barWidth = (float)System.Math.Ceiling(barSpacing) - 3f;
+               double barPosition = plotRectangle.Left;
+               float[] baselines = new float[]
             {
-               (float)plotRectangle.Bottom,
-               (float)plotRectangle.Bottom
+               plotRectangle.Bottom,
+               plotRectangle.Bottom
             };
                // Tracks the top of the previous bar. The log branch measures the new height from
                // it.
-               float num9 = (float)array2[0];
+               float barTop = baselines[0];
                switch (this.m_yLeftAxis.AxisType)
                {
                   case AxisType.Normal:
-                     array2[0] = (float)((double)plotRectangle.Bottom + (double)yScaleFactor[0] * this.m_yLeftAxis.MinValue);
-                     array2[1] = (float)((double)plotRectangle.Bottom + (double)yScaleFactor[1] * this.m_yRightAxis.MinValue);
+                     baselines[0] = (float)(plotRectangle.Bottom + yScaleFactor[0] * this.m_yLeftAxis.MinValue);
+                     baselines[1] = (float)(plotRectangle.Bottom + yScaleFactor[1] * this.m_yRightAxis.MinValue);
                      break;
                   case AxisType.Inverted:
-                     array2[0] = (float)((double)plotRectangle.Top - (double)yScaleFactor[0] * this.m_yLeftAxis.MinValue);
-                     array2[1] = (float)((double)plotRectangle.Top - (double)yScaleFactor[1] * this.m_yRightAxis.MinValue);
+                     baselines[0] = (float)(plotRectangle.Top - yScaleFactor[0] * this.m_yLeftAxis.MinValue);
+                     baselines[1] = (float)(plotRectangle.Top - yScaleFactor[1] * this.m_yRightAxis.MinValue);
                      break;
                   // On a log axis the baseline is the axis minimum in decades. A minimum of zero
                   // or below leaves the baseline at the plot bottom.
                   case AxisType.Log:
                      if (this.m_yLeftAxis.MinValue > 0.0)
                      {
-                        array2[0] = (float)((double)plotRectangle.Bottom - (double)yScaleFactor[0] * System.Math.Log10(this.m_yLeftAxis.MinValue));
+                        baselines[0] = (float)(plotRectangle.Bottom - yScaleFactor[0] * System.Math.Log10(this.m_yLeftAxis.MinValue));
                      }
                      if (this.m_yRightAxis.MinValue > 0.0)
                      {
-                        array2[1] = (float)((double)plotRectangle.Bottom - (double)yScaleFactor[1] * System.Math.Log10(this.m_yRightAxis.MinValue));
+                        baselines[1] = (float)(plotRectangle.Bottom - yScaleFactor[1] * System.Math.Log10(this.m_yRightAxis.MinValue));
                      }
                      break;
                }
                // Starts at 1 and carries over from the previous bar. A NaN value sets it to 0,
                // which is then drawn as a 1 px bar.
-               float num10 = 1f;
-               for (int k = 0; k < num2; k++)
+               float barHeight = 1f;
+               for (int k = 0; k < slotCount; k++)
                {
-                  if (k + num3 >= 0)
+                  if (k + firstIndex >= 0)
                   {
-                     if (k + num3 >= this.m_numberOfPoints)
+                     if (k + firstIndex >= this.m_numberOfPoints)
                      {
                         break;
                      }
-                     int num11 = 0;
+                     int barInSlot = 0;
                      for (int l = 0; l < this.m_plotCount; l++)
                      {
                         if (this.m_Plots[l].PlotType == PlotType.Bar && this.m_Plots[l].Visible)
                         {
-                           float x3 = (float)System.Math.Ceiling(num8);
-                           num8 += num6;
-                           if (System.Double.IsNaN(this.m_yValues[l, k + num3]))
+                           float barLeft = (float)System.Math.Ceiling(barPosition);
+                           barPosition += barSpacing;
+                           if (System.Double.IsNaN(this.m_yValues[l, k + firstIndex]))
                            {
-                              num10 = 0f;
+                              barHeight = 0f;
                            }
                            else
                            {
                               switch (this.m_yLeftAxis.AxisType)
                               {
                                  case AxisType.Normal:
-                                    num10 = (float)((double)yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + num3]);
-                                    num9 = (float)array2[this.m_Plots[l].YAxisIndex] - num10;
+                                    barHeight = (float)(yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + firstIndex]);
+                                    barTop = baselines[this.m_Plots[l].YAxisIndex] - barHeight;
                                     break;
                                  case AxisType.Inverted:
-                                    num10 = (float)((double)yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + num3]);
-                                    num9 = (float)array2[this.m_Plots[l].YAxisIndex];
+                                    barHeight = (float)(yScaleFactor[this.m_Plots[l].YAxisIndex] * this.m_yValues[l, k + firstIndex]);
+                                    barTop = baselines[this.m_Plots[l].YAxisIndex];
                                     break;
                                  case AxisType.Log:
                                     {
-                                       double num12;
-                                       if (this.m_yValues[l, k + num3] > 0.0)
+                                       double valueY;
+                                       if (this.m_yValues[l, k + firstIndex] > 0.0)
                                        {
                                           if (this.m_Plots[l].YAxisIndex == 0)
                                           {
-                                             num12 = (double)plotRectangle.Bottom - (double)yScaleFactor[0] * (System.Math.Log10(this.m_yValues[l, k + num3]) - System.Math.Log10(this.m_yLeftAxis.MinValue));
+                                             valueY = plotRectangle.Bottom - yScaleFactor[0] * (System.Math.Log10(this.m_yValues[l, k + firstIndex]) - System.Math.Log10(this.m_yLeftAxis.MinValue));
                                           }
                                           else
                                           {
-                                             num12 = (double)plotRectangle.Bottom - (double)yScaleFactor[1] * (System.Math.Log10(this.m_yValues[l, k + num3]) - System.Math.Log10(this.m_yRightAxis.MinValue));
+                                             valueY = plotRectangle.Bottom - yScaleFactor[1] * (System.Math.Log10(this.m_yValues[l, k + firstIndex]) - System.Math.Log10(this.m_yRightAxis.MinValue));
                                           }
                                        }
                                        else
                                        {
-                                          num12 = (double)plotRectangle.Bottom;
+                                          valueY = plotRectangle.Bottom;
                                        }
-                                       num10 = num9 - (float)num12;
-                                       num9 = (float)array2[this.m_Plots[l].YAxisIndex] - num10;
+                                       barHeight = barTop - (float)valueY;
+                                       barTop = baselines[this.m_Plots[l].YAxisIndex] - barHeight;
                                        break;
                                     }
                               }
-                              if ((float)plotRectangle.Bottom - num9 <= 2f)
+                              if (plotRectangle.Bottom - barTop <= 2f)
                               {
-                                 num9 -= 2f;
+                                 barTop -= 2f;
                               }
                            }
-                           if (num10 == 0f)
+                           if (barHeight == 0f)
                            {
-                              num10 = 1f;
+                              barHeight = 1f;
                            }
-                           if (num10 < 0f)
+                           if (barHeight < 0f)
                            {
-                              num10 = -num10;
-                              num9 -= num10;
+                              barHeight = -barHeight;
+                              barTop -= barHeight;
                            }
-                           GraphicsHelper.FillRectangle(Canvas, x3, num9, num7, num10, array[l]);
-                           GraphicsHelper.DrawRectangle(Canvas, x3, num9, num7, num10, Color.Black, 1f);
-                           num11++;
+                           GraphicsHelper.FillRectangle(Canvas, barLeft, barTop, barWidth, barHeight, colors[l]);
+                           GraphicsHelper.DrawRectangle(Canvas, barLeft, barTop, barWidth, barHeight, Color.Black, 1f);
+                           barInSlot++;
                         }
                      }
                      continue;
                   }
-                  num8 += (double)num * num6;
+                  barPosition += visibleBarPlots * barSpacing;
                }
             }
          }
@@ -3186,27 +3177,27 @@ namespace Dratalin.GI
             }
             if (point1.Y > lowAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             // The segment crosses both limits on its way up, so it is drawn in three parts: low,
             // normal, high.
             if (point1.Y > lowAlarm && point2.Y < highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y > lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y <= lowAlarm && point2.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y >= highAlarm)
@@ -3216,27 +3207,27 @@ namespace Dratalin.GI
             }
             if (point1.Y <= lowAlarm && point1.Y >= highAlarm && point2.Y < highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             // The segment crosses both limits on its way down, so the first part is high colour
             // and the last is low colour.
             if (point1.Y < highAlarm && point2.Y > lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y < highAlarm && point2.Y <= lowAlarm && point2.Y >= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             if (point1.Y < highAlarm && point2.Y < highAlarm)
@@ -3256,25 +3247,25 @@ namespace Dratalin.GI
             }
             if (point1.Y < lowAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             if (point1.Y < lowAlarm && point2.Y > highAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, lowColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, lowColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y < lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y >= lowAlarm && point2.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y <= highAlarm)
@@ -3284,25 +3275,25 @@ namespace Dratalin.GI
             }
             if (point1.Y >= lowAlarm && point1.Y <= highAlarm && point2.Y > highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, highColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, highColor, lineWidth);
                return;
             }
             if (point1.Y > highAlarm && point2.Y < lowAlarm)
             {
-               float num = this.Interpolate(point1, point2, lowAlarm);
-               float num2 = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, lowAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, lowAlarm, num2, highAlarm, plotColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num2, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
+               float lowCrossingX = this.Interpolate(point1, point2, lowAlarm);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, lowCrossingX, lowAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, lowCrossingX, lowAlarm, highCrossingX, highAlarm, plotColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, lowColor, lineWidth);
                return;
             }
             if (point1.Y > highAlarm && point2.Y >= lowAlarm && point2.Y <= highAlarm)
             {
-               float num = this.Interpolate(point1, point2, highAlarm);
-               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, num, highAlarm, highColor, lineWidth);
-               GraphicsHelper.DrawLine(Canvas, num, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
+               float highCrossingX = this.Interpolate(point1, point2, highAlarm);
+               GraphicsHelper.DrawLine(Canvas, point1.X, point1.Y, highCrossingX, highAlarm, highColor, lineWidth);
+               GraphicsHelper.DrawLine(Canvas, highCrossingX, highAlarm, point2.X, point2.Y, plotColor, lineWidth);
                return;
             }
             if (point1.Y > highAlarm && point2.Y > highAlarm)
@@ -3319,8 +3310,8 @@ namespace Dratalin.GI
       /// </summary>
       protected float Interpolate(Android.Graphics.PointF point1, Android.Graphics.PointF point2, float y)
       {
-         float num = point1.X + (y - point1.Y) * (point2.X - point1.X) / (point2.Y - point1.Y);
-         return num;
+         float x = point1.X + (y - point1.Y) * (point2.X - point1.X) / (point2.Y - point1.Y);
+         return x;
       }
       /// <summary>
       /// Draws a marker line across the plot with a small circle at its foot. A position of -1
@@ -3336,9 +3327,9 @@ namespace Dratalin.GI
             this.m_Markers[marker - 1].Rect = new Android.Graphics.RectF(position - 25f, this.m_plotRectangle.Bottom - 25f, position + 25f, this.m_DrawingRectangle.Bottom + 25f);
          }
          GraphicsHelper.DrawLine(Canvas, position, plotRectangle.Top, position, plotRectangle.Bottom, color, 1f);
-         int num = 7;
+         int diameter = 7;
          // A 7 px circle centred horizontally on the line. Integer division makes the offset 3 px.
-         GraphicsHelper.DrawEllipse(Canvas, position - (float)(num / 2), plotRectangle.Bottom, (float)num, (float)num, color, 1f);
+         GraphicsHelper.DrawEllipse(Canvas, position - diameter / 2, plotRectangle.Bottom, diameter, diameter, color, 1f);
       }
       /// <summary>
       /// Builds one evenly spaced X row across the current axis limits, one value per Y point.
@@ -3352,10 +3343,10 @@ namespace Dratalin.GI
          }
          int length = m_yValues.GetLength(1);
          this.m_xVals = new double[1, length];
-         double num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)(length - 1);
+         double step = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (length - 1);
          for (int i = 0; i < length; i++)
          {
-            this.m_xVals[0, i] = (double)(this.m_xAxis.MinValue + num * (double)i);
+            this.m_xVals[0, i] = this.m_xAxis.MinValue + step * i;
          }
       }
       /// <summary>
@@ -3373,26 +3364,26 @@ namespace Dratalin.GI
          {
             // Index 0 holds X and each series i goes to index i + 1.
             this.m_CursorValues = new object[this.m_plotCount + 1];
-            double num = 1.0;
+            double unitsPerPixel = 1.0;
             if (this.m_xAxis.AxisType == AxisType.Inverted)
             {
-               num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)this.m_plotRectangle.Width();
+               unitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
                // On an inverted axis, the X value is measured from the right edge.
-               this.m_CursorValues[0] = this.m_xAxis.MinValue + (double)(this.m_plotRectangle.Right - pos) * num;
+               this.m_CursorValues[0] = this.m_xAxis.MinValue + (this.m_plotRectangle.Right - pos) * unitsPerPixel;
             }
             if (this.m_xAxis.AxisType == AxisType.Normal)
             {
-               num = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / (double)this.m_plotRectangle.Width();
-               this.m_CursorValues[0] = this.m_xAxis.MinValue + (double)(pos - this.m_plotRectangle.Left) * num;
+               unitsPerPixel = (this.m_xAxis.MaxValue - this.m_xAxis.MinValue) / this.m_plotRectangle.Width();
+               this.m_CursorValues[0] = this.m_xAxis.MinValue + (pos - this.m_plotRectangle.Left) * unitsPerPixel;
             }
             if (this.m_xAxis.AxisType == AxisType.Log)
             {
                // On a log axis, the pixel fraction is scaled in decades and then raised back.
                // Example: halfway between 1 and 100 gives 10.
-               double num2 = (double)(pos - (float)this.m_plotRectangle.Left) / (double)this.m_plotRectangle.Width();
-               num2 *= System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue);
-               num2 = System.Math.Pow(10.0, num2) * this.m_xAxis.MinValue;
-               this.m_CursorValues[0] = num2;
+               double xValue = (double)(pos - this.m_plotRectangle.Left) / this.m_plotRectangle.Width();
+               xValue *= System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue);
+               xValue = System.Math.Pow(10.0, xValue) * this.m_xAxis.MinValue;
+               this.m_CursorValues[0] = xValue;
             }
             this.GetYValues(ref this.m_CursorValues);
             if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
@@ -3419,25 +3410,25 @@ namespace Dratalin.GI
       /// </summary>
       protected void GetYValues(ref object[] values)
       {
-         double num = (double)values[0];
-         int num2 = -1;
-         double num3 = System.Double.MaxValue;
-         double num4 = System.Double.MaxValue;
+         double cursorX = (double)values[0];
+         int foundIndex = -1;
+         double distance = System.Double.MaxValue;
+         double minDistance = System.Double.MaxValue;
          // One X row per series: each series is searched in its own row.
          if (this.m_xVals.GetLength(0) == this.m_plotCount)
          {
             for (int i = 0; i < this.m_plotCount; i++)
             {
-               num2 = -1;
-               num3 = System.Double.MaxValue;
-               num4 = System.Double.MaxValue;
+               foundIndex = -1;
+               distance = System.Double.MaxValue;
+               minDistance = System.Double.MaxValue;
                if (this.m_Plots[i].PlotType == PlotType.Bar)
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     if (num >= this.m_xVals[i, j])
+                     if (cursorX >= this.m_xVals[i, j])
                      {
-                        num2 = j;
+                        foundIndex = j;
                      }
                   }
                }
@@ -3445,21 +3436,21 @@ namespace Dratalin.GI
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     num3 = System.Math.Abs(num - this.m_xVals[i, j]);
-                     if (num3 < num4)
+                     distance = System.Math.Abs(cursorX - this.m_xVals[i, j]);
+                     if (distance < minDistance)
                      {
-                        num2 = j;
-                        num4 = num3;
+                        foundIndex = j;
+                        minDistance = distance;
                      }
                   }
                }
-               if (num2 != -1)
+               if (foundIndex != -1)
                {
                   // values[0] is always taken from row 0, even in per-series mode.
-                  values[0] = this.m_xVals[0, num2];
+                  values[0] = this.m_xVals[0, foundIndex];
                   try
                   {
-                     values[i + 1] = this.m_yValues[i, num2];
+                     values[i + 1] = this.m_yValues[i, foundIndex];
                   }
                   catch
                   {
@@ -3482,9 +3473,9 @@ namespace Dratalin.GI
          {
             for (int i = 0; i < this.m_xVals.GetLength(1); i++)
             {
-               if (num >= this.m_xVals[0, i])
+               if (cursorX >= this.m_xVals[0, i])
                {
-                  num2 = i;
+                  foundIndex = i;
                }
             }
          }
@@ -3492,22 +3483,22 @@ namespace Dratalin.GI
          {
             for (int i = 0; i < this.m_xVals.GetLength(1); i++)
             {
-               num3 = System.Math.Abs(num - this.m_xVals[0, i]);
-               if (num3 < num4)
+               distance = System.Math.Abs(cursorX - this.m_xVals[0, i]);
+               if (distance < minDistance)
                {
-                  num2 = i;
-                  num4 = num3;
+                  foundIndex = i;
+                  minDistance = distance;
                }
             }
          }
-         if (num2 != -1)
+         if (foundIndex != -1)
          {
-            values[0] = this.m_xVals[0, num2];
+            values[0] = this.m_xVals[0, foundIndex];
             for (int i = 0; i < this.m_yValues.GetLength(0); i++)
             {
                try
                {
-                  values[i + 1] = this.m_yValues[i, num2];
+                  values[i + 1] = this.m_yValues[i, foundIndex];
                }
                catch
                {
@@ -3557,30 +3548,30 @@ namespace Dratalin.GI
             }
             else
             {
-               double[,] array = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+               double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     array[i, j] = this.m_xVals[i, j];
+                     newXVals[i, j] = this.m_xVals[i, j];
                   }
                }
-               array[0, this.m_xVals.GetLength(1)] = xValue;
-               this.m_xVals = array;
+               newXVals[0, this.m_xVals.GetLength(1)] = xValue;
+               this.m_xVals = newXVals;
             }
          }
          else
          {
-            double[,] array2 = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+            double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
             for (int i = 0; i < this.m_xVals.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                {
-                  array2[i, j] = this.m_xVals[i, j];
+                  newXVals[i, j] = this.m_xVals[i, j];
                }
             }
-            array2[0, this.m_xVals.GetLength(1)] = xValue;
-            this.m_xVals = array2;
+            newXVals[0, this.m_xVals.GetLength(1)] = xValue;
+            this.m_xVals = newXVals;
          }
          if (this.m_yValues == null)
          {
@@ -3593,20 +3584,20 @@ namespace Dratalin.GI
          }
          else
          {
-            double[,] array3 = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
-            int num = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
+            double[,] newYVals = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
+            int usedYInputs = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
             for (int i = 0; i < this.m_yValues.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_yValues.GetLength(1); j++)
                {
-                  array3[i, j] = this.m_yValues[i, j];
+                  newYVals[i, j] = this.m_yValues[i, j];
                }
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < usedYInputs; i++)
             {
-               array3[i, this.m_yValues.GetLength(1)] = yValues[i];
+               newYVals[i, this.m_yValues.GetLength(1)] = yValues[i];
             }
-            this.m_yValues = array3;
+            this.m_yValues = newYVals;
          }
          // Series and point counts are refreshed here. The view does not redraw until Operate or
          // another draw is called.
@@ -3635,38 +3626,38 @@ namespace Dratalin.GI
             }
             else
             {
-               double[,] array = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
-               int num = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
+               double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+               int usedXInputs = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
                for (int i = 0; i < this.m_xVals.GetLength(0); i++)
                {
                   for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                   {
-                     array[i, j] = this.m_xVals[i, j];
+                     newXVals[i, j] = this.m_xVals[i, j];
                   }
                }
-               for (int i = 0; i < num; i++)
+               for (int i = 0; i < usedXInputs; i++)
                {
-                  array[i, this.m_xVals.GetLength(1)] = xValues[i];
+                  newXVals[i, this.m_xVals.GetLength(1)] = xValues[i];
                }
-               this.m_xVals = array;
+               this.m_xVals = newXVals;
             }
          }
          else
          {
-            double[,] array2 = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
-            int num2 = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
+            double[,] newXVals = new double[this.m_xVals.GetLength(0), this.m_xVals.GetLength(1) + 1];
+            int usedXInputs = System.Math.Min(this.m_xVals.GetLength(0), xValues.Length);
             for (int i = 0; i < this.m_xVals.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_xVals.GetLength(1); j++)
                {
-                  array2[i, j] = this.m_xVals[i, j];
+                  newXVals[i, j] = this.m_xVals[i, j];
                }
             }
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < usedXInputs; i++)
             {
-               array2[i, this.m_xVals.GetLength(1)] = xValues[i];
+               newXVals[i, this.m_xVals.GetLength(1)] = xValues[i];
             }
-            this.m_xVals = array2;
+            this.m_xVals = newXVals;
          }
          if (this.m_yValues == null)
          {
@@ -3678,20 +3669,20 @@ namespace Dratalin.GI
          }
          else
          {
-            double[,] array3 = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
-            int num3 = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
+            double[,] newYVals = new double[this.m_yValues.GetLength(0), this.m_yValues.GetLength(1) + 1];
+            int usedYInputs = System.Math.Min(this.m_yValues.GetLength(0), yValues.Length);
             for (int i = 0; i < this.m_yValues.GetLength(0); i++)
             {
                for (int j = 0; j < this.m_yValues.GetLength(1); j++)
                {
-                  array3[i, j] = this.m_yValues[i, j];
+                  newYVals[i, j] = this.m_yValues[i, j];
                }
             }
-            for (int i = 0; i < num3; i++)
+            for (int i = 0; i < usedYInputs; i++)
             {
-               array3[i, this.m_yValues.GetLength(1)] = yValues[i];
+               newYVals[i, this.m_yValues.GetLength(1)] = yValues[i];
             }
-            this.m_yValues = array3;
+            this.m_yValues = newYVals;
          }
          this.m_plotCount = System.Math.Min(this.m_yValues.GetLength(0), this.m_maxPlots);
          this.m_numberOfPoints = this.m_yValues.GetLength(1);
@@ -3701,17 +3692,17 @@ namespace Dratalin.GI
       /// </summary>
       public void AddPoint(System.DateTime xValue, double[] yValues)
       {
-         double xValue2 = (double)xValue.Ticks;
-         this.AddPoint(xValue2, yValues);
+         double ticks = xValue.Ticks;
+         this.AddPoint(ticks, yValues);
       }
       public void AddPoint(System.DateTime[] xValue, double[] yValues)
       {
-         double[] array = new double[xValue.Length];
-         for (int i = 0; i < array.Length; i++)
+         double[] ticks = new double[xValue.Length];
+         for (int i = 0; i < ticks.Length; i++)
          {
-            array[i] = (double)xValue[i].Ticks;
+            ticks[i] = xValue[i].Ticks;
          }
-         this.AddPoint(array, yValues);
+         this.AddPoint(ticks, yValues);
       }
       /// <summary>
       /// Suspends drawing, so several changes produce only one redraw at ResumeLayout.
@@ -3735,27 +3726,27 @@ namespace Dratalin.GI
          {
             using (StreamWriter streamWriter = new StreamWriter(file, append))
             {
-            System.DateTime now = System.DateTime.Now;
+            System.DateTime date = System.DateTime.Now;
             // Builds the format "{0:fN}". Example: precision 2 gives "{0:f2}", so 3.14159 is
             // written as 3.14.
-            string text = ((object)string.Format("0:f{0}", precision)).ToString();
-            string text2 = "{" + text + "}";
-            string str = "";
+            string numberFormat = ((object)string.Format("0:f{0}", precision)).ToString();
+            string formatItem = "{" + numberFormat + "}";
+            string line = "";
             // One X row per series: each series writes its own X and Y pair. Example: "x1; y1; x2;
             // y2".
             if (this.m_xVals.GetLength(0) == this.m_yValues.GetLength(0))
             {
                for (int i = 0; i < this.m_yValues.GetLength(1); i++)
                {
-                  str = "";
+                  line = "";
                   for (int j = 0; j < this.m_yValues.GetLength(0); j++)
                   {
                      if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
                      {
                         try
                         {
-                           now = new System.DateTime((long)this.m_xVals[j, i]);
-                           str = str + now.ToString(dateFormat) + delimiter + " ";
+                           date = new System.DateTime((long)this.m_xVals[j, i]);
+                           line = line + date.ToString(dateFormat) + delimiter + " ";
                         }
                         catch
                         {
@@ -3763,13 +3754,13 @@ namespace Dratalin.GI
                      }
                      else
                      {
-                        str = str + string.Format(text2, this.m_xVals[j, i]).ToString() + delimiter + " ";
+                        line = line + string.Format(formatItem, this.m_xVals[j, i]).ToString() + delimiter + " ";
                      }
-                     str = str + string.Format(text2, this.m_yValues[j, i]).ToString() + delimiter + " ";
+                     line = line + string.Format(formatItem, this.m_yValues[j, i]).ToString() + delimiter + " ";
                   }
                   // Removes the trailing delimiter and space left by the last value.
-                  str = str.Remove(str.Length - (delimiter.Length + 1), delimiter.Length + 1);
-                  streamWriter.WriteLine(str);
+                  line = line.Remove(line.Length - (delimiter.Length + 1), delimiter.Length + 1);
+                  streamWriter.WriteLine(line);
                }
             }
             else
@@ -3777,13 +3768,13 @@ namespace Dratalin.GI
                // Shared X: the line starts with X, followed by one value per series.
                for (int i = 0; i < this.m_yValues.GetLength(1); i++)
                {
-                  str = "";
+                  line = "";
                   if (this.m_xAxis.LabelFormat == LabelFormat.DateTime)
                   {
                      try
                      {
-                        now = new System.DateTime((long)this.m_xVals[0, i]);
-                        str = now.ToString(dateFormat) + delimiter + " ";
+                        date = new System.DateTime((long)this.m_xVals[0, i]);
+                        line = date.ToString(dateFormat) + delimiter + " ";
                      }
                      catch
                      {
@@ -3791,14 +3782,14 @@ namespace Dratalin.GI
                   }
                   else
                   {
-                     str = ((object)string.Format(text2, this.m_xVals[0, i])).ToString() + delimiter + " ";
+                     line = ((object)string.Format(formatItem, this.m_xVals[0, i])).ToString() + delimiter + " ";
                   }
                   for (int k = 0; k < this.m_yValues.GetLength(0); k++)
                   {
-                     str = str + ((object)string.Format(text2, this.m_yValues[k, i])).ToString() + delimiter + " ";
+                     line = line + ((object)string.Format(formatItem, this.m_yValues[k, i])).ToString() + delimiter + " ";
                   }
-                  str = str.Remove(str.Length - (delimiter.Length + 1), delimiter.Length + 1);
-                  streamWriter.WriteLine(str);
+                  line = line.Remove(line.Length - (delimiter.Length + 1), delimiter.Length + 1);
+                  streamWriter.WriteLine(line);
                }
             }
             streamWriter.Close();
@@ -3836,17 +3827,17 @@ namespace Dratalin.GI
          if (this.m_Markers != null && MarkerIndex < this.m_Markers.Length && this.m_Markers[MarkerIndex].Visible)
          {
             XValue = System.Math.Min(System.Math.Max(XValue, this.XAxis.MinValue), this.XAxis.MaxValue);
-            double num = (double)(this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
-            float num2 = this.m_plotRectangle.Left + (float)(num * (XValue - this.m_xAxis.MinValue));
+            double pixelsPerUnit = (this.m_plotRectangle.Right - this.m_plotRectangle.Left) / (this.m_xAxis.MaxValue - this.m_xAxis.MinValue);
+            float position = this.m_plotRectangle.Left + (float)(pixelsPerUnit * (XValue - this.m_xAxis.MinValue));
             if (this.m_xAxis.AxisType == AxisType.Inverted)
             {
-               num2 = this.m_plotRectangle.Right - (float)(num * (XValue - this.m_xAxis.MinValue));
+               position = this.m_plotRectangle.Right - (float)(pixelsPerUnit * (XValue - this.m_xAxis.MinValue));
             }
             if (this.m_xAxis.AxisType == AxisType.Log)
             {
-               num2 = this.m_plotRectangle.Left + (float)((System.Math.Log10(XValue) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
+               position = this.m_plotRectangle.Left + (float)((System.Math.Log10(XValue) - System.Math.Log10(this.m_xAxis.MinValue)) / (System.Math.Log10(this.m_xAxis.MaxValue) - System.Math.Log10(this.m_xAxis.MinValue)) * this.m_plotRectangle.Width());
             }
-            this.m_Markers[MarkerIndex].XPosition = num2;
+            this.m_Markers[MarkerIndex].XPosition = position;
             // Uses the last drawn plot rectangle. Calling this before the first draw maps against
             // an empty rectangle.
             this.m_Markers[MarkerIndex].Rect = new Android.Graphics.RectF(this.m_Markers[MarkerIndex].XPosition - 25f, this.m_plotRectangle.Bottom - 25f, this.m_Markers[MarkerIndex].XPosition + 25f, this.m_DrawingRectangle.Bottom + 25f);
@@ -3860,7 +3851,7 @@ namespace Dratalin.GI
       /// </summary>
       public void SetMarkerPosition(int MarkerIndex, System.DateTime XValue)
       {
-         this.SetMarkerPosition(MarkerIndex, (double)XValue.Ticks);
+         this.SetMarkerPosition(MarkerIndex, XValue.Ticks);
       }
    }
 }
