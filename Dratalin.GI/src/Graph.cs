@@ -3729,7 +3729,7 @@ namespace Dratalin.GI
             System.DateTime date = System.DateTime.Now;
             // Builds the format "{0:fN}". Example: precision 2 gives "{0:f2}", so 3.14159 is
             // written as 3.14.
-            string numberFormat = ((object)string.Format("0:f{0}", precision)).ToString();
+            string numberFormat = string.Format("0:f{0}", precision).ToString();
             string formatItem = "{" + numberFormat + "}";
             string line = "";
             // One X row per series: each series writes its own X and Y pair. Example: "x1; y1; x2;
@@ -3782,11 +3782,11 @@ namespace Dratalin.GI
                   }
                   else
                   {
-                     line = ((object)string.Format(formatItem, this.m_xVals[0, i])).ToString() + delimiter + " ";
+                     line = string.Format(formatItem, this.m_xVals[0, i]).ToString() + delimiter + " ";
                   }
                   for (int k = 0; k < this.m_yValues.GetLength(0); k++)
                   {
-                     line = line + ((object)string.Format(formatItem, this.m_yValues[k, i])).ToString() + delimiter + " ";
+                     line = line + string.Format(formatItem, this.m_yValues[k, i]).ToString() + delimiter + " ";
                   }
                   line = line.Remove(line.Length - (delimiter.Length + 1), delimiter.Length + 1);
                   streamWriter.WriteLine(line);
