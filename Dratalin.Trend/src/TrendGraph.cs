@@ -657,7 +657,7 @@ namespace Dratalin.Trend
 		{
 			// The first move after a touch that started outside the plot has no previous point, so
 			// there is nothing to pan by.
-			if((object)PreviousPoint == null)
+			if(PreviousPoint == null)
 			{
 				return;
 			}
