@@ -3323,7 +3323,7 @@ namespace Dratalin.GI
          {
             // Marker n is placed at n/3 of the plot width, so markers 1 and 2 start at a third and
             // two thirds.
-            position = plotRectangle.Left + (float)marker * plotRectangle.Width() / (float)(2 + 1);
+            position = plotRectangle.Left + (float)marker * plotRectangle.Width() / (float)(MaxPlots + 1);
             this.m_Markers[marker - 1].Rect = new Android.Graphics.RectF(position - 25f, this.m_plotRectangle.Bottom - 25f, position + 25f, this.m_DrawingRectangle.Bottom + 25f);
          }
          GraphicsHelper.DrawLine(Canvas, position, plotRectangle.Top, position, plotRectangle.Bottom, color, 1f);
