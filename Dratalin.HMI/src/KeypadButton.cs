@@ -15,7 +15,7 @@ using Graphics = Android.Graphics;
 namespace Dratalin.HMI
 {
     /// <summary>
-    /// The MKeypadButton class is a container for all the button properties and behaviours
+    /// The KeypadButton class is a container for all the button properties and behaviours
     /// </summary>
     public class KeypadButton
     {
@@ -41,7 +41,7 @@ namespace Dratalin.HMI
         protected Graphics.Color m_ForeColor = Graphics.Color.Black;
         
         /// <summary>
-        /// Constructor for the MKeypadButton class
+        /// Constructor for the KeypadButton class
         /// </summary>
         public KeypadButton()
         {
@@ -49,7 +49,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Constructor for the MKeypadButton class
+        /// Constructor for the KeypadButton class
         /// </summary>
         public KeypadButton(string text, Graphics.Color borderColor, Graphics.Color borderShadowColor, short borderSize)
         {
@@ -60,7 +60,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Constructor for the MKeypadButton class
+        /// Constructor for the KeypadButton class
         /// </summary>
         public KeypadButton(bool value, Graphics.Color switchOffColor, Graphics.Color switchOnColor, Alignment imageAlignment, Bitmap imageButtonUp, Bitmap imageButtonDown, Bitmap imageButtonDisabled, bool transparent, Graphics.Color transparentColor, string text, Graphics.Color borderColor, Graphics.Color borderShadowColor, short borderSize, bool enabled, Typeface Typeface, float FontSize, Graphics.Color foreColor)
         {
@@ -166,7 +166,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Determines whether the MKeypadButton object is transparent or not
+        /// Determines whether the KeypadButton object is transparent or not
         /// Default is transparent
         /// </summary>
         public bool Transparent
@@ -185,7 +185,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Returns the border color of the MKeypadButton object
+        /// Returns the border color of the KeypadButton object
         /// </summary>
         public Graphics.Color BorderColor
         {
@@ -194,7 +194,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Returns the border shadow color of the MKeypadButton object
+        /// Returns the border shadow color of the KeypadButton object
         /// </summary>
         public Graphics.Color BorderShadowColor
         {
@@ -202,7 +202,7 @@ namespace Dratalin.HMI
             set { m_Border.ShadowColor = value; }
         }
         /// <summary>
-        /// Returns the border size in pixels of the MKeypadButton object
+        /// Returns the border size in pixels of the KeypadButton object
         /// </summary>
         public short BorderSize
         {
@@ -211,7 +211,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Determines whether MKeypadButton is enabled or not
+        /// Determines whether KeypadButton is enabled or not
         /// </summary>
         public bool Enabled
         {
@@ -220,7 +220,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Returns the font object of the MKeypadButton
+        /// Returns the font object of the KeypadButton
         /// </summary>
         public Typeface Typeface
         {
@@ -229,7 +229,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Returns the font size of the MKeypadButton
+        /// Returns the font size of the KeypadButton
         /// </summary>
         public float FontSize
         {
@@ -238,7 +238,7 @@ namespace Dratalin.HMI
         }
 
         /// <summary>
-        /// Returns the foreground color of the MKeypadButton
+        /// Returns the foreground color of the KeypadButton
         /// </summary>
         public Graphics.Color ForeColor
         {
@@ -280,7 +280,7 @@ namespace Dratalin.HMI
         #region Draw Switch routines
 
         /// <summary>
-        /// Draws every part of the button which includes the image and text of the MKeypadButton
+        /// Draws every part of the button which includes the image and text of the KeypadButton
         /// </summary>
         protected void DrawSwitch(Graphics.Canvas Canvas, Graphics.Rect rc, bool val)
         {
