@@ -496,10 +496,10 @@ namespace Dratalin.HMI
                         String StringTop = UiText.Remove(Position, UiText.Length - Position);                 //Get the first part
                         String StringBottom = UiText.Remove(0, Position);                                     //Get the second part
 
-                        int W1 = GraphicsHelper.GetStringRect(Canvas, StringTop, m_Typeface, m_FontSize, m_ForeColor).Width();
-                        int W2 = GraphicsHelper.GetStringRect(Canvas, StringBottom, m_Typeface, m_FontSize, m_ForeColor).Width();
+                        int topWidth = GraphicsHelper.GetStringRect(Canvas, StringTop, m_Typeface, m_FontSize, m_ForeColor).Width();
+                        int bottomWidth = GraphicsHelper.GetStringRect(Canvas, StringBottom, m_Typeface, m_FontSize, m_ForeColor).Width();
 
-                        if (W1 > titleRectangleWidth || W2 > titleRectangleWidth)     //Check again
+                        if (topWidth > titleRectangleWidth || bottomWidth > titleRectangleWidth)     //Check again
                         {
                             //So don't draw the bottom line, print only the top one
                             int PointsLost = (int)((strRectWidth - titleRectangleWidth) / (strRectWidth / UiText.Length) + 1);
@@ -531,7 +531,7 @@ namespace Dratalin.HMI
             {
                 // Any failure while drawing is swallowed, so the button may stay partly drawn and
                 // no error reaches the caller.
-                string strFormat = ex.Message;
+                string errorMessage = ex.Message;
             }
         }
         #endregion
