@@ -257,7 +257,7 @@ namespace Dratalin.HMI
 					float Y = ev.GetY() - this.PaddingTop;
 					// 1-based position of the button, used as the value when its text is empty;
 					// e.g. the fifth button with no text gives "5".
-					int Value = 1;
+					int buttonNumber = 1;
 					foreach (KeypadButton button in m_Buttons)
 					{
 						if (button.Rectangle.Contains((int)X, (int)Y))
@@ -265,7 +265,7 @@ namespace Dratalin.HMI
 							m_DownButton = button;
 							if (string.IsNullOrEmpty(button.Text))
 							{
-								m_Value = (Value).ToString();
+								m_Value = (buttonNumber).ToString();
 							}
 							else
 							{
@@ -282,7 +282,7 @@ namespace Dratalin.HMI
 
 							break;
 						}
-						Value += 1;
+						buttonNumber += 1;
 					}
 				}
 			}
