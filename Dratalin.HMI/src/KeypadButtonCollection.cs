@@ -93,10 +93,10 @@ namespace Dratalin.HMI
 
 		public int Add(object item)
 		{
-			int l = m_List.Add(item);
+			int index = m_List.Add(item);
 			if (Changed != null)
 				Changed(this, null);
-			return l;
+			return index;
 		}
 
 		public void Clear()
