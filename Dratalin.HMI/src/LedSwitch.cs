@@ -173,21 +173,17 @@ namespace Dratalin.HMI
 		/// </summary>
 		public override bool OnTouchEvent(MotionEvent ev)
 		{
-			bool flag;
-			MotionEventActions e = ev.Action;
-			switch (e)
+			switch (ev.Action)
 			{
 				case Android.Views.MotionEventActions.Down:
 					// Going through the property redraws and raises ValueChanged.
 					Value = !Value;
 					this.PerformClick();
-					flag = true;
-					return flag;
+					return true;
 
 				case Android.Views.MotionEventActions.Up:
 				default:
-					flag = false;
-					return flag;
+					return false;
 			}
 		}
 
