@@ -175,22 +175,22 @@ namespace Dratalin.HMI
 		//*************************************************************************
 		void DrawSegments(Canvas Canvas)
 		{
-			Color c;
+			Color segmentColor;
 			// Every segment is drawn each time, off segments in the off colour, so a lit segment
 			// from a previous value is always painted over.
 			for (int i=0;i<8;i++)
 			{
 				if (m_SegmentOnOff[i])
 				{
-					c = m_OnColor;
+					segmentColor = m_OnColor;
 				}
 				else
 				{
-					c = m_OffColor;
+					segmentColor = m_OffColor;
 				}
 				// Passing null here would throw, which is another reason Draw must wait for
 				// Resize.
-				GraphicsHelper.FillPolygon(Canvas, m_SegmentPoint[i], c, true);
+				GraphicsHelper.FillPolygon(Canvas, m_SegmentPoint[i], segmentColor, true);
 			}
 		} //*** Protected Void DrawSegments ***//
 
@@ -199,15 +199,14 @@ namespace Dratalin.HMI
 		//**  Protected Void SetSegmentOnOff()
 		//**
 		//*************************************************************************
-		void SetSegmentOnOff(string value, bool point)
+		void SetSegmentOnOff(string value, bool decimalPoint)
 		{
 			//** Decimal point
-			m_SegmentOnOff[7] = point;
+			m_SegmentOnOff[7] = decimalPoint;
       
-			string s = value;
 			// A value outside these cases, including null or a string longer than one character,
 			// leaves segments 0 to 6 as they were, so the previous digit stays shown.
-			switch (s)
+			switch (value)
 			{
         
 				case " ":
