@@ -175,7 +175,7 @@ namespace Dratalin.HMI
     /// </summary>
     protected void DrawVertical(Canvas Canvas, RectF rectangle, double value, Pointer pointer)
     {
-      float offset1 = 0;
+      float offset = 0;
 
       // MajorTickCount and MajorTickIncrement must both be nonzero for this spacing and the value
       // split below to be meaningful.
@@ -185,22 +185,22 @@ namespace Dratalin.HMI
       int intAdj = (int)Math.Floor(value / m_majorTickIncrement);
       double doubleAdj = value - (intAdj * m_majorTickIncrement);
       // Example: value 37, increment 10, count 5 and height 100 give spacing 20, intAdj 3,
-      // doubleAdj 7 and offset1 14. Because 5 is odd, offset1 then becomes 4.
-      offset1 = (float)((doubleAdj * majorTickSpacing) / m_majorTickIncrement);
-      if (m_majorTickCount % 2 != 0) offset1 -= majorTickSpacing / 2;
+      // doubleAdj 7 and offset 14. Because 5 is odd, offset then becomes 4.
+      offset = (float)((doubleAdj * majorTickSpacing) / m_majorTickIncrement);
+      if (m_majorTickCount % 2 != 0) offset -= majorTickSpacing / 2;
       string[] labels = new string[m_majorTickCount + 1];
 
       // The first label is intAdj increments back by half the tick count, using integer division.
       // For 37 this is 30 - 2*10 = 10, so the labels run 10, 20 ... 60.
-      double i = (intAdj * m_majorTickIncrement) - ((m_majorTickCount / 2) * m_majorTickIncrement);
+      double firstLabelValue = (intAdj * m_majorTickIncrement) - ((m_majorTickCount / 2) * m_majorTickIncrement);
       // With a precision of 2 this builds "{0:f2}", so every label shows a fixed number of
       // decimals.
-      string hold = string.Format("0:f{0}", m_labelPrecision);
+      string labelFormat = string.Format("0:f{0}", m_labelPrecision);
       // double formatting parameters
-      string format = "{" + hold + "}"; 
+      string format = "{" + labelFormat + "}"; 
       for (int t = 0; t <= m_majorTickCount; t++)
       {
-        labels[t] = string.Format(format, (i + (t * m_majorTickIncrement)));
+        labels[t] = string.Format(format, (firstLabelValue + (t * m_majorTickIncrement)));
       }
 
       // The height of the widest label is used to centre each label on its tick.
@@ -209,7 +209,7 @@ namespace Dratalin.HMI
       float labelWidth = maxLabelRect.Width();
 
       float minorTickSpacing = majorTickSpacing / (m_minorTickCount + 1);
-      float top = rectangle.Bottom + offset1;
+      float top = rectangle.Bottom + offset;
       float tickLeft = rectangle.Left;
       float tickLeftMinor = tickLeft + pointer.Size;
       float tickLeftMinorHalf = tickLeft + pointer.Size / 2;
@@ -261,25 +261,25 @@ namespace Dratalin.HMI
     /// </summary>
     protected void DrawHorizontal(Canvas Canvas, RectF rectangle, double value, Pointer pointer)
     {
-      float offset1 = 0;
+      float offset = 0;
 
       float majorTickSpacing = rectangle.Width() / m_majorTickCount;
       int intAdj = (int)Math.Floor(value / m_majorTickIncrement);
       double doubleAdj = value - (intAdj * m_majorTickIncrement);
-      offset1 = (float)((doubleAdj * majorTickSpacing) / m_majorTickIncrement);
+      offset = (float)((doubleAdj * majorTickSpacing) / m_majorTickIncrement);
       // An odd tick count moves the scale by half a spacing, so the value lines up with the centre
       // rather than with a major tick.
-      if (m_majorTickCount % 2 != 0) offset1 -= majorTickSpacing / 2;
+      if (m_majorTickCount % 2 != 0) offset -= majorTickSpacing / 2;
 
       string[] labels = new string[m_majorTickCount + 1];
 
-      double i = (intAdj * m_majorTickIncrement) - ((m_majorTickCount / 2) * m_majorTickIncrement);
-      string hold = string.Format("0:f{0}", m_labelPrecision);      
+      double firstLabelValue = (intAdj * m_majorTickIncrement) - ((m_majorTickCount / 2) * m_majorTickIncrement);
+      string labelFormat = string.Format("0:f{0}", m_labelPrecision);      
       // double formatting parameters
-      string format = "{" + hold + "}";
+      string format = "{" + labelFormat + "}";
       for (int t = 0; t <= m_majorTickCount; t++)
       {
-        labels[t] = string.Format(format, (i + (t * m_majorTickIncrement)));        
+        labels[t] = string.Format(format, (firstLabelValue + (t * m_majorTickIncrement)));        
       }
 
       Rect maxLabelRect = GetMaxLabelRect(Canvas, labels);
@@ -290,7 +290,7 @@ namespace Dratalin.HMI
       float minorTickSpacing = majorTickSpacing / (m_minorTickCount + 1);
       // The offset is subtracted because here the scale moves left as the value rises, while the
       // vertical scale adds it going downward.
-      float left = rectangle.Left - offset1;
+      float left = rectangle.Left - offset;
       float tickTop = rectangle.Top;
       float tickTopMinor = tickTop + pointer.Size;
       float tickTopMinorHalf = tickTop + pointer.Size / 2;
