@@ -538,10 +538,10 @@ namespace Dratalin.HMI {
 					// The step is computed in decimal and only converted to double afterwards.
 					// Example: min 0, max 10, MajorTickCount 4 gives a step of 10/5 = 2, so the
 					// labels are 0, 2, 4, 6, 8, 10.
-					double num = (double)(decimal)((decimal)i * ((m_maxValue-m_minValue)/(m_majorTickCount+1)));
-					num += (double)m_minValue;
-					label = String.Format(format, num);
-					m_labels.Add(new TickLabel(num, label));
+					double tickValue = (double)(decimal)((decimal)i * ((m_maxValue-m_minValue)/(m_majorTickCount+1)));
+					tickValue += (double)m_minValue;
+					label = String.Format(format, tickValue);
+					m_labels.Add(new TickLabel(tickValue, label));
 				}
 
 				// then do the max tick
@@ -552,29 +552,29 @@ namespace Dratalin.HMI {
 
 		internal float GetMaxLabelSize(Canvas Canvas)
 		{
-			Rect rcTmp = GetMaxLabelRect(Canvas);
+			Rect rcMaxLabel = GetMaxLabelRect(Canvas);
 			// Adds 10% to the widest label's width as padding. Example: a 40 px label gives a 44
 			// px label box.
-			float ret = rcTmp.Width()*1.1f;
-			return ret;
+			float labelWidth = rcMaxLabel.Width()*1.1f;
+			return labelWidth;
 		}
 
 		internal Rect GetMaxLabelRect(Canvas Canvas)
 		{
-			float maxLabel = 0, tmpLabel;
-			Rect rcMaxLabel, rcTmp;
+			float maxLabelWidth = 0, labelWidth;
+			Rect rcMaxLabel, rcLabel;
 
 			// If there are no labels, or all labels have zero width, this returns an empty Rect,
 			// so the label width comes out as 0.
 			rcMaxLabel = new Rect();
 			foreach (TickLabel tickLabel in m_labels)
 			{
-				rcTmp = GraphicsHelper.GetStringRect(Canvas, tickLabel.Label, m_Typeface, m_FontSize, m_tickLabelColor);
-				tmpLabel = rcTmp.Width();
-				if( tmpLabel > maxLabel )
+				rcLabel = GraphicsHelper.GetStringRect(Canvas, tickLabel.Label, m_Typeface, m_FontSize, m_tickLabelColor);
+				labelWidth = rcLabel.Width();
+				if( labelWidth > maxLabelWidth )
 				{
-					maxLabel = tmpLabel;
-					rcMaxLabel = rcTmp;
+					maxLabelWidth = labelWidth;
+					rcMaxLabel = rcLabel;
 				}
 			}
 
