@@ -246,7 +246,7 @@ namespace Dratalin.HMI {
 			// minor ticks
 			float		y  = rc.Top;
 			float		ys = (rc.Bottom - rc.Top)/nTotalMinTicks;
-			float		xe = (float)(rc.Right);
+			float		xe = rc.Right;
 			// nLabelHeight/4 is integer division, so minor tick length steps with the label
 			// height. Example: a height of 14 gives a tick 3+1 = 4 px long. Major ticks use half
 			// the height, so they come out about twice as long.
@@ -269,7 +269,7 @@ namespace Dratalin.HMI {
 			// major ticks
 			ys = (rc.Bottom - rc.Top)/nMajTicks;
 			y  = rc.Top;
-			xe = (float)(rc.Right);
+			xe = rc.Right;
 			xs = xe-nLabelHeight/2 + 2; 
 
 			m_majorTickYValues = new float[nMajTicks+1];
@@ -369,7 +369,7 @@ namespace Dratalin.HMI {
 				// shifted right so its text begins at the first tick rather than being centred on
 				// it. The last label is right-aligned to rc.Right, and the inner labels are
 				// centred.
-				x = rc.Left-(float)fLabelWidth/2;
+				x = rc.Left-fLabelWidth/2;
 				float y = rc.Top;
 				
 				String s = ((TickLabel)m_labels[0]).Label;
@@ -456,7 +456,7 @@ namespace Dratalin.HMI {
 			if( m_bShowLabels )
 			{
 				y = rc.Bottom - nLabelHeight;
-				x = rc.Left-(float)fLabelWidth/2;
+				x = rc.Left-fLabelWidth/2;
 
 				String s;
 				RectF	rcLabel;
@@ -538,7 +538,7 @@ namespace Dratalin.HMI {
 					// The step is computed in decimal and only converted to double afterwards.
 					// Example: min 0, max 10, MajorTickCount 4 gives a step of 10/5 = 2, so the
 					// labels are 0, 2, 4, 6, 8, 10.
-					double tickValue = (double)(decimal)((decimal)i * ((m_maxValue-m_minValue)/(m_majorTickCount+1)));
+					double tickValue = (double)((decimal)i * ((m_maxValue-m_minValue)/(m_majorTickCount+1)));
 					tickValue += (double)m_minValue;
 					label = String.Format(format, tickValue);
 					m_labels.Add(new TickLabel(tickValue, label));
