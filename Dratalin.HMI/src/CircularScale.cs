@@ -300,7 +300,7 @@ namespace Dratalin.HMI
 		{
 			PointF centerPoint = new PointF (rc.Left+rc.Width()/2, rc.Top+rc.Height()/2);
 			// Ticks are drawn in the given colour darkened by 100 per channel, clamped at 0.
-			Color c = Color.Rgb(System.Math.Max(color.R-100,0),System.Math.Max(color.G-100,0),System.Math.Max(color.B-100,0));
+			Color tickColor = Color.Rgb(System.Math.Max(color.R-100,0),System.Math.Max(color.G-100,0),System.Math.Max(color.B-100,0));
 			// Drawing detail drops with the radius: above 25 full ticks, above 20 medium ticks,
 			// otherwise small ticks and no labels; the return value tells whether labels were
 			// drawn.
@@ -308,9 +308,9 @@ namespace Dratalin.HMI
 			{
 				if (m_minorTickCount > 0)
 				{
-					DrawMinorTicks(Canvas, radius, rc, centerPoint, c);
+					DrawMinorTicks(Canvas, radius, rc, centerPoint, tickColor);
 				}
-				DrawMajorTicks(Canvas, radius, rc, centerPoint, c);
+				DrawMajorTicks(Canvas, radius, rc, centerPoint, tickColor);
 				DrawLabels(Canvas, radius, centerPoint, rc);
 				return true;
 			}
@@ -318,15 +318,15 @@ namespace Dratalin.HMI
 			{
 				if (m_minorTickCount > 0)
 				{
-					DrawMinorTicks(Canvas, radius, rc, centerPoint, c);
+					DrawMinorTicks(Canvas, radius, rc, centerPoint, tickColor);
 				}
-				DrawMediumMajorTicks(Canvas, radius, rc, centerPoint, c);
+				DrawMediumMajorTicks(Canvas, radius, rc, centerPoint, tickColor);
 				DrawLabels(Canvas, radius, centerPoint, rc);
 				return true;
 			}
 			else
 			{
-				DrawSmallMajorTicks(Canvas, radius, rc, centerPoint, c);
+				DrawSmallMajorTicks(Canvas, radius, rc, centerPoint, tickColor);
 				//When the radius gets too small, we won't be able to make heads or tails of the
 				//labels, so don't draw em.
 				return false;
@@ -497,8 +497,8 @@ namespace Dratalin.HMI
 
 					// UpdateLabels keeps the old labels while max is not above min, so a changed
 					// tick count can leave fewer labels than ticks.
-					TickLabel tl = (TickLabel)(m_defaultLabels[i]);
-					string label = tl.Label;
+					TickLabel tickLabel = (TickLabel)(m_defaultLabels[i]);
+					string label = tickLabel.Label;
 
 					tickRectangle.Left = (float)((int)(tickPoint.X - maxLabelRectangle.Width()/2));
 					tickRectangle.Top = (float)((int)(tickPoint.Y - maxLabelRectangle.Height()/2));
@@ -536,59 +536,59 @@ namespace Dratalin.HMI
 			// When max is not above min the old labels are kept unchanged.
 			if (m_maxValue > m_minValue)
 			{
-				string val;
+				string label;
 				// Builds a format such as "{0:f2}" for a precision of 2.
-				string precision = string.Format("0:f{0}", m_labelPrecision);
-				string format = "{" + precision + "}";
+				string labelFormat = string.Format("0:f{0}", m_labelPrecision);
+				string format = "{" + labelFormat + "}";
 
 				//First, clear out any existing labels
 				m_defaultLabels.Clear();
-				val = string.Format(format, m_minValue);
-				m_defaultLabels.Add(new TickLabel((double)m_minValue, val));
+				label = string.Format(format, m_minValue);
+				m_defaultLabels.Add(new TickLabel((double)m_minValue, label));
 
 				//Now we calculate the ScaleLabels
 				for (int i=1; i<=m_majorTickCount-2; i++)
 				{
 					// Interior labels split max - min into m_majorTickCount-1 equal steps; 0 to
 					// 100 with 11 ticks gives 10, 20, ... 90.
-					double d = (double)(i * ((m_maxValue - m_minValue) / (m_majorTickCount - 1)));
-					d+=(double)m_minValue;
-					val = string.Format(format, d);
-					m_defaultLabels.Add(new TickLabel(d, val));
+					double tickValue = (double)(i * ((m_maxValue - m_minValue) / (m_majorTickCount - 1)));
+					tickValue+=(double)m_minValue;
+					label = string.Format(format, tickValue);
+					m_defaultLabels.Add(new TickLabel(tickValue, label));
 				}
 
 				// The end labels are formatted straight from the decimal bounds so they show
 				// exactly min and max.
-				val = string.Format(format, m_maxValue);
-				m_defaultLabels.Add(new TickLabel((double)m_maxValue, val));
+				label = string.Format(format, m_maxValue);
+				m_defaultLabels.Add(new TickLabel((double)m_maxValue, label));
 			}
 		}
 
 		internal float GetMaxLabelSize(Canvas Canvas)
 		{
-			Rect r = GetMaxLabelRect(Canvas);
-			float labelWidth = r.Width() * 1.1f;
+			Rect maxLabelRect = GetMaxLabelRect(Canvas);
+			float labelWidth = maxLabelRect.Width() * 1.1f;
 			return labelWidth;
 		}
 
 		internal Rect GetMaxLabelRect(Canvas Canvas)
 		{
-			float maxWidth = 0;
-			float w = 0;
-			Rect r1; 
-			Rect rmax = new Rect();
+			float maxLabelWidth = 0;
+			float labelWidth = 0;
+			Rect labelRect; 
+			Rect maxLabelRect = new Rect();
 			// The rectangle of the widest label is kept; its height is that label's height.
-			foreach (TickLabel tl in m_defaultLabels)
+			foreach (TickLabel tickLabel in m_defaultLabels)
 			{
-				r1 = GraphicsHelper.GetStringRect(Canvas, tl.Label, m_Typeface, m_FontSize, m_tickLabelColor);
-				w = r1.Width();
-				if (w > maxWidth)
+				labelRect = GraphicsHelper.GetStringRect(Canvas, tickLabel.Label, m_Typeface, m_FontSize, m_tickLabelColor);
+				labelWidth = labelRect.Width();
+				if (labelWidth > maxLabelWidth)
 				{
-					maxWidth = w;
-					rmax=r1;
+					maxLabelWidth = labelWidth;
+					maxLabelRect=labelRect;
 				}
 			}
-			return rmax;
+			return maxLabelRect;
 		}
 
 		internal float RadiansToDegrees(float rads)
