@@ -500,8 +500,8 @@ namespace Dratalin.HMI
 					TickLabel tickLabel = (TickLabel)(m_defaultLabels[i]);
 					string label = tickLabel.Label;
 
-					tickRectangle.Left = (float)((int)(tickPoint.X - maxLabelRectangle.Width()/2));
-					tickRectangle.Top = (float)((int)(tickPoint.Y - maxLabelRectangle.Height()/2));
+					tickRectangle.Left = (int)(tickPoint.X - maxLabelRectangle.Width()/2);
+					tickRectangle.Top = (int)(tickPoint.Y - maxLabelRectangle.Height()/2);
         
 					tickRectangle.Right = tickRectangle.Left + maxLabelRectangle.Width();
 					tickRectangle.Bottom = tickRectangle.Top + maxLabelRectangle.Height();
