@@ -318,11 +318,11 @@ namespace Dratalin.HMI
             {
                 this.DrawMajorTicks(Canvas, this.m_tickRadius, scaleRc, this.m_centerPoint, tickSize);
             }
-            RectF rc2 = new RectF(rc);
-            rc2 = GraphicsHelper.InflateRect(rc2, -maxLabelSize, -maxLabelSize);
+            RectF labelRc = new RectF(rc);
+            labelRc = GraphicsHelper.InflateRect(labelRc, -maxLabelSize, -maxLabelSize);
             // Labels are placed using the caller's radius, not the computed tick radius, so the
             // caller controls how far out they sit.
-            this.DrawLabels(Canvas, radius, this.m_centerPoint, rc2);
+            this.DrawLabels(Canvas, radius, this.m_centerPoint, labelRc);
             return true;
         }
 
@@ -410,15 +410,15 @@ namespace Dratalin.HMI
                 // 10 and low 2.5 give 0.25, which is 75 degrees of a 300 degree range.
                 float lowFraction = (float)System.Math.Abs((double)((this.m_lowAlarmValue - ((double)this.m_minValue)) / ((double)(this.m_maxValue - this.m_minValue))));
                 float lowAngle = this.m_minAngle + (lowFraction * this.m_range);
-                float sweepAngle = lowAngle - this.m_minAngle;
+                float lowSweepAngle = lowAngle - this.m_minAngle;
                 // Adding 360 keeps the sweep positive, so the arc is always drawn clockwise.
-                if (sweepAngle < 0f)
+                if (lowSweepAngle < 0f)
                 {
-                    sweepAngle += 360f;
+                    lowSweepAngle += 360f;
                 }
-                int majorTickCount = (int)(lowFraction * this.m_majorTickCount);
-                int points = (int)System.Math.Max(System.Math.Max(11f, (100f * lowFraction)), (float)(majorTickCount * this.m_minorTickCount));
-                FillArc(Canvas, this.m_lowAlarmColor, centerPoint, this.m_minAngle, sweepAngle, tickLength, radius, points);
+                int lowMajorTicks = (int)(lowFraction * this.m_majorTickCount);
+                int lowPoints = (int)System.Math.Max(System.Math.Max(11f, (100f * lowFraction)), (float)(lowMajorTicks * this.m_minorTickCount));
+                FillArc(Canvas, this.m_lowAlarmColor, centerPoint, this.m_minAngle, lowSweepAngle, tickLength, radius, lowPoints);
             }
             // The high arc is drawn only when it sits strictly below the maximum and above the low
             // limit. It runs from the high value to the end of the scale.
