@@ -343,11 +343,11 @@ namespace Dratalin.HMI
             // tickCount - 1, so the scale expects at least two major ticks.
             int tickCount = ((this.m_minorTickCount + 1) * (this.m_majorTickCount - 1)) + 1;
             float angle = this.m_minAngle;
-            float angleStep = this.m_range / ((float)(tickCount - 1));
+            float angleStep = this.m_range / (tickCount - 1);
             for (int i = 0; i < tickCount; i++)
             {
                 PointF innerPoint = this.CalculatePointOnScale(innerRadius, angle, centerPoint);
-                PointF outerPoint = this.CalculatePointOnScale((float)(innerRadius + tickLength), angle, centerPoint);
+                PointF outerPoint = this.CalculatePointOnScale(innerRadius + tickLength, angle, centerPoint);
                 GraphicsHelper.DrawLine(Canvas, innerPoint.X, innerPoint.Y, outerPoint.X, outerPoint.Y, this.m_minorTickColor, 1f);
                 angle += angleStep;
             }
@@ -358,11 +358,11 @@ namespace Dratalin.HMI
             float innerRadius = 0.75f * radius;
             float angle = this.m_minAngle;
             // The first and last major ticks land exactly on m_minAngle and m_minAngle + m_range.
-            float angleStep = this.m_range / ((float)(this.m_majorTickCount - 1));
+            float angleStep = this.m_range / (this.m_majorTickCount - 1);
             for (int i = 0; i < this.m_majorTickCount; i++)
             {
                 PointF innerPoint = this.CalculatePointOnScale(innerRadius, angle, centerPoint);
-                PointF outerPoint = this.CalculatePointOnScale((float)(innerRadius + tickLength), angle, centerPoint);
+                PointF outerPoint = this.CalculatePointOnScale(innerRadius + tickLength, angle, centerPoint);
                 GraphicsHelper.DrawLine(Canvas, innerPoint.X, innerPoint.Y, outerPoint.X, outerPoint.Y, this.m_majorTickColor, 1f);
                 angle += angleStep;
             }
@@ -374,7 +374,7 @@ namespace Dratalin.HMI
             {
                 float labelRadius = radius;
                 RectF labelRect = new RectF();
-                float angleStep = this.m_range / ((float)(this.m_majorTickCount - 1));
+                float angleStep = this.m_range / (this.m_majorTickCount - 1);
                 float angle = this.m_minAngle;
                 RectF stringRect = new RectF(this.GetMaxLabelRect(Canvas));
                 float height = stringRect.Height();
@@ -408,7 +408,7 @@ namespace Dratalin.HMI
             {
                 // This is the share of the value span below the low limit. For example, min 0, max
                 // 10 and low 2.5 give 0.25, which is 75 degrees of a 300 degree range.
-                float lowFraction = (float)System.Math.Abs((double)((this.m_lowAlarmValue - ((double)this.m_minValue)) / ((double)(this.m_maxValue - this.m_minValue))));
+                float lowFraction = (float)System.Math.Abs((this.m_lowAlarmValue - ((double)this.m_minValue)) / ((double)(this.m_maxValue - this.m_minValue)));
                 float lowAngle = this.m_minAngle + (lowFraction * this.m_range);
                 float lowSweepAngle = lowAngle - this.m_minAngle;
                 // Adding 360 keeps the sweep positive, so the arc is always drawn clockwise.
@@ -424,7 +424,7 @@ namespace Dratalin.HMI
             // limit. It runs from the high value to the end of the scale.
             if ((this.m_bHighAlarmEnable && (this.m_highAlarmValue > this.m_lowAlarmValue)) && (this.m_highAlarmValue < (double)this.m_maxValue))
             {
-                float highFraction = (float)System.Math.Abs((double)((this.m_highAlarmValue - ((double)this.m_minValue)) / ((double)(this.m_maxValue - this.m_minValue))));
+                float highFraction = (float)System.Math.Abs((this.m_highAlarmValue - ((double)this.m_minValue)) / ((double)(this.m_maxValue - this.m_minValue)));
                 float highAngle = this.m_minAngle + (highFraction * this.m_range);
                 // This measures from the high value to the stop angle. With min angle 120, range
                 // 300 and fraction 0.75, highAngle is 345. A max angle of 60 then gives -285,
@@ -435,7 +435,7 @@ namespace Dratalin.HMI
                     highSweepAngle += 360f;
                 }
                 float highMajorTicks = (1f - highFraction) * this.m_majorTickCount;
-                int highPoints = (int)System.Math.Max(System.Math.Max(11f, (float)(100f * (1f - highFraction))), (float)(highMajorTicks * this.m_minorTickCount));
+                int highPoints = (int)System.Math.Max(System.Math.Max(11f, (100f * (1f - highFraction))), (highMajorTicks * this.m_minorTickCount));
                 FillArc(Canvas, this.m_highAlarmColor, centerPoint, highAngle, highSweepAngle, tickLength, radius, highPoints);
             }
         }
