@@ -209,20 +209,20 @@ namespace Dratalin.HMI
                 }
 
 
-                RectF rectangleF = m_DrawingRectF;
+                RectF clientRectF = m_DrawingRectF;
                 if (m_Border.Style != BorderStyle.None)
                     if (m_repaint) //redraw background
-                        rectangleF = m_Border.Draw(canvas, m_DrawingRectF);
-                rectangleF = GraphicsHelper.InflateRect(rectangleF, -8, -8);
+                        clientRectF = m_Border.Draw(canvas, m_DrawingRectF);
+                clientRectF = GraphicsHelper.InflateRect(clientRectF, -8, -8);
  
 
                 if (m_repaint)
                 {
-                    m_meterRectangle = rectangleF;
+                    m_meterRectangle = clientRectF;
 
                     if (m_caption.Visible) //draw only if visible
                     {
-                        m_caption.Rectangle = CalculateCaptionRectF(canvas, rectangleF);
+                        m_caption.Rectangle = CalculateCaptionRectF(canvas, clientRectF);
                         m_caption.Draw(canvas, m_caption.Rectangle);
                         float captionHeight = m_caption.Rectangle.Height();
 
@@ -251,9 +251,9 @@ namespace Dratalin.HMI
                     }
 
                     if (m_orientation == Orientation.Vertical)
-                        m_meterRectangle = GraphicsHelper.InflateRect(rectangleF, -6, -6);
+                        m_meterRectangle = GraphicsHelper.InflateRect(clientRectF, -6, -6);
                     else
-                        m_meterRectangle = GraphicsHelper.InflateRect(rectangleF, -12, -6);
+                        m_meterRectangle = GraphicsHelper.InflateRect(clientRectF, -12, -6);
                 }   
 
                 if (m_displayValue.Visible && !m_displayValue.Rectangle.IsEmpty)
@@ -279,21 +279,21 @@ namespace Dratalin.HMI
             // Text height plus 4 px padding. For example, 14 px text gives an 18 px band. The band
             // is nudged 1 px away from the edge it sits on.
             int oneUnitHeight = captionRect.Height() + 4;
-            RectF rectangleF = new RectF(
+            RectF captionRectF = new RectF(
                     clientRectF.Left, clientRectF.Top,
                     clientRectF.Left + clientRectF.Width(),
                     clientRectF.Top + oneUnitHeight
                 );
 
             if (m_caption.Placement == CaptionPlacement.Top)
-                rectangleF.Offset(0, 1);
+                captionRectF.Offset(0, 1);
             else
             {
-                rectangleF.OffsetTo(rectangleF.Left, clientRectF.Bottom - oneUnitHeight);
-                rectangleF.Offset(0, -1);
+                captionRectF.OffsetTo(captionRectF.Left, clientRectF.Bottom - oneUnitHeight);
+                captionRectF.Offset(0, -1);
             }
 
-            return rectangleF;
+            return captionRectF;
         }
 
         protected string GetDisplayValue(double value)
@@ -313,16 +313,16 @@ namespace Dratalin.HMI
                 m_displayValue.Typeface, m_displayValue.FontSize, m_displayValue.Color);
 
             int oneUnitHeight = valueRect.Height() + 4;
-            RectF rectangleF = new RectF(
+            RectF valueRectF = new RectF(
                     clientRectF.Left, clientRectF.Bottom - oneUnitHeight,
                     clientRectF.Right, clientRectF.Bottom
                 );
 
             if (m_caption.Visible && !captionRectF.IsEmpty && 
                     m_caption.Placement == CaptionPlacement.Bottom)
-                rectangleF.Top = captionRectF.Top - oneUnitHeight - 4;
+                valueRectF.Top = captionRectF.Top - oneUnitHeight - 4;
 
-            return rectangleF;
+            return valueRectF;
         }
 
         protected void DrawMeter(Canvas Canvas, RectF rectangle)
