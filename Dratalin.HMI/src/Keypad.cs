@@ -193,12 +193,12 @@ namespace Dratalin.HMI
                 GraphicsHelper.FillRectangle(Canvas, m_DrawingRectF, this.BackColor);
 
 				//	Draw the border
-                RectF r = new RectF(this.m_DrawingRectF);
-                RectF clientRectF = r;
+                RectF innerRectF = new RectF(this.m_DrawingRectF);
+                RectF clientRectF = innerRectF;
 
                 if (m_Border.Style != BorderStyle.None)
 				{
-					r = m_Border.Draw(Canvas, clientRectF);
+					innerRectF = m_Border.Draw(Canvas, clientRectF);
 				}
 
 				//	Draw the buttons
