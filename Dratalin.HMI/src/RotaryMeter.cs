@@ -300,8 +300,8 @@ namespace Dratalin.HMI
         {
             // Builds "{0:fN}" from the precision. For example, precision 2 formats 3.14159 as
             // "3.14", using the current culture.
-            string precision = string.Format("0:f{0}", m_displayValue.Precision);
-            string format = "{" + precision + "}";
+            string valueFormat = string.Format("0:f{0}", m_displayValue.Precision);
+            string format = "{" + valueFormat + "}";
 
             return string.Format(format, value);
         }
