@@ -299,7 +299,7 @@ namespace Dratalin.HMI
                 }
                 clientRectF = new Graphics.RectF(m_LedRectangle);
 
-                //Draw the LED itself. If it is on, draw with m_ValueOnColor otherwise m_ValueOffColor
+                //Draw the LED itself. If it is on, draw with m_colorOn otherwise m_colorOff
                 if (m_Shape == Shape.Circular)
                 {
                     GraphicsHelper.DrawEllipse(canvas, clientRectF, m_Border.Color, 1.0f);
